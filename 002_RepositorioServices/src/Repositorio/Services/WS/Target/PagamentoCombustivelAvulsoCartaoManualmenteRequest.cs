@@ -1,0 +1,40 @@
+namespace Repositorio.Services.WS.Target
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.4084.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://tmsfrete.v2.targetmp.com.br")]
+    public partial class PagamentoCombustivelAvulsoCartaoManualmenteRequest
+    {
+
+        private int idTransacaoCartaoField;
+
+        private bool idTransacaoCartaoFieldSpecified;
+
+        public int IdTransacaoCartao
+        {
+            get
+            {
+                return this.idTransacaoCartaoField;
+            }
+            set
+            {
+                this.idTransacaoCartaoField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool IdTransacaoCartaoSpecified
+        {
+            get
+            {
+                return this.idTransacaoCartaoFieldSpecified;
+            }
+            set
+            {
+                this.idTransacaoCartaoFieldSpecified = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,372 @@
+#region Libraries
+
+using System;
+using System.Collections.Generic;
+using System.Data.SqlTypes;
+using System.Net.NetworkInformation;
+using System.Runtime.Remoting.Metadata.W3cXsd2001;
+using System.Security.Authentication;
+using System.Web;
+using System.Web.Services;
+using Newtonsoft.Json;
+using Repositorio.DAL.Contexto;
+using Repositorio.DAL.Repositorios;
+using Repositorio.Entidades.Repositorios;
+using Repositorio.Services.BrasilService;
+using Repositorio.Services.BrasilService.Cidade;
+using Repositorio.Services.BrasilService.UF;
+using Repositorio.Services.Maintenance;
+using Repositorio.Services.Maintenance.Enums;
+using Repositorio.Services.Maintenance.Models;
+using Repositorio.Services.Maintenance.Models.IDEE.NFeFT;
+using Repositorio.Services.Maintenance.Objetos;
+using Repositorio.Services.Maintenance.Objetos.Roteirizador.MapLocal;
+using Repositorio.Services.Operador_RN;
+using Repositorio.UTIL;
+using Repositorio.UTIL.Enum;
+using Repositorio.Services.Maintenance.Enums.NFe;
+using Repositorio.Services.Maintenance.Enums.Distribuicao;
+using System.Web.Services.Description;
+using Repositorio.Services.Especiais;
+using System.IdentityModel.Tokens.Jwt;
+using Repositorio.Services.Maintenance.Enums.NFSE;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.CTeEmbarcador;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte;
+using Repositorio.Services.Maintenance.Enums.CTe;
+using DrateVio.Tools.Helpers;
+using Repositorio.Entidades.Config.CTe;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador;
+using Repositorio.Util;
+using Repositorio.Services.Maintenance.Enums.CTeOS;
+using Repositorio.Util.CidadeUF;
+using Repositorio.Services.Maintenance.Enums.Dip;
+using DrateVio.Helpers;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador.Seguros;
+using Repositorio.Entidades;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador.CTesSubstituidos;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador.ValoresReceber;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador.ProdutoPredominante;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador.Veiculos;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador.Motoristas;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador.Evento.InformacaoDocumentoDeTransporteAnterior;
+using Repositorio.Services.Maintenance.Models.OutrosDocumentos.ConhecimentoTransporte.Embarcador.Evento;
+using Repositorio.Services.Especiais.Objetos.CTeEmbarcador.Ordem;
+using Repositorio.Services.AvaVirtus.ConfiguracoesAvaVirtus.Fatores;
+using Repositorio.Services.AvaVirtus.ConfiguracoesAvaVirtus.Fatores.Agrupador;
+using Repositorio.Services.Especiais.Objetos.CTeEmbarcador.Cotacao;
+using Repositorio.Services.Especiais.Objetos.CTeEmbarcador.Container;
+using Repositorio.Services.Especiais.Objetos.CTeEmbarcador.Nfe;
+using Repositorio.Services.Especiais.Objetos.CTeEmbarcador.Nfe.Pedido;
+using Repositorio.Entidades.Repositorios.Repasse;
+using Repositorio.Services.Especiais.Objetos.CTeEmbarcador.Influencia;
+using Repositorio.DAL.Repositorios.Base;
+using Repositorio.Entidades.Repositorios.Repasse.Rota;
+using Repositorio.Services.Distribuicao.Factory.Integracoes;
+using Repositorio.Services.WS.Unidocs.ConsultaDownload;
+using Repositorio.Services.WS.Unidocs.ConsultaDownloadCTe;
+using Repositorio.Services.WS.Unidocs.ServicoAutenticacao;
+using Repositorio.Services.RestRequest;
+using Repositorio.Services.WS.Unidocs.ConsultaDownloadMDFe;
+
+#endregion
+
+namespace Repositorio.Services.BrabeVio
+{
+    public partial class ConsultarImportarDocumento
+    {
+
+        #region Métodos Privados
+
+        private void ProcessarImportacaoHBSIS_MDFe(Repositorio.Entidades.Repositorios.integracaoxmlemitidoterceiro_xml pIntegxmlemitxml, Transacao pTransacao, LogIncluir plog)
+        {
+            
+            List<string> cDatasConsulta = new List<string>();            
+            string cMensagem = "";
+
+            try
+            {
+               if (pIntegxmlemitxml.ambienteemissao == 1)
+                {
+                    cUrlWebServiceAutenticacao = ParametroSistema.UrlProducaoWSUnidocsAutenticacao;
+                    cUrlWebServiceConsultaDownloadMDFe = ParametroSistema.UrlProducaoWSUnidocsConsultaDownloadMDFe;
+                }
+                else
+                {
+                    cUrlWebServiceAutenticacao = ParametroSistema.UrlHomologWSUnidocsAutenticacao;
+                    cUrlWebServiceConsultaDownloadMDFe = ParametroSistema.UrlHomologWSUnidocsConsultaDownloadMDFe;
+                }
+
+                using (Repositorio.Services.WS.Unidocs.ConsultaDownloadMDFe.WsConsultaDownloadMDFe wsDownload = new Repositorio.Services.WS.Unidocs.ConsultaDownloadMDFe.WsConsultaDownloadMDFe())
+                {
+                    wsDownload.Url = cUrlWebServiceConsultaDownloadMDFe;
+                    wsDownload.Timeout = ParametroSistema.TimeOutClientWebService;
+                    filial oFilialE = null;
+
+                    using (filialRepositorio oFilialRepositorio = new filialRepositorio(pTransacao.getContext()))
+                    {
+                        oFilialE = oFilialRepositorio.Find(pIntegxmlemitxml.grupo, pIntegxmlemitxml.empresa, pIntegxmlemitxml.filial);
+                    }
+
+                    var ptBR_Culture = new System.Globalization.CultureInfo("pt-BR");                    
+
+                    if (pIntegxmlemitxml.consultardataespecifica == 1)
+                    {
+                        if (pIntegxmlemitxml.dtdataespecifica == null)
+                        {
+                            cMensagem = string.Format("Data específica para importação não definida.");
+                            plog.GravarLog(enuTipoLog.aviso, ToString() + ".ImportarDocumentoEletronicoEmitidoHBSIS", cMensagem, null, null,
+                            pIntegxmlemitxml.grupo, pIntegxmlemitxml.empresa, pIntegxmlemitxml.filial, null, null, null, null, null, null, null, pIntegxmlemitxml.id);
+                            return;
+                        }
+
+                        cDatasConsulta.Add(pIntegxmlemitxml.dtdataespecifica.Value.ToString("yyyy-MM-dd", ptBR_Culture));
+                    }
+                    else if(ParametroSistema.IntegracaoWS_BuscarDocumentoDiaAnterior)
+                    {
+                        DateTime dTime;
+                        DateTime dToday = DateTime.Now;
+                        DateTime.TryParse(DateTime.Now.ToString("dd/MM/yyyy", ptBR_Culture) +" 11:59 AM", out dTime);
+                        cDatasConsulta.Add(dToday.ToString("yyyy-MM-dd", ptBR_Culture));
+
+                        if (dTime >= dToday)
+                        {
+                            dToday = dToday.AddDays(-1);
+                            cDatasConsulta.Add(dToday.ToString("yyyy-MM-dd", ptBR_Culture));
+                        }                        
+                    }
+                    else
+                    {
+                        DateTime dTime;
+                        DateTime dToday = DateTime.Now;
+                        DateTime.TryParse(DateTime.Now.ToString("dd/MM/yyyy", ptBR_Culture) + " 02:00 AM", out dTime);
+                        
+                        if (dTime >= dToday)
+                        {
+                            dToday = dToday.AddDays(-1);                            
+                        }
+                        cDatasConsulta.Add(dToday.ToString("yyyy-MM-dd", ptBR_Culture));
+                    }
+
+                    foreach (string item in cDatasConsulta)
+                    { 
+                        if (string.IsNullOrEmpty(pIntegxmlemitxml.idsessao))
+                        {
+                            pIntegxmlemitxml.idsessao = BuscarIDSessao(oFilialE, pIntegxmlemitxml, pTransacao, plog);
+
+                             if (string.IsNullOrEmpty(pIntegxmlemitxml.idsessao))
+                                return;                           
+                        }                            
+                        
+                        ImportarDocumentoEletronicoEmitidoHBSIS_Embarcador_MDFe("", item, pIntegxmlemitxml, oFilialE, pTransacao, plog);                        
+                    }
+                }
+                return;
+            }
+            catch (Exception ex)
+            {
+                plog.GravarLog(
+                   enuTipoLog.erro,
+                  ToString() + ".ProcessarImportacaoHBSIS_MDFe",
+                  null,
+                  null,
+                  null,
+                  pIntegxmlemitxml.grupo,
+                  pIntegxmlemitxml.empresa,
+                  pIntegxmlemitxml.filial,
+                  null,
+                  null,
+                  null,
+                  null,
+                  null,
+                  null,
+                  null,
+                  pIntegxmlemitxml.id,
+                  ex,
+                  ConsultarImportarDocumento.EventoWindowsLog,
+                  ConsultarImportarDocumento.EventoWindowsFonte);
+            }
+            finally
+            {
+                if (pIntegxmlemitxml.consultardataespecifica == 1)
+                {
+                    using (Repositorio.DAL.Repositorios.integracaoxmlemitidoterceiro_xmlRepositorio pRepositorio = new Repositorio.DAL.Repositorios.integracaoxmlemitidoterceiro_xmlRepositorio(pTransacao.getContext()))
+                    {
+                        Repositorio.Entidades.Repositorios.integracaoxmlemitidoterceiro_xml pEntidadeAtualizar = null;
+                        pEntidadeAtualizar = pRepositorio.Find(pIntegxmlemitxml.id);
+
+                        if (pEntidadeAtualizar != null && pEntidadeAtualizar.dtdataespecifica != null)
+                        {
+                            if (pEntidadeAtualizar.dtdataespecifica < DateTime.Today)
+                            {
+                                cMensagem = string.Format("Data específica incrementada: {0}.", pEntidadeAtualizar.dtdataespecifica.Value.AddDays(1).ToString("dd/MM/yyyy"));
+                                plog.GravarLog(enuTipoLog.informacao, ToString() + ".ProcessarImportacaoHBSIS", cMensagem, null, null,
+                                pIntegxmlemitxml.grupo, pIntegxmlemitxml.empresa, pIntegxmlemitxml.filial, null, null, null, null, null, null, null, pIntegxmlemitxml.id);
+
+                                pEntidadeAtualizar.dtdataespecifica = pEntidadeAtualizar.dtdataespecifica.Value.AddDays(1);
+
+                            }
+                            else
+                            {
+                                cMensagem = string.Format("Data específica desmarcada.");
+                                plog.GravarLog(enuTipoLog.informacao, ToString() + ".ProcessarImportacaoHBSIS", cMensagem, null, null,
+                                pIntegxmlemitxml.grupo, pIntegxmlemitxml.empresa, pIntegxmlemitxml.filial, null, null, null, null, null, null, null, pIntegxmlemitxml.id);
+
+                                pEntidadeAtualizar.consultardataespecifica = 2;
+                                pEntidadeAtualizar.dtdataespecifica = null;
+                            }
+
+                            pRepositorio.Atualizar(pEntidadeAtualizar, nameof(pEntidadeAtualizar.consultardataespecifica), nameof(pEntidadeAtualizar.dtdataespecifica));
+                            pRepositorio.SaveAll();
+                        }
+                    }
+                }
+            }
+        }
+
+        private void ProcessarImportacaoHBSIS_CTe(Repositorio.Entidades.Repositorios.integracaoxmlemitidoterceiro_xml pIntegxmlemitxml, Transacao pTransacao, LogIncluir plog)
+        {
+            List<string> cDatasConsulta = new List<string>();            
+            string cMensagem = "";
+
+            try
+            {
+                if (pIntegxmlemitxml.ambienteemissao == 1)
+                {
+                    cUrlWebServiceAutenticacao = ParametroSistema.UrlProducaoWSUnidocsAutenticacao;
+                    cUrlWebServiceConsultaDownloadCTe = ParametroSistema.UrlProducaoWSUnidocsConsultaDownloadCTe;
+                }
+                else
+                {
+                    cUrlWebServiceAutenticacao = ParametroSistema.UrlHomologWSUnidocsAutenticacao;
+                    cUrlWebServiceConsultaDownloadCTe = ParametroSistema.UrlHomologWSUnidocsConsultaDownloadCTe;
+                }
+
+                using (Repositorio.Services.WS.Unidocs.ConsultaDownloadCTe.WsConsultaDownloadCTe wsDownload = new Repositorio.Services.WS.Unidocs.ConsultaDownloadCTe.WsConsultaDownloadCTe())
+                {
+                    wsDownload.Url = cUrlWebServiceConsultaDownloadCTe;
+                    wsDownload.Timeout = ParametroSistema.TimeOutClientWebService;
+                    filial oFilialE = null;
+
+                    using (filialRepositorio oFilialRepositorio = new filialRepositorio(pTransacao.getContext()))
+                    {
+                        oFilialE = oFilialRepositorio.Find(pIntegxmlemitxml.grupo, pIntegxmlemitxml.empresa, pIntegxmlemitxml.filial);
+                    }
+
+                    var ptBR_Culture = new System.Globalization.CultureInfo("pt-BR");
+                    
+                    if (pIntegxmlemitxml.consultardataespecifica == 1)
+                    {
+                        if (pIntegxmlemitxml.dtdataespecifica == null)
+                        {
+                            cMensagem = string.Format("Data específica para importação não definida.");
+                            plog.GravarLog(enuTipoLog.aviso, ToString() + ".ImportarDocumentoEletronicoEmitidoHBSIS", cMensagem, null, null,
+                            pIntegxmlemitxml.grupo, pIntegxmlemitxml.empresa, pIntegxmlemitxml.filial, null, null, null, null, null, null, null, pIntegxmlemitxml.id);
+                            return;
+                        }
+                        cDatasConsulta.Add(pIntegxmlemitxml.dtdataespecifica.Value.ToString("yyyy-MM-dd", ptBR_Culture));
+                    }
+                    else if (ParametroSistema.IntegracaoWS_BuscarDocumentoDiaAnterior)
+                    {
+                        DateTime dTime;
+                        DateTime dToday = DateTime.Now;
+                        DateTime.TryParse(DateTime.Now.ToString("dd/MM/yyyy", ptBR_Culture) + " 11:59 AM", out dTime);
+                        cDatasConsulta.Add(dToday.ToString("yyyy-MM-dd", ptBR_Culture));
+
+                        if (dTime >= dToday)
+                        {
+                            dToday = dToday.AddDays(-1);
+                            cDatasConsulta.Add(dToday.ToString("yyyy-MM-dd", ptBR_Culture));
+                        }
+                    }
+                    else
+                    {
+                        DateTime dTime;
+                        DateTime dToday = DateTime.Now;
+                        DateTime.TryParse(DateTime.Now.ToString("dd/MM/yyyy", ptBR_Culture) + " 02:00 AM", out dTime);
+
+                        if (dTime >= dToday)
+                        {
+                            dToday = dToday.AddDays(-1);
+                        }
+                        cDatasConsulta.Add(dToday.ToString("yyyy-MM-dd", ptBR_Culture));
+                    }
+
+                    foreach (string item in cDatasConsulta)
+                    {
+                        if (string.IsNullOrEmpty(pIntegxmlemitxml.idsessao))
+                        {
+                            pIntegxmlemitxml.idsessao = BuscarIDSessao(oFilialE, pIntegxmlemitxml, pTransacao, plog);
+
+                            if (string.IsNullOrEmpty(pIntegxmlemitxml.idsessao))
+                                return;
+                        }
+
+                        ImportarDocumentoEletronicoEmitidoHBSIS_Embarcador_CTe("", item, pIntegxmlemitxml, oFilialE, pTransacao, plog);
+                    }
+                }
+                return;
+            }
+            catch (Exception ex)
+            {
+                plog.GravarLog(
+                   enuTipoLog.erro,
+                  ToString() + ".ProcessarImportacaoHBSIS_CTe",
+                  null,
+                  null,
+                  null,
+                  pIntegxmlemitxml.grupo,
+                  pIntegxmlemitxml.empresa,
+                  pIntegxmlemitxml.filial,
+                  null,
+                  null,
+                  null,
+                  null,
+                  null,
+                  null,
+                  null,
+                  pIntegxmlemitxml.id,
+                  ex,
+                  ConsultarImportarDocumento.EventoWindowsLog,
+                  ConsultarImportarDocumento.EventoWindowsFonte);
+            }
+            finally
+            {
+                if (pIntegxmlemitxml.consultardataespecifica == 1)
+                {
+                    using (Repositorio.DAL.Repositorios.integracaoxmlemitidoterceiro_xmlRepositorio pRepositorio = new Repositorio.DAL.Repositorios.integracaoxmlemitidoterceiro_xmlRepositorio(pTransacao.getContext()))
+                    {
+                        Repositorio.Entidades.Repositorios.integracaoxmlemitidoterceiro_xml pEntidadeAtualizar = null;
+                        pEntidadeAtualizar = pRepositorio.Find(pIntegxmlemitxml.id);
+
+                        if (pEntidadeAtualizar != null && pEntidadeAtualizar.dtdataespecifica != null)
+                        {
+                            if (pEntidadeAtualizar.dtdataespecifica < DateTime.Today)
+                            {
+                                cMensagem = string.Format("Data específica incrementada: {0}.", pEntidadeAtualizar.dtdataespecifica.Value.AddDays(1).ToString("dd/MM/yyyy"));
+                                plog.GravarLog(enuTipoLog.informacao, ToString() + ".ProcessarImportacaoHBSIS", cMensagem, null, null,
+                                pIntegxmlemitxml.grupo, pIntegxmlemitxml.empresa, pIntegxmlemitxml.filial, null, null, null, null, null, null, null, pIntegxmlemitxml.id);
+
+                                pEntidadeAtualizar.dtdataespecifica = pEntidadeAtualizar.dtdataespecifica.Value.AddDays(1);
+                            }
+                            else
+                            {
+                                cMensagem = string.Format("Data específica desmarcada.");
+                                plog.GravarLog(enuTipoLog.informacao, ToString() + ".ProcessarImportacaoHBSIS", cMensagem, null, null,
+                                pIntegxmlemitxml.grupo, pIntegxmlemitxml.empresa, pIntegxmlemitxml.filial, null, null, null, null, null, null, null, pIntegxmlemitxml.id);
+
+                                pEntidadeAtualizar.consultardataespecifica = 2;
+                                pEntidadeAtualizar.dtdataespecifica = null;
+                            }
+
+                            pRepositorio.Atualizar(pEntidadeAtualizar, nameof(pEntidadeAtualizar.consultardataespecifica), nameof(pEntidadeAtualizar.dtdataespecifica));
+                            pRepositorio.SaveAll();
+                        }
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+    }
+}
