@@ -5,7 +5,7 @@ using Repositorio.Entidades.CTe.CTe;
 using Repositorio.Entidades.CTe.Parametros;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Services.WS.CotacaoEletronica;
 
 namespace Repositorio.Services.SolreZo

@@ -5,7 +5,7 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using Services.WS.Fusion;
 using System;

@@ -7,7 +7,7 @@ namespace Repositorio.Services.SolreZo.Authenticator
     using Repositorio.Entidades.SolreZo.Authenticator;
     using Repositorio.Entidades.Repositorios;
     using Repositorio.Services.Maintenance;
-    using Repositorio.Services.Maintenance.Enums;
+    using static Repositorio.Services.Maintenance.Enums;
     using Repositorio.Services.Maintenance.Global;
     using Repositorio.Util;
 

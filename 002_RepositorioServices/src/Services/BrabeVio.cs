@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using Repositorio.Entidades.BrabeVio.VBLOG;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Contexto;

@@ -6,7 +6,7 @@ using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
 using Repositorio.Entidades.SolreZo.Cadastro;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using System.Net;
 using System.Xml.Linq;

@@ -8,7 +8,7 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

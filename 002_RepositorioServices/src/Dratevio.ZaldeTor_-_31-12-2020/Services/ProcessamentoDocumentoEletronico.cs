@@ -5,7 +5,7 @@ using Repositorio.Entidades;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.RepositoriosCustom;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Processamento;
 using Repositorio.Util;
 using System;

@@ -1,5 +1,5 @@
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.DAL;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;

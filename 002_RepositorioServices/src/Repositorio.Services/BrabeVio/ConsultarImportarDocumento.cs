@@ -4,7 +4,7 @@ using Repositorio.Services.Maintenance;
 using Repositorio.Entidades.Maintenance.Base;
 using Repositorio.Util.Funcoes;
 using System.Management;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System.Net.Http.Headers;
 using System.Net.Http;
 using Newtonsoft.Json;

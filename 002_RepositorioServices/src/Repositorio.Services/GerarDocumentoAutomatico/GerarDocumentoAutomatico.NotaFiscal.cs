@@ -5,7 +5,7 @@ using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Log;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Util;
 using Repositorio.Util;
 using System;

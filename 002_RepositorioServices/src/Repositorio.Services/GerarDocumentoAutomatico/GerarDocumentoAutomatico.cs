@@ -10,7 +10,7 @@ using Repositorio.Entidades.FensaBex.FilaScripts;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 
 
@@ -20,7 +20,6 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
     {
         private string cUrlWebService;
         private DateTime dtHoraCarregamentoParametro;
-        public FensaBex ParametroSistema;
 
         public void ExecutarProcedimentoColetaXMLRecebido()
         {

@@ -10,7 +10,7 @@ using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Tabelas;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

@@ -6,7 +6,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Repositorios.Enumerados;
 using System.Threading;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 {
     public partial class ProcessamentoDocumentoEletronico

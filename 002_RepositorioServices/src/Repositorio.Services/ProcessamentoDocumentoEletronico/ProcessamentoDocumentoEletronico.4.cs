@@ -9,7 +9,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Util;
 using Repositorio.DAL.Funcoes;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Maintenance;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

@@ -10,7 +10,7 @@ using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Variaveis;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

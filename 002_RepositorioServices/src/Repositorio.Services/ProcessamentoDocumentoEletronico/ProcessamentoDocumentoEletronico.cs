@@ -9,7 +9,7 @@ using Repositorio.Services.CTe;
 using Repositorio.Services.GFeRodo;
 using Repositorio.Services.MDFe;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.NFe;
 using Repositorio.Services.Risk;
 using Repositorio.Util;

@@ -7,7 +7,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Repositorios.RepositorioTemp;
 using System;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Services.WS.GNRE;
 
 namespace Repositorio.Services.SolreZo

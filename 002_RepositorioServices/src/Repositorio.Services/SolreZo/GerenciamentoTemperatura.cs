@@ -9,7 +9,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Repositorios.RepositorioTemp;
 using Repositorio.Services.SolreZo.GerenciadoraTemperatura;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System.Linq;
 
 namespace Repositorio.Services.SolreZo

@@ -14,7 +14,7 @@ using Repositorio.Services.Jornada.OcorrenciaFatura;
 using Repositorio.Services.Jornada.OcorrenciaFatura.Enums;
 using Repositorio.Services.Jornada.OcorrenciaFatura.Parameters;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using Repositorio.Util.Cte;
 using Repositorio.Util.Export;

@@ -9,7 +9,7 @@ namespace Repositorio.Services.TaltaRix
     using Repositorio.Util.GerenciadorArquivo;
     using Repositorio.Util.GerenciadorXml;
     using Repositorio.Services.Maintenance;
-    using Repositorio.Services.Maintenance.Enums;
+    using static Repositorio.Services.Maintenance.Enums;
     using Repositorio.DAL.Contexto;
 
     public partial class TaltaRix

@@ -11,7 +11,7 @@ using System.Transactions;
 using System.Net.Http;
 
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Interfaces;

@@ -16,7 +16,7 @@ using Repositorio.Services.BrasilService;
 using Repositorio.Services.BrasilService.Cidade;
 using Repositorio.Services.BrasilService.UF;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Maintenance.Models;
 using Repositorio.Services.Maintenance.Models.IDEE.NFeFT;
 using Repositorio.Services.Maintenance.Objetos;

@@ -7,7 +7,7 @@ using Repositorio.Entidades.Logs;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.DAL;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using System;
 using System.Collections.Generic;

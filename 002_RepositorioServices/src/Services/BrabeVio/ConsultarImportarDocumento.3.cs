@@ -2,7 +2,7 @@ using Repositorio.DAL;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Shared;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -7,7 +7,7 @@ using Repositorio.Entidades.BrabeVio.VBLOG;
 using Repositorio.Entidades.BrabeVio.XML.v2_00;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.WS.ConheceCargas;
 using Repositorio.Services.WS.SistemaMedSegSenior.ResultadoExame;
 using Repositorio.Services.XML.Cadastro;

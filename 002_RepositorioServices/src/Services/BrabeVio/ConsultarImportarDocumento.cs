@@ -7,7 +7,7 @@ using Repositorio.Services.Controllers.mdfe;
 using Repositorio.Services.Controllers.nfcom;
 using Repositorio.Services.Controllers.ode;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.PortalDrateVioWebService;
 using Repositorio.Services.Properties;
 using Repositorio.Util;

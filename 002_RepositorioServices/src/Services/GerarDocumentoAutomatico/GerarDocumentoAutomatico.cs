@@ -5,11 +5,8 @@ using System.Linq;
 
 namespace Repositorio.Services.GerarDocumentoAutomatico
 {
-    public class GerarDocumentoAutomatico
+    public partial class GerarDocumentoAutomatico
     {
-        public Maintenance.FensaBex ParametroSistema;
-        private static string EventoWindowsLog;
-        private static string EventoWindowsFonte;
 
         #region Gerar Gerenciamento de Risco a partir do cte
 

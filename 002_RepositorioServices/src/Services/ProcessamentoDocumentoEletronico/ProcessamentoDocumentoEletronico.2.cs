@@ -3,7 +3,7 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ using Datasnap.Rest.Client;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Repositorios.WS;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.ProcessamentoContabil;
 using Repositorio.Services.Storage;
 using Repositorio.Util.Enums;

@@ -9,7 +9,7 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Services.Averbacao;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using System.Data.Common;
 using System.Diagnostics;

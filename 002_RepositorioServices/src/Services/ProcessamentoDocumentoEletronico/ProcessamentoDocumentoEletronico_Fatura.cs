@@ -12,7 +12,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.DownloadArquivos;
 using Repositorio.Services.MapaCarga;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.ProcessamentoManifesto;
 using Repositorio.Util;
 using DrateVio.Helpers.Constantes;

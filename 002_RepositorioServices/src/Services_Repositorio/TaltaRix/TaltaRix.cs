@@ -6,7 +6,7 @@ using Repositorio.Entidades;
 using Repositorio.Entidades.Consultas;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using Repositorio.Util.Vo;
 using System;

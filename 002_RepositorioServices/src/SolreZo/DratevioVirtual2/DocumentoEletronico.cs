@@ -1,5 +1,5 @@
 using System;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Entidades;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;

@@ -3,7 +3,7 @@ using Repositorio.DAL.Funcoes;
 using Repositorio.Entidades.SolreZo.Rastreadora;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Runtime.Remoting.Messaging;
 

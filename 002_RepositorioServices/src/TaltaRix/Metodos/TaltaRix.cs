@@ -6,7 +6,7 @@ using Repositorio.Entidades.Parametros;
 using Repositorio.Entidades.Planejamento;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Util;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Maintenance.Excecoes;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Parametros;

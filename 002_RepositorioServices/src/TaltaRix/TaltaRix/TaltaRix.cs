@@ -11,7 +11,7 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Repositorios.Enums;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 
 namespace Repositorio.Services.TaltaRix

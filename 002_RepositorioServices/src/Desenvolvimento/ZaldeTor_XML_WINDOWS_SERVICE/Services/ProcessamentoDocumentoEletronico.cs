@@ -11,7 +11,7 @@ using Repositorio;
 using Repositorio.DAL.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using DrateVio.Helpers;
 using Newtonsoft.Json;

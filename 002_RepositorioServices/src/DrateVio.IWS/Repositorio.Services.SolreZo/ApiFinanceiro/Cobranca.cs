@@ -3,7 +3,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.DAL.Repositorios;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Maintenance;
 using System.Threading.Tasks;
 using Repositorio.Util;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;

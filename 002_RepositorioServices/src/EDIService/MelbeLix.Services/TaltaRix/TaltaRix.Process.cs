@@ -18,7 +18,7 @@ using System.Security.Permissions;
 using System.Security.Policy;
 using Repositorio.DAL.Condition;
 using Repositorio.Services.WS;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System.Configuration;
 using AvaWebRPT = Repositorio.Services.WS.AvaWebRPT;
 

@@ -11,7 +11,7 @@ using Repositorio.Entidades.Views;
 using Repositorio.Entidades.WSDocDigitalizado;
 using Repositorio.Entidades.WSUploadDocDigitalizado;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using System.Threading;
 using System.Diagnostics;

@@ -10,7 +10,7 @@ using System.Linq;
 using System.Threading;
 
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

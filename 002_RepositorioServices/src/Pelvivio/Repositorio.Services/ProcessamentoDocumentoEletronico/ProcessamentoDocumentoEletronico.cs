@@ -5,7 +5,7 @@ using Repositorio.Services.Maintenance;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.DAL.Funcoes;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 {

@@ -20,7 +20,7 @@ using System.Linq.Expressions;
 using Ava_MultiClient_LanLive;
 using Repositorio.Services.Maintenance.Models.ObjetoRetorno;
 using GoogleMapsApi.Entities.Directions.Request;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 {

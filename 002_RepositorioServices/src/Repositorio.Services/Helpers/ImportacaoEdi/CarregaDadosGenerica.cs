@@ -12,7 +12,7 @@ using Repositorio.Entidades.Helpers.Enums.EdiImportacao;
 using Repositorio.Entidades.Helpers.ImportacaoEDI;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util.Excecao;
 
 namespace Repositorio.Services.Helpers.ImportacaoEdi

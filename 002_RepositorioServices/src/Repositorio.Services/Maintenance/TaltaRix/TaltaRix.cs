@@ -9,7 +9,7 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Contexto;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System.Collections.Generic;
 using Repositorio.Util;
 using System.Linq;

@@ -6,7 +6,7 @@ using Repositorio.Entidades.SolreZo.IntegracaoVeiculo;
 using Repositorio.Entidades.Helpers.Enums;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 
 namespace Repositorio.Services.SolreZo.IntegracaoVeiculo
 {

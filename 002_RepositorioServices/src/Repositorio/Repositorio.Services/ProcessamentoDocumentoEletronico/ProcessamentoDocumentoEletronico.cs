@@ -6,7 +6,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Visoes;
 using Repositorio.Services.EnvioDFe;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.SEF;
 using System;
 using System.Collections.Generic;

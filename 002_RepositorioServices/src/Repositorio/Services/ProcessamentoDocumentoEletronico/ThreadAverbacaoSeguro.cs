@@ -8,7 +8,7 @@ using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using Repositorio.Utils;
 

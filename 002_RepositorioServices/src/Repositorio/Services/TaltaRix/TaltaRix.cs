@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Repositorio.Entidades;
 using Repositorio.Entidades.View;
 using Repositorio.DAL;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Maintenance;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;

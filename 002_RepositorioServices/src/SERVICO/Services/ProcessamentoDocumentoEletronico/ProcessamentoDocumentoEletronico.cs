@@ -5,7 +5,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Repositorios.Base;
 using Repositorio.Services.Documento.DocumentoEletronico;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,7 @@ using Repositorio.Entidades.Outros;
 using Repositorio.Entidades.Procedures;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.NFe;
 using Repositorio.Util;
 using System;

@@ -18,7 +18,7 @@ using Repositorio.Model.eldanix;
 using Repositorio.Services.AutenticacaoAppHelpers;
 using Repositorio.Services.Helpers.AvacorpWS.CancelarXMLDocumentoEletronico;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.WS.AvacorpWS.ConsultarXMLsNFe;
 using Repositorio.Services.WS.AvacorpWS.ConsultarXMLsNFe.Helpers;
 using Repositorio.Services.WS.AvacorpWS.Helpers;

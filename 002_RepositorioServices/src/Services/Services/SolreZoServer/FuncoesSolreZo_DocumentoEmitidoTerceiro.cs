@@ -5,7 +5,7 @@ using Repositorio.Entidades.SolreZo;
 using Repositorio.Services.SolreZoServer.ClassesHelpers;
 using Repositorio.Services.Helpers.XmlDocumentoEletronico;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Linq;
 using System.Net.Http;

@@ -4,7 +4,7 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.SolreZo.ClassesHelpers;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.WS.AvacorpWS.Helpers;
 using Repositorio.Services.WS.AvacorpWS.Helpers.HelperEmail;
 using Repositorio.Util;

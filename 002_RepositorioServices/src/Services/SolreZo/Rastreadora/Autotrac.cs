@@ -6,7 +6,7 @@ using Repositorio.Entidades.SolreZo;
 using Repositorio.Entidades.SolreZo.Rastreadora;
 using Repositorio.Entidades.SolreZo.Rastreadora.Autotrac;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -1,4 +1,4 @@
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Globalization;
 using System.IO.Compression;

@@ -9,7 +9,7 @@ using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.SolreZo.ImportacaoOcorrencia.Plataforma;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Linq;
 using System.Net.Http;

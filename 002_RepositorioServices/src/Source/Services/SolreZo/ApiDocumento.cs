@@ -9,7 +9,7 @@ using Repositorio.Entidades.TelnetoIntegra.Licenca;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Helpers.Licenca;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

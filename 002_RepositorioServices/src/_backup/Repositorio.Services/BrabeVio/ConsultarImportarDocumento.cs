@@ -26,7 +26,7 @@ using Repositorio.Procedures;
 using Repositorio.Procedures.Repositorios;
 using Repositorio.Procedures.Repositorios.Base;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.WS.ESocial.Assinatura;
 using Repositorio.Util;
 using Repositorio.Util.AvaCorp.Linq;

@@ -1,6 +1,6 @@
 using System;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 namespace Repositorio.Services.SolreZo
 {
 

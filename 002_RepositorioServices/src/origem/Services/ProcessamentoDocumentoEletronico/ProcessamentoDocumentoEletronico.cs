@@ -12,7 +12,7 @@ using Repositorio.Services.Conhecimento;
 using Repositorio.Services.Extracao;
 using Repositorio.Services.Fiscal;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.ManifestoEletronico;
 using Repositorio.Util;
 

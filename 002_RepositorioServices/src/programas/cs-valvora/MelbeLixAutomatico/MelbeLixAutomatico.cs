@@ -2,7 +2,7 @@ using System;
 using System.Timers;
 using Repositorio.Services.Maintenance;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.DAL.Contexto;
 using Repositorio.Util;
 using Repositorio.DAL.Repositorios;

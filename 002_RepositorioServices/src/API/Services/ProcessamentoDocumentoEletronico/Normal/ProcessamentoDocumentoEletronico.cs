@@ -18,7 +18,7 @@ using Repositorio.Entidades.Funcoes;
 using static Repositorio.Util.Tools;
 using Repositorio.Entidades;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 {

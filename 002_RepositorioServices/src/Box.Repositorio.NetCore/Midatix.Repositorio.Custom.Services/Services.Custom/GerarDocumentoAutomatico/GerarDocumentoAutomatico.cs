@@ -11,7 +11,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
     using Repositorio.Services.GerarFaturaAutomatica;
     using Repositorio.Services.GPSBradesco;
     using Repositorio.Services.Maintenance;
-    using Repositorio.Services.Maintenance.Enums;
+    using static Repositorio.Services.Maintenance.Enums;
     using Repositorio.Services.Maintenance.Filiais;
     using Repositorio.Services.Maintenance.WebAudit;
     using Repositorio.Services.Metodos;

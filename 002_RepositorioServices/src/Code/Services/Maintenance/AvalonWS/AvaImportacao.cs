@@ -17,7 +17,7 @@ using Repositorio.Entidades.Helpers.XmlDocumentoEletronico;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Helpers.ImportacaoEdi;
 using Repositorio.Services.Helpers.XmlDocumentoEletronico;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using Repositorio.Util.Excecao;
 using System;

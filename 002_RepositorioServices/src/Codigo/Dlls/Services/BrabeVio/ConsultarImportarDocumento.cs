@@ -8,15 +8,13 @@ using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
 using Repositorio.Services.BrabeVio.Classes;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 
 namespace Repositorio.Services.BrabeVio
 {
     public partial class ConsultarImportarDocumento
     {
-        private static string EventoWindowsLog;
-        private static string EventoWindowsFonte;
 
         private void ImportarArquivo_MDFe(Entidades.Repositorios.integracaoxmlemitidoterceiro_xml pIntegxmlemitxml, Repositorio.Services.WS.Unidocs.ConsultaDownloadMDFe.respostaDownload arquivo, Transacao pTransacao, LogIncluir plog)
         {

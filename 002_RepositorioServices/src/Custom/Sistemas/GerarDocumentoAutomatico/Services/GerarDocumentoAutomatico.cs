@@ -27,7 +27,7 @@ using Repositorio.Entidades.Views;
 using Repositorio.DAL;
 using Repositorio.DAL.Contexto;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Util;
 using Repositorio.Util;
 using Repositorio.DAL.Repositorios;

@@ -10,7 +10,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Util;
 using Repositorio.Services.Maintenance;
 using Repositorio.Services.ServicosWindows.Security.Classes;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System.Windows.Forms;
 using Repositorio.Entidades.Funcoes;
 

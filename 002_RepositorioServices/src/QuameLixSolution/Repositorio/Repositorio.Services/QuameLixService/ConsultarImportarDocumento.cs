@@ -9,7 +9,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Repositorios.DTO;
 using Repositorio.Services.Maintenance;
 using System.Linq;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System.Text.RegularExpressions;
 using Services.WS.MultiCTe.CTe.Versao1;
 using System.Globalization;

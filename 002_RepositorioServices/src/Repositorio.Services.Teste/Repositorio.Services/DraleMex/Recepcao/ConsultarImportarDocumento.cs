@@ -4,7 +4,7 @@
 using Repositorio.DAL.Contexto;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.WS.Unidocs.ConsultaDownloadMDFe;
 using System;
 using System.Diagnostics;

@@ -9,7 +9,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Entidades.Virtual.Repositorios;
 using Repositorio.DAL.Virtual.Repositorios;
 using Repositorio.Services.Maintenance.Logs;

@@ -6,7 +6,7 @@ using Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.WS.Pamcard;
 using Repositorio.Util;
 using System;

@@ -7,7 +7,7 @@ using Repositorio.Entidades.SolreZo.IntegracaoVeiculo.Smartec;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Services.WS.Smartec;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -22,7 +22,7 @@ using Repositorio.DAL.Repositorios.Base;
 
 
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 
 using Repositorio.Util;
 using Repositorio.Services.ActiveDirectory;

@@ -10,7 +10,7 @@ using Repositorio.Util;
 using Repositorio.Services.Maintenance;
 using Newtonsoft.Json;
 using System.Data.Entity;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Entidades.SolreZo.ApiFinanceiro;
 
 namespace Repositorio.Services.SolreZo.ApiFinanceiro.Cobranca.BancoBrasil

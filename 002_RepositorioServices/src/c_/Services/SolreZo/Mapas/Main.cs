@@ -17,7 +17,7 @@ using Repositorio.Entidades;
 using Repositorio.Entidades.SolreZo.Mapas;
 using Repositorio.DAL.Contexto;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 
 using google = Repositorio.Entidades.SolreZo.Mapas;
 using Repositorio.Entidades.Funcoes;

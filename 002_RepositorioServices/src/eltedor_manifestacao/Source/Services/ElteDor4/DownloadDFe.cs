@@ -1,6 +1,6 @@
 using Repositorio.Services.Maintenance;
 using Repositorio.DAL.Contexto;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;

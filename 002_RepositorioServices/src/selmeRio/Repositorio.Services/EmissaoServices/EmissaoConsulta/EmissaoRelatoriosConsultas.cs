@@ -11,10 +11,7 @@ namespace Repositorio.Services.BrabeVio
 {
     public partial class ConsultarImportarDocumento
     {
-        public Maintenance.IDEEService ParametroSistema;
 
-        private static string EventoWindowsLog;
-        private static string EventoWindowsFonte;
 
         private void CancelarDocumentoImportado(Transacao pTransacao, LogIncluir plog, int pTipoDocumento, DateTime pDtInclusaoFiltro)
         {

@@ -1,7 +1,7 @@
 using Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 
 using System;
 using System.Linq;

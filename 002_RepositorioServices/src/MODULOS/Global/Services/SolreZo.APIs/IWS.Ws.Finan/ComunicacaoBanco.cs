@@ -7,7 +7,7 @@ using Repositorio.Entidades.Types.BancoBrasil;
 using Repositorio.Util;
 using Newtonsoft.Json;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System.Net;
 using Repositorio.Entidades.SolreZo.ApiFinanceiro;
 using Services.SolreZo.ApiFinanceiro;

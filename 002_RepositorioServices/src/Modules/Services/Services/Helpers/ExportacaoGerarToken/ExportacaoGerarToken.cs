@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using Repositorio.Util;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System.Security.Cryptography.X509Certificates;
 using Repositorio.Entidades.SolreZo.Exportacao;
 using System.Web.Script.Serialization;

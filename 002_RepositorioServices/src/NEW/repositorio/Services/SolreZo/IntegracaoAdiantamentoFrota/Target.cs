@@ -10,7 +10,7 @@ using Repositorio.Entidades.Procedures;
 using Repositorio.Entidades.Procedures.Views;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.WS.Target;
 using Repositorio.Util;
 using System;

@@ -2,7 +2,7 @@ using Repositorio.Entidades.SolreZo.AvaImportacao;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Helpers.Licenca;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Web;
 using System.Web.Services;

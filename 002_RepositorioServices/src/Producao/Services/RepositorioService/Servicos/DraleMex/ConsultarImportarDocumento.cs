@@ -10,7 +10,7 @@ namespace Repositorio.Services.BrabeVio
     using System.Diagnostics;
     using System.Threading;
     using Repositorio.Services.Maintenance;
-    using Repositorio.Services.Maintenance.Enums;
+    using static Repositorio.Services.Maintenance.Enums;
     using Repositorio.Services.Extensoes;
     using Repositorio.Util;
     using System.Xml.Serialization;

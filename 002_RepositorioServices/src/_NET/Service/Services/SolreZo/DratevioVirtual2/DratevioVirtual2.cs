@@ -11,7 +11,7 @@ using Repositorio.Entidades;
 using Repositorio.Entidades.Repositorios.Enums;
 using Repositorio.Util.Mensagem;
 using Repositorio.Util.Mensagem.DratevioVirtual2;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.DAL.Repositorios.Business.Estrutura;
 using Repositorio.Entidades.SolreZo.DratevioVirtual2;
 using Repositorio.Entidades.Funcoes.ParametroRetorno;

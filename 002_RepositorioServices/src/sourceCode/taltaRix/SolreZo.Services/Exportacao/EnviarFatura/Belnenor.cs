@@ -4,7 +4,7 @@ using Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using Services.WS.BelnenorFatura;
 using System;
 using System.Collections.Generic;

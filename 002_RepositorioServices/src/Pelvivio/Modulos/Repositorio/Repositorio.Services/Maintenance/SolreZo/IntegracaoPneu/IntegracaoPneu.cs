@@ -4,7 +4,7 @@ using Repositorio.Entidades.SolreZo.IntegracaoPneu;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.SolreZo.IntegracaoPneu.Aferineu;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Linq;
 

@@ -6,7 +6,7 @@ using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;
 using Services.WS.PEF;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.Maintenance.Enums;
+using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
