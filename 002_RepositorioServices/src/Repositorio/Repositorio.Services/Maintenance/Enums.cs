@@ -27,7 +27,14 @@ namespace Repositorio.Services.Maintenance
             Debug = 1,
             Error = 2,
             Warning = 3,
-            SQL = 4
+            SQL = 4,
+
+            // Outros nomes usados pelas rotinas para os mesmos tipos
+            Erro = Error, erro = Error, ERRO = Error, error = Error, ERROR = Error, ErroTratado = Error, Critico = Error, ExceptionController = Error,
+            Alerta = Warning, Aviso = Warning, aviso = Warning, AVISO = Warning, ATENCAO = Warning,
+            Info = Debug, Information = Debug, information = Debug, Informacao = Debug, informacao = Debug, debug = Debug,
+            Trace = Debug, Starter = Debug, Log = Debug, NaoCategorizado = Debug, DocumentoAutomatico = Debug,
+            Sql = SQL
         }
 
         public enum enuCodigoServico
@@ -40,6 +47,7 @@ namespace Repositorio.Services.Maintenance
             ElteDor4Service = 6,
             EDIWS = 7,
             Ava_XMLDISTRIBUICAOService = 8,
+            Pelvivio_XMLDISTRIBUICAOService = Ava_XMLDISTRIBUICAOService,
             ServicoProcessarNotaFiscalServico = 9,
             FensaBex = 10,
             AvaMobile = 11,
@@ -49,10 +57,12 @@ namespace Repositorio.Services.Maintenance
             AvaProcessarNumeracao = 15,
             AvaOmnilink_IAS = 16,
             AvaImportaNotaFiscalSImples = 17,
+            AvaImportaNotaFiscalSimples = AvaImportaNotaFiscalSImples,
             AvaImportEdi = 18,
             DravoDor = 19,
             AvaProc = 20,
             AvaWebRPT = 21,
+            WebRPT = AvaWebRPT,
             AvaImpressao = 22,
             AvaTracert = 23,
             MelbeLixAutomatico = 24,

@@ -159,6 +159,35 @@ namespace Repositorio.Services.Maintenance
         }
 
         /// <summary>
+        /// Grava o log do serviço com as informações complementares informadas pelo nome
+        /// (controle de execução das threads, agendamento de exclusão), acrescentadas à mensagem.
+        /// </summary>
+        /// <param name="pTipoLog">Tipo de Log</param>
+        /// <param name="pRotina">Nome da rotina que esta sendo executada</param>
+        /// <param name="pMensagem">Mensagem que deverá ser armazenada no log</param>
+        /// <param name="pException">Exception do erro ocorrido</param>
+        public void GravarLog(Services.Maintenance.Enums.enuTipoLog pTipoLog, string pRotina, string pMensagem = null
+            , string pContexto = null
+            , string vlcontroleexecucao = null
+            , string vstatuscontroleexecucao = null
+            , long? plseqagendamentodelecaoregistro = null
+            , Exception pException = null)
+        {
+            string cComplemento = String.Join(" | ", new string[] {
+                    vlcontroleexecucao == null ? null : "vlcontroleexecucao: " + vlcontroleexecucao,
+                    vstatuscontroleexecucao == null ? null : "vstatuscontroleexecucao: " + vstatuscontroleexecucao,
+                    plseqagendamentodelecaoregistro == null ? null : "seqagendamentodelecaoregistro: " + plseqagendamentodelecaoregistro }
+                .Where(x => x != null));
+
+            if (cComplemento != "")
+                pMensagem = String.IsNullOrEmpty(pMensagem) ? cComplemento : pMensagem + " | " + cComplemento;
+
+            GravarLog(pTipoLog, pRotina, pMensagem, pContexto, null, null, null, null, null
+                , null, null, null, null, null, null, null
+                , pException, null, null, null);
+        }
+
+        /// <summary>
         /// Grava o log do serviço de acordo com o tipo de log
         /// </summary>
         /// <param name="pTipoLog">Tipo de Log</param>

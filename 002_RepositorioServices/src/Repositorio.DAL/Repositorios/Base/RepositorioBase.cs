@@ -1,0 +1,320 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using Repositorio.DAL.Contexto;
+
+namespace Repositorio.DAL.Repositorios.Base
+{
+    /// <summary>
+    /// Repositório genérico de uma tabela (entidade T). As alterações (Adicionar, Atualizar, Excluir e as
+    /// propriedades alteradas das entidades lidas) ficam pendentes até SaveAll, como no Entity Framework.
+    /// </summary>
+    public abstract class RepositorioBase<T> : IDisposable where T : class, new()
+    {
+        protected readonly BancoContexto Contexto;
+        private readonly bool bContextoProprio;
+        private readonly List<Action> lstPendentes = new List<Action>();
+        private readonly Dictionary<T, object[]> lstLidos = new Dictionary<T, object[]>();
+
+        private static readonly string cTabela;
+        private static readonly PropertyInfo[] lstColunas;
+        private static readonly PropertyInfo[] lstChaves;
+
+        static RepositorioBase()
+        {
+            var tabela = typeof(T).GetCustomAttribute<TableAttribute>();
+            cTabela = "\"" + (tabela?.Schema ?? "public") + "\".\"" + (tabela?.Name ?? typeof(T).Name) + "\"";
+            lstColunas = typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(x => x.CanWrite && x.GetCustomAttribute<NotMappedAttribute>() == null)
+                .ToArray();
+            lstChaves = lstColunas.Where(x => x.GetCustomAttribute<KeyAttribute>() != null)
+                .OrderBy(x => x.GetCustomAttribute<ColumnAttribute>()?.Order ?? 0)
+                .ToArray();
+        }
+
+        protected RepositorioBase()
+            : this((DbContext)null)
+        {
+        }
+
+        protected RepositorioBase(DbContext pContexto)
+        {
+            bContextoProprio = pContexto == null;
+            Contexto = (BancoContexto)(pContexto ?? new BancoContexto());
+        }
+
+        /// <param name="pProcedureLog">Procedimento que recebe cada comando SQL executado.</param>
+        protected RepositorioBase(Action<string> pProcedureLog)
+            : this((DbContext)null)
+        {
+            Contexto.Database.Log = pProcedureLog;
+        }
+
+        /// <summary>
+        /// Registros da tabela que atendem ao filtro.
+        /// </summary>
+        public IQueryable<T> Get(Expression<Func<T, bool>> pFiltro)
+        {
+            var parametros = new List<object>();
+            var condicao = MontarCondicao(pFiltro.Body, pFiltro.Parameters[0], parametros);
+            return Ler("SELECT * FROM " + cTabela + (condicao == null ? "" : " WHERE " + condicao), parametros.ToArray())
+                .Where(pFiltro.Compile()).ToList().AsQueryable();
+        }
+
+        /// <summary>
+        /// Todos os registros da tabela.
+        /// </summary>
+        public IQueryable<T> GetAll()
+        {
+            return Ler("SELECT * FROM " + cTabela).AsQueryable();
+        }
+
+        /// <summary>
+        /// Registro pela chave primária (valores na ordem das colunas da chave).
+        /// </summary>
+        public T Find(params object[] pChave)
+        {
+            var condicao = string.Join(" AND ", lstChaves.Select((x, i) => "\"" + x.Name + "\" = @p" + i));
+            return Ler("SELECT * FROM " + cTabela + " WHERE " + condicao, pChave).FirstOrDefault();
+        }
+
+        public void Adicionar(T pEntidade)
+        {
+            lstPendentes.Add(() =>
+            {
+                Contexto.Executar("INSERT INTO " + cTabela + "(" + string.Join(",", lstColunas.Select(x => "\"" + x.Name + "\"")) + ") VALUES ("
+                    + string.Join(",", lstColunas.Select((x, i) => "@p" + i)) + ")", lstColunas.Select(x => Valor(x, pEntidade)).ToArray());
+                Ler(pEntidade);
+            });
+        }
+
+        public void Atualizar(T pEntidade)
+        {
+            Atualizar(pEntidade, lstColunas.Except(lstChaves).Select(x => x.Name).ToArray());
+        }
+
+        /// <summary>
+        /// Atualiza somente as colunas informadas.
+        /// </summary>
+        public void Atualizar(T pEntidade, string[] pCampos)
+        {
+            lstPendentes.Add(() => AtualizarColunas(pEntidade, lstColunas.Where(x => pCampos.Contains(x.Name, StringComparer.OrdinalIgnoreCase)).ToList()));
+        }
+
+        public void Excluir(T pEntidade)
+        {
+            lstPendentes.Add(() =>
+            {
+                Contexto.Executar("DELETE FROM " + cTabela + " WHERE " + string.Join(" AND ", lstChaves.Select((x, i) => "\"" + x.Name + "\" = @p" + i)),
+                    lstChaves.Select(x => Valor(x, pEntidade)).ToArray());
+                lstLidos.Remove(pEntidade);
+            });
+        }
+
+        /// <summary>
+        /// Exclui os registros que atendem ao filtro.
+        /// </summary>
+        public void Excluir(Expression<Func<T, bool>> pFiltro)
+        {
+            foreach (var entidade in Get(pFiltro).ToList())
+            {
+                Excluir(entidade);
+            }
+        }
+
+        /// <summary>
+        /// Grava as alterações pendentes numa transação (a da Transacao, quando aberta).
+        /// </summary>
+        public int SaveAll()
+        {
+            var pendentes = lstPendentes.ToList();
+            lstPendentes.Clear();
+            bool transacaoPropria = Contexto.TransacaoAtual == null;
+            if (transacaoPropria)
+            {
+                Contexto.TransacaoAtual = Contexto.Conexao.BeginTransaction();
+            }
+            try
+            {
+                pendentes.ForEach(x => x());
+
+                // Propriedades alteradas nas entidades lidas, sem chamada de Atualizar
+                foreach (var lido in lstLidos.ToList())
+                {
+                    var alteradas = lstColunas.Where((x, i) => !Equals(x.GetValue(lido.Key), lido.Value[i])).ToList();
+                    if (alteradas.Count > 0)
+                    {
+                        AtualizarColunas(lido.Key, alteradas);
+                    }
+                }
+
+                if (transacaoPropria)
+                {
+                    Contexto.TransacaoAtual.Commit();
+                }
+            }
+            catch
+            {
+                if (transacaoPropria)
+                {
+                    Contexto.TransacaoAtual.Rollback();
+                }
+                throw;
+            }
+            finally
+            {
+                if (transacaoPropria)
+                {
+                    Contexto.TransacaoAtual = null;
+                }
+            }
+            return pendentes.Count;
+        }
+
+        /// <summary>
+        /// Próximo valor de uma sequence do banco.
+        /// </summary>
+        public long NextVal(string pSequence, string pSchema)
+        {
+            return Contexto.Consultar<long>("SELECT nextval(@p0)", pSchema + "." + pSequence).First();
+        }
+
+        /// <summary>
+        /// Próximo código de uma tabela pela função fnc_sequence (tabela e até seis valores de agrupamento).
+        /// </summary>
+        public long Sequence(string pTabela, string pSchema = "public", object p1 = null, object p2 = null, object p3 = null, object p4 = null, object p5 = null, object p6 = null)
+        {
+            return Contexto.Consultar<long>("SELECT fnc_sequence(@p0, @p1::text, @p2::text, @p3::text, @p4::text, @p5::text, @p6::text)",
+                pSchema + "." + pTabela, p1?.ToString(), p2?.ToString(), p3?.ToString(), p4?.ToString(), p5?.ToString(), p6?.ToString()).First();
+        }
+
+        /// <summary>
+        /// Próximo código desta tabela dentro do agrupamento informado (por exemplo grupo, empresa e documento).
+        /// </summary>
+        public long GeraSequencia(params object[] pAgrupamento)
+        {
+            var agrupamento = pAgrupamento.Concat(new object[6]).ToArray();
+            var tabela = typeof(T).GetCustomAttribute<TableAttribute>();
+            return Sequence(tabela?.Name ?? typeof(T).Name, tabela?.Schema ?? "public", agrupamento[0], agrupamento[1], agrupamento[2], agrupamento[3], agrupamento[4], agrupamento[5]);
+        }
+
+        public void Dispose()
+        {
+            if (bContextoProprio)
+            {
+                Contexto.Dispose();
+            }
+        }
+
+        private List<T> Ler(string pSql, params object[] pParametros)
+        {
+            var lista = Contexto.Consultar<T>(pSql, pParametros);
+            lista.ForEach(Ler);
+            return lista;
+        }
+
+        /// <summary>
+        /// Guarda os valores lidos da entidade para encontrar as alterações no SaveAll.
+        /// </summary>
+        private void Ler(T pEntidade)
+        {
+            lstLidos[pEntidade] = lstColunas.Select(x => x.GetValue(pEntidade)).ToArray();
+        }
+
+        private void AtualizarColunas(T pEntidade, List<PropertyInfo> pColunas)
+        {
+            if (pColunas.Count == 0)
+            {
+                return;
+            }
+            var valores = pColunas.Concat(lstChaves).Select(x => Valor(x, pEntidade)).ToArray();
+            Contexto.Executar("UPDATE " + cTabela + " SET " + string.Join(",", pColunas.Select((x, i) => "\"" + x.Name + "\" = @p" + i))
+                + " WHERE " + string.Join(" AND ", lstChaves.Select((x, i) => "\"" + x.Name + "\" = @p" + (pColunas.Count + i))), valores);
+            Ler(pEntidade);
+        }
+
+        private static object Valor(PropertyInfo pColuna, T pEntidade)
+        {
+            var valor = pColuna.GetValue(pEntidade);
+            return valor is Enum ? Convert.ToInt32(valor) : valor;
+        }
+
+        /// <summary>
+        /// Traduz para SQL as comparações de igualdade (coluna == valor) ligadas por &amp;&amp;; o restante do
+        /// filtro é aplicado depois, sobre os registros lidos. Retorna null quando nada pôde ser traduzido.
+        /// </summary>
+        private static string MontarCondicao(Expression pExpressao, ParameterExpression pEntidade, List<object> pParametros)
+        {
+            if (pExpressao.NodeType == ExpressionType.AndAlso)
+            {
+                var binaria = (BinaryExpression)pExpressao;
+                var esquerda = MontarCondicao(binaria.Left, pEntidade, pParametros);
+                var direita = MontarCondicao(binaria.Right, pEntidade, pParametros);
+                return esquerda == null ? direita : direita == null ? esquerda : esquerda + " AND " + direita;
+            }
+            if (pExpressao.NodeType == ExpressionType.Equal)
+            {
+                var binaria = (BinaryExpression)pExpressao;
+                var coluna = Coluna(binaria.Left, pEntidade);
+                var valor = binaria.Right;
+                if (coluna == null)
+                {
+                    coluna = Coluna(binaria.Right, pEntidade);
+                    valor = binaria.Left;
+                }
+                if (coluna != null && !new ProcuraParametro(pEntidade).Contem(valor))
+                {
+                    var constante = Expression.Lambda(valor).Compile().DynamicInvoke();
+                    if (constante == null)
+                    {
+                        return "\"" + coluna + "\" IS NULL";
+                    }
+                    pParametros.Add(constante is Enum ? Convert.ToInt32(constante) : constante);
+                    return "\"" + coluna + "\" = @p" + (pParametros.Count - 1);
+                }
+            }
+            return null;
+        }
+
+        private static string Coluna(Expression pExpressao, ParameterExpression pEntidade)
+        {
+            while (pExpressao.NodeType == ExpressionType.Convert)
+            {
+                pExpressao = ((UnaryExpression)pExpressao).Operand;
+            }
+            var membro = pExpressao as MemberExpression;
+            return membro != null && membro.Expression == pEntidade && lstColunas.Any(x => x.Name == membro.Member.Name) ? membro.Member.Name : null;
+        }
+
+        /// <summary>
+        /// Verifica se uma expressão depende da entidade do filtro (e não pode ser calculada antes da consulta).
+        /// </summary>
+        private class ProcuraParametro : ExpressionVisitor
+        {
+            private readonly ParameterExpression pEntidade;
+            private bool bEncontrou;
+
+            public ProcuraParametro(ParameterExpression pEntidade)
+            {
+                this.pEntidade = pEntidade;
+            }
+
+            public bool Contem(Expression pExpressao)
+            {
+                Visit(pExpressao);
+                return bEncontrou;
+            }
+
+            protected override Expression VisitParameter(ParameterExpression node)
+            {
+                bEncontrou |= node == pEntidade;
+                return node;
+            }
+        }
+    }
+}
