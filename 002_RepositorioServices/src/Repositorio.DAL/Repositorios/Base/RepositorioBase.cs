@@ -177,6 +177,18 @@ namespace Repositorio.DAL.Repositorios.Base
         }
 
         /// <summary>
+        /// Nomes das colunas que a consulta SQL retorna.
+        /// </summary>
+        public List<string> DynamicListColumnFromSql(string pSql)
+        {
+            using (var comando = Contexto.CriarComando(pSql))
+            using (var leitor = comando.ExecuteReader(System.Data.CommandBehavior.SchemaOnly))
+            {
+                return Enumerable.Range(0, leitor.FieldCount).Select(leitor.GetName).ToList();
+            }
+        }
+
+        /// <summary>
         /// Próximo valor de uma sequence do banco.
         /// </summary>
         public long NextVal(string pSequence, string pSchema)
