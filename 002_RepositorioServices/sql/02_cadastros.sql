@@ -6,3 +6,4 @@ CREATE TABLE empresa (
     nome   varchar(200) NOT NULL,
     PRIMARY KEY (grupo, codigo)
 );
+

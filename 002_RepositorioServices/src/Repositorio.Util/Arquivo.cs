@@ -16,5 +16,48 @@ namespace Repositorio.Util
             Directory.CreateDirectory(pCaminho);
             File.AppendAllText(Path.Combine(pCaminho, pNomeArquivo), pTexto + Environment.NewLine);
         }
+
+        /// <summary>
+        /// Grava o conteúdo no arquivo, substituindo o que houver.
+        /// </summary>
+        public static void gravarArquivo(string pArquivo, byte[] pConteudo)
+        {
+            File.WriteAllBytes(pArquivo, pConteudo);
+        }
+
+        /// <summary>
+        /// Cria a pasta (e as pastas acima dela) quando não existir.
+        /// </summary>
+        public static void CreateFolder(string pCaminho)
+        {
+            Directory.CreateDirectory(pCaminho);
+        }
+
+        /// <summary>
+        /// Exclui o arquivo quando existir; retorna false se não foi possível excluir.
+        /// </summary>
+        public static bool TryDeleteFile(string pArquivo)
+        {
+            try
+            {
+                File.Delete(pArquivo);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Exclui a pasta com todo o seu conteúdo, quando existir.
+        /// </summary>
+        public static void ExcluirDiretorio(string pCaminho)
+        {
+            if (Directory.Exists(pCaminho))
+            {
+                Directory.Delete(pCaminho, true);
+            }
+        }
     }
 }

@@ -1,5 +1,4 @@
 using Repositorio.Entidades.SolreZo.RPT;
-using Services.Datasets;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 

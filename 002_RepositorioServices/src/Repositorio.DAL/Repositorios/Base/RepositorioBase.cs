@@ -83,7 +83,7 @@ namespace Repositorio.DAL.Repositorios.Base
             return Ler("SELECT * FROM " + cTabela + " WHERE " + condicao, pChave).FirstOrDefault();
         }
 
-        public void Adicionar(T pEntidade)
+        public T Adicionar(T pEntidade)
         {
             lstPendentes.Add(() =>
             {
@@ -91,6 +91,7 @@ namespace Repositorio.DAL.Repositorios.Base
                     + string.Join(",", lstColunas.Select((x, i) => "@p" + i)) + ")", lstColunas.Select(x => Valor(x, pEntidade)).ToArray());
                 Ler(pEntidade);
             });
+            return pEntidade;
         }
 
         public void Atualizar(T pEntidade)
@@ -186,6 +187,34 @@ namespace Repositorio.DAL.Repositorios.Base
             {
                 return Enumerable.Range(0, leitor.FieldCount).Select(leitor.GetName).ToList();
             }
+        }
+
+        /// <summary>
+        /// Executa uma consulta SQL com parâmetros nomeados (@nome) e devolve cada linha como coluna/valor.
+        /// </summary>
+        public IEnumerable<IDictionary<string, object>> dynamicListFromSql(string pSql, Dictionary<string, object> pParametros)
+        {
+            var lista = new List<IDictionary<string, object>>();
+            using (var comando = Contexto.CriarComando(pSql))
+            {
+                foreach (var parametro in pParametros)
+                {
+                    comando.Parameters.AddWithValue(parametro.Key, parametro.Value ?? DBNull.Value);
+                }
+                using (var leitor = comando.ExecuteReader())
+                {
+                    while (leitor.Read())
+                    {
+                        IDictionary<string, object> linha = new System.Dynamic.ExpandoObject();
+                        for (int i = 0; i < leitor.FieldCount; i++)
+                        {
+                            linha[leitor.GetName(i)] = leitor.IsDBNull(i) ? null : leitor.GetValue(i);
+                        }
+                        lista.Add(linha);
+                    }
+                }
+            }
+            return lista;
         }
 
         /// <summary>

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+namespace Repositorio.Util
+{
+    /// <summary>
+    /// Extensões de texto.
+    /// </summary>
+    public static class TextoExtensao
+    {
+        /// <summary>
+        /// Trechos entre pInicio e pFim, na ordem em que aparecem (por exemplo os nomes em "{? PARAM nome}").
+        /// </summary>
+        public static IEnumerable<string> GetSubStrings(this string pTexto, string pInicio, string pFim)
+        {
+            int posicao = 0;
+            while ((posicao = pTexto.IndexOf(pInicio, posicao)) >= 0)
+            {
+                posicao += pInicio.Length;
+                int fim = pTexto.IndexOf(pFim, posicao);
+                if (fim < 0)
+                {
+                    yield break;
+                }
+                yield return pTexto.Substring(posicao, fim - posicao);
+                posicao = fim + pFim.Length;
+            }
+        }
+    }
+}
