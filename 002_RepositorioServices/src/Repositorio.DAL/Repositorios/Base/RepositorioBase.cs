@@ -102,7 +102,7 @@ namespace Repositorio.DAL.Repositorios.Base
         /// <summary>
         /// Atualiza somente as colunas informadas.
         /// </summary>
-        public void Atualizar(T pEntidade, string[] pCampos)
+        public void Atualizar(T pEntidade, params string[] pCampos)
         {
             lstPendentes.Add(() => AtualizarColunas(pEntidade, lstColunas.Where(x => pCampos.Contains(x.Name, StringComparer.OrdinalIgnoreCase)).ToList()));
         }

@@ -1,0 +1,94 @@
+// Substitutos dos servidores de fora: um HttpListener que entrega cada caminho à classe do serviço.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace Substitutos
+{
+    /// <summary>
+    /// Um serviço substituto: responde a uma requisição HTTP.
+    /// </summary>
+    public interface IServico
+    {
+        void Responder(HttpListenerContext pContexto);
+    }
+
+    public static class Program
+    {
+        /// <summary>
+        /// Serviços pelo caminho em que respondem.
+        /// </summary>
+        public static readonly Dictionary<string, IServico> Servicos = new Dictionary<string, IServico>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "/DrateVio/EDIWS/SimConsulta.asmx", new EDIWS.SimConsulta() }
+        };
+
+        /// <param name="args">Endereço em que escutar (padrão http://127.0.0.1:8091/).</param>
+        public static void Main(string[] args)
+        {
+            var servidor = Iniciar(args.Length > 0 ? args[0] : "http://127.0.0.1:8091/");
+            Console.WriteLine("Substitutos em " + string.Join(", ", servidor.Prefixes));
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// Começa a atender em pEndereco, numa thread de fundo.
+        /// </summary>
+        public static HttpListener Iniciar(string pEndereco)
+        {
+            var servidor = new HttpListener();
+            servidor.Prefixes.Add(pEndereco);
+            servidor.Start();
+            new Thread(() =>
+            {
+                while (servidor.IsListening)
+                {
+                    HttpListenerContext contexto;
+                    try
+                    {
+                        contexto = servidor.GetContext();
+                    }
+                    catch (HttpListenerException)
+                    {
+                        return;
+                    }
+                    ThreadPool.QueueUserWorkItem(x => Atender(contexto));
+                }
+            }) { IsBackground = true }.Start();
+            return servidor;
+        }
+
+        private static void Atender(HttpListenerContext pContexto)
+        {
+            try
+            {
+                IServico servico;
+                if (Servicos.TryGetValue(pContexto.Request.Url.AbsolutePath, out servico))
+                {
+                    servico.Responder(pContexto);
+                }
+                else
+                {
+                    Escrever(pContexto, 404, "text/plain", "Serviço não encontrado: " + pContexto.Request.Url.AbsolutePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                Escrever(pContexto, 500, "text/plain", ex.ToString());
+            }
+        }
+
+        public static void Escrever(HttpListenerContext pContexto, int pStatus, string pTipo, string pConteudo)
+        {
+            var bytes = Encoding.UTF8.GetBytes(pConteudo);
+            pContexto.Response.StatusCode = pStatus;
+            pContexto.Response.ContentType = pTipo + "; charset=utf-8";
+            pContexto.Response.ContentLength64 = bytes.Length;
+            pContexto.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            pContexto.Response.Close();
+        }
+    }
+}

@@ -1,0 +1,48 @@
+// Substitutos dos servidores de fora: leitura de uma chamada SOAP 1.1 (document/literal) e escrita da resposta.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Xml.Linq;
+
+namespace Substitutos
+{
+    /// <summary>
+    /// Uma chamada SOAP: a operação e seus parâmetros, pelo nome.
+    /// </summary>
+    public class Soap
+    {
+        private static readonly XNamespace Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
+
+        public string Operacao { get; private set; }
+        public XNamespace Namespace { get; private set; }
+        public Dictionary<string, string> Parametros { get; private set; }
+
+        public static Soap Ler(HttpListenerRequest pRequisicao)
+        {
+            using (var leitor = new StreamReader(pRequisicao.InputStream))
+            {
+                var operacao = XDocument.Parse(leitor.ReadToEnd()).Root.Element(Envelope + "Body").Elements().First();
+                return new Soap
+                {
+                    Operacao = operacao.Name.LocalName,
+                    Namespace = operacao.Name.Namespace,
+                    Parametros = operacao.Elements().ToDictionary(x => x.Name.LocalName, x => x.Value)
+                };
+            }
+        }
+
+        /// <summary>
+        /// Responde &lt;OperacaoResponse&gt;&lt;OperacaoResult&gt; com os campos do retorno.
+        /// </summary>
+        public void Responder(HttpListenerContext pContexto, params Tuple<string, object>[] pCampos)
+        {
+            var resultado = new XElement(Namespace + (Operacao + "Result"),
+                pCampos.Select(x => new XElement(Namespace + x.Item1, x.Item2 is bool ? ((bool)x.Item2 ? "true" : "false") : x.Item2)));
+            var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
+                new XElement(Envelope + "Body", new XElement(Namespace + (Operacao + "Response"), resultado))));
+            Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// SimConsulta.svc: consultas ao EDIWS (o substituto de stubs/Substitutos, neste processo).
+    /// </summary>
+    public class SimConsultaTestes
+    {
+        private static readonly System.Net.HttpListener Substitutos = global::Substitutos.Program.Iniciar("http://127.0.0.1:8092/");
+
+        private static void ApontarEDIWS(string pUrl)
+        {
+            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pUrl}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
+        }
+
+        [Fact]
+        public void ConsultaSimNFeCompletaPassaAChaveAoEDIWS()
+        {
+            ApontarEDIWS("http://127.0.0.1:8092/");
+
+            var retorno = new SolreZo.SimConsulta().ConsultaSimNFeCompleta("1", "2", "3", "35261112345678000195550010000012341000012346", "true");
+
+            Assert.False(retorno.erro, retorno.mensagem);
+            Assert.Contains("número 1234, emitente CNPJ 12345678000195", retorno.mensagem);
+            Assert.Contains("(grupo 1, empresa 2, filial 3), download forçado", retorno.mensagem);
+        }
+
+        [Fact]
+        public void EDIWSForaDoArRetornaErroComAUrl()
+        {
+            ApontarEDIWS("http://127.0.0.1:1");
+
+            var retorno = new SolreZo.SimConsulta().ConsultaANTT("1", "1", "11222333000181");
+
+            Assert.True(retorno.erro);
+            Assert.Contains("UrlWebService: http://127.0.0.1:1/DrateVio/EDIWS/SimConsulta.asmx", retorno.mensagem);
+        }
+    }
+}
