@@ -4,11 +4,11 @@ using System.Data.Common;
 namespace DrateVio.Helpers
 {
     /// <summary>
-    /// Dados de uma string de conexão (servidor, porta, banco, usuário e senha), em qualquer das formas de chave usuais.
+    /// Dados de uma string de conexão (servidor, porta, banco, usuário e senha), em qualquer das formas de chave usuais
+    /// dos provedores (Npgsql, SqlClient, ODBC).
     /// </summary>
     public class hConnectionString
     {
-        public string Provider { get; private set; }
         public string Servidor { get; private set; }
         public int? Porta { get; private set; }
         public string NomeBanco { get; private set; }
@@ -18,7 +18,6 @@ namespace DrateVio.Helpers
         public hConnectionString(string pProvider, string pConnectionString)
         {
             var builder = new DbConnectionStringBuilder { ConnectionString = pConnectionString };
-            Provider = pProvider;
             Servidor = Valor(builder, "Host", "Server", "Data Source");
             string porta = Valor(builder, "Port");
             Porta = string.IsNullOrEmpty(porta) ? (int?)null : Convert.ToInt32(porta);
