@@ -117,8 +117,13 @@ namespace Repositorio.Services.Maintenance
         /// <param name="pEventoWindowsLog">Nome da chave do log, será usado o nome do serviço</param>
         /// <param name="pEventoWindowsFonte">Fonte de origem do evento, será usado p nome do serviço</param>
         public string GravarLog(Services.Maintenance.Enums.enuTipoLog pTipoLog, string pRotina, Exception ex
-            , bool pGravarEvento = false, string pEventoWindowsLog = null, string pEventoWindowsFonte = null)
+            , bool pGravarEvento = false, string pEventoWindowsLog = null, string pEventoWindowsFonte = null
+            , bool? cGravarEventoLog = null, string EventoWindowsLog = null, string EventoWindowsFonte = null)
         {
+            pGravarEvento = cGravarEventoLog ?? pGravarEvento;
+            pEventoWindowsLog = pEventoWindowsLog ?? EventoWindowsLog;
+            pEventoWindowsFonte = pEventoWindowsFonte ?? EventoWindowsFonte;
+
             //Garantindo que a transaction sera criada através da ação do LogServico
             ctxExterno = null;
             string cMensagemErro = ex.Message == null ? "" : ex.Message.ToString();
@@ -145,6 +150,15 @@ namespace Repositorio.Services.Maintenance
         }
 
         /// <summary>
+        /// Grava o log do erro e o evento do Windows na fonte informada.
+        /// </summary>
+        public string GravarLog(Services.Maintenance.Enums.enuTipoLog pTipoLog, string pRotina, Exception ex
+            , string pEventoWindowsLog, string pEventoWindowsFonte)
+        {
+            return GravarLog(pTipoLog, pRotina, ex, true, pEventoWindowsLog, pEventoWindowsFonte);
+        }
+
+        /// <summary>
         /// Grava o log do serviço de acordo com o tipo de log
         /// </summary>
         /// <param name="pTipoLog">Tipo de Log</param>
@@ -153,38 +167,146 @@ namespace Repositorio.Services.Maintenance
         public void GravarLog(Services.Maintenance.Enums.enuTipoLog pTipoLog, string pRotina, string pMensagem
             , string pContexto)
         {
-            GravarLog(pTipoLog, pRotina, pMensagem, pContexto, null, null, null, null, null
+            GravarLog(pTipoLog, pRotina, pMensagem, pContexto, (int?)null, null, null, null, null
                 , null, null, null, null, null, null, null
                 , null, null, null, null);
         }
 
         /// <summary>
-        /// Grava o log do serviço com as informações complementares informadas pelo nome
-        /// (controle de execução das threads, agendamento de exclusão), acrescentadas à mensagem.
+        /// Grava o log do serviço com as informações que as rotinas informam pelo nome: a exceção, o log de eventos
+        /// do Windows e os dados do documento vão para os campos do log; as demais são acrescentadas à mensagem.
         /// </summary>
         /// <param name="pTipoLog">Tipo de Log</param>
         /// <param name="pRotina">Nome da rotina que esta sendo executada</param>
         /// <param name="pMensagem">Mensagem que deverá ser armazenada no log</param>
-        /// <param name="pException">Exception do erro ocorrido</param>
-        public void GravarLog(Services.Maintenance.Enums.enuTipoLog pTipoLog, string pRotina, string pMensagem = null
-            , string pContexto = null
-            , string vlcontroleexecucao = null
-            , string vstatuscontroleexecucao = null
-            , long? plseqagendamentodelecaoregistro = null
-            , Exception pException = null)
+        public void GravarLog(Services.Maintenance.Enums.enuTipoLog pTipoLog, string pRotina, string pMensagem = null, string pContexto = null
+            // Exceção
+            , System.Exception pException = null, System.Exception ex = null, System.Exception exception = null, System.Exception Exception = null
+            , System.Exception excecao = null, System.Exception excessao = null, System.Exception exe = null, System.Exception erro = null
+            , System.Exception cExcecao = null, System.Exception erroNoBanco = null
+            // Log de eventos do Windows
+            , string pEventoWindowsLog = null, string EventoWindowsLog = null, string eventoWindowsLog = null, string eventoWindowsLogName = null
+            , string eventoLog = null, string evento = null, string Log = null, string logEventoWindow = null, string LogActionClass = null
+            , string CodigoWindows = null, string EventLogName = null, string informacaoAdicional = null, string nomeervico = null
+            , string origemWindowsLogMSG = null, string pEventLog = null
+            , string pEventoWindowsFonte = null, string EventoWindowsFonte = null, string eventoWindowsFonte = null, string eventoFonte = null
+            , string Fonte = null, string fonte = null, string logEventoWindowFonte = null, string LogActionSource = null, string FonteWindows = null
+            , string EventLogSource = null, string parametroInformacaoAdicional = null, string nomearquivo = null
+            , string origemWindowsLogOrigem = null, string pSource = null
+            // Documento
+            , object tipodocumento = null, object canal = null, object modulo = null, object documentoeletronicoentradaevento = null
+            , object pGrupo = null, object grupo = null, object CodigoGrupoEconomico = null, object idGrupoEmpresa = null, object documentoeletronicoeventogrupo = null
+            , object pEmpresa = null, object empresa = null, object CodigoEmpresa = null, object idEmpresa = null, object documentoeletronicoeventoempresa = null
+            , object filial = null, object idFilial = null, object documentoeletronicoeventofilial = null
+            , object unidade = null, object documentoeletronicoeventounidade = null
+            , object diferenciadornumero = null, object diferenciador = null, object serie = null
+            , object numero = null, object numeroi = null, object documentoeletronicoentradasequenciaevento = null
+            , string chaveacesso = null, string chaveacessocte = null, string cnpjcpfcodigo = null, DateTime? datahora = null
+            , object sequencia = null, object idorigem = null
+            , object codigoServico = null, object codigoservico = null, object idServico = null
+            , string mensagem = null, string mensagemLog = null
+            // Acrescentadas à mensagem
+            , object processo = null, object controle = null, object descricao = null, object descricaoerro = null, object observacao = null
+            , object informacoes1 = null, object log = null, object mensagemRetorno = null, object pTipoEvento = null, object situacaoProcessamentoXML = null
+            , object status = null, object vlcontroleexecucao = null, object vstatuscontroleexecucao = null, object plseqagendamentodelecaoregistro = null
+            , object chaveEnvio = null, object codigorecurso = null, object codigoriscoreese = null, object dadosEx = null, object diferenciadorlog = null
+            , object diferenciadorNumeroOrdemCompra = null, object diferenciadorprogramacaoembarque = null, object documento = null
+            , object empresadocumentoorigem = null, object fl_proc = null, object grupodocumentoorigem = null, object identificacaothread = null
+            , object idgerenciamentotemperatura = null, object idgerenciamentotemperatura_evento = null, object idIntegracaoFusionCarga = null
+            , object idIntegracaoMercadoLivre = null, object idIntegracaoMercadoLivreDetalheDocumento = null, object idIntegracaoxmlemitidoterceiro = null
+            , object integracaomercadolivre = null, object itemnumero = null, object Linha = null, object numeroBD = null, object numeroOrdemCompra = null
+            , object numeroprogramacaoembarque = null, object pIdGerenciadoraRisco = null, object sequenciaentrada = null, object sequenciafila = null
+            , object xmlintegracao = null)
         {
-            string cComplemento = String.Join(" | ", new string[] {
-                    vlcontroleexecucao == null ? null : "vlcontroleexecucao: " + vlcontroleexecucao,
-                    vstatuscontroleexecucao == null ? null : "vstatuscontroleexecucao: " + vstatuscontroleexecucao,
-                    plseqagendamentodelecaoregistro == null ? null : "seqagendamentodelecaoregistro: " + plseqagendamentodelecaoregistro }
-                .Where(x => x != null));
+            pMensagem = Complementar(pMensagem ?? mensagem ?? mensagemLog
+                , "processo", processo, "controle", controle, "descricao", descricao, "descricaoerro", descricaoerro, "observacao", observacao
+                , "informacoes1", informacoes1, "log", log, "mensagemRetorno", mensagemRetorno, "pTipoEvento", pTipoEvento, "situacaoProcessamentoXML", situacaoProcessamentoXML
+                , "status", status, "vlcontroleexecucao", vlcontroleexecucao, "vstatuscontroleexecucao", vstatuscontroleexecucao, "seqagendamentodelecaoregistro", plseqagendamentodelecaoregistro
+                , "chaveEnvio", chaveEnvio, "codigorecurso", codigorecurso, "codigoriscoreese", codigoriscoreese, "dadosEx", dadosEx, "diferenciadorlog", diferenciadorlog
+                , "diferenciadorNumeroOrdemCompra", diferenciadorNumeroOrdemCompra, "diferenciadorprogramacaoembarque", diferenciadorprogramacaoembarque, "documento", documento
+                , "empresadocumentoorigem", empresadocumentoorigem, "fl_proc", fl_proc, "grupodocumentoorigem", grupodocumentoorigem, "identificacaothread", identificacaothread
+                , "idgerenciamentotemperatura", idgerenciamentotemperatura, "idgerenciamentotemperatura_evento", idgerenciamentotemperatura_evento, "idIntegracaoFusionCarga", idIntegracaoFusionCarga
+                , "idIntegracaoMercadoLivre", idIntegracaoMercadoLivre, "idIntegracaoMercadoLivreDetalheDocumento", idIntegracaoMercadoLivreDetalheDocumento, "idIntegracaoxmlemitidoterceiro", idIntegracaoxmlemitidoterceiro
+                , "integracaomercadolivre", integracaomercadolivre, "itemnumero", itemnumero, "Linha", Linha, "numeroBD", numeroBD, "numeroOrdemCompra", numeroOrdemCompra
+                , "numeroprogramacaoembarque", numeroprogramacaoembarque, "pIdGerenciadoraRisco", pIdGerenciadoraRisco, "sequenciaentrada", sequenciaentrada, "sequenciafila", sequenciafila
+                , "xmlintegracao", xmlintegracao);
 
-            if (cComplemento != "")
-                pMensagem = String.IsNullOrEmpty(pMensagem) ? cComplemento : pMensagem + " | " + cComplemento;
+            GravarLog(pTipoLog, pRotina, pMensagem, pContexto
+                , ParaInt(tipodocumento ?? canal ?? modulo ?? documentoeletronicoentradaevento)
+                , ParaInt(pGrupo ?? grupo ?? CodigoGrupoEconomico ?? idGrupoEmpresa ?? documentoeletronicoeventogrupo)
+                , ParaInt(pEmpresa ?? empresa ?? CodigoEmpresa ?? idEmpresa ?? documentoeletronicoeventoempresa)
+                , ParaInt(filial ?? idFilial ?? documentoeletronicoeventofilial)
+                , ParaInt(unidade ?? documentoeletronicoeventounidade)
+                , ParaInt(diferenciadornumero ?? diferenciador)
+                , ParaInt(serie)
+                , ParaLong(numero ?? numeroi ?? documentoeletronicoentradasequenciaevento)
+                , cnpjcpfcodigo, datahora, chaveacesso ?? chaveacessocte
+                , ParaLong(sequencia ?? idorigem)
+                , pException ?? ex ?? exception ?? Exception ?? excecao ?? excessao ?? exe ?? erro ?? cExcecao ?? erroNoBanco
+                , pEventoWindowsLog ?? EventoWindowsLog ?? eventoWindowsLog ?? eventoWindowsLogName ?? eventoLog ?? evento ?? Log ?? logEventoWindow
+                    ?? LogActionClass ?? CodigoWindows ?? EventLogName ?? informacaoAdicional ?? nomeervico ?? origemWindowsLogMSG ?? pEventLog
+                , pEventoWindowsFonte ?? EventoWindowsFonte ?? eventoWindowsFonte ?? eventoFonte ?? Fonte ?? fonte ?? logEventoWindowFonte
+                    ?? LogActionSource ?? FonteWindows ?? EventLogSource ?? parametroInformacaoAdicional ?? nomearquivo ?? origemWindowsLogOrigem ?? pSource
+                , ParaInt(codigoServico ?? codigoservico ?? idServico));
+        }
 
-            GravarLog(pTipoLog, pRotina, pMensagem, pContexto, null, null, null, null, null
-                , null, null, null, null, null, null, null
-                , pException, null, null, null);
+        /// <summary>
+        /// Grava o log do serviço com os dados do documento informados em ordem (a partir da filial, opcionais)
+        /// e as demais informações pelo nome.
+        /// </summary>
+        public void GravarLog(Services.Maintenance.Enums.enuTipoLog pTipoLog, string pRotina, string pMensagem
+            , string pContexto
+            , int? pTipoDocumento
+            , int? pGrupo
+            , int? pEmpresa
+            , int? pFilial
+            , int? pUnidade = null
+            , int? pDiferenciadorNumero = null
+            , int? pSerie = null
+            , long? pNumeroSequencia = null
+            , string pCnpjCpfCodigoEmissor = null
+            , object idorigem = null
+            , System.Exception pexception = null
+            , System.Exception log_exception = null
+            , System.Exception ex = null
+            , object pidintegracaoxmlemitido_terceiro_xml = null
+            , string pnomesite = null
+            , string pnomepagina = null
+            , string eventoWindowsLog = null
+            , string eventoWindowsFonte = null)
+        {
+            GravarLog(pTipoLog, pRotina, Complementar(pMensagem, "idintegracaoxmlemitido_terceiro_xml", pidintegracaoxmlemitido_terceiro_xml), pContexto
+                , pTipoDocumento, pGrupo, pEmpresa, pFilial, pUnidade, pDiferenciadorNumero, pSerie, pNumeroSequencia, pCnpjCpfCodigoEmissor, null, null
+                , ParaLong(idorigem), pexception ?? log_exception ?? ex, pnomesite ?? eventoWindowsLog, pnomepagina ?? eventoWindowsFonte, null);
+        }
+
+        /// <summary>
+        /// Acrescenta à mensagem os pares nome/valor informados (os valores nulos são ignorados).
+        /// </summary>
+        private static string Complementar(string pMensagem, params object[] pNomeValor)
+        {
+            var lstComplemento = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < pNomeValor.Length; i += 2)
+            {
+                if (pNomeValor[i + 1] != null)
+                    lstComplemento.Add(pNomeValor[i] + ": " + pNomeValor[i + 1]);
+            }
+
+            if (lstComplemento.Count == 0)
+                return pMensagem;
+
+            string cComplemento = String.Join(" | ", lstComplemento);
+            return String.IsNullOrEmpty(pMensagem) ? cComplemento : pMensagem + " | " + cComplemento;
+        }
+
+        private static int? ParaInt(object pValor)
+        {
+            return pValor == null ? (int?)null : Convert.ToInt32(pValor);
+        }
+
+        private static long? ParaLong(object pValor)
+        {
+            return pValor == null ? (long?)null : Convert.ToInt64(pValor);
         }
 
         /// <summary>
@@ -247,7 +369,7 @@ namespace Repositorio.Services.Maintenance
         public void GravarLog(Services.Maintenance.Enums.enuTipoLog pTipoLog, string pRotina, string pMensagem
             , string pContexto
             , int? pTipoDocumento
-            , long? pNumeroSequencia
+            , long? pNumeroSequencia = null
             , int? pCodigoServico = null)
         {
             GravarLog(pTipoLog, pRotina, pMensagem, pContexto, pTipoDocumento, null, null, null, null, null
@@ -277,8 +399,17 @@ namespace Repositorio.Services.Maintenance
             , Exception ex = null
             , string pEventoWindowsLog = null
             , string pEventoWindowsFonte = null
-            , int? pCodigoServico = null)
+            , int? pCodigoServico = null
+            , Exception exception = null
+            , string parEventoWindowsLog = null
+            , string parEventoWindowsFonte = null
+            , string pArquivoExecao = null
+            , string pArquivoFonte = null)
         {
+            ex = ex ?? exception;
+            pEventoWindowsLog = pEventoWindowsLog ?? parEventoWindowsLog ?? pArquivoExecao;
+            pEventoWindowsFonte = pEventoWindowsFonte ?? parEventoWindowsFonte ?? pArquivoFonte;
+
             try
             {
                 //Grava o log no arquivo
