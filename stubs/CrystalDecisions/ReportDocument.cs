@@ -23,7 +23,7 @@ namespace CrystalDecisions.CrystalReports.Engine
         private string cSql;
         private readonly Dictionary<string, object> lstValores = new Dictionary<string, object>();
 
-        public ConnectionInfos DataSourceConnections { get; } = new ConnectionInfos();
+        public List<IConnectionInfo> DataSourceConnections { get; } = new List<IConnectionInfo>();
         public List<ReportDocument> Subreports { get; } = new List<ReportDocument>();
         public PrintOptions PrintOptions { get; } = new PrintOptions();
         public DataDefinition DataDefinition { get; } = new DataDefinition();

@@ -1,14 +1,13 @@
 // Substituto do Crystal Reports: tipos de CrystalDecisions.Shared usados por WebRPT.RPT.
-using System.Collections.Generic;
 
 namespace CrystalDecisions.Shared
 {
-    public enum ExportFormatType { NoFormat = 0, PortableDocFormat = 5, CharacterSeparatedValues = 11 }
-    public enum ExportDestinationType { NoDestination = 0, DiskFile = 1 }
-    public enum CsvExportMode { Standard = 0, Legacy = 1 }
-    public enum CsvExportSectionsOption { Export = 0, ExportIsolated = 1, DoNotExport = 2 }
+    public enum ExportFormatType { PortableDocFormat = 5, CharacterSeparatedValues = 11 }
+    public enum ExportDestinationType { DiskFile = 1 }
+    public enum CsvExportMode { Standard = 0 }
+    public enum CsvExportSectionsOption { ExportIsolated = 1 }
     public enum PaperOrientation { DefaultPaperOrientation = 0, Portrait = 1, Landscape = 2 }
-    public enum PaperSize { DefaultPaperSize = 0, PaperLetter = 1, PaperLegal = 5, PaperA4 = 9 }
+    public enum PaperSize { DefaultPaperSize = 0 }
     public enum ParameterValueKind { NumberParameter = 0, CurrencyParameter = 1, BooleanParameter = 2, DateParameter = 3, StringParameter = 4, DateTimeParameter = 5, TimeParameter = 6 }
 
     public class ExportOptions
@@ -70,9 +69,5 @@ namespace CrystalDecisions.Shared
         public PaperSize PaperSize { get; set; }
         public PaperOrientation PaperOrientation { get; set; }
         public string PrinterName { get; set; }
-    }
-
-    public class ConnectionInfos : List<IConnectionInfo>
-    {
     }
 }
