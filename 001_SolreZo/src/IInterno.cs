@@ -10,6 +10,7 @@ namespace SolreZo
     [ServiceContract]
     public interface IInterno
     {
+        [OperationContract]
         [WebInvoke(Method = "GET",
         BodyStyle = WebMessageBodyStyle.Bare,
         UriTemplate = "GetCertificados")]

@@ -1,8 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using System.Web.Services;
-using Repositorio.Entidades.CTe.CTe;
-using Repositorio.Entidades.CTe.Parametros;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;

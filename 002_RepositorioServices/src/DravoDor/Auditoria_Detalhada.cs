@@ -1,4 +1,3 @@
-using DrateVio.Virtual.OpenAccess;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;

@@ -8,7 +8,6 @@ namespace Repositorio.Services.SolreZo.Authenticator
     using Repositorio.Entidades.Repositorios;
     using Repositorio.Services.Maintenance;
     using static Repositorio.Services.Maintenance.Enums;
-    using Repositorio.Services.Maintenance.Global;
     using Repositorio.Util;
 
     public class Authenticator

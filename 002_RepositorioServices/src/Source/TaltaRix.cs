@@ -3,7 +3,6 @@ using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Entidades;
-using Repositorio.Entidades.AvaWeb;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
@@ -13,9 +12,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading;
-using Repositorio.Entidades.AvaWeb.Consultas;
 using Repositorio.Entidades.TaltaRix;
-using Repositorio.Entidades.TaltaRix.ProcessarVerificarLicenca;
 using System.Web.Script.Serialization;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -24,10 +21,8 @@ using Repositorio.Services.TaltaRix.APIME.Request;
 using Google.Apis.Auth.OAuth2;
 using Google.Apis.Auth.OAuth2.Flows;
 using Google.Apis.Auth.OAuth2.Responses;
-using Repositorio.Services.TaltaRix.SEFAZ;
 using Repositorio.Entidades.TaltaRix.APIME;
 using Repositorio.Entidades.TaltaRix.APIME.Response;
-using Repositorio.DAL.Repositorios.NotaFiscal;
 
 
 

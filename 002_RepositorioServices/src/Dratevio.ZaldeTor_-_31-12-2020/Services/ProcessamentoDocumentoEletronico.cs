@@ -1,12 +1,9 @@
-using Repositorio.DAL.Batch.ProcessamentoDocumentoEletronico;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.RepositoriosCustom;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
-using Repositorio.Services.Processamento;
 using Repositorio.Util;
 using System;
 using System.Collections.Generic;

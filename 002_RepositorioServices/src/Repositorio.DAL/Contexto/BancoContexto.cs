@@ -81,7 +81,8 @@ namespace Repositorio.DAL.Contexto
                     var item = Activator.CreateInstance<T>();
                     for (int i = 0; i < leitor.FieldCount; i++)
                     {
-                        var propriedade = tipo.GetProperty(leitor.GetName(i), System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+                        var propriedade = tipo.GetProperty(leitor.GetName(i), System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
+                            ?? tipo.GetProperty(leitor.GetName(i), System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
                         if (propriedade != null && propriedade.CanWrite)
                         {
                             propriedade.SetValue(item, Converter(leitor.IsDBNull(i) ? null : leitor.GetValue(i), propriedade.PropertyType));

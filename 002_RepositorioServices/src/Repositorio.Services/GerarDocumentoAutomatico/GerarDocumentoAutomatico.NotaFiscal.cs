@@ -6,7 +6,6 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Log;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
-using Repositorio.Services.Util;
 using Repositorio.Util;
 using System;
 using System.Collections.Generic;

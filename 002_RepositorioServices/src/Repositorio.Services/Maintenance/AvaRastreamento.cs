@@ -1,4 +1,3 @@
-using DrateVio.Tools.Helpers;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;

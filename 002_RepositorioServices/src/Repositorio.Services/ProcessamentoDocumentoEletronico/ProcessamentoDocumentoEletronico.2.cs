@@ -8,7 +8,6 @@ using Repositorio.DAL.Funcoes;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
-using Repositorio.DAL.Tabelas;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;

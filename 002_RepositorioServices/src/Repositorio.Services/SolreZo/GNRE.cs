@@ -4,7 +4,6 @@ using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Repositorios.RepositorioTemp;
 using System;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;

@@ -6,7 +6,6 @@ using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Entidades;
 using Repositorio.Entidades.SolreZo.GerenciamentoTemperatura;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Repositorios.RepositorioTemp;
 using Repositorio.Services.SolreZo.GerenciadoraTemperatura;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;

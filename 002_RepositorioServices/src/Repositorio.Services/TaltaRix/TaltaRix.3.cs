@@ -6,8 +6,6 @@ namespace Repositorio.Services.TaltaRix
 {
     using Repositorio.Entidades.Repositorios;
     using Repositorio.DAL.Repositorios;
-    using Repositorio.Util.GerenciadorArquivo;
-    using Repositorio.Util.GerenciadorXml;
     using Repositorio.Services.Maintenance;
     using static Repositorio.Services.Maintenance.Enums;
     using Repositorio.DAL.Contexto;

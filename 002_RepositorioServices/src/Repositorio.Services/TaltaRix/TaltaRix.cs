@@ -5,7 +5,6 @@ using System.Data.Entity.Migrations;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
-using System.ServiceProcess;
 using System.Threading;
 using System.Transactions;
 using System.Net.Http;
@@ -14,16 +13,12 @@ using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 
 using Repositorio.DAL.Contexto;
-using Repositorio.DAL.Interfaces;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Procedures;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.DAL.Procedures;
 using Repositorio.DAL.Funcoes;
 using Repositorio.Util;
-using EntityFramework.Utilities;
-using Generic;
 
 namespace Repositorio.Services.TaltaRix
 {

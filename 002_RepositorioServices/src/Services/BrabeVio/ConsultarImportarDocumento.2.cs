@@ -1,11 +1,7 @@
-using Repositorio.Consultas.ConsultarPedidoAS;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Logs;
-using Repositorio.Entidades.BrabeVio.Arquivos;
 using Repositorio.Entidades.BrabeVio.CYVELOR;
-using Repositorio.Entidades.Logs;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Services.DAL;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;

@@ -1,7 +1,6 @@
 using Repositorio.DAL;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Funcoes;
-using Repositorio.DAL.Shared;
 using static Repositorio.Services.Maintenance.Enums;
 using System;
 using System.Collections.Generic;
@@ -15,10 +14,7 @@ using Repositorio.Entidades.Repositorios;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
-using Repositorio.Entidades.BrabeVio.VALBETEC_2021;
 using System.Xml.Serialization;
-using Repositorio.Services.Interfaces.ConexaoWEB;
-using Repositorio.Services.Interfaces.Utilidades;
 
 namespace Repositorio.Services.BrabeVio
 {

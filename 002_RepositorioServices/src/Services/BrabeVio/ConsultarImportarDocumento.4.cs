@@ -14,8 +14,6 @@ using Repositorio.Services.XML.Cadastro;
 using Repositorio.Services.XML.CTe.v2_00;
 using Repositorio.Services.XML.NFe.v3_10;
 using Repositorio.Util;
-using Repositorio.Util.Enums;
-using Repositorio.Util.Extensoes;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

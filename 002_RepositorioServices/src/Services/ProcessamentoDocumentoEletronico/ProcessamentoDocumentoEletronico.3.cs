@@ -3,14 +3,9 @@ using Repositorio.DAL.Repositorios;
 
 using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Entidades;
-using Datasnap.Rest.Client;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Repositorios.WS;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
-using Repositorio.Services.ProcessamentoContabil;
-using Repositorio.Services.Storage;
-using Repositorio.Util.Enums;
 using Services.WS.PEF;
 using System;
 using System.Collections.Generic;
@@ -20,9 +15,6 @@ using System.Linq.Expressions;
 using System.Net.Http;
 using System.Threading;
 using Repositorio.Util;
-using Datasnap.Rest.Client.Rotinas;
-using Repositorio.Util.Xml;
-using Ava.IO;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 {

@@ -13,7 +13,6 @@ using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using System.Data.Common;
 using System.Diagnostics;
-using DrateVio.Tools.Helpers;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 {

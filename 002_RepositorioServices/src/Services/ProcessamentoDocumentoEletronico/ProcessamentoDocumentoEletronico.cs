@@ -1,15 +1,12 @@
 using DrateVio.Helpers;
-using DrateVio.Tools.Controllers;
-using DrateVio.Tools.Helpers;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Imp;
 using Repositorio.Services.Maintenance;
+using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
-using Repositorio.Virtual;
 using Services.WS.Fusion;
 using Services.WS.FUSIONDMS;
 using System;
@@ -22,17 +19,8 @@ using System.Web.Script.Serialization;
 using static Repositorio.Services.AvaCTe.AvaCTeConsultas;
 using Repositorio.DAL.Impl.AI;
 using Repositorio.Entidades.Repositorios.AI;
-using Repositorio.Util.Extension;
-using DrateVio.Helpers.Extension;
 using Repositorio.Services.SolreZo;
-using Repositorio.Services.AvaMDFe;
-using Repositorio.Services.AvaNFSeCidades;
-using Repositorio.Services.AvaCTeGlobalizado;
-using Repositorio.Entidades.Repositorios.MD;
 using System.Web;
-using Repositorio.DAL.Impl.MD;
-using Repositorio.Services.Parametro.Enums;
-using Repositorio.Services.Parametro;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 {

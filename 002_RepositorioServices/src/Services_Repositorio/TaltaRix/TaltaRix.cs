@@ -1,14 +1,11 @@
-using Repositorio.Client.Rest;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Entidades;
-using Repositorio.Entidades.Consultas;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
-using Repositorio.Util.Vo;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -19,22 +16,15 @@ using System.Net.Mail;
 using System.Text;
 using System.Web;
 using System.Net.Http;
-using DrateVio.Tools.Auth;
 using System.Web.Script.Serialization;
-using GoogleMapsApi;
-using GoogleMapsApi.Geocoding;
-using GoogleMapsApi.Entities.Geocoding.Response;
 using System.Data;
 using DrateVio.Helpers;
 using System.Web.Services.Description;
 using Microsoft.IdentityModel.Tokens;
-using System.IdentityModel.Tokens.Jwt;
 using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json;
 using Repositorio.Services.TaltaRix;
-using Repositorio.Util.EDI;
 using Newtonsoft.Json.Linq;
-using DrateVio.Virtual.OpenAccess;
 
 namespace Repositorio.Services.TaltaRix
 {

@@ -21,6 +21,7 @@ namespace SolreZo
 
         #region AvaGNRE
 
+        [OperationContract]
         [WebInvoke(Method = "POST",
           BodyStyle = WebMessageBodyStyle.Bare,
           RequestFormat = WebMessageFormat.Json,

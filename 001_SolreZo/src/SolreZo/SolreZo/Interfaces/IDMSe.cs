@@ -10,9 +10,11 @@ namespace SolreZo
     {
         #region Métodos Get
 
+        [OperationContract]
         [WebInvoke(Method = "GET", BodyStyle = WebMessageBodyStyle.Bare, UriTemplate = "EnviarLoteDMSe/{chaveAcessoWS}/{pGrupo}/{pEmpresa}/{pUf}/{pTipodocumento}/{pNumerolote}")]
         RetornoWSDMSe EnviarLoteDMSe(string chaveAcessoWS, string pGrupo, string pEmpresa, string pUf, string pTipodocumento, string pNumerolote);
 
+        [OperationContract]
         [WebInvoke(Method = "GET", BodyStyle = WebMessageBodyStyle.Bare, UriTemplate = "ConsultarCriticaLoteDMSe/{chaveAcessoWS}/{pGrupo}/{pEmpresa}/{pUf}/{pTipodocumento}/{pNumerolote}")]
         RetornoWSDMSe ConsultarCriticaLoteDMSe(string chaveAcessoWS, string pGrupo, string pEmpresa, string pUf, string pTipodocumento, string pNumerolote);
 

@@ -16,7 +16,6 @@ using Repositorio.Util;
 using DrateVio.Helpers;
 using Newtonsoft.Json;
 using Services.WS.CotacaoEletronica;
-using DrateVio.Tools.Helpers;
 using Repositorio.DAL.Repositorios.Base;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

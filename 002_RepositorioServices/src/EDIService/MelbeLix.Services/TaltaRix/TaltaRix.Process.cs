@@ -1,5 +1,4 @@
 using Repositorio.Entidades.Repositorios;
-using Repositorio.HodgePodge;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Contexto;
 using Repositorio.Util;
@@ -16,7 +15,6 @@ using Repositorio.Services.NFsGatewayWS;
 using Repositorio.Services.Maintenance;
 using System.Security.Permissions;
 using System.Security.Policy;
-using Repositorio.DAL.Condition;
 using Repositorio.Services.WS;
 using static Repositorio.Services.Maintenance.Enums;
 using System.Configuration;

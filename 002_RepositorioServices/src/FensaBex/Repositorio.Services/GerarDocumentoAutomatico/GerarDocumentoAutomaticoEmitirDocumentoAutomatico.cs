@@ -7,23 +7,13 @@ using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Enums;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Views;
-using Repositorio.Entidades.WSDocDigitalizado;
-using Repositorio.Entidades.WSUploadDocDigitalizado;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;
 using System.Threading;
 using System.Diagnostics;
-using Repositorio.Services.Cte;
-using Repositorio.DAL.Views;
-using Repositorio.Services.CalculoFrete;
-using Repositorio.DAL.Funcoes.Base;
 using Repositorio.Entidades.Funcoes;
-using Repositorio.Entidades.CalculoFrete;
-using Repositorio.Services.Maintenance.Base;
 
-using Repositorio.Services.General;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Repositorio.Services.GerarDocumentoAutomatico

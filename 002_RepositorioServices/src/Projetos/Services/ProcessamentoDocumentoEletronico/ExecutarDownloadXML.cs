@@ -1,15 +1,10 @@
 using DrateVio.Helpers;
-using DrateVio.Helpers.Extensions;
-using DrateVio.Services.Maintenance;
-using DrateVio.Virtual.OpenAccess.ConectorOracle;
 using Newtonsoft.Json;
 using Repositorio.DAL;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Contexto;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Services.CustomException;
 using Repositorio.Services.Maintenance;
-using Repositorio.Services.ProcessamentoDocumentoEletronico.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -17,9 +12,6 @@ using System.Data.SqlClient;
 using System.Diagnostics;
 using System.Linq;
 using System.Linq.Expressions;
-using Ava_MultiClient_LanLive;
-using Repositorio.Services.Maintenance.Models.ObjetoRetorno;
-using GoogleMapsApi.Entities.Directions.Request;
 using static Repositorio.Services.Maintenance.Enums;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

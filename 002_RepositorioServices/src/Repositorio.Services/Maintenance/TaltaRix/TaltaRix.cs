@@ -1,7 +1,6 @@
 using System;
 using System.Management;
 
-using DrateVio.Helpers.Funcoes;
 using Repositorio.DAL.Funcoes;
 
 using Repositorio.DAL.Repositorios;

@@ -4,9 +4,7 @@ namespace Repositorio.Services.BrabeVio
     using Repositorio.DAL.Repositorios;
     using Repositorio.Entidades;
     using Repositorio.Entidades.Repositorios;
-    using Repositorio.Entidades.Terceiros.eDoc;
     using Repositorio.Services.Maintenance;
-    using Repositorio.Services.Negocio;
     using System;
     using System.Diagnostics;
     using System.Linq;

@@ -1,19 +1,15 @@
 using Repositorio.DAL.Contexto;
-using Repositorio.DAL.Exceptions;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Visoes;
-using Repositorio.Services.EnvioDFe;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
-using Repositorio.SEF;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
-using Repositorio.Util.Enumeradores;
 using Repositorio.DAL.Funcoes;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Repositorio.Entidades;
-using Repositorio.Entidades.View;
 using Repositorio.DAL;
 using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Services.Maintenance;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Services.Util;
 using System.Security.Principal;
 using Repositorio.Util;
 using Repositorio.Services.TaltaRix.TelnetoIntegra;

@@ -2,27 +2,17 @@ using System;
 using System.Diagnostics;
 using System.Data.Entity.Core.EntityClient;
 using Services;
-using Services.Database;
-using Services.Interface;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
 using Repositorio.Util;
 
-using DrateVio.Tools.Helpers.ADODB;
-using DrateVio.Tools.Helpers.ADO.Extension;
-using DrateVio.Tools.Helpers.ADO;
-using DrateVio.Tools.Helpers.ADO.Extension.HandleException;
 
 using Repositorio.Entidades.Repositorios;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Contexto;
 using Repositorio.Entidades;
-using Repositorio.DAL.Utilidades;
 using System.Data.Entity;
-using DrateVio.Virtual.OpenAccess;
-using Sistema;
-using DrateVio.Tools.Helpers.Extensions.StringExtensions;
 using System.Net.Http;
 
 namespace Repositorio.Services.Maintenance

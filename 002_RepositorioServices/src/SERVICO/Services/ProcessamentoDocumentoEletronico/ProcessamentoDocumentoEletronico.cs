@@ -3,7 +3,6 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Maintenance;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Entidades.Repositorios.Base;
-using Repositorio.Services.Documento.DocumentoEletronico;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;

@@ -6,7 +6,6 @@ namespace Repositorio.Services.Maintenance
 	using System.Linq.Expressions;
 	using Repositorio.DAL;
 	using Repositorio.DAL.Contexto;
-	using Repositorio.DAL.Contexto.Base;
 	using Repositorio.DAL.Repositorios;
 	using Repositorio.DAL.Repositorios.Base;
 	using Repositorio.Entidades;

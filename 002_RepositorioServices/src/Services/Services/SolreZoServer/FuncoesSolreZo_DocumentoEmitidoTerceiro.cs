@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.SolreZo;
-using Repositorio.Services.SolreZoServer.ClassesHelpers;
 using Repositorio.Services.Helpers.XmlDocumentoEletronico;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;

@@ -18,7 +18,6 @@ using System.Web.Script.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System.Web;
-using GoogleMapsApi;
 using System.Threading.Tasks;
 using System.Net.Http;
 using System.IO.Ports;

@@ -3,7 +3,6 @@ using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.SolreZo.ApiDocumento;
 using Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta;
-using Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoOcorrencia;
 using Repositorio.Entidades.SolreZo.ApiDocumento.Cadastro;
 using Repositorio.Entidades.TelnetoIntegra.Licenca;
 using Repositorio.Entidades.Repositorios;

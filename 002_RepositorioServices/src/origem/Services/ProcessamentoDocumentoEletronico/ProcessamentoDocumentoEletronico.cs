@@ -7,13 +7,8 @@ using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.InterfaceDratevio;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Repositorios.InterfaceDratevio;
-using Repositorio.Services.Conhecimento;
-using Repositorio.Services.Extracao;
-using Repositorio.Services.Fiscal;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
-using Repositorio.Services.ManifestoEletronico;
 using Repositorio.Util;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico

@@ -12,13 +12,10 @@ using System.Security.AccessControl;
 using Repositorio.Services.WS.AvaWebRPT;
 using System.Text.RegularExpressions;
 using Repositorio.Entidades;
-using AvaCorp.Tools.Helpers;
-using AvaCorp.Tools.Helpers.Model;
 using System.Net.Mail;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using AvaCorp.Helpers;
 using System.Configuration;
 using Repositorio.Services.AvaProc;
 

@@ -3,25 +3,8 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
     using Repositorio.DAL.Contexto;
     using Repositorio.DAL.Repositorios;
     using Repositorio.Entidades.Repositorios;
-    using Repositorio.Services.DTO;
-    using Repositorio.Services.DTO.GerarDocumentoAutomatico;
-    using Repositorio.Services.DTO.Frota;
-    using Repositorio.Services.DTO.GRP;
-    using Repositorio.Services.Exceptions;
-    using Repositorio.Services.GerarFaturaAutomatica;
-    using Repositorio.Services.GPSBradesco;
     using Repositorio.Services.Maintenance;
     using static Repositorio.Services.Maintenance.Enums;
-    using Repositorio.Services.Maintenance.Filiais;
-    using Repositorio.Services.Maintenance.WebAudit;
-    using Repositorio.Services.Metodos;
-    using Repositorio.Services.WSAmdoc;
-    using Repositorio.Services.WSCofaz;
-    using Repositorio.Services.WsFiscal;
-    using Repositorio.Services.WSFrota;
-    using Repositorio.Services.WSGerenciadorRisco;
-    using Repositorio.Services.WSSefaz;
-    using Repositorio.Services.WSTransferencia;
     using Repositorio.Services.Common;
     using Repositorio.Util;
     using System;
@@ -32,10 +15,6 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
     using System.Threading;
     using System.Xml.Linq;
     using static Repositorio.Services.Common.CommonServices;
-    using Repositorio.Services.GerarFaturaAutomatica.SSW;
-    using Repositorio.Services.DTO.GerarDocumentoAutomatico.SSW;
-    using Repositorio.Entidades.Repositorios.Filtros;
-    using Repositorio.Services.TesteIntegracaoDocumentoIntegracao;
 
     public partial class GerarDocumentoAutomatico
     {

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
-using Repositorio.Services.BrabeVio.Classes;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 using Repositorio.Util;

@@ -14,7 +14,6 @@ using Google.Apis.Auth.OAuth2.Flows;
 using Google.Apis.Auth.OAuth2.Requests;
 using Google.Apis.Auth.OAuth2.Responses;
 using Google.Apis.Auth.OAuth2.Web;
-using DrateVio.Tools.Helpers;
 using DrateVio.Helpers;
 using System.Linq;
 using System.Collections.Generic;
@@ -23,24 +22,16 @@ using Repositorio.Entidades;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Procedures;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Views;
 using Repositorio.DAL;
 using Repositorio.DAL.Contexto;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
-using Repositorio.Services.Util;
 using Repositorio.Util;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;
-using Repositorio.DAL.Procedures;
 using Repositorio.Services;
 using System.Diagnostics;
-using DrateVio.Virtual.OpenAccess.Repositorios;
-using DrateVio.Virtual.OpenAccess.Contexto;
-using DrateVio.Virtual.OpenAccess.Exceptions;
-using Repositorio.DAL.Funcoes.Base;
 using Repositorio.DAL.Funcoes;
-using NotaFiscal;
 #endregion
 
 namespace Repositorio.Services.GerarDocumentoAutomatico

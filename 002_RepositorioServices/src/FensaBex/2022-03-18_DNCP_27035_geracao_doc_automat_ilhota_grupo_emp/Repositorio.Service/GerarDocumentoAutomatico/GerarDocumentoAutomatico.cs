@@ -1,16 +1,11 @@
-using DrateVio.Virtual.OpenAccess;
 using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;
-using Repositorio.DAL.SQL;
-using Repositorio.Entidades.Base;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Procedures;
-using Repositorio.Entidades.Negocios;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Util;
-using Repositorio.Services.BilheteImpressaoPdf;
 using Repositorio.Services.Maintenance;
 using System;
 using System.Collections.Generic;

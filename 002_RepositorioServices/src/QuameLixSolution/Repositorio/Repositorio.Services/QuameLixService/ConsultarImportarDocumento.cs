@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Net.Mail;
 using System.Collections.Generic;
-using Services.Util;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;

@@ -10,18 +10,13 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
-using Repositorio.Entidades.Virtual.Repositorios;
-using Repositorio.DAL.Virtual.Repositorios;
-using Repositorio.Services.Maintenance.Logs;
 using Repositorio.Util;
-using Repositorio.Services.DocumentoEletronico;
 using DrateVio.Helpers;
 using System.Web.Services;
 using System.Web.Script.Services;
 using System.Security.Principal;
 using System.Drawing.Imaging;
 using System.Xml.Xsl;
-using DrateVio.Helpers.WebService;
 using WS = global::Services.WS;
 
 

@@ -1,5 +1,4 @@
 using DrateVio.Helpers;
-using DrateVio.Tools.Helpers;
 using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Funcoes;

@@ -1,5 +1,4 @@
 using DrateVio.Helpers;
-using DrateVio.Tools.Helpers;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;
@@ -11,9 +10,6 @@ using System.Linq;
 using System.Threading;
 using static Repositorio.Services.Maintenance.Enums;
 using System.Diagnostics;
-using Repositorio.DAL.Funcoes.RetornoTabela;
-using Repositorio.Services.Processar.Integracao;
-using Repositorio.Services.Processar.Importacao;
 
 namespace Repositorio.Services.GerarDocumentoAutomatico
 {

@@ -7,15 +7,12 @@ using System.Configuration;
 using System.Threading;
 using System.Web.Services.Description;
 
-using AvaCorp.Helpers;
 
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Functions;
 
-using Repositorio.Services.Cryptography;
 
 using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios.Base;
@@ -25,7 +22,6 @@ using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 
 using Repositorio.Util;
-using Repositorio.Services.ActiveDirectory;
 
 namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 {

@@ -1,7 +1,6 @@
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Views;
 using Repositorio.Services.Maintenance;
 using System;
 using System.Linq;

@@ -1,10 +1,8 @@
-using DrateVio.Virtual.OpenAccess;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.SolreZo.DratevioVirtual2;
 using Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400;
-using Repositorio.Entidades.SolreZo.DratevioVirtual2.Enums;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;

@@ -9,7 +9,6 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using Repositorio.Util;
 using Repositorio.Util.Helpers;
-using Repositorio.Util.Structs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +18,6 @@ using System.Xml;
 using Xml = System.Xml.Serialization;
 
 using System.Web.Script.Serialization;
-using DrateVio.Virtual.OpenAccess;
 
 namespace Repositorio.Services.SolreZo.DratevioVirtual2.CTe.v400
 {

@@ -1,0 +1,2274 @@
+-- Tabelas lidas e gravadas pelas rotinas e pela API (uma por entidade de Repositorio.Entidades.Repositorios).
+
+CREATE TABLE aboutjetclass (
+    urlwsimpressao                 text,
+    idclientepraxiointegra         bigint,
+    usuarioavawsintegracao         text,
+    senhaavawsintegracao           text,
+    versaosistema                  text,
+    releasesistema                 text,
+    subreleasesistema              text,
+    lcpmanager_url                 text,
+    lcpmanager_integrationkey      text,
+    urlwspraxiointegra             text,
+    dtconsultapraxiointegralicenca timestamp,
+    tokenpraxiointegra             text,
+    PRIMARY KEY (urlwsimpressao)
+);
+
+CREATE TABLE administradorapef_configuracao (
+    grupo                                     integer NOT NULL DEFAULT 0,
+    empresa                                   integer NOT NULL DEFAULT 0,
+    codigo                                    integer NOT NULL DEFAULT 0,
+    ambienteemissaopef                        integer NOT NULL DEFAULT 0,
+    senhawebservice                           text,
+    usuariowebservice                         text,
+    numeroserialcertificadodigitalvalepedagio bigint NOT NULL DEFAULT 0,
+    dtultimaconsultatransacaofinanceira       timestamp,
+    PRIMARY KEY (grupo, empresa, codigo)
+);
+
+CREATE TABLE administradorapef_situacao (
+    codigo                integer NOT NULL DEFAULT 0,
+    tipo                  integer NOT NULL DEFAULT 0,
+    codigosituacao        text,
+    versao                text,
+    codigosituacaointerna bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE administradorapef_urlwebservice (
+    codigo                   bigint NOT NULL DEFAULT 0,
+    operacao                 integer NOT NULL DEFAULT 0,
+    urlwebserviceproducao    text,
+    urlwebservicehomologacao text,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE afretamento (
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    usuarioemissor      bigint NOT NULL DEFAULT 0,
+    codigousuario       bigint,
+    PRIMARY KEY (unidade, diferenciadornumero, numero)
+);
+
+CREATE TABLE apidocumento_retorno (
+    envio    text,
+    retorno  text,
+    operacao text,
+    dtinc    timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (envio)
+);
+
+CREATE TABLE armazenamentosincronizacao (
+    id                                 bigint NOT NULL DEFAULT 0,
+    situacao                           integer NOT NULL DEFAULT 0,
+    idarquivobinario                   bigint,
+    idarquivodigital                   bigint,
+    mensagemretorno                    text,
+    dtprocessamento                    timestamp NOT NULL DEFAULT now(),
+    excluirarquivo                     integer NOT NULL DEFAULT 0,
+    idconfiguracaoarmazenamentoorigem  bigint NOT NULL DEFAULT 0,
+    idconfiguracaoarmazenamentodestino bigint NOT NULL DEFAULT 0,
+    idtipoarquivobinario               integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE arquivobinario (
+    id                          bigint NOT NULL DEFAULT 0,
+    grupo                       integer NOT NULL DEFAULT 0,
+    empresa                     integer NOT NULL DEFAULT 0,
+    filial                      integer NOT NULL DEFAULT 0,
+    unidade                     integer NOT NULL DEFAULT 0,
+    diferenciadornumero         integer NOT NULL DEFAULT 0,
+    serie                       integer NOT NULL DEFAULT 0,
+    numerosequencia             integer,
+    numerosequenciaitem         bigint NOT NULL DEFAULT 0,
+    numerosequenciaitemitem     bigint NOT NULL DEFAULT 0,
+    tipodocumento               integer,
+    tipoarquivo                 integer NOT NULL DEFAULT 0,
+    dtinc                       timestamp NOT NULL DEFAULT now(),
+    filialdigitado              text,
+    unidadedigitado             text,
+    nomearquivo                 text,
+    extensao                    text,
+    tamanho                     integer,
+    idconfiguracaoarmazenamento bigint NOT NULL DEFAULT 0,
+    caminhoarmazenamento        text,
+    processo                    text,
+    tipoarmazenamento           integer,
+    cnpjcpfcodigoemissor        text,
+    dtemissao                   timestamp,
+    observacao                  text,
+    tipoinclusao                integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE arquivodigital (
+    sequencia          bigint NOT NULL DEFAULT 0,
+    pktabela           text,
+    padrao             integer NOT NULL DEFAULT 0,
+    grupo              integer NOT NULL DEFAULT 0,
+    empresa            integer NOT NULL DEFAULT 0,
+    nomearquivo        text,
+    tipoarquivodigital integer NOT NULL DEFAULT 0,
+    dtarquivo          timestamp NOT NULL DEFAULT now(),
+    idarquivobinario   bigint NOT NULL DEFAULT 0,
+    observacao         text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE arquivoedi_documento (
+    id                        bigint NOT NULL DEFAULT 0,
+    idarquivoedi_importado    bigint NOT NULL DEFAULT 0,
+    pk                        text,
+    valortotal                numeric,
+    cnpjcpfcodigoremetente    text,
+    cnpjcpfcodigodestinatario text,
+    cnpjcpfcodigotomador      text,
+    cnpjcpfcodigoexpedidor    text,
+    tipocadastro              integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE arquivoedi_importado (
+    id                   integer NOT NULL DEFAULT 0,
+    identificadorarquivo text,
+    dtinc                timestamp NOT NULL DEFAULT now(),
+    situacaoimportado    integer NOT NULL DEFAULT 0,
+    dtimportado          timestamp NOT NULL DEFAULT now(),
+    excluido             integer NOT NULL DEFAULT 0,
+    nomearquivo          text,
+    idimportacaoedi      text,
+    usuariomarkimportar  integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE arquivoedi_prefatura (
+    id                     bigint NOT NULL DEFAULT 0,
+    idarquivoedi_importado bigint NOT NULL DEFAULT 0,
+    pk                     text,
+    vinculocliente         integer NOT NULL DEFAULT 0,
+    dtemissao              timestamp,
+    seriedocumento         integer NOT NULL DEFAULT 0,
+    numerodocumento        integer NOT NULL DEFAULT 0,
+    dtemissaodocumento     timestamp,
+    chaveacessodocumento   text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE arquivoedi_prefatura_item (
+    id                     bigint NOT NULL DEFAULT 0,
+    idarquivoedi_importado bigint NOT NULL DEFAULT 0,
+    pk                     text,
+    fk                     text,
+    situacaoimportado      integer NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    dtemissaonotafiscal    timestamp,
+    serienotafiscal        text,
+    numeronotafiscal       integer NOT NULL DEFAULT 0,
+    chaveacessonfe         text,
+    valorfretecliente      numeric NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE auditoriadetalhe_controle (
+    tabela          text,
+    ultimasequencia bigint NOT NULL DEFAULT 0,
+    modificado      boolean NOT NULL DEFAULT false,
+    ativo           boolean NOT NULL DEFAULT false,
+    schematabela    text,
+    PRIMARY KEY (tabela)
+);
+
+CREATE TABLE avacorpi_empresa_configuracao (
+    grupo             integer NOT NULL DEFAULT 0,
+    empresa           integer NOT NULL DEFAULT 0,
+    tokenacessoupdocs text,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE averbacaoseguro (
+    sequencia                     bigint NOT NULL DEFAULT 0,
+    tipodocumento                 integer,
+    dtemissaodocumento            timestamp NOT NULL DEFAULT now(),
+    dtinc                         timestamp NOT NULL DEFAULT now(),
+    situacao                      integer NOT NULL DEFAULT 0,
+    xmlretorno                    text,
+    grupo                         integer NOT NULL DEFAULT 0,
+    empresa                       integer NOT NULL DEFAULT 0,
+    evento                        integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao       integer NOT NULL DEFAULT 0,
+    usuarioemissor                integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigoemissordocumento text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE averbacaoseguro_listaerro (
+    servicoreprocessarerro   integer NOT NULL DEFAULT 0,
+    codigoerroadministradora bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (servicoreprocessarerro)
+);
+
+CREATE TABLE banco_conta_cedente (
+    codigoconvenio              text,
+    agencia                     text,
+    codigocedente               text,
+    modalidadecobranca          text,
+    codigooperacao              text,
+    codigocarteira              text,
+    instrucaoprotesto           text,
+    tipodocumento               text,
+    gerarnuerodocumentocomposto integer,
+    codigodesconto              text,
+    percentualvalordesconto     numeric,
+    codigojurosmora             text,
+    PRIMARY KEY (codigoconvenio)
+);
+
+CREATE TABLE blob_empresa (
+    grupo   integer NOT NULL DEFAULT 0,
+    codigo  bigint NOT NULL DEFAULT 0,
+    arquivo text,
+    PRIMARY KEY (grupo, codigo)
+);
+
+CREATE TABLE cadastro (
+    numero                     bigint,
+    codigo                     text,
+    inscricaoestadual          text,
+    uf                         text,
+    razaosocial                text,
+    codigointegracao           text,
+    codigosistemaexterno       text,
+    endereco                   text,
+    complemento                text,
+    cidade                     text,
+    bairro                     text,
+    fone                       text,
+    email                      text,
+    identidade                 text,
+    idOrgaoExpedidorIdentidade bigint,
+    sexo                       integer NOT NULL DEFAULT 0,
+    celularsemddd              text,
+    dddcelular                 text,
+    nomemae                    text,
+    nomepai                    text,
+    dtnascimento               timestamp,
+    nomefantasia               text,
+    orgaoexpedicaoidentidade   text,
+    numerorntrc                text,
+    inscricaoinss              text,
+    fonesemddd                 text,
+    dddfone                    text,
+    ufexpedicaoidentidade      text,
+    PRIMARY KEY (numero, codigo)
+);
+
+CREATE TABLE cadastro_cartao (
+    numero         bigint NOT NULL DEFAULT 0,
+    cnpjcpfcodigo  text,
+    administradora text,
+    padrao         integer NOT NULL DEFAULT 0,
+    ativoinativo   integer NOT NULL DEFAULT 0,
+    utilizacao     integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (numero)
+);
+
+CREATE TABLE cadastro_continua (
+    cnpjcpfcodigo                     text,
+    numeroregistrocarteirahabilitacao text,
+    categoriacarteirahabilitacao      text,
+    dtvencimentocarteirahabilitacao   text,
+    PRIMARY KEY (cnpjcpfcodigo)
+);
+
+CREATE TABLE cadastro_vinculo (
+    grupo         integer NOT NULL DEFAULT 0,
+    empresa       integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigo text,
+    vinculo       integer NOT NULL DEFAULT 0,
+    funcionario   integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE cadastro_vinculo_wms_programacaoinventariorotativo_agendamento (
+    sequencia              integer NOT NULL DEFAULT 0,
+    dthoraagendamento      timestamp NOT NULL DEFAULT now(),
+    dtprocessamento        timestamp,
+    gerarinventario        integer NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigo          text,
+    vinculo                text,
+    diferenciadorsequencia text,
+    sequenciaagendamento   text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE cadastrointegracao (
+    id                       bigint NOT NULL DEFAULT 0,
+    cnpj                     text,
+    processo                 integer NOT NULL DEFAULT 0,
+    tipointegracao           integer NOT NULL DEFAULT 0,
+    usuario                  text,
+    senha                    text,
+    token                    text,
+    dttokenexpira            timestamp,
+    wsoauth2accesstokenurl   text,
+    wsoauth2clientid         text,
+    wsoauth2clientsecret     text,
+    abastecimentotipoproduto text,
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    applicationkey           text,
+    filial                   integer NOT NULL DEFAULT 0,
+    unidade                  integer NOT NULL DEFAULT 0,
+    descricao                text,
+    wstipoautenticacao       integer NOT NULL DEFAULT 0,
+    wsoauth2granttype        integer NOT NULL DEFAULT 0,
+    wsoauth2scope            text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE cidade_parametro (
+    pais       text,
+    uf         text,
+    nome       text,
+    codigoibge text,
+    PRIMARY KEY (pais)
+);
+
+CREATE TABLE coleta (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    semaforo            integer NOT NULL DEFAULT 0,
+    dtcancelamento      timestamp,
+    dtemissao           timestamp,
+    dtbloqueadoservico  timestamp,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE configuracaoarmazenamento (
+    id                      bigint NOT NULL DEFAULT 0,
+    tipoarmazenamento       integer,
+    emailcontaservico       text,
+    emailcontaprincipal     text,
+    contagoogleworkspace    text,
+    senhacertificadodigital text,
+    certificadodigital      text,
+    diretorioprincipal      text,
+    configuracaovalidada    integer NOT NULL DEFAULT 0,
+    iddiretorioprincipal    text,
+    caminhoarmazenamento    text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE conhecimento (
+    grupo                     integer NOT NULL DEFAULT 0,
+    empresa                   integer NOT NULL DEFAULT 0,
+    filial                    integer NOT NULL DEFAULT 0,
+    unidade                   integer NOT NULL DEFAULT 0,
+    diferenciadornumero       integer NOT NULL DEFAULT 0,
+    serie                     integer NOT NULL DEFAULT 0,
+    numero                    integer NOT NULL DEFAULT 0,
+    remetente                 text,
+    destinatario              text,
+    cnpjcpfcodigopagadorfrete text,
+    codigousuario             bigint,
+    chaveacessocte            text,
+    emissaoeletronica         integer NOT NULL DEFAULT 0,
+    tipoinclusao              integer NOT NULL DEFAULT 0,
+    usuarioemissor            integer,
+    tipodocumento             integer,
+    dtcancelamento            timestamp,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE conhecimento_documentoanterior (
+    sequencia            integer NOT NULL DEFAULT 0,
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    filial               integer NOT NULL DEFAULT 0,
+    unidade              integer NOT NULL DEFAULT 0,
+    diferenciadornumero  integer NOT NULL DEFAULT 0,
+    serie                integer NOT NULL DEFAULT 0,
+    numero               bigint NOT NULL DEFAULT 0,
+    cnpjcpfcodigoemissor text,
+    tipoemissao          integer NOT NULL DEFAULT 0,
+    modelo               text,
+    seriedocumento       integer NOT NULL DEFAULT 0,
+    subseriedocumento    text,
+    numerodocumento      text,
+    dtemissao            timestamp,
+    chaveacesso          text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE conhecimento_notafiscal (
+    grupo                                      integer NOT NULL DEFAULT 0,
+    empresa                                    integer NOT NULL DEFAULT 0,
+    filial                                     integer NOT NULL DEFAULT 0,
+    unidade                                    integer NOT NULL DEFAULT 0,
+    diferenciadornumero                        integer NOT NULL DEFAULT 0,
+    serie                                      integer NOT NULL DEFAULT 0,
+    numero                                     bigint NOT NULL DEFAULT 0,
+    chaveacessonfe                             text,
+    modelo                                     text,
+    numeronotafiscal                           bigint NOT NULL DEFAULT 0,
+    sequencianotafiscal                        text,
+    numeroromaneio                             text,
+    numeropedido                               text,
+    serienotafiscal                            integer NOT NULL DEFAULT 0,
+    dtemissao                                  timestamp,
+    valorbasecalculoicms                       numeric,
+    valoricms                                  numeric,
+    valorbasecalculoicmssubstituicaotributaria numeric,
+    valoricmssubstituicaotributaria            numeric,
+    valorproduto                               numeric,
+    valormercadoria                            numeric,
+    peso                                       numeric,
+    naturezaoperacao                           integer,
+    descricaooutros                            text,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE conhecimento_notafiscal_ocorrencia (
+    sequencia           integer NOT NULL DEFAULT 0,
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer,
+    sequencianotafiscal text,
+    ocorrencia          integer NOT NULL DEFAULT 0,
+    numeronotafiscal    bigint NOT NULL DEFAULT 0,
+    filialdigitado      text,
+    unidadedigitado     text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE contaapagar (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    sequenciapef        bigint,
+    idparcelapef        bigint NOT NULL DEFAULT 0,
+    tipodocumentoorigem integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, unidade)
+);
+
+CREATE TABLE Conteudoemail_configuracao (
+    tipodocumento             integer NOT NULL DEFAULT 0,
+    idconteudoemailfinalidade integer NOT NULL DEFAULT 0,
+    conteudoemail             text,
+    PRIMARY KEY (tipodocumento)
+);
+
+CREATE TABLE cotacaoeletronica_proposta (
+    qtdtentativasentregaautomatico integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (qtdtentativasentregaautomatico)
+);
+
+CREATE TABLE crt (
+    sequencia              integer NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    diferenciadorsequencia integer NOT NULL DEFAULT 0,
+    codigousuario          bigint,
+    usuarioemissor         integer,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE desacordoprestacaoservico (
+    id          bigint NOT NULL DEFAULT 0,
+    chaveacesso text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE despesaoperacional (
+    id bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE documentoeletronicoeventoregistrado (
+    sequencia                    integer NOT NULL DEFAULT 0,
+    tipodocumento                integer NOT NULL DEFAULT 0,
+    numerosequenciadocumento     integer NOT NULL DEFAULT 0,
+    documentoeletronicoevento    text,
+    grupodocumento               integer NOT NULL DEFAULT 0,
+    empresadocumento             integer NOT NULL DEFAULT 0,
+    filialdocumento              integer NOT NULL DEFAULT 0,
+    unidadedocumento             integer NOT NULL DEFAULT 0,
+    diferenciadornumerodocumento integer NOT NULL DEFAULT 0,
+    seriedocumento               integer NOT NULL DEFAULT 0,
+    hash                         text,
+    datahash                     timestamp NOT NULL DEFAULT now(),
+    numerolote                   bigint,
+    sequenciaevento              integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE documentoeletronicolote (
+    filial                  integer NOT NULL DEFAULT 0,
+    unidade                 integer NOT NULL DEFAULT 0,
+    versaolayout            text,
+    uf                      text,
+    numerolote              bigint NOT NULL DEFAULT 0,
+    situacao                integer NOT NULL DEFAULT 0,
+    numeroreciboentrega     bigint NOT NULL DEFAULT 0,
+    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    dtenvio                 timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (filial, unidade)
+);
+
+CREATE TABLE documentoeletronicolote_documento (
+    sequencia                     integer NOT NULL DEFAULT 0,
+    uf                            text,
+    numerolote                    bigint NOT NULL DEFAULT 0,
+    unidadedocumento              text,
+    cnpjcpfcodigoemissordocumento text,
+    diferenciadornumerodocumento  text,
+    seriedocumento                text,
+    dtemissaodocumento            timestamp,
+    chaveacesso                   text,
+    situacao                      integer NOT NULL DEFAULT 0,
+    sincronizarsefaz              integer NOT NULL DEFAULT 0,
+    dtinc                         timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE dratevioi_empresa_configuracao (
+    grupo              integer NOT NULL DEFAULT 0,
+    empresa            integer NOT NULL DEFAULT 0,
+    tokenacessoservico text,
+    tokenacessoupdocs  text,
+    chaveacessosim     text,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE ediautomatico (
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    sequencia                text,
+    tipo                     integer NOT NULL DEFAULT 0,
+    diretorioexportacao      text,
+    nomerelatorio            text,
+    nomearquivo              text,
+    cnpjcpfcodigo            text,
+    sequenciainicialcliente  integer NOT NULL DEFAULT 0,
+    nomeodbcalternativo      text,
+    nomedatabasealternativo  text,
+    usuarioodbcalternativo   text,
+    senhaodbcalternativo     text,
+    emailretorno             text,
+    emaildestinatario        text,
+    assuntoemail             text,
+    servidorftpdestinatario  text,
+    eliminararquivoaposenvio integer NOT NULL DEFAULT 0,
+    textoemail               text,
+    PRIMARY KEY (grupo, empresa, sequencia)
+);
+
+CREATE TABLE ediautomatico_log (
+    grupo           integer NOT NULL DEFAULT 0,
+    empresa         integer NOT NULL DEFAULT 0,
+    situacaoarquivo integer NOT NULL DEFAULT 0,
+    situacaoemail   integer NOT NULL DEFAULT 0,
+    situacaoftp     integer NOT NULL DEFAULT 0,
+    nomearquivo     text,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE ediautomatico_programacao_parametro (
+    sequencia            integer NOT NULL DEFAULT 0,
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    sequenciaprogramacao text,
+    nomeparametro        text,
+    tipo                 integer,
+    valorparametro       text,
+    tipodata             integer NOT NULL DEFAULT 0,
+    quantidadedias       double precision NOT NULL DEFAULT 0,
+    mascaradata          text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE ediimportacao (
+    id                   bigint NOT NULL DEFAULT 0,
+    idcadastrointegracao bigint,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE ediprogramacao (
+    sequencia                 integer NOT NULL DEFAULT 0,
+    ativoinativo              integer NOT NULL DEFAULT 0,
+    origemimportacao          integer NOT NULL DEFAULT 0,
+    diretorioorigemimportacao text,
+    usuarioftpimportacao      text,
+    senhaftpimportacao        text,
+    portaftpimportacao        text,
+    caminhopastaftp           text,
+    mascaraarquivo            text,
+    diretoriodestino          text,
+    cnpjcpfcodigo             text,
+    diretoriobackup           text,
+    tipoimportacao            integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE editipo (
+    grupo                        integer NOT NULL DEFAULT 0,
+    empresa                      integer NOT NULL DEFAULT 0,
+    codigo                       integer NOT NULL DEFAULT 0,
+    delimitadorvalores           text,
+    estruturadados               integer,
+    removercabecalho             integer,
+    incluiridentificadorregistro integer NOT NULL DEFAULT 0,
+    tipo                         text,
+    PRIMARY KEY (grupo, empresa, codigo)
+);
+
+CREATE TABLE editipo_registro (
+    sequencia      text,
+    grupo          integer NOT NULL DEFAULT 0,
+    empresa        integer NOT NULL DEFAULT 0,
+    codigo         integer NOT NULL DEFAULT 0,
+    codigoregistro text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE editipo_registro_campo (
+    sequencia             text,
+    grupo                 integer NOT NULL DEFAULT 0,
+    empresa               integer NOT NULL DEFAULT 0,
+    codigo                integer NOT NULL DEFAULT 0,
+    identificadorregistro integer NOT NULL DEFAULT 0,
+    tipocamposql          integer NOT NULL DEFAULT 0,
+    posicaofinal          integer,
+    posicaoinicial        integer,
+    mascara               text,
+    formatardecimal       integer NOT NULL DEFAULT 0,
+    precisaodecimal       integer,
+    obrigatorio           integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE embarque_shipment (
+    sequencia   integer NOT NULL DEFAULT 0,
+    situacaoxml integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE embarque_tabela (
+    ativo                    boolean NOT NULL DEFAULT false,
+    ordemexecucao            integer NOT NULL DEFAULT 0,
+    tabela                   text,
+    ultimasequenciaauditoria bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (ativo)
+);
+
+CREATE TABLE empresa_configuracao (
+    grupo                                    integer NOT NULL DEFAULT 0,
+    empresa                                  integer NOT NULL DEFAULT 0,
+    chaveacessowebservicedocumentoeletronico text,
+    importacaoxmlsefaz                       text,
+    numeroserialcertificadodigital           text,
+    tokengerenciadoradocumentalveiculo       text,
+    gerenciadoradocumentalveiculo            integer,
+    idcadastrointegracaoinfracao             bigint,
+    enderecoservidorproxy                    text,
+    portaservidorproxy                       integer NOT NULL DEFAULT 0,
+    usuarioservidorproxy                     text,
+    senhaservidorproxy                       text,
+    prazocteaguardandoprocessarchaveacesso   integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE estado (
+    sigla text,
+    pais  text,
+    PRIMARY KEY (sigla)
+);
+
+CREATE TABLE estado_parametrodocumentoeletronico (
+    pais                                        text,
+    sigla                                       text,
+    tipodocumento                               integer NOT NULL DEFAULT 0,
+    servicodocumentoeletronico                  integer NOT NULL DEFAULT 0,
+    versaolayout                                text,
+    urlwebservicedocumentoeletronicoproducao    text,
+    urlwebservicedocumentoeletronicohomologacao text,
+    PRIMARY KEY (pais)
+);
+
+CREATE TABLE exportacaoarquivo (
+    grupo                            integer NOT NULL DEFAULT 0,
+    empresa                          integer NOT NULL DEFAULT 0,
+    filial                           integer NOT NULL DEFAULT 0,
+    unidade                          integer NOT NULL DEFAULT 0,
+    diferenciadornumero              integer NOT NULL DEFAULT 0,
+    serie                            integer NOT NULL DEFAULT 0,
+    situacao                         integer NOT NULL DEFAULT 0,
+    emailidmensagem                  text,
+    dtenvio                          timestamp,
+    numerotentativaenvio             bigint,
+    tipoenvio                        integer NOT NULL DEFAULT 0,
+    usuarioinclusao                  integer NOT NULL DEFAULT 0,
+    tipodocumento                    text,
+    dtemissao                        timestamp,
+    numerosequencia                  bigint,
+    descricao                        text,
+    bloqueado                        integer NOT NULL DEFAULT 0,
+    envioarquivook                   integer NOT NULL DEFAULT 0,
+    wstipoclient                     integer NOT NULL DEFAULT 0,
+    dtinc                            timestamp NOT NULL DEFAULT now(),
+    emaildestinatario                text,
+    emailretorno                     text,
+    emailassunto                     text,
+    emailconteudo                    text,
+    emailtipo                        integer NOT NULL DEFAULT 0,
+    emailcopiaoculta                 text,
+    emailcopia                       text,
+    dtalt                            timestamp NOT NULL DEFAULT now(),
+    cnpjcpfcodigo                    text,
+    diretorioexportacao              text,
+    ftpservidor                      text,
+    ftpcaminhopasta                  text,
+    ftpporta                         text,
+    ftptipoconexao                   integer NOT NULL DEFAULT 0,
+    ftpusuario                       text,
+    ftpsenha                         text,
+    idcadastrointegracao             bigint,
+    wssenha                          text,
+    ftphabilitarssl                  text,
+    ftpmodocriptografia              text,
+    wsurlenvio                       text,
+    wsresourseenvio                  text,
+    wsusuario                        text,
+    wsidarquivobinariocertificado    text,
+    wssenhacertificado               text,
+    wscodigoidentificadorcertificado text,
+    wsmetodoenvio                    text,
+    wstipoconteudo                   text,
+    wstipoconteudoretorno            text,
+    wstipoautenticacao               integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie)
+);
+
+CREATE TABLE exportacaoarquivo_arquivobinario (
+    id                  bigint NOT NULL DEFAULT 0,
+    idexportacaoarquivo bigint NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    tipoarquivo         integer NOT NULL DEFAULT 0,
+    tipoarmazenamento   integer NOT NULL DEFAULT 0,
+    conteudoarquivo     bytea,
+    nomearquivo         text,
+    extensao            text,
+    tamanho             integer,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE exportacaoarquivo_log (
+    idexportacaoarquivo bigint NOT NULL DEFAULT 0,
+    mensagem            text,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (idexportacaoarquivo)
+);
+
+CREATE TABLE exportacaoarquivo_parametro (
+    id                  bigint NOT NULL DEFAULT 0,
+    nome                text,
+    valor               text,
+    idexportacaoarquivo text,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE exportacaoarquivo_sslprotocols (
+    idexportacaoarquivo text,
+    PRIMARY KEY (idexportacaoarquivo)
+);
+
+CREATE TABLE exportacaodocumento (
+    id               bigint NOT NULL DEFAULT 0,
+    sequenciaarquivo integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE exportacaodocumento_destino (
+    wstipoautenticacao     integer NOT NULL DEFAULT 0,
+    wstokenvalidade        timestamp NOT NULL DEFAULT now(),
+    wsoauth2granttype      integer NOT NULL DEFAULT 0,
+    wsoauth2accesstokenurl text,
+    wsoauth2clientid       text,
+    wsoauth2clientsecret   text,
+    wsoauth2scope          text,
+    wssenha                text,
+    PRIMARY KEY (wstipoautenticacao)
+);
+
+CREATE TABLE exportacaodocumento_destino_horario_status (
+    idexportacaoarquivo          text,
+    nomearquivo                  text,
+    idrelatorio                  bigint NOT NULL DEFAULT 0,
+    idrelatorioupload            bigint NOT NULL DEFAULT 0,
+    urllatromi                   text,
+    grupoloteexportacaoedi       integer,
+    empresaloteexportacaoedi     integer,
+    idloteexportacaoedi          bigint,
+    regerar                      integer NOT NULL DEFAULT 0,
+    dthoraexecucaoregeracao      timestamp NOT NULL DEFAULT now(),
+    dtalt                        timestamp NOT NULL DEFAULT now(),
+    situacaoarquivo              integer NOT NULL DEFAULT 0,
+    visualizado                  integer NOT NULL DEFAULT 0,
+    mensagemerro                 text,
+    idexportacaodocumentodestino bigint NOT NULL DEFAULT 0,
+    idexportacaodocumentohorario bigint NOT NULL DEFAULT 0,
+    dthoraexecucao               timestamp,
+    dtinc                        timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (idexportacaoarquivo)
+);
+
+CREATE TABLE exportacaodocumento_destino_horario_status_parametro (
+    idexportdocdesthorstat text,
+    nome                   text,
+    valor                  text,
+    PRIMARY KEY (idexportdocdesthorstat)
+);
+
+CREATE TABLE exportacaodocumento_destino_parametro (
+    id                           bigint NOT NULL DEFAULT 0,
+    idexportacaodocumentodestino text,
+    nomeparametro                text,
+    valorparametro               text,
+    tipoparametro                integer,
+    tipodata                     integer,
+    quantidadedias               integer,
+    mascaradata                  text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE exportacaodocumento_horario_parametro (
+    idexportacaodocumentohorario text,
+    nomeparametro                text,
+    valorparametro               text,
+    tipoparametro                integer,
+    tipodata                     integer,
+    quantidadedias               integer,
+    mascaradata                  text,
+    PRIMARY KEY (idexportacaodocumentohorario)
+);
+
+CREATE TABLE fatura (
+    sequencia                          integer NOT NULL DEFAULT 0,
+    grupo                              integer NOT NULL DEFAULT 0,
+    empresa                            integer NOT NULL DEFAULT 0,
+    filial                             integer NOT NULL DEFAULT 0,
+    unidade                            integer NOT NULL DEFAULT 0,
+    cliente                            text,
+    grupodocumentoorigem               text,
+    empresadocumentoorigem             text,
+    filialdocumentoorigem              text,
+    unidadedocumentoorigem             text,
+    diferenciadornumerodocumentoorigem text,
+    seriedocumentoorigem               text,
+    numerosequenciadocumentoorigem     text,
+    composicao                         integer NOT NULL DEFAULT 0,
+    dtcancelamento                     timestamp,
+    codigousuario                      bigint NOT NULL DEFAULT 0,
+    nossonumero                        bigint NOT NULL DEFAULT 0,
+    banco                              integer,
+    tipodocumentofaturado              integer,
+    diferenciadornumero                integer,
+    dtemissao                          timestamp,
+    posicaocnab                        text,
+    numero                             bigint NOT NULL DEFAULT 0,
+    agencia                            text,
+    conta                              text,
+    codigocedente                      bigint NOT NULL DEFAULT 0,
+    modalidadecobranca                 text,
+    dtvencimento                       timestamp,
+    valorimpressao                     numeric,
+    diasprotesto                       integer NOT NULL DEFAULT 0,
+    valordescontosconcedidos           integer NOT NULL DEFAULT 0,
+    valordiarioatraso                  integer NOT NULL DEFAULT 0,
+    percentualmulta                    integer NOT NULL DEFAULT 0,
+    valorportebancario                 integer NOT NULL DEFAULT 0,
+    dtdesconto                         timestamp,
+    percentualjuros                    numeric,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE fatura_baixalote (
+    id               bigint NOT NULL DEFAULT 0,
+    codigousuario    bigint,
+    grupo            text,
+    empresa          boolean,
+    filialdocumento  text,
+    unidadedocumento text,
+    filial           text,
+    unidade          text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE filacancelamento (
+    grupo    integer NOT NULL DEFAULT 0,
+    empresa  integer NOT NULL DEFAULT 0,
+    filial   integer NOT NULL DEFAULT 0,
+    situacao integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial)
+);
+
+CREATE TABLE filadespesaoperacional (
+    iddespesaoperacional bigint NOT NULL DEFAULT 0,
+    usuariocodigo        text,
+    PRIMARY KEY (iddespesaoperacional)
+);
+
+CREATE TABLE filaexecucaoscript (
+    id                   bigint NOT NULL DEFAULT 0,
+    situacao             integer NOT NULL DEFAULT 0,
+    dtprocessar          timestamp NOT NULL DEFAULT now(),
+    identificadorthread  text,
+    idprocesso           bigint NOT NULL DEFAULT 0,
+    ordemexecucao        text,
+    bloquearproximo      integer NOT NULL DEFAULT 0,
+    sqlcommand           text,
+    tentativasrealizadas integer NOT NULL DEFAULT 0,
+    quantidadetentativas integer NOT NULL DEFAULT 0,
+    tempoexecucao        interval NOT NULL DEFAULT interval '0',
+    dtexecucao           timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE filaexecucaoscript_log (
+    id                   bigint NOT NULL DEFAULT 0,
+    idfilaexecucaoscript bigint NOT NULL DEFAULT 0,
+    mensagem             text,
+    tipolog              integer NOT NULL DEFAULT 0,
+    dtinc                timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE filaimportacaoxmlnfsemigrate (
+    id       bigint NOT NULL DEFAULT 0,
+    situacao integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE filaxmldistribuicao (
+    sequencia              integer NOT NULL DEFAULT 0,
+    situacaopdf            integer NOT NULL DEFAULT 0,
+    tipodocumento          integer,
+    grupo                  integer,
+    empresa                integer,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    diferenciadornumero    integer NOT NULL DEFAULT 0,
+    serie                  integer NOT NULL DEFAULT 0,
+    numero                 bigint,
+    chaveacesso            text,
+    tipo                   integer NOT NULL DEFAULT 0,
+    situacao               integer NOT NULL DEFAULT 0,
+    pastadestino           text,
+    situacaoenviodiretorio integer NOT NULL DEFAULT 0,
+    situacaoenvioftp       integer NOT NULL DEFAULT 0,
+    mensagemretorno        text,
+    sequenciaevento        bigint,
+    cnpjcpfcodigoemissor   text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE filial (
+    codigo       integer NOT NULL DEFAULT 0,
+    cnpj         text,
+    ativoinativo integer NOT NULL DEFAULT 0,
+    pais         text,
+    uf           text,
+    matriz       integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE filial_configuracao (
+    ultimonsucte            text,
+    ultimonsu               text,
+    dtultimaconsultanfedfe4 timestamp NOT NULL DEFAULT now(),
+    mensagemretornonfedfe4  text,
+    PRIMARY KEY (ultimonsucte)
+);
+
+CREATE TABLE filial_parametro (
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    chavecomunicacaonfse text,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE fiscal_data (
+    tax     text,
+    invoice text,
+    PRIMARY KEY (tax)
+);
+
+CREATE TABLE g5seniorservices (
+    Url text,
+    PRIMARY KEY (Url)
+);
+
+CREATE TABLE gerarcoletaautomatico (
+    id                        bigint NOT NULL DEFAULT 0,
+    situacao                  integer NOT NULL DEFAULT 0,
+    dtinc                     timestamp NOT NULL DEFAULT now(),
+    grupo                     integer NOT NULL DEFAULT 0,
+    empresa                   integer NOT NULL DEFAULT 0,
+    filial                    integer NOT NULL DEFAULT 0,
+    unidade                   integer NOT NULL DEFAULT 0,
+    chaveacesso               text,
+    codigousuario             bigint NOT NULL DEFAULT 0,
+    mensagemretorno           text,
+    acaoexecutada             integer NOT NULL DEFAULT 0,
+    grupocoleta               integer NOT NULL DEFAULT 0,
+    empresacoleta             integer NOT NULL DEFAULT 0,
+    filialcoleta              integer NOT NULL DEFAULT 0,
+    unidadecoleta             integer NOT NULL DEFAULT 0,
+    diferenciadornumerocoleta integer NOT NULL DEFAULT 0,
+    seriecoleta               integer NOT NULL DEFAULT 0,
+    numerocoleta              bigint NOT NULL DEFAULT 0,
+    dtprocessado              timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerardocumentoautomatico (
+    sequencia                     integer NOT NULL DEFAULT 0,
+    tipodocumento                 integer,
+    agrupador                     integer NOT NULL DEFAULT 0,
+    grupo                         integer,
+    empresa                       integer,
+    filial                        integer,
+    unidade                       integer,
+    diferenciadornumero           integer,
+    serie                         integer,
+    numero                        bigint,
+    usuariocodigoemissor          integer NOT NULL DEFAULT 0,
+    gerarconhecimento             integer NOT NULL DEFAULT 0,
+    gerarnotafiscalservico        integer NOT NULL DEFAULT 0,
+    gerarredespachorecebido       integer NOT NULL DEFAULT 0,
+    gerarcrt                      integer NOT NULL DEFAULT 0,
+    gerarrecibo                   integer NOT NULL DEFAULT 0,
+    gerarprogramacaoembarquevazio integer NOT NULL DEFAULT 0,
+    dtinc                         timestamp NOT NULL DEFAULT now(),
+    origem                        integer NOT NULL DEFAULT 0,
+    dratevioi                     integer NOT NULL DEFAULT 0,
+    chaveacesso                   text,
+    gerartransporte               integer NOT NULL DEFAULT 0,
+    gerarmic                      integer NOT NULL DEFAULT 0,
+    gerarprogramacaoembarque      integer NOT NULL DEFAULT 0,
+    gerardocumentoapartirxmlmdfe  integer NOT NULL DEFAULT 0,
+    gerarmanifesto                integer NOT NULL DEFAULT 0,
+    gerarmdfe                     integer NOT NULL DEFAULT 0,
+    gerarredespacho               integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE gerardocumentoautomatico_coleta (
+    sequencia           integer NOT NULL DEFAULT 0,
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE gerardocumentoautomatico_manifesto (
+    sequencia integer NOT NULL DEFAULT 0,
+    numero    integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE gerardocumentoautomatico_pef (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    sequenciapef        text,
+    tentativatransmitir integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE gerardocumentoautomatico_pregerenciamentorisco (
+    id                           bigint NOT NULL DEFAULT 0,
+    grupo                        integer,
+    empresa                      integer,
+    filial                       integer,
+    unidade                      integer,
+    codigousuario                integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissaopregr integer NOT NULL DEFAULT 0,
+    situacao                     integer NOT NULL DEFAULT 0,
+    dtinc                        timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerardocumentoautomatico_valepedagio (
+    grupo               text,
+    empresa             boolean,
+    filial              text,
+    unidade             text,
+    situacao            integer NOT NULL DEFAULT 0,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    sequenciadocumento  integer NOT NULL DEFAULT 0,
+    tentativatransmitir integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, unidade)
+);
+
+CREATE TABLE gerenciadoradocumentalveiculo (
+    id            bigint NOT NULL DEFAULT 0,
+    codigorenavam text,
+    dtbase        timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerenciadoradocumentalveiculo_dpvat (
+    id                              bigint NOT NULL DEFAULT 0,
+    idgerenciadoradocumentalveiculo integer NOT NULL DEFAULT 0,
+    dtvencimento                    timestamp NOT NULL DEFAULT now(),
+    valor                           numeric NOT NULL DEFAULT 0,
+    dtbase                          timestamp NOT NULL DEFAULT now(),
+    dtinc                           timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerenciadoradocumentalveiculo_ipva (
+    id                              bigint NOT NULL DEFAULT 0,
+    valorcota                       numeric NOT NULL DEFAULT 0,
+    vencimentocota                  timestamp NOT NULL DEFAULT now(),
+    valorcotaunica                  numeric NOT NULL DEFAULT 0,
+    vencimentocotaunica             timestamp NOT NULL DEFAULT now(),
+    valorcotaunicasemdesconto       numeric NOT NULL DEFAULT 0,
+    vencimentocotaunicasemdesconto  timestamp NOT NULL DEFAULT now(),
+    dtinc                           timestamp NOT NULL DEFAULT now(),
+    idgerenciadoradocumentalveiculo integer NOT NULL DEFAULT 0,
+    dtbase                          timestamp NOT NULL DEFAULT now(),
+    numerocota                      integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerenciadoradocumentalveiculo_log (
+    grupo         integer NOT NULL DEFAULT 0,
+    empresa       integer NOT NULL DEFAULT 0,
+    codigo        text,
+    origem        integer NOT NULL DEFAULT 0,
+    placa         text,
+    codigorenavam text,
+    mensagem      text,
+    dtinc         timestamp NOT NULL DEFAULT now(),
+    jsonenvio     text,
+    jsonretorno   text,
+    PRIMARY KEY (grupo, empresa, codigo)
+);
+
+CREATE TABLE gerenciadoraRisco_Configuracao (
+    id                      integer NOT NULL DEFAULT 0,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    idgerenciadorarisco     integer NOT NULL DEFAULT 0,
+    importardadosauxiliares integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerenciadoratemperatura (
+    id        bigint NOT NULL DEFAULT 0,
+    descricao text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerenciadoratemperatura_configuracao (
+    id    bigint NOT NULL DEFAULT 0,
+    token text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerenciamentorisco (
+    sequencia                 integer NOT NULL DEFAULT 0,
+    grupodocumentoorigem      integer,
+    empresadocumentoorigem    integer,
+    filialdocumentoorigem     integer,
+    unidadedocumentoorigem    integer,
+    usuariocodigoinclusao     integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissaogr integer NOT NULL DEFAULT 0,
+    situacao                  integer NOT NULL DEFAULT 0,
+    dtcancelamento            timestamp,
+    dtencerramento            timestamp,
+    dtemissao                 timestamp NOT NULL DEFAULT now(),
+    encerrarautomaticamente   integer NOT NULL DEFAULT 0,
+    dtinc                     timestamp,
+    tipoemissao               integer NOT NULL DEFAULT 0,
+    tipoinclusao              integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE gerenciamentotemperatura (
+    grupo                          text,
+    empresa                        text,
+    numerogerenciamentotemperatura text,
+    dtencerramentoviagem           timestamp NOT NULL DEFAULT now(),
+    dtalt                          timestamp NOT NULL DEFAULT now(),
+    dtautorizacao                  timestamp NOT NULL DEFAULT now(),
+    idgerenciadoratemperatura      integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao        integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE gerenciamentotemperatura_evento (
+    id                         bigint NOT NULL DEFAULT 0,
+    idgerenciamentotemperatura bigint NOT NULL DEFAULT 0,
+    situacao                   integer NOT NULL DEFAULT 0,
+    tipoevento                 integer NOT NULL DEFAULT 0,
+    dtautorizacao              timestamp NOT NULL DEFAULT now(),
+    dtalt                      timestamp NOT NULL DEFAULT now(),
+    qtdtentativatransmissao    integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE gerenciamentotemperatura_xml (
+    id                         bigint NOT NULL DEFAULT 0,
+    idgerenciamentotemperatura bigint NOT NULL DEFAULT 0,
+    metodo                     text,
+    jsonxmlenvio               text,
+    jsonxmlretorno             text,
+    mensagemretornodetalhada   text,
+    idcarga                    bigint NOT NULL DEFAULT 0,
+    dtinc                      timestamp NOT NULL DEFAULT now(),
+    dtalt                      timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE grupo (
+    codigo       bigint NOT NULL DEFAULT 0,
+    ativoinativo integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE importacaoedi (
+    id                             bigint NOT NULL DEFAULT 0,
+    gerartabelaarquivoediimportado integer NOT NULL DEFAULT 0,
+    grupo                          integer NOT NULL DEFAULT 0,
+    empresa                        integer NOT NULL DEFAULT 0,
+    codigoeditipo                  integer NOT NULL DEFAULT 0,
+    usuarioinclusao                integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE importacaoedi_campo_tabela (
+    id                       bigint NOT NULL DEFAULT 0,
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    editipo                  integer NOT NULL DEFAULT 0,
+    idimportacaoedi          bigint NOT NULL DEFAULT 0,
+    editipo_registro         text,
+    sequenciacampo           text,
+    ordemquebra              integer,
+    valor                    text,
+    camponome                text,
+    removercaracteres        text,
+    utilizarquebraespecifica integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE importacaoedi_campo_tabela_valor (
+    grupo                      integer NOT NULL DEFAULT 0,
+    empresa                    integer NOT NULL DEFAULT 0,
+    idimportacaoedicampotabela bigint NOT NULL DEFAULT 0,
+    valorarquivo               text,
+    valorgravar                text,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE importacaoedi_quebra (
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    editipo          integer NOT NULL DEFAULT 0,
+    idimportacaoedi  bigint NOT NULL DEFAULT 0,
+    ordem            integer NOT NULL DEFAULT 0,
+    editipo_registro text,
+    tabelanome       text,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE integracaocyvelor (
+    id                  text,
+    num_pedido          text,
+    remetente           text,
+    destinatario        text,
+    dtentrega           timestamp NOT NULL DEFAULT now(),
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaocyvelor_retorno (
+    id                 bigint NOT NULL DEFAULT 0,
+    acao               text,
+    idintegsilv        text,
+    fl_proc_id         bigint NOT NULL DEFAULT 0,
+    situacao           integer NOT NULL DEFAULT 0,
+    dtinc              timestamp NOT NULL DEFAULT now(),
+    retornows          text,
+    mensagemimportacao text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaoevnera_coleta (
+    id              bigint NOT NULL DEFAULT 0,
+    situacao        integer NOT NULL DEFAULT 0,
+    mensagemretorno text,
+    jsonenvio       text,
+    jsonretorno     text,
+    dtalt           timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaoevnera_motorista_cliente_fornecedor (
+    id                      bigint NOT NULL DEFAULT 0,
+    acao                    integer NOT NULL DEFAULT 0,
+    vinculo                 integer NOT NULL DEFAULT 0,
+    situacao                integer NOT NULL DEFAULT 0,
+    mensagemretorno         text,
+    jsonenvio               text,
+    jsonretorno             text,
+    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    dtalt                   timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaoevnera_programacaoembarque (
+    id                      integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    situacao                integer NOT NULL DEFAULT 0,
+    mensagemretorno         text,
+    jsonenvio               text,
+    jsonretorno             text,
+    dtalt                   timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaoevnera_veiculo (
+    id                      bigint NOT NULL DEFAULT 0,
+    acao                    integer NOT NULL DEFAULT 0,
+    situacao                integer NOT NULL DEFAULT 0,
+    mensagemretorno         text,
+    jsonenvio               text,
+    jsonretorno             text,
+    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    dtalt                   timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaofusion_carga (
+    id                        bigint NOT NULL DEFAULT 0,
+    situacao                  integer NOT NULL DEFAULT 0,
+    situacaoconfirmacaofusion integer NOT NULL DEFAULT 0,
+    dtvinculacao              timestamp NOT NULL DEFAULT now(),
+    numerovinculado           integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao   integer NOT NULL DEFAULT 0,
+    grupo                     integer NOT NULL DEFAULT 0,
+    empresa                   integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaofusion_configuracao (
+    grupo             integer NOT NULL DEFAULT 0,
+    empresa           integer NOT NULL DEFAULT 0,
+    urlwebservice     text,
+    usuariowebservice text,
+    senhawebservice   text,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE integracaofusion_entrega (
+    id                      bigint NOT NULL DEFAULT 0,
+    situacaointegracao      integer NOT NULL DEFAULT 0,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaomercadolivre (
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    filial                   integer NOT NULL DEFAULT 0,
+    situacao                 integer NOT NULL DEFAULT 0,
+    idcadastrointegracao     bigint NOT NULL DEFAULT 0,
+    tipooperacao             integer NOT NULL DEFAULT 0,
+    handlingunit             bigint NOT NULL DEFAULT 0,
+    proximaconsulta          text,
+    dtalt                    timestamp NOT NULL DEFAULT now(),
+    mensagemerro             text,
+    channel                  text,
+    facilityid               text,
+    dtenvio                  timestamp,
+    situacaovinculodocumento integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao  integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial)
+);
+
+CREATE TABLE integracaomercadolivre_detalhe (
+    idintegmerclivre text,
+    idshipment       bigint NOT NULL DEFAULT 0,
+    trackingnumber   text,
+    peso             numeric NOT NULL DEFAULT 0,
+    status           text,
+    dtinc            timestamp NOT NULL DEFAULT now(),
+    dtalt            timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (idintegmerclivre)
+);
+
+CREATE TABLE integracaomercadolivre_detalhedocumento (
+    idintegmerclivredet     text,
+    chaveacesso             text,
+    idintegmerclivre        text,
+    situacaodownloadxml     integer NOT NULL DEFAULT 0,
+    tax_type                text,
+    urldownloadxml          text,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    mensagemretorno         text,
+    dtalt                   timestamp NOT NULL DEFAULT now(),
+    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (idintegmerclivredet)
+);
+
+CREATE TABLE integracaomotoristamedsegsenior (
+    situacaoenvio   integer NOT NULL DEFAULT 0,
+    dtinc           timestamp NOT NULL DEFAULT now(),
+    dtliberacao     timestamp,
+    tipochecagem    integer NOT NULL DEFAULT 0,
+    mensagemretorno text,
+    dtenvio         timestamp NOT NULL DEFAULT now(),
+    dtalt           timestamp NOT NULL DEFAULT now(),
+    xmlenvio        text,
+    xmlretorno      text,
+    PRIMARY KEY (situacaoenvio)
+);
+
+CREATE TABLE integracaopneu_configuracao (
+    id               bigint NOT NULL DEFAULT 0,
+    idintegracaopneu integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaovblog_retorno (
+    tipoconsulta integer NOT NULL DEFAULT 0,
+    nsuconsulta  text,
+    xmlenvio     text,
+    xmlretorno   text,
+    dtinc        timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (tipoconsulta)
+);
+
+CREATE TABLE integracaoviagem (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    numero              bigint NOT NULL DEFAULT 0,
+    tipodocumento       text,
+    idviagemexterno     bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, diferenciadornumero, numero)
+);
+
+CREATE TABLE integracaoxmlemitidoterceiro_documento (
+    id             bigint NOT NULL DEFAULT 0,
+    grupo          integer NOT NULL DEFAULT 0,
+    empresa        integer NOT NULL DEFAULT 0,
+    filial         integer NOT NULL DEFAULT 0,
+    unidade        integer NOT NULL DEFAULT 0,
+    usuarioemissor text,
+    tipodocumento  text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE integracaoxmlemitidoterceiro_xml (
+    id                                 integer NOT NULL DEFAULT 0,
+    idsessao                           text,
+    somentedocumentonaoconsultadohbsis integer NOT NULL DEFAULT 0,
+    grupo                              integer NOT NULL DEFAULT 0,
+    empresa                            integer NOT NULL DEFAULT 0,
+    filial                             integer NOT NULL DEFAULT 0,
+    senha                              text,
+    tipointegracao                     integer NOT NULL DEFAULT 0,
+    ativo                              integer NOT NULL DEFAULT 0,
+    importarxml                        integer NOT NULL DEFAULT 0,
+    ambienteemissao                    integer NOT NULL DEFAULT 0,
+    urlwebserviceproducao              text,
+    urlwebservicehomologacao           text,
+    consultardataespecifica            integer NOT NULL DEFAULT 0,
+    dtdataespecifica                   timestamp,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE logemailenviado (
+    sequencia              integer NOT NULL DEFAULT 0,
+    dtinc                  timestamp NOT NULL DEFAULT now(),
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer,
+    unidade                integer,
+    diferenciadornumero    integer,
+    serie                  integer,
+    numerosequencia        bigint NOT NULL DEFAULT 0,
+    cnpjcpfcodigo          text,
+    emailsdestinatarios    text,
+    emailretorno           text,
+    titulo                 text,
+    texto                  text,
+    prioridade             integer NOT NULL DEFAULT 0,
+    usuarioinclusao        integer NOT NULL DEFAULT 0,
+    dtenvio                timestamp,
+    situacao               integer NOT NULL DEFAULT 0,
+    tipoemail              integer NOT NULL DEFAULT 0,
+    tipodocumento          integer NOT NULL DEFAULT 0,
+    identificadordocumento text,
+    finalidadeemail        smallint NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE logemailenviado_anexo (
+    sequencia   integer NOT NULL DEFAULT 0,
+    nomearquivo text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE loteexportacaoedi (
+    sequencia                 bigint NOT NULL DEFAULT 0,
+    grupo                     integer NOT NULL DEFAULT 0,
+    empresa                   integer NOT NULL DEFAULT 0,
+    sequenciaediautomatico    text,
+    sequenciaediautomaticolog text,
+    filial                    integer NOT NULL DEFAULT 0,
+    unidade                   integer NOT NULL DEFAULT 0,
+    usuarioinclusao           text,
+    nomearquivo               text,
+    origem                    smallint NOT NULL DEFAULT 0,
+    tipoarquivo               text,
+    tipogeracao               smallint NOT NULL DEFAULT 0,
+    situacao                  smallint NOT NULL DEFAULT 0,
+    dtinc                     timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE manifestacaodestinatario (
+    sequencia               integer NOT NULL DEFAULT 0,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
+    chaveacesso             text,
+    efetuadordownloadxml    integer NOT NULL DEFAULT 0,
+    qtdtentativadownloadxml integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE manifestacaodestinatario_parametro (
+    grupo                                     integer NOT NULL DEFAULT 0,
+    empresa                                   integer NOT NULL DEFAULT 0,
+    filial                                    integer NOT NULL DEFAULT 0,
+    unidadeimportacaonotafiscalentrada        integer,
+    notafiscalentradaautomaticousuarioemissor text,
+    notafiscalentradaautomatico               integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial)
+);
+
+CREATE TABLE manifesto (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    codigousuario       bigint,
+    dtcancelamento      timestamp,
+    numeroafretamento   bigint,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE manifesto_composicao (
+    grupo                        integer NOT NULL DEFAULT 0,
+    empresa                      integer NOT NULL DEFAULT 0,
+    numero                       bigint NOT NULL DEFAULT 0,
+    tipodocumento                integer NOT NULL DEFAULT 0,
+    filialdocumento              text,
+    unidadedocumento             text,
+    diferenciadornumerodocumento text,
+    seriedocumento               text,
+    numerodocumento              text,
+    PRIMARY KEY (grupo, empresa, numero)
+);
+
+CREATE TABLE manifestoeletronico (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    chaveacessomdfe     text,
+    codigousuario       bigint NOT NULL DEFAULT 0,
+    tipoinclusao        integer NOT NULL DEFAULT 0,
+    usuarioemissor      integer,
+    tipodocumento       integer,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE marcaveiculo (
+    codigo    bigint NOT NULL DEFAULT 0,
+    descricao text,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE marcaveiculo_modelo (
+    codigo       bigint NOT NULL DEFAULT 0,
+    marcaveiculo text,
+    descricao    integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE notafiscalsaida (
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    filial               integer NOT NULL DEFAULT 0,
+    unidade              integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigoemissor text,
+    diferenciadornumero  integer NOT NULL DEFAULT 0,
+    serie                integer NOT NULL DEFAULT 0,
+    numero               integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigo        text,
+    chaveacessonfe       text,
+    emissaoeletronica    integer NOT NULL DEFAULT 0,
+    codigousuario        bigint NOT NULL DEFAULT 0,
+    tipoinclusao         integer NOT NULL DEFAULT 0,
+    usuarioemissor       integer,
+    tipodocumento        integer,
+    PRIMARY KEY (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE notafiscalservico (
+    empresa                 boolean,
+    filial                  text,
+    unidade                 text,
+    diferenciadornumero     integer NOT NULL DEFAULT 0,
+    serie                   integer NOT NULL DEFAULT 0,
+    numero                  integer NOT NULL DEFAULT 0,
+    emissaoeletronica       integer NOT NULL DEFAULT 0,
+    codigousuario           bigint,
+    cnpjcpfcodigo           text,
+    usuarioemissor          integer,
+    situacaonfse            integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (empresa, filial, unidade, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE ocorrencia_filaemail (
+    id                                  bigint NOT NULL DEFAULT 0,
+    situacaoemail                       integer NOT NULL DEFAULT 0,
+    dtinc                               timestamp NOT NULL DEFAULT now(),
+    tipodocumentoorigem                 text,
+    emailconteudo                       text,
+    emailassunto                        text,
+    filialdocumentoorigem               integer NOT NULL DEFAULT 0,
+    unidadedocumentoorigem              integer NOT NULL DEFAULT 0,
+    diferenciadornumerodocumentoorigem  integer NOT NULL DEFAULT 0,
+    seriedocumentoorigem                integer NOT NULL DEFAULT 0,
+    dtemissaodocumentoorigem            timestamp,
+    numerosequenciadocumentoorigem      bigint NOT NULL DEFAULT 0,
+    emaildestinatario                   text,
+    emailretorno                        text,
+    emailcopiaoculta                    text,
+    emailcopia                          text,
+    enviarcomprovante                   integer NOT NULL DEFAULT 0,
+    compactararquivo                    integer NOT NULL DEFAULT 0,
+    idexportacaoarquivo                 bigint,
+    logenvio                            text,
+    cnpjcpfcodigoemissordocumentoorigem text,
+    filialdigitadodocumentoorigem       text,
+    unidadedigitadodocumentoorigem      text,
+    sequenciadocumentoorigem            text,
+    grupomanifesto                      text,
+    empresamanifesto                    text,
+    filialmanifesto                     text,
+    unidademanifesto                    text,
+    diferenciadornumeromanifesto        text,
+    seriemanifesto                      text,
+    numerosequenciamanifesto            bigint,
+    dtocorrencia                        integer,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE ocorrencia_filaemail_arquivobinario (
+    idocorrencia_filaemail bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (idocorrencia_filaemail)
+);
+
+CREATE TABLE orgaoexpedidoridentidade (
+    descricao text,
+    PRIMARY KEY (descricao)
+);
+
+CREATE TABLE pagamentoeletronicofrete (
+    sequencia                text,
+    administradorapef        integer,
+    idviagemadministradora   text,
+    filial                   integer NOT NULL DEFAULT 0,
+    codigousuario            integer NOT NULL DEFAULT 0,
+    unidade                  integer,
+    dratevioi                integer NOT NULL DEFAULT 0,
+    numerociot               text,
+    dtencerramento           timestamp,
+    encerrarautomaticamente  integer NOT NULL DEFAULT 0,
+    qtdtentativaencerramento integer NOT NULL DEFAULT 0,
+    dtinc                    timestamp,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE pagamentoeletronicofrete_arquivo (
+    sequencia        integer NOT NULL DEFAULT 0,
+    sequenciaarquivo bigint NOT NULL DEFAULT 0,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    operacao         integer NOT NULL DEFAULT 0,
+    arquivoenvio     text,
+    arquivoretorno   text,
+    tipoarquivo      integer NOT NULL DEFAULT 0,
+    dtinc            timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE pagamentoeletronicofrete_parcela (
+    sequencia               integer NOT NULL DEFAULT 0,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    numerodocumentoorigem   text,
+    idparcelaadministradora text,
+    protocolopagamento      text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE pagamentoeletronicofrete_retorno (
+    sequencia                   integer NOT NULL DEFAULT 0,
+    grupo                       integer NOT NULL DEFAULT 0,
+    empresa                     integer NOT NULL DEFAULT 0,
+    sequenciaretorno            bigint NOT NULL DEFAULT 0,
+    operacao                    integer NOT NULL DEFAULT 0,
+    codigoretornoadministradora bigint,
+    situacao                    integer NOT NULL DEFAULT 0,
+    dtinc                       timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE pais (
+    codigo bigint NOT NULL DEFAULT 0,
+    nome   text,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE pedido (
+    num_pedido   text,
+    remetente    text,
+    destinatario text,
+    dt_entrega   text,
+    acao         text,
+    fl_proc_id   bigint NOT NULL DEFAULT 0,
+    dt_hr_coleta text,
+    PRIMARY KEY (num_pedido)
+);
+
+CREATE TABLE preexportacaoarquivo (
+    id                    bigint NOT NULL DEFAULT 0,
+    situacao              integer NOT NULL DEFAULT 0,
+    dtinc                 timestamp NOT NULL DEFAULT now(),
+    grupo                 integer NOT NULL DEFAULT 0,
+    empresa               integer NOT NULL DEFAULT 0,
+    filial                integer NOT NULL DEFAULT 0,
+    unidade               integer NOT NULL DEFAULT 0,
+    diferenciadornumero   integer NOT NULL DEFAULT 0,
+    serie                 integer NOT NULL DEFAULT 0,
+    numerosequencia       bigint,
+    cnpjcpfcodigo         text,
+    dtemissao             timestamp,
+    usuarioinclusao       integer NOT NULL DEFAULT 0,
+    emailassunto          text,
+    descricao             text,
+    tipoenvio             integer NOT NULL DEFAULT 0,
+    emaildestinatario     text,
+    emailretorno          text,
+    emailconteudo         text,
+    emailcopiaoculta      text,
+    emailcopia            text,
+    diretorioexportacao   text,
+    ftpservidor           text,
+    ftpcaminhopasta       text,
+    ftpporta              text,
+    ftptipoconexao        text,
+    ftpusuario            text,
+    ftpsenha              text,
+    agruparpdf            integer NOT NULL DEFAULT 0,
+    compactar             integer NOT NULL DEFAULT 0,
+    identificadordownload text,
+    idexportacaoarquivo   bigint,
+    dtalt                 timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE preexportacaoarquivo_composicao (
+    id                     bigint NOT NULL DEFAULT 0,
+    tipodocumento          integer NOT NULL DEFAULT 0,
+    emissaoeletronica      integer NOT NULL DEFAULT 0,
+    grupo                  integer,
+    empresa                integer,
+    filial                 integer,
+    unidade                integer,
+    diferenciadornumero    integer,
+    serie                  integer,
+    numerosequencia        bigint,
+    chaveacesso            text,
+    idrelatorio_upload     bigint,
+    idrelatorio            bigint,
+    parametro              text,
+    tipodocumentogerar     integer NOT NULL DEFAULT 0,
+    idpreexportacaoarquivo bigint NOT NULL DEFAULT 0,
+    situacao               integer NOT NULL DEFAULT 0,
+    tipoarmazenamento      integer NOT NULL DEFAULT 0,
+    dtgeracaodocumento     timestamp NOT NULL DEFAULT now(),
+    observacao             text,
+    idarquivobinariopdf    bigint,
+    idarquivobinariotext   bigint,
+    idarquivobinarioxml    bigint,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE preexportacaoarquivo_composicao_arquivo (
+    id                         bigint NOT NULL DEFAULT 0,
+    idpreexportacaoarquivocomp bigint NOT NULL DEFAULT 0,
+    nomearquivo                text,
+    conteudoarquivo            bytea,
+    extensao                   text,
+    tamanho                    integer NOT NULL DEFAULT 0,
+    dtinc                      timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE processarconhecimento (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    operacao            text,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE produtodistribuicao (
+    id    integer NOT NULL DEFAULT 0,
+    nome  text,
+    ativo integer NOT NULL DEFAULT 0,
+    dtinc timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE produtodistribuicao_licenca (
+    id         bigint NOT NULL DEFAULT 0,
+    idproddist integer NOT NULL DEFAULT 0,
+    filial     integer,
+    token      text,
+    situacao   integer NOT NULL DEFAULT 0,
+    validade   timestamp NOT NULL DEFAULT now(),
+    dtinc      timestamp NOT NULL DEFAULT now(),
+    dtalt      timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE rastreadora_configuracao (
+    id                     bigint NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    idrastreadora          integer NOT NULL DEFAULT 0,
+    tiposervidorintegracao integer NOT NULL DEFAULT 0,
+    hostbancodados         text,
+    nomebancodados         text,
+    filapositronposicao    text,
+    usuario                text,
+    senha                  text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE rastreadora_conta (
+    id               bigint NOT NULL DEFAULT 0,
+    idrastcfg        bigint NOT NULL DEFAULT 0,
+    codigoconta      bigint NOT NULL DEFAULT 0,
+    codigointegracao text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE rastreadora_urlwebservice (
+    idrastreadora integer NOT NULL DEFAULT 0,
+    urlproducao   text,
+    PRIMARY KEY (idrastreadora)
+);
+
+CREATE TABLE rastreadora_veiculo (
+    idrastcfg        bigint NOT NULL DEFAULT 0,
+    idrastcta        bigint NOT NULL DEFAULT 0,
+    numeroantena     bigint NOT NULL DEFAULT 0,
+    codigointegracao text,
+    PRIMARY KEY (idrastcfg)
+);
+
+CREATE TABLE recibo (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    usuarioemissor      integer,
+    codigousuario       integer,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+);
+
+CREATE TABLE reinf_declaracao (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    idreinfdeclaracao       bigint NOT NULL DEFAULT 0,
+    usuarioinclusao         bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE sac_solicitacaodownload (
+    id       bigint NOT NULL DEFAULT 0,
+    dtexpira timestamp NOT NULL DEFAULT now(),
+    situacao integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE sac_solicitacaodownloaddocumento (
+    id                             bigint,
+    situacaoxml                    integer NOT NULL DEFAULT 0,
+    situacaoxmlcancelamento        integer NOT NULL DEFAULT 0,
+    situacaopdf                    integer NOT NULL DEFAULT 0,
+    situacaofatura                 integer NOT NULL DEFAULT 0,
+    idsolicitacao                  bigint NOT NULL DEFAULT 0,
+    tipodocumento                  integer NOT NULL DEFAULT 0,
+    grupo                          integer NOT NULL DEFAULT 0,
+    empresa                        integer NOT NULL DEFAULT 0,
+    filial                         integer NOT NULL DEFAULT 0,
+    unidade                        integer NOT NULL DEFAULT 0,
+    diferenciadornumero            integer,
+    serie                          integer,
+    numero                         bigint,
+    chaveacesso                    text,
+    nomearquivoxml                 text,
+    conteudoarquivoxml             text,
+    nomearquivoxmlcancelamento     text,
+    conteudoarquivoxmlcancelamento text,
+    cnpjcpfcodigoemissor           text,
+    nomearquivopdfdocumento        text,
+    sequenciafatura                integer,
+    filialfatura                   integer NOT NULL DEFAULT 0,
+    unidadefatura                  integer NOT NULL DEFAULT 0,
+    diferenciadornumerofatura      text,
+    numerofatura                   bigint NOT NULL DEFAULT 0,
+    nomearquivopdffatura           text,
+    cnpjcpfcodigopagadorfrete      text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE sac_solicitacaodownloadlog (
+    id                       bigint NOT NULL DEFAULT 0,
+    idsolicitacaodownload    bigint NOT NULL DEFAULT 0,
+    idsolicitacaodownloaddoc bigint,
+    tipolog                  integer NOT NULL DEFAULT 0,
+    mensagem                 text,
+    lido                     integer NOT NULL DEFAULT 0,
+    dtinc                    timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE servicovirtualcontingencia_servico (
+    codigo                                      text,
+    tipodocumento                               integer NOT NULL DEFAULT 0,
+    servicodocumentoeletronico                  integer NOT NULL DEFAULT 0,
+    versaolayout                                text,
+    urlwebservicedocumentoeletronicoproducao    text,
+    urlwebservicedocumentoeletronicohomologacao text,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE tipodocumento (
+    descricao text,
+    PRIMARY KEY (descricao)
+);
+
+CREATE TABLE tipointegracao (
+    urlwebserviceproducao    text,
+    urlwebservicehomologacao text,
+    PRIMARY KEY (urlwebserviceproducao)
+);
+
+CREATE TABLE tipoveiculo (
+    codigo          bigint NOT NULL DEFAULT 0,
+    tracao          integer NOT NULL DEFAULT 0,
+    quantidadeeixos integer,
+    PRIMARY KEY (codigo)
+);
+
+CREATE TABLE unidade (
+    grupo             integer NOT NULL DEFAULT 0,
+    empresa           integer NOT NULL DEFAULT 0,
+    filial            integer NOT NULL DEFAULT 0,
+    codigo            integer NOT NULL DEFAULT 0,
+    nomecontaemail    text,
+    senhacontaemail   text,
+    servidorsmtp      text,
+    servidorsmtpporta text,
+    email             text,
+    autenticacaossl   integer NOT NULL DEFAULT 0,
+    autenticacaosmtp  integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, codigo)
+);
+
+CREATE TABLE unidade_parametro (
+    emitirdocumentoeletronico                   integer NOT NULL DEFAULT 0,
+    contingenciadocumentoeletronico             integer NOT NULL DEFAULT 0,
+    modalidadecontingencia                      integer,
+    quantidadedocumentosloteemissaocontingencia integer,
+    quantidadedocumentosloteemissaonormal       integer,
+    utilizarseriedistinta                       integer NOT NULL DEFAULT 0,
+    seriepadrao                                 integer,
+    imprimirafretamentoaposdocumento            integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (emitirdocumentoeletronico)
+);
+
+CREATE TABLE unidade_sslprotocols (
+    grupo   integer NOT NULL DEFAULT 0,
+    empresa integer NOT NULL DEFAULT 0,
+    filial  integer NOT NULL DEFAULT 0,
+    unidade integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, unidade)
+);
+
+CREATE TABLE url (
+    idcadastrointegracao bigint NOT NULL DEFAULT 0,
+    tipo                 integer NOT NULL DEFAULT 0,
+    urlws                text,
+    PRIMARY KEY (idcadastrointegracao)
+);
+
+CREATE TABLE valepedagio (
+    usuarioemissor  bigint NOT NULL DEFAULT 0,
+    vinculadopef    integer NOT NULL DEFAULT 0,
+    situacaointerno integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (usuarioemissor)
+);
+
+CREATE TABLE valepedagio_parametro (
+    grupo                             integer NOT NULL DEFAULT 0,
+    empresa                           integer NOT NULL DEFAULT 0,
+    filial                            integer NOT NULL DEFAULT 0,
+    unidade                           integer NOT NULL DEFAULT 0,
+    liberarvalepedagioautomaticamente integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, unidade)
+);
+
+CREATE TABLE veiculo (
+    placa                   text,
+    cnpjcpfcodigorastreador text,
+    tipofrota               integer NOT NULL DEFAULT 0,
+    ativoinativo            integer NOT NULL DEFAULT 0,
+    codigorenavam           text,
+    proprietario            text,
+    numerochassi            text,
+    anofabricacao           text,
+    anomodelo               text,
+    tipoveiculo             bigint NOT NULL DEFAULT 0,
+    numerofrota             text,
+    cidadeemplacamento      text,
+    paisemplacamento        text,
+    ufemplacamento          text,
+    PRIMARY KEY (placa)
+);
+
+CREATE TABLE veiculo_integracao (
+    placa     text,
+    integrado integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (placa)
+);
+
+CREATE TABLE xmlcancelamentorecebido (
+    chaveacesso text,
+    conteudoxml text,
+    dtinc       timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (chaveacesso)
+);
+
+CREATE TABLE xmldistribuicaodfe (
+    chaveacesso   text,
+    tipoevento    text,
+    conteudoxml   text,
+    nsu           text,
+    tipodocumento integer NOT NULL DEFAULT 0,
+    cnpjcpf       text,
+    nomeschema    text,
+    versaolayout  text,
+    dtinc         timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (chaveacesso)
+);
+
+CREATE TABLE xmldistribuicaodfe_retorno (
+    grupo         integer NOT NULL DEFAULT 0,
+    empresa       integer NOT NULL DEFAULT 0,
+    filial        integer NOT NULL DEFAULT 0,
+    tipodocumento integer NOT NULL DEFAULT 0,
+    nsuconsulta   text,
+    xmlenvio      text,
+    xmlretorno    text,
+    dtinc         timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (grupo, empresa, filial)
+);
+
+CREATE TABLE xmldocumentoeletronico (
+    grupo                         integer NOT NULL DEFAULT 0,
+    empresa                       integer NOT NULL DEFAULT 0,
+    filial                        integer NOT NULL DEFAULT 0,
+    chaveacesso                   text,
+    dtcancelamento                timestamp,
+    dtalt                         timestamp NOT NULL DEFAULT now(),
+    numeroprotocolocancelamento   bigint,
+    motivocancelamento            text,
+    cancelardocumentoidee         integer NOT NULL DEFAULT 0,
+    dtinc                         timestamp NOT NULL DEFAULT now(),
+    cnpjcpfcodigoemissor          text,
+    versaolayout                  text,
+    conteudoxml                   text,
+    tipoinclusao                  integer NOT NULL DEFAULT 0,
+    operacao                      integer NOT NULL DEFAULT 0,
+    geradodocumentoidee           integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigoseguradora       text,
+    nomeseguradora                text,
+    numeroapoliceseguradora       text,
+    protocoloaverbacaoseguradora  text,
+    emissaoterceiro               integer NOT NULL DEFAULT 0,
+    quantidadetentativaimportacao integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial)
+);
+
+CREATE TABLE xmldocumentoeletronicocancelamento (
+    id              integer NOT NULL DEFAULT 0,
+    grupo           integer NOT NULL DEFAULT 0,
+    empresa         integer NOT NULL DEFAULT 0,
+    uf              text,
+    tipodocumento   integer NOT NULL DEFAULT 0,
+    numerolote      bigint NOT NULL DEFAULT 0,
+    sequencia       bigint NOT NULL DEFAULT 0,
+    chaveacesso     text,
+    dtinc           timestamp NOT NULL DEFAULT now(),
+    dtcancelamento  timestamp,
+    numeroprotocolo bigint,
+    xmlenvio        text,
+    xmlretorno      text,
+    dtalt           timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE xmldocumentoeletronicolote (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    uf                      text,
+    tipodocumento           integer NOT NULL DEFAULT 0,
+    numerolote              bigint NOT NULL DEFAULT 0,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    xmlenvio                text,
+    xmlretornoprocessamento text,
+    dtalt                   timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (grupo, empresa)
+);
+
+CREATE TABLE xmldocumentoeletronicolote_documento (
+    sequencia                     integer NOT NULL DEFAULT 0,
+    grupo                         integer NOT NULL DEFAULT 0,
+    empresa                       integer NOT NULL DEFAULT 0,
+    uf                            text,
+    tipodocumento                 text,
+    numerolote                    bigint NOT NULL DEFAULT 0,
+    filialdocumento               text,
+    unidadedocumento              text,
+    cnpjcpfcodigoemissordocumento text,
+    diferencidornumerodocumento   text,
+    seriedocumento                text,
+    dtemissaodocumento            timestamp,
+    numerosequenciadocumento      text,
+    xmldocumento                  text,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE xmldownload (
+    grupo       integer NOT NULL DEFAULT 0,
+    empresa     integer NOT NULL DEFAULT 0,
+    filial      integer NOT NULL DEFAULT 0,
+    situacao    integer NOT NULL DEFAULT 0,
+    chaveacesso text,
+    mensagem    text,
+    dtalt       timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (grupo, empresa, filial)
+);
+
+CREATE TABLE xmlemissaonotafiscalentrada (
+    sequencia       integer NOT NULL DEFAULT 0,
+    codigousuario   bigint NOT NULL DEFAULT 0,
+    chaveacesso     text,
+    situacaoexcluir integer NOT NULL DEFAULT 0,
+    mensagem        text,
+    dtinc           timestamp NOT NULL DEFAULT now(),
+    situacaoemissao integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE xmlintegracaovblog (
+    downloadxmlnfe          integer NOT NULL DEFAULT 0,
+    chaveacessocte          text,
+    enviarctesubcontratacao integer NOT NULL DEFAULT 0,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    dtalt                   timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (downloadxmlnfe)
+);
+

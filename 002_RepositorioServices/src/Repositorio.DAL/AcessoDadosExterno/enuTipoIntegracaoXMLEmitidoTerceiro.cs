@@ -1,0 +1,7 @@
+namespace Repositorio.DAL.AcessoDadosExterno
+{
+    public enum enuTipoIntegracaoXMLEmitidoTerceiro
+    {
+        HB_BHS = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.DAL.DTO.ConsultarImportarDocumento
+{
+    public enum TipoXML
+    {
+        Autorizacao = 0,
+        Cancelamento = 1
+    }
+}

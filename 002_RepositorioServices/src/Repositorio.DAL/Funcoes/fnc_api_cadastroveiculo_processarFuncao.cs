@@ -1,0 +1,21 @@
+using System.Linq;
+
+namespace Repositorio.DAL.Funcoes
+{
+    public class fnc_api_cadastroveiculo_processarFuncao : FuncaoBase<Repositorio.Entidades.Funcoes.fnc_api_cadastroveiculo_processar>
+    {
+        public fnc_api_cadastroveiculo_processarFuncao()
+        {
+        }
+
+        public fnc_api_cadastroveiculo_processarFuncao(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+
+        public Repositorio.Entidades.Funcoes.fnc_api_cadastroveiculo_processar Executar(string pLJsonEnvio)
+        {
+            return ExecutarFuncao("fnc_api_cadastroveiculo_processar", pLJsonEnvio).FirstOrDefault();
+        }
+    }
+}

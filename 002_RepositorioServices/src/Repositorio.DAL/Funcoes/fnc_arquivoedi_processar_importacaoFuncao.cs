@@ -1,0 +1,21 @@
+using System.Linq;
+
+namespace Repositorio.DAL.Funcoes
+{
+    public class fnc_arquivoedi_processar_importacaoFuncao : FuncaoBase<Repositorio.Entidades.Funcoes.fnc_arquivoedi_processar_importacao>
+    {
+        public fnc_arquivoedi_processar_importacaoFuncao()
+        {
+        }
+
+        public fnc_arquivoedi_processar_importacaoFuncao(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+
+        public Repositorio.Entidades.Funcoes.fnc_arquivoedi_processar_importacao Executar(int pCodigoUsuario, object pId, long? pIdArquivoEdiImportado, object p4, string pParametrosAdicionais)
+        {
+            return ExecutarFuncao("fnc_arquivoedi_processar_importacao", pCodigoUsuario, pId, pIdArquivoEdiImportado, p4, pParametrosAdicionais).FirstOrDefault();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Repositorio.DAL.Funcoes
+{
+    public class fnc_coleta_processar_importacao_arquivoedi_notfis_xmlFuncao : FuncaoBase<Repositorio.Entidades.Funcoes.fnc_coleta_processar_importacao_arquivoedi_notfis_xml>
+    {
+        public fnc_coleta_processar_importacao_arquivoedi_notfis_xmlFuncao()
+        {
+        }
+
+        public fnc_coleta_processar_importacao_arquivoedi_notfis_xmlFuncao(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Linq;
+
+namespace Repositorio.DAL.Funcoes
+{
+    public class fnc_integracao_evnera_veiculo_selectFuncao : FuncaoBase<Repositorio.Entidades.Funcoes.fnc_integracao_evnera_veiculo_select>
+    {
+        public fnc_integracao_evnera_veiculo_selectFuncao()
+        {
+        }
+
+        public fnc_integracao_evnera_veiculo_selectFuncao(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+
+        public Repositorio.Entidades.Funcoes.fnc_integracao_evnera_veiculo_select Executar(long pIdIntegracao)
+        {
+            return ExecutarFuncao("fnc_integracao_evnera_veiculo_select", pIdIntegracao).FirstOrDefault();
+        }
+    }
+}

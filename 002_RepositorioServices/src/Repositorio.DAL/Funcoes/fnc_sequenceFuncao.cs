@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+
+namespace Repositorio.DAL.Funcoes
+{
+    public class fnc_sequenceFuncao : FuncaoBase<Repositorio.Entidades.Funcoes.fnc_sequence>
+    {
+        public fnc_sequenceFuncao()
+        {
+        }
+
+        public fnc_sequenceFuncao(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+
+        public fnc_sequenceFuncao(Action<string> pProcedureLog)
+            : base(pProcedureLog)
+        {
+        }
+
+        public Repositorio.Entidades.Funcoes.fnc_sequence Executar(string p1, int pGrupo, int pEmpresa, int pFilial, object p5, object p6)
+        {
+            return ExecutarFuncao("fnc_sequence", p1, pGrupo, pEmpresa, pFilial, p5, p6).FirstOrDefault();
+        }
+
+        public long Executar(string p1, object p2, object p3, object p4, object p5, object p6, object p7)
+        {
+            return Contexto.Consultar<long>("SELECT * FROM fnc_sequence(@p0,@p1,@p2,@p3,@p4,@p5,@p6)", p1, p2, p3, p4, p5, p6, p7).FirstOrDefault();
+        }
+
+        public Repositorio.Entidades.Funcoes.fnc_sequence Executar(string p1, object pGrupo, object pEmpresa, object pCodigo)
+        {
+            return ExecutarFuncao("fnc_sequence", p1, pGrupo, pEmpresa, pCodigo).FirstOrDefault();
+        }
+
+        public long Executar(string p1)
+        {
+            return Contexto.Consultar<long>("SELECT * FROM fnc_sequence(@p0)", p1).FirstOrDefault();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+namespace Repositorio.DAL.Funcoes
+{
+    public class fnc_usercontrolFuncao : FuncaoBase<Repositorio.Entidades.Funcoes.fnc_usercontrol>
+    {
+        public fnc_usercontrolFuncao()
+        {
+        }
+
+        public fnc_usercontrolFuncao(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+
+        public List<Repositorio.Entidades.Funcoes.fnc_usercontrol> Executar(string pUser)
+        {
+            return ExecutarFuncao("fnc_usercontrol", pUser);
+        }
+
+        public void Encerrar(object pPid)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

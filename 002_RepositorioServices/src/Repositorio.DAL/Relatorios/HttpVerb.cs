@@ -1,0 +1,7 @@
+namespace Repositorio.DAL.Relatorios
+{
+    public class HttpVerb
+    {
+        public static string POST { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using Repositorio.DAL.Repositorios.Base;
+
+namespace Repositorio.DAL.Repositorios
+{
+    public class exportacaodocumento_destino_horario_status_parametroRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.exportacaodocumento_destino_horario_status_parametro>
+    {
+        public exportacaodocumento_destino_horario_status_parametroRepositorio()
+        {
+        }
+
+        public exportacaodocumento_destino_horario_status_parametroRepositorio(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Repositorio.DAL.Repositorios.Base;
+using System;
+using System.Collections.Generic;
+
+namespace Repositorio.DAL.Repositorios
+{
+    public class gerenciadoraRisco_ConfiguracaoRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.gerenciadoraRisco_Configuracao>
+    {
+        public gerenciadoraRisco_ConfiguracaoRepositorio()
+        {
+        }
+
+        public gerenciadoraRisco_ConfiguracaoRepositorio(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+
+        public gerenciadoraRisco_ConfiguracaoRepositorio(Action<string> pProcedureLog)
+            : base(pProcedureLog)
+        {
+        }
+
+        public List<Repositorio.Entidades.Repositorios.gerenciadoraRisco_Configuracao> BuscarGerenciadorasAtualizar()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Repositorio.DAL.Repositorios.Base;
+
+namespace Repositorio.DAL.Repositorios
+{
+    public class gerenciamentotemperatura_xmlRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.gerenciamentotemperatura_xml>
+    {
+        public gerenciamentotemperatura_xmlRepositorio()
+        {
+        }
+
+        public gerenciamentotemperatura_xmlRepositorio(object pContexto)
+            : base(pContexto)
+        {
+        }
+    }
+}

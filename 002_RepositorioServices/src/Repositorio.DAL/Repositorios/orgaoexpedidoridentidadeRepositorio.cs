@@ -1,0 +1,22 @@
+using Repositorio.DAL.Repositorios.Base;
+using System;
+
+namespace Repositorio.DAL.Repositorios
+{
+    public class orgaoexpedidoridentidadeRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.orgaoexpedidoridentidade>
+    {
+        public orgaoexpedidoridentidadeRepositorio()
+        {
+        }
+
+        public orgaoexpedidoridentidadeRepositorio(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+
+        public Repositorio.Entidades.Repositorios.orgaoexpedidoridentidade SelectById(object p1)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Repositorio.DAL.Repositorios.Base;
+using System;
+using System.Collections.Generic;
+
+namespace Repositorio.DAL.Repositorios
+{
+    public class reciboRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.recibo>
+    {
+        public reciboRepositorio()
+        {
+        }
+
+        public reciboRepositorio(System.Data.Entity.DbContext pContexto)
+            : base(pContexto)
+        {
+        }
+
+        public List<Repositorio.Entidades.Repositorios.recibo> BuscarReciboTipoInclusaoTrocarNumero(List<int> pTipoInclusaoRecibo_TrocarNumero, DateTime pDataInicial)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.DAL.Visoes
+{
+    public enum TipoClient
+    {
+        WebService = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Arquivo
+{
+    public enum enuSituacaoEnvioWS
+    {
+        Sucesso = 0
+    }
+}

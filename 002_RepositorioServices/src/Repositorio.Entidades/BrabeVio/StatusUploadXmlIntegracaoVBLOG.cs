@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.BrabeVio
+{
+    public enum StatusUploadXmlIntegracaoVBLOG
+    {
+        Aguardando_Envio = 0
+    }
+}

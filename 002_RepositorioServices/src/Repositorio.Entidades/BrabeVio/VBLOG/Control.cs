@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.BrabeVio.VBLOG
+{
+    public class Control
+    {
+        public int tpRet { get; set; }
+        public string NSU { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.ElteDor4.CTe.xml.v100
+{
+    public class TCodUfIBGE
+    {
+    }
+}

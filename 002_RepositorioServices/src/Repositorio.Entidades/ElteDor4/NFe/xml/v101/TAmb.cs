@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.ElteDor4.NFe.xml.v101
+{
+    public class TAmb
+    {
+        public static string Item1 { get; set; }
+        public static string Item2 { get; set; }
+    }
+}

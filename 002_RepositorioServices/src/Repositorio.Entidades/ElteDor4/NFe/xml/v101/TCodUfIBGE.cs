@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.ElteDor4.NFe.xml.v101
+{
+    public class TCodUfIBGE
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.ElteDor4.NFe.xml.v101
+{
+    public class distDFeIntDistNSU
+    {
+        public string ultNSU { get; set; }
+    }
+}

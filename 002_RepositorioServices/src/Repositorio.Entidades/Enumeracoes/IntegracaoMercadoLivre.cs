@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.Enumeracoes
+{
+    public class IntegracaoMercadoLivre
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.FensaBex.FilaScripts
+{
+    public class retExecutaScript
+    {
+        public bool erro { get; set; }
+        public string mensagem { get; set; }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_api_cadastrofornecedor_processar
+    {
+        public string cnpjcpf { get; set; }
+        public string acao { get; set; }
+        public string cnpjcpffilialvinculado { get; set; }
+        public string cnpjcpffilialalocado { get; set; }
+        public long codigounidadevinculado { get; set; }
+        public long codigounidadealocado { get; set; }
+        public string tipocadastro { get; set; }
+        public string razaosocial { get; set; }
+        public string nomefantasia { get; set; }
+        public long numerocadastrocontribuinteestrangeiro { get; set; }
+        public bool ativoinativo { get; set; }
+        public string cnpjcpfcodigoholding { get; set; }
+        public string tacequiparado { get; set; }
+        public string ignorageracaopef { get; set; }
+        public long numerocep { get; set; }
+        public string pais { get; set; }
+        public string uf { get; set; }
+        public string cidade { get; set; }
+        public string bairro { get; set; }
+        public string logradouro { get; set; }
+        public long numeroendereco { get; set; }
+        public string complemento { get; set; }
+        public string latitude { get; set; }
+        public string longitude { get; set; }
+        public string ddifone { get; set; }
+        public string dddfone { get; set; }
+        public string fone { get; set; }
+        public string ddifax { get; set; }
+        public string dddfax { get; set; }
+        public string fax { get; set; }
+        public string ddicelular { get; set; }
+        public string dddcelular { get; set; }
+        public string celular { get; set; }
+        public string operadoracelular { get; set; }
+        public string email { get; set; }
+        public string emailintegracaodocumentoeletronico { get; set; }
+        public string homepage { get; set; }
+        public string observacao { get; set; }
+        public string inscricaoestadual { get; set; }
+        public string segmento { get; set; }
+        public string optantesimples { get; set; }
+        public string classificacao { get; set; }
+        public string exportaacima50porcento { get; set; }
+        public string inscricaomunicipal { get; set; }
+        public string classificacaoicms { get; set; }
+        public string indicadornaturezaretencao { get; set; }
+        public string indicadorinscricaoestadual { get; set; }
+        public DateTime? datanascimento { get; set; }
+        public string sexo { get; set; }
+        public string estadocivil { get; set; }
+        public string nomepai { get; set; }
+        public string nomemae { get; set; }
+        public long numeropis { get; set; }
+        public string inscricaoinss { get; set; }
+        public int quantidadedependentes { get; set; }
+        public string inscricaosuframa { get; set; }
+        public string escolaridade { get; set; }
+        public long numeroidentidade { get; set; }
+        public DateTime? dataexpedicaoidentidade { get; set; }
+        public string orgaoexpedicaoidentidade { get; set; }
+        public string paisexpedicaoidentidade { get; set; }
+        public string ufexpedicaoidentidade { get; set; }
+        public string cidadeexpedicaoidentidade { get; set; }
+        public string paisnaturalidade { get; set; }
+        public string ufnaturalidade { get; set; }
+        public string cidadenaturalidade { get; set; }
+        public string bancodeposito { get; set; }
+        public string agenciadeposito { get; set; }
+        public string contadeposito { get; set; }
+        public string cnpjcpffavorecidodeposito { get; set; }
+        public string tipocontabancariadeposito { get; set; }
+        public string favorecidodeposito { get; set; }
+        public string classificacaoiso { get; set; }
+        public string qualificacaoiso { get; set; }
+        public DateTime? datavalidadequalificacaoiso { get; set; }
+        public DateTime? datainiciocontrato { get; set; }
+        public DateTime? datafimcontrato { get; set; }
+        public long numerorntrc { get; set; }
+        public DateTime? datavalidaderntrc { get; set; }
+        public bool ativoinativorntrc { get; set; }
+        public string descricaorntrc { get; set; }
+        public string acaovencimentorntrc { get; set; }
+        public string diasparavalidarrntrc { get; set; }
+        public string diasparaavisarrntrc { get; set; }
+        public bool erro { get; set; }
+        public string mensagem { get; set; }
+    }
+}

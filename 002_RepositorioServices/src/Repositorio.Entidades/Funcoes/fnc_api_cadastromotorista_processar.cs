@@ -1,0 +1,92 @@
+using System;
+
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_api_cadastromotorista_processar
+    {
+        public string cnpjcpf { get; set; }
+        public string acao { get; set; }
+        public string cnpjcpffilialvinculado { get; set; }
+        public string cnpjcpffilialalocado { get; set; }
+        public long codigounidadeavinculado { get; set; }
+        public long codigounidadealocado { get; set; }
+        public string tipocadastro { get; set; }
+        public string razaosocial { get; set; }
+        public string nomefantasia { get; set; }
+        public string cnpjcpffornecedor { get; set; }
+        public long numerorntrc { get; set; }
+        public bool ativoinativo { get; set; }
+        public long codigointegracao { get; set; }
+        public long codigosistemaexterno { get; set; }
+        public long codigocentrocusto { get; set; }
+        public string cnpjcpffuncionarioresponsavel { get; set; }
+        public string motoristarecebecomissao { get; set; }
+        public long numerocep { get; set; }
+        public string pais { get; set; }
+        public string uf { get; set; }
+        public string cidade { get; set; }
+        public string bairro { get; set; }
+        public string logradouro { get; set; }
+        public long numeroendereco { get; set; }
+        public string complemento { get; set; }
+        public string latitude { get; set; }
+        public string longitude { get; set; }
+        public DateTime? dataresidedesde { get; set; }
+        public string tiposituacaoresidencia { get; set; }
+        public string ddifone { get; set; }
+        public string dddfone { get; set; }
+        public string fone { get; set; }
+        public string ddifax { get; set; }
+        public string dddfax { get; set; }
+        public string fax { get; set; }
+        public string ddicelular { get; set; }
+        public string dddcelular { get; set; }
+        public string celular { get; set; }
+        public string operadoracelular { get; set; }
+        public string email { get; set; }
+        public long numeroimei { get; set; }
+        public string fonesreferenciascontatos { get; set; }
+        public DateTime? datanascimento { get; set; }
+        public string sexo { get; set; }
+        public string estadocivil { get; set; }
+        public string nomepai { get; set; }
+        public string nomemae { get; set; }
+        public long numeropis { get; set; }
+        public string inscricaoinss { get; set; }
+        public string paisnaturalidade { get; set; }
+        public string ufnaturalidade { get; set; }
+        public string cidadenaturalidade { get; set; }
+        public long numeroidentidadade { get; set; }
+        public DateTime? dataexpedicaoidentidadade { get; set; }
+        public string orgaoexpedicaoidentidadade { get; set; }
+        public string paisexpedicaoidentidadade { get; set; }
+        public string ufexpedicaoidentidadade { get; set; }
+        public string cidadeexpedicaoidentidadade { get; set; }
+        public long numerocarteirahabilitacao { get; set; }
+        public long numerorenachhabilitacao { get; set; }
+        public long codigosegurancahabilitacao { get; set; }
+        public long numeroregistrohabilitacao { get; set; }
+        public string categoriahabilitacao { get; set; }
+        public string orgaoemissorhabilitacao { get; set; }
+        public string paisexpedicaohabilitacao { get; set; }
+        public string ufexpedicaohabilitacao { get; set; }
+        public string cidadeexpecidadehabilitacao { get; set; }
+        public DateTime? dataemissaohabilitacao { get; set; }
+        public DateTime? dataemissaoprimeiracarteirahabilitacao { get; set; }
+        public DateTime? datavencimentohabilitacao { get; set; }
+        public long numerocelularmotoristaempresa { get; set; }
+        public long codigobancodeposito { get; set; }
+        public string agenciadeposito { get; set; }
+        public string contadeposito { get; set; }
+        public string cnpjcpffavorecidodeposito { get; set; }
+        public string tipocontabancariadeposito { get; set; }
+        public string favorecidodeposito { get; set; }
+        public string funcionario { get; set; }
+        public DateTime? horastrabalhomes { get; set; }
+        public decimal valorhora { get; set; }
+        public string trabalhaoficina { get; set; }
+        public long codigocracha { get; set; }
+        public bool erro { get; set; }
+        public string mensagem { get; set; }
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_api_cadastroveiculo_processar
+    {
+        public string placa { get; set; }
+        public bool erro { get; set; }
+        public string mensagem { get; set; }
+        public string acao { get; set; }
+        public string cnpjcpffilialvinculado { get; set; }
+        public string cnpjcpffilialalocado { get; set; }
+        public long codigounidadevinculado { get; set; }
+        public long codigounidadealocado { get; set; }
+        public bool ativoinativo { get; set; }
+        public string placatemporaria { get; set; }
+        public long numerofrota { get; set; }
+        public string tipofrota { get; set; }
+        public string placaanterior { get; set; }
+        public string cnpjcpfproprietario { get; set; }
+        public long codigorenavam { get; set; }
+        public long numerochassi { get; set; }
+        public string tipoveiculo { get; set; }
+        public string tipoveiculodescricao { get; set; }
+        public string bitrem { get; set; }
+        public string tara { get; set; }
+        public string marca { get; set; }
+        public string marcadescricao { get; set; }
+        public int modelo { get; set; }
+        public string modelodescricao { get; set; }
+        public string utilizacao { get; set; }
+        public string utilizacaodescricao { get; set; }
+        public string atividade { get; set; }
+        public string atividadedescricao { get; set; }
+        public string caracteristica { get; set; }
+        public string caracteristicadescricao { get; set; }
+        public string carroceria { get; set; }
+        public string carroceriadescricao { get; set; }
+        public string tipocarga { get; set; }
+        public string tipocargadescricao { get; set; }
+        public string capacidadem3 { get; set; }
+        public string anofabricacao { get; set; }
+        public string anomodelo { get; set; }
+        public string cnpjcpfpermissionaria { get; set; }
+        public string emblemado { get; set; }
+        public string levantareixo { get; set; }
+        public int quantidadeeixoslevantados { get; set; }
+        public string fixotransportadora { get; set; }
+        public string utilizarcontacorrente { get; set; }
+        public string anocarroceria { get; set; }
+        public string corcabine { get; set; }
+        public string corcarroceria { get; set; }
+        public decimal valorfipe { get; set; }
+        public bool possuivinculoantt { get; set; }
+        public long codigodetran { get; set; }
+        public DateTime? dataemisaocrv { get; set; }
+        public string rebocador { get; set; }
+        public string rebocado { get; set; }
+        public DateTime? datahoratrocaplaca { get; set; }
+        public string podesercoligado { get; set; }
+        public string observacao { get; set; }
+        public string alienacaofiduciaria { get; set; }
+        public string veiculoescolta { get; set; }
+        public string cnpjcpfempresaescolta { get; set; }
+        public string cidadeemplacamento { get; set; }
+        public string paisemplacamento { get; set; }
+        public string ufemplacamento { get; set; }
+        public string cnpjcpfadministradora { get; set; }
+        public string formapagamento { get; set; }
+        public string tipofavorecido { get; set; }
+        public string cnpjcpfcodigorastreador { get; set; }
+        public long numeroantena { get; set; }
+        public long codigocontarastreadora { get; set; }
+        public string integrarposicionamentorastreadora { get; set; }
+        public string integrartelemetriarastreadora { get; set; }
+        public string tecnologiarastreadora { get; set; }
+        public string idtipocomunicacaorastreador { get; set; }
+        public string tipocomunicacaorastreadordescricao { get; set; }
+        public string rastreadormovel { get; set; }
+        public long idrastreadoramodelorastreador { get; set; }
+        public string rastreadoramodelorastreadordescricao { get; set; }
+        public string sensortemperatura1 { get; set; }
+        public string sensortemperatura2 { get; set; }
+        public string sensortemperatura3 { get; set; }
+        public string enderecowebrastreamentoveiculo { get; set; }
+        public string usuariorastreamentowebveiculo { get; set; }
+        public string senharastreamentowebveiculo { get; set; }
+        public string nomeultimagerenciadorarisco { get; set; }
+        public string foneultimagerenciadorarisco { get; set; }
+    }
+}

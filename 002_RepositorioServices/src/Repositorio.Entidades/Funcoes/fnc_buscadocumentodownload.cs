@@ -1,0 +1,9 @@
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_buscadocumentodownload
+    {
+        public string nomearquivo { get; set; }
+        public string extensao { get; set; }
+        public string conteudoarquivo { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_coleta_processar_importacao_arquivoedi_notfis_xml
+    {
+    }
+}

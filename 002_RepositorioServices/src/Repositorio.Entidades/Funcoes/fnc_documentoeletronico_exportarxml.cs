@@ -1,0 +1,13 @@
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_documentoeletronico_exportarxml
+    {
+        public string conteudoxml { get; set; }
+
+        public enum Tipoxml
+        {
+            Cancelamento = 1,
+            Emissao = 2
+        }
+    }
+}

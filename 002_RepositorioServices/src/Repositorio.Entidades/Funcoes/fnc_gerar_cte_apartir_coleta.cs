@@ -1,0 +1,25 @@
+using System;
+
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_gerar_cte_apartir_coleta
+    {
+        public bool erro { get; set; }
+        public bool geradoconhecimento { get; set; }
+        public string mensagem { get; set; }
+        public string exceptioncontext { get; set; }
+        public int tipolog { get; set; }
+        public int? tipodocumento { get; set; }
+        public int? grupo { get; set; }
+        public int? empresa { get; set; }
+        public int? filial { get; set; }
+        public int? unidade { get; set; }
+        public int? diferenciadornumero { get; set; }
+        public int? serie { get; set; }
+        public long? numero { get; set; }
+        public string cnpjcpfcodigoemissor { get; set; }
+        public DateTime? dtemissao { get; set; }
+        public string mensagemaviso { get; set; }
+        public bool xmlpendente { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_importarpedidocyvelor_processar
+    {
+        public bool erro { get; set; }
+        public string mensagem { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int filial { get; set; }
+        public int unidade { get; set; }
+        public int diferenciadornumero { get; set; }
+        public int serie { get; set; }
+        public long numero { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_infracaotransito_registro_processar_importacao
+    {
+        public bool erro { get; set; }
+        public string mensagem { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_ocorrencia_processar_integracaoplataforma
+    {
+        public bool erro { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.Funcoes
+{
+    public class fnc_shipment_geraxml
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Helpers.Enums.EdiImportacao
+{
+    public class EstruturaArquivoEDI
+    {
+        public static int Delimitadores { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.Helpers.Enums.EdiImportacao
+{
+    public class TipoOperacao
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Helpers.Enums
+{
+    public class eOperacao
+    {
+        public static short Incluir { get; set; }
+    }
+}

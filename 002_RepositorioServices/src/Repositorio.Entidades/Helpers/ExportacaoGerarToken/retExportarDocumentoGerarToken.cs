@@ -1,0 +1,12 @@
+namespace Repositorio.Entidades.Helpers.ExportacaoGerarToken
+{
+    public class retExportarDocumentoGerarToken
+    {
+        public bool erro { get; set; }
+        public string mensagem { get; set; }
+        public string token { get; set; }
+        public int tipo { get; set; }
+        public string dtGerador { get; set; }
+        public string dtValidade { get; set; }
+    }
+}

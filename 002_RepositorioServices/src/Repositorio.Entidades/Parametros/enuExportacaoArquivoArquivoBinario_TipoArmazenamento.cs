@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Parametros
+{
+    public enum enuExportacaoArquivoArquivoBinario_TipoArmazenamento
+    {
+        ArquivoBinario = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Planejamento
+{
+    public enum enuExportacaoArquivoObrigatorioAnexoEmail
+    {
+        Sim = 0
+    }
+}

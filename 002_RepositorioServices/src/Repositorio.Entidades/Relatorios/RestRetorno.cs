@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.Relatorios
+{
+    public class RestRetorno
+    {
+        public SituacaoRetorno situacao { get; set; }
+        public string descricaoRetorno { get; set; }
+    }
+}

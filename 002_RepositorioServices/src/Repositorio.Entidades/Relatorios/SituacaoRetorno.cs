@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Relatorios
+{
+    public enum SituacaoRetorno
+    {
+        Erro = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Repositorios.Enumerados
+{
+    public enum enumSimNao
+    {
+        Sim = 0
+    }
+}

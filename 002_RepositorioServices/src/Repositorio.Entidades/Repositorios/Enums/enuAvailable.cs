@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Repositorios.Enums
+{
+    public enum enuAvailable
+    {
+        Yes = 0
+    }
+}

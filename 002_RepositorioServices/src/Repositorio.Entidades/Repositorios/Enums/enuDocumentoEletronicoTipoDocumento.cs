@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.Repositorios.Enums
+{
+    public enum enuDocumentoEletronicoTipoDocumento
+    {
+        nfce = 0,
+        eventocce = 1
+    }
+}

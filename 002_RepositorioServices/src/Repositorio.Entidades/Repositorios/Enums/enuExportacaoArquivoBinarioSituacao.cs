@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.Repositorios.Enums
+{
+    public enum enuExportacaoArquivoBinarioSituacao
+    {
+        Erro = 0,
+        ErroTentativa = 1
+    }
+}

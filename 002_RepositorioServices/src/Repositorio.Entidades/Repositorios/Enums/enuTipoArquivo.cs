@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Repositorios.Enums
+{
+    public enum enuTipoArquivo
+    {
+        Principal = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Repositorios.Enums
+{
+    public enum enuTransmissaoLoteSituacao
+    {
+        pendente = 0
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class averbacaoseguro_listaerro
+    {
+        [Key]
+        public int servicoreprocessarerro { get; set; }
+        public long codigoerroadministradora { get; set; }
+    }
+}

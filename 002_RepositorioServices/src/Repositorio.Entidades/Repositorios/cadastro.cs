@@ -1,0 +1,50 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class cadastro
+    {
+        [Key, Column(Order = 0)]
+        public long? numero { get; set; }
+        [Key, Column(Order = 1)]
+        public string codigo { get; set; }
+        public string inscricaoestadual { get; set; }
+        public string uf { get; set; }
+        public string razaosocial { get; set; }
+        public string codigointegracao { get; set; }
+        public string codigosistemaexterno { get; set; }
+        [NotMapped]
+        public object tipo { get; set; }
+        public string endereco { get; set; }
+        public string complemento { get; set; }
+        [NotMapped]
+        public object cep { get; set; }
+        public string cidade { get; set; }
+        public string bairro { get; set; }
+        public string fone { get; set; }
+        public string email { get; set; }
+        [NotMapped]
+        public object pais { get; set; }
+        [NotMapped]
+        public object latitude { get; set; }
+        [NotMapped]
+        public object longitude { get; set; }
+        public string identidade { get; set; }
+        public long? idOrgaoExpedidorIdentidade { get; set; }
+        public int sexo { get; set; }
+        public string celularsemddd { get; set; }
+        public string dddcelular { get; set; }
+        public string nomemae { get; set; }
+        public string nomepai { get; set; }
+        public DateTime? dtnascimento { get; set; }
+        public string nomefantasia { get; set; }
+        public string orgaoexpedicaoidentidade { get; set; }
+        public string numerorntrc { get; set; }
+        public string inscricaoinss { get; set; }
+        public string fonesemddd { get; set; }
+        public string dddfone { get; set; }
+        public string ufexpedicaoidentidade { get; set; }
+    }
+}

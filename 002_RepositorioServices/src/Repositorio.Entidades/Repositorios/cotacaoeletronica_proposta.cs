@@ -1,0 +1,10 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class cotacaoeletronica_proposta
+    {
+        [Key]
+        public int qtdtentativasentregaautomatico { get; set; }
+    }
+}

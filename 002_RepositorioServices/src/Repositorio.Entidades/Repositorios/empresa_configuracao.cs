@@ -1,0 +1,25 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class empresa_configuracao
+    {
+        [Key, Column(Order = 0)]
+        public int grupo { get; set; }
+        [Key, Column(Order = 1)]
+        public int empresa { get; set; }
+        public string chaveacessowebservicedocumentoeletronico { get; set; }
+        public string importacaoxmlsefaz { get; set; }
+        public static string enumimportacaoxmlsefaz { get; set; }
+        public string numeroserialcertificadodigital { get; set; }
+        public string tokengerenciadoradocumentalveiculo { get; set; }
+        public int? gerenciadoradocumentalveiculo { get; set; }
+        public long? idcadastrointegracaoinfracao { get; set; }
+        public string enderecoservidorproxy { get; set; }
+        public int portaservidorproxy { get; set; }
+        public string usuarioservidorproxy { get; set; }
+        public string senhaservidorproxy { get; set; }
+        public int prazocteaguardandoprocessarchaveacesso { get; set; }
+    }
+}

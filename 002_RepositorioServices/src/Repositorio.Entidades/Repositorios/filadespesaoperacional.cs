@@ -1,0 +1,11 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class filadespesaoperacional
+    {
+        [Key]
+        public long iddespesaoperacional { get; set; }
+        public string usuariocodigo { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class gerardocumentoautomatico_controleemissao
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class grupo
+    {
+        [Key]
+        public long codigo { get; set; }
+        public int ativoinativo { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class integracaocyvelor_retorno
+    {
+        [Key]
+        public long id { get; set; }
+        public string acao { get; set; }
+        public string idintegsilv { get; set; }
+        public long fl_proc_id { get; set; }
+        public int situacao { get; set; }
+        public DateTime dtinc { get; set; }
+        public string retornows { get; set; }
+        public string mensagemimportacao { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class loteexportacaoedi
+    {
+        [Key]
+        public long sequencia { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public string sequenciaediautomatico { get; set; }
+        public string sequenciaediautomaticolog { get; set; }
+        public int filial { get; set; }
+        public int unidade { get; set; }
+        public string usuarioinclusao { get; set; }
+        public string nomearquivo { get; set; }
+        public short origem { get; set; }
+        public string tipoarquivo { get; set; }
+        public short tipogeracao { get; set; }
+        public short situacao { get; set; }
+        public DateTime dtinc { get; set; }
+    }
+}

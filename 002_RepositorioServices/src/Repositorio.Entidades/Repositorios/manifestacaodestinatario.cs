@@ -1,0 +1,19 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class manifestacaodestinatario
+    {
+        [Key]
+        public int sequencia { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int filial { get; set; }
+        public string chaveacesso { get; set; }
+        [NotMapped]
+        public object unidade { get; set; }
+        public int efetuadordownloadxml { get; set; }
+        public int qtdtentativadownloadxml { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class marcaveiculo
+    {
+        [Key]
+        public long codigo { get; set; }
+        public string descricao { get; set; }
+    }
+}

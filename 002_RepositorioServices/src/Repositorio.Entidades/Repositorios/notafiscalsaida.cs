@@ -1,0 +1,32 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class notafiscalsaida
+    {
+        [Key, Column(Order = 0)]
+        public int grupo { get; set; }
+        [Key, Column(Order = 1)]
+        public int empresa { get; set; }
+        [Key, Column(Order = 2)]
+        public int filial { get; set; }
+        [Key, Column(Order = 3)]
+        public int unidade { get; set; }
+        [Key, Column(Order = 4)]
+        public string cnpjcpfcodigoemissor { get; set; }
+        [Key, Column(Order = 5)]
+        public int diferenciadornumero { get; set; }
+        [Key, Column(Order = 6)]
+        public int serie { get; set; }
+        [Key, Column(Order = 7)]
+        public int numero { get; set; }
+        public string cnpjcpfcodigo { get; set; }
+        public string chaveacessonfe { get; set; }
+        public int emissaoeletronica { get; set; }
+        public long codigousuario { get; set; }
+        public int tipoinclusao { get; set; }
+        public int? usuarioemissor { get; set; }
+        public int? tipodocumento { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Repositorio.Entidades.Repositorios
+{
+    public class valepedagio_parametro
+    {
+        [Key, Column(Order = 0)]
+        public int grupo { get; set; }
+        [Key, Column(Order = 1)]
+        public int empresa { get; set; }
+        [Key, Column(Order = 2)]
+        public int filial { get; set; }
+        [Key, Column(Order = 3)]
+        public int unidade { get; set; }
+        public int liberarvalepedagioautomaticamente { get; set; }
+    }
+}

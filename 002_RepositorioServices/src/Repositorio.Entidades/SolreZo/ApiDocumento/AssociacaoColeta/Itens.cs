@@ -1,0 +1,18 @@
+using System;
+
+namespace Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta
+{
+    public class Itens
+    {
+        public int sequencia { get; set; }
+        public DateTime? dtinc { get; set; }
+        public string descricao { get; set; }
+        public int quantidade { get; set; }
+        public decimal valorunitario { get; set; }
+        public decimal valordesconto { get; set; }
+        public decimal valortotal { get; set; }
+        public string cfop { get; set; }
+        public string tipooperacao { get; set; }
+        public string descricaotipooperacao { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.ApiFinanceiro
+{
+    public class TipoTitulo
+    {
+    }
+}

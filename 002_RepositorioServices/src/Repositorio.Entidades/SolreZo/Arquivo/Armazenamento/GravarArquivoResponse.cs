@@ -1,0 +1,12 @@
+namespace Repositorio.Entidades.SolreZo.Arquivo.Armazenamento
+{
+    public class GravarArquivoResponse
+    {
+        public bool erro { get; set; }
+        public string mensagem { get; set; }
+        public int? tipoarmazenamento { get; set; }
+        public long idconfiguracaoarmazenamento { get; set; }
+        public object conteudoArquivo { get; set; }
+        public string caminhoarmazenamento { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia.Plataforma
+{
+    public class RetConsumoWS
+    {
+        public bool erro { get; set; }
+        public string jsonRetorno { get; set; }
+        public string jsonEnvio { get; set; }
+        public string mensagem { get; set; }
+    }
+}

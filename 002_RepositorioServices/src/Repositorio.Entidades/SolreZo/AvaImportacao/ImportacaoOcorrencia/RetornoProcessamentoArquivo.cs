@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia
+{
+    public class RetornoProcessamentoArquivo
+    {
+    }
+}

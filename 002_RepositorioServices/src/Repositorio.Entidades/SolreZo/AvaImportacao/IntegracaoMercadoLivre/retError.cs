@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.AvaImportacao.IntegracaoMercadoLivre
+{
+    public class retError
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.AvaImportacao
+{
+    public class TipoImportacao
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public enum EnumHelper
+    {
+        EnumValueOf = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public class ItemChoiceType2
+    {
+        public static string CNPJ { get; set; }
+        public static string CPF { get; set; }
+    }
+}

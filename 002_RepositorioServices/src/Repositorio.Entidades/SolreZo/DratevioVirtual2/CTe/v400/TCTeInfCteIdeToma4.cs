@@ -1,0 +1,15 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public class TCTeInfCteIdeToma4
+    {
+        public string toma { get; set; }
+        public int Item { get; set; }
+        public string ItemElementName { get; set; }
+        public string IE { get; set; }
+        public string xNome { get; set; }
+        public string xFant { get; set; }
+        public string fone { get; set; }
+        public Repositorio.Util.Helpers.TEndereco enderToma { get; set; }
+        public string email { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public class TCTeInfCteInfCteComp
+    {
+        public string chCTe { get; set; }
+    }
+}

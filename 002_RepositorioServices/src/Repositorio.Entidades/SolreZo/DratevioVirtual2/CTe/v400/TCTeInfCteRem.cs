@@ -1,0 +1,14 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public class TCTeInfCteRem
+    {
+        public int Item { get; set; }
+        public string ItemElementName { get; set; }
+        public string IE { get; set; }
+        public string xNome { get; set; }
+        public string xFant { get; set; }
+        public string fone { get; set; }
+        public Repositorio.Util.Helpers.TEndereco enderReme { get; set; }
+        public string email { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public class TEndeEmi
+    {
+        public string xLgr { get; set; }
+        public string nro { get; set; }
+        public string xCpl { get; set; }
+        public string xBairro { get; set; }
+        public string cMun { get; set; }
+        public string xMun { get; set; }
+        public string CEP { get; set; }
+        public string UF { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public class TImpICMS20
+    {
+        public string CST { get; set; }
+        public string pRedBC { get; set; }
+        public string vBC { get; set; }
+        public string pICMS { get; set; }
+        public string vICMS { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public class TImpICMS60
+    {
+        public string CST { get; set; }
+        public string vBCSTRet { get; set; }
+        public string vICMSSTRet { get; set; }
+        public string pICMSSTRet { get; set; }
+        public string vCred { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
+{
+    public class TUf
+    {
+    }
+}

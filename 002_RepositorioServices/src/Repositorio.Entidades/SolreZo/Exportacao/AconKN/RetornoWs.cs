@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.Exportacao.AconKN
+{
+    public class RetornoWs
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura
+{
+    public class DT_ProcessaFaturaDados
+    {
+        public long numeroPreFatura { get; set; }
+        public DateTime? dataPreFatura { get; set; }
+        public long numeroFatura { get; set; }
+        public DateTime? dataVencFatura { get; set; }
+        public DateTime? dataFatura { get; set; }
+        public string codTranspMatriz { get; set; }
+        public DT_ProcessaFaturaDadosItens[] itens { get; set; }
+    }
+}

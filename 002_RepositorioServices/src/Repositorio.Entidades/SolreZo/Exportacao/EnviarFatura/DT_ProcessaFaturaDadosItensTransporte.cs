@@ -1,0 +1,9 @@
+namespace Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura
+{
+    public class DT_ProcessaFaturaDadosItensTransporte
+    {
+        public string docTransporte { get; set; }
+        public string difValorFrete { get; set; }
+        public string valorFrete { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura
+{
+    public class DT_ProcessaFaturaResponseDados
+    {
+        public string number { get; set; }
+        public string message { get; set; }
+    }
+}

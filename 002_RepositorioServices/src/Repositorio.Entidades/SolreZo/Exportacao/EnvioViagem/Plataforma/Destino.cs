@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.Exportacao.EnvioViagem.Plataforma
+{
+    public class Destino
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.NeoKohm.Conexão
+{
+    public class Destino
+    {
+    }
+}

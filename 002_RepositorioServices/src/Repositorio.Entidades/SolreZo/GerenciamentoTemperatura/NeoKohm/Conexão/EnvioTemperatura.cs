@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+
+namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.NeoKohm.Conexão
+{
+    public class EnvioTemperatura
+    {
+        public DateTime? data_final { get; set; }
+        public DateTime? data_inicial { get; set; }
+        public string placa { get; set; }
+        public string numcarga { get; set; }
+        public string tempminima { get; set; }
+        public string tempmaxima { get; set; }
+        public string temperatura_cet { get; set; }
+        public string seca { get; set; }
+        public string observacao { get; set; }
+        public List<Origem> origens { get; set; }
+        public List<Destino> destinos { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura
+{
+    public enum enuSituacaoGerenciamento
+    {
+        Aprovado = 0
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoAbastecimento.TicketLog
+{
+    public class Log
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Repositorio.Entidades.SolreZo.IntegracaoAbastecimento.TicketLog
+{
+    public class RetImportarAbastecimento
+    {
+        public bool sucesso { get; set; }
+        public List<object> transacoes { get; set; }
+    }
+}

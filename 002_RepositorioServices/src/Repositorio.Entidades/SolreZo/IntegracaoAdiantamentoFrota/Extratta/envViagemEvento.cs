@@ -1,0 +1,20 @@
+using System;
+
+namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
+{
+    public class envViagemEvento
+    {
+        public int tipoEvento { get; set; }
+        public long? idViagemEvento { get; set; }
+        public string numeroControle { get; set; }
+        public decimal valorPagamento { get; set; }
+        public int status { get; set; }
+        public DateTime? dataValidade { get; set; }
+        public decimal? valorBruto { get; set; }
+        public long? idMotivo { get; set; }
+        public bool habilitarPagamentoCartao { get; set; }
+        public string IRRPF { get; set; }
+        public string INSS { get; set; }
+        public string SESTSENAT { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
+{
+    public class envViagemOutroAcrescimo
+    {
+    }
+}

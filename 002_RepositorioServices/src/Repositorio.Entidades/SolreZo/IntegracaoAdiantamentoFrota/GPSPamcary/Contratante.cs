@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
+{
+    public class Contratante
+    {
+        public Documento documento { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
+{
+    public class SolucaoPedagio
+    {
+        public static long COMTAG { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
+{
+    public enum TipoEfetivacao
+    {
+        Pamcard = 0
+    }
+}

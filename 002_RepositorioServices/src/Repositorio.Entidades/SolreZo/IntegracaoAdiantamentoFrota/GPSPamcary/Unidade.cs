@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
+{
+    public class Unidade
+    {
+        public Documento documento { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
+{
+    public class retConsultarStatusParcela
+    {
+        public string descricao { get; set; }
+    }
+}

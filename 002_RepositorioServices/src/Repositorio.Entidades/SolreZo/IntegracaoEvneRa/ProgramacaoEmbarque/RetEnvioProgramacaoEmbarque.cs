@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Repositorio.Entidades.SolreZo.IntegracaoEvneRa.ProgramacaoEmbarque
+{
+    public class RetEnvioProgramacaoEmbarque
+    {
+        public List<object> erros { get; set; }
+    }
+}

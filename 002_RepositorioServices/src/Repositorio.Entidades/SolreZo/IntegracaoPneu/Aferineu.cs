@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
+{
+    public class Aferineu
+    {
+    }
+}

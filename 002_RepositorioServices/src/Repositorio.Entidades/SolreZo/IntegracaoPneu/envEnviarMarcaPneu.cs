@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
+{
+    public class envEnviarMarcaPneu
+    {
+        public long idcontaintegracaopneu { get; set; }
+    }
+}

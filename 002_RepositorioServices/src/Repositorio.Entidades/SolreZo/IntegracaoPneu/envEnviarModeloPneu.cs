@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
+{
+    public class envEnviarModeloPneu
+    {
+        public long idcontaintegracaopneu { get; set; }
+    }
+}

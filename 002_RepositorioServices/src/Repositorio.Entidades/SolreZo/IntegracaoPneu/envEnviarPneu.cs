@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
+{
+    public class envEnviarPneu
+    {
+        public long idcontaintegracaopneu { get; set; }
+    }
+}

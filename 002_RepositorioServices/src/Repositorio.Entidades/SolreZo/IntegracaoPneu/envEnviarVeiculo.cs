@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
+{
+    public class envEnviarVeiculo
+    {
+        public long idcontaintegracaopneu { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.IntegracaoVeiculo
+{
+    public class CadastroIntegracao
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.SolreZo.Mapas
+{
+    public class GoogleMapsApi
+    {
+    }
+}

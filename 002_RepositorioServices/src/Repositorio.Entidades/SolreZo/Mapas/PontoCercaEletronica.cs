@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.SolreZo.Mapas
+{
+    public class PontoCercaEletronica
+    {
+        public string latitude { get; set; }
+        public string longitude { get; set; }
+    }
+}

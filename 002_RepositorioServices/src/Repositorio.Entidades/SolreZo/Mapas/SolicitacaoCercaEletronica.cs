@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Repositorio.Entidades.SolreZo.Mapas
+{
+    public class SolicitacaoCercaEletronica
+    {
+        public List<PontoCercaEletronica> pontosCerca { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Entidades.TaltaRix.ProcessarLatromiLogins
+{
+    public class retUserSessions
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Util
+{
+    public enum enuUnidadeEmailAutenticacaoSMTP
+    {
+        AutenticarAntesEnviar = 0
+    }
+}

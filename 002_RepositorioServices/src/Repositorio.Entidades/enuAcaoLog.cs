@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuAcaoLog
+    {
+        Other = 0
+    }
+}

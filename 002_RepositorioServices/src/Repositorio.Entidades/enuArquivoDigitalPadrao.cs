@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuArquivoDigitalPadrao
+    {
+        Sim = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuAtivoInativo
+    {
+        Ativo = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuAverbacaoSeguro
+    {
+        Averbacao = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades
+{
+    public enum enuCadastroIntegracaoAcao
+    {
+        Inserir = 0,
+        Alterar = 1
+    }
+}

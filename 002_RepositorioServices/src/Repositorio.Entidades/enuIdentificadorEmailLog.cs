@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuIdentificadorEmailLog
+    {
+        AutomaticoRelatorioEDI = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuPrioridadeEmail
+    {
+        Normal = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades
+{
+    public enum enuSituacaoEnvioArquivoECommerce
+    {
+        SemArquivoDigital = 0,
+        Sucesso = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuStatusDocumentoEletronico
+    {
+        AUTORIZADO_USO = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuTabelasArquivoDigital
+    {
+        ediautomatico_log = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuTipoArquivoDigital
+    {
+        Nenhum = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuTipoCalculoDataParametroArquivo
+    {
+        DataAtualSoma = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades
+{
+    public enum enuTipoDocumento
+    {
+        CTE = 0,
+        BoletimViagemAutomatico = 1
+    }
+}

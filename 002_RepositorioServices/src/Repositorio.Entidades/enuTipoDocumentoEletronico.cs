@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enuTipoDocumentoEletronico
+    {
+        ConhecimentoTransporteEletronicoOutro = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enumCadastroIntegracaoTipoCadastro
+    {
+        Veiculo = 0
+    }
+}

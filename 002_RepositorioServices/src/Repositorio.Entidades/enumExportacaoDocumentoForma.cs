@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades
+{
+    public enum enumExportacaoDocumentoForma
+    {
+        Automatico = 0
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Services.AvaCTe
+{
+    public class AvaCTeConsultas
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Repositorio.Services.AvaEDIWCF
+{
+    public class ImportNOTFIS
+    {
+        public ImportNOTFIS()
+        {
+        }
+
+        public ImportNOTFIS(Repositorio.Services.Maintenance.LogIncluir pLog)
+        {
+        }
+    }
+}

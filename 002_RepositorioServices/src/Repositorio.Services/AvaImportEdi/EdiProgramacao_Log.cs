@@ -1,0 +1,6 @@
+namespace Repositorio.Services.AvaImportEdi
+{
+    public class EdiProgramacao_Log
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Repositorio.Services.AvaImportaNotaFiscalSimples
+{
+    public class AvaImportaNotaFiscalSimples
+    {
+        public AvaImportaNotaFiscalSimples()
+        {
+        }
+
+        public AvaImportaNotaFiscalSimples(Repositorio.Services.Maintenance.LogIncluir pLog)
+        {
+        }
+    }
+}

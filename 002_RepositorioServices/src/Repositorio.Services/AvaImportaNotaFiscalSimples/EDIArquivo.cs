@@ -1,0 +1,6 @@
+namespace Repositorio.Services.AvaImportaNotaFiscalSimples
+{
+    public class EDIArquivo
+    {
+    }
+}

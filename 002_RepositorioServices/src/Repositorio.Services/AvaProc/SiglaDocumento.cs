@@ -1,0 +1,6 @@
+namespace Repositorio.Services.AvaProc
+{
+    public class SiglaDocumento
+    {
+    }
+}

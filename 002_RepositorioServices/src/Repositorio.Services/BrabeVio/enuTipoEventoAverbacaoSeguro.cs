@@ -1,0 +1,7 @@
+namespace Repositorio.Services.BrabeVio
+{
+    public enum enuTipoEventoAverbacaoSeguro
+    {
+        Avaliacao = 0
+    }
+}

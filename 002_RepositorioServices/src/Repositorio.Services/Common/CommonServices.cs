@@ -1,0 +1,6 @@
+namespace Repositorio.Services.Common
+{
+    public class CommonServices
+    {
+    }
+}

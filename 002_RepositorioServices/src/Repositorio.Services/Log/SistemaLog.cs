@@ -1,0 +1,7 @@
+namespace Repositorio.Services.Log
+{
+    public class SistemaLog
+    {
+        public static string ImportarAbastecimento { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Services.Maintenance.Metodos
+{
+    public enum enuExportacaoArquivoEmailEnviaURLAnexo
+    {
+        ArquivosAnexadosParametrosEnvio = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Services.Maintenance.Queue
+{
+    public enum enuTipoDocumento
+    {
+        Fatura = 0
+    }
+}

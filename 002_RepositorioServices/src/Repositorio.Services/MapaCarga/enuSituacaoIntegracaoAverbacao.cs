@@ -1,0 +1,7 @@
+namespace Repositorio.Services.MapaCarga
+{
+    public enum enuSituacaoIntegracaoAverbacao
+    {
+        Inconsistente = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Services.ProcessamentoDocumentoEletronico
+{
+    public class RegistroExecucao
+    {
+        public static string GERENCIAMENTORISCO { get; set; }
+        public static string PREGERENCIAMENTORISCO { get; set; }
+    }
+}

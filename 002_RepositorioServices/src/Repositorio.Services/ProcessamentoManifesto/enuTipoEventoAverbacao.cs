@@ -1,0 +1,7 @@
+namespace Repositorio.Services.ProcessamentoManifesto
+{
+    public enum enuTipoEventoAverbacao
+    {
+        Emissao = 0
+    }
+}

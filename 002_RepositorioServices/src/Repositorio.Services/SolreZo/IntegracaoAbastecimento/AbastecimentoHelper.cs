@@ -1,0 +1,6 @@
+namespace Repositorio.Services.SolreZo.IntegracaoAbastecimento
+{
+    public class AbastecimentoHelper
+    {
+    }
+}

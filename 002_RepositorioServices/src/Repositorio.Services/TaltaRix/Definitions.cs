@@ -1,0 +1,6 @@
+namespace Repositorio.Services.TaltaRix
+{
+    public class Definitions
+    {
+    }
+}

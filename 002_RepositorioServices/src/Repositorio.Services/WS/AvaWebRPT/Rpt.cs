@@ -1,0 +1,11 @@
+namespace Repositorio.Services.WS.AvaWebRPT
+{
+    public class Rpt
+    {
+        public string nome { get; set; }
+        public byte[] arquivoRPT { get; set; }
+        public string caminhoRPT { get; set; }
+        public ConexaoBD conexaoBD { get; set; }
+        public ImpItem[] impList { get; set; }
+    }
+}

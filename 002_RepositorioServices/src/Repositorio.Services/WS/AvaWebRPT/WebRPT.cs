@@ -1,0 +1,20 @@
+using System.Web.Services;
+using System.Web.Services.Description;
+using System.Web.Services.Protocols;
+
+namespace Repositorio.Services.WS.AvaWebRPT
+{
+    /// <summary>
+    /// Cliente SOAP do serviço WebRPT.
+    /// </summary>
+    [WebServiceBinding(Name = "WebRPTSoap", Namespace = "DrateVio")]
+    public class WebRPT : SoapHttpClientProtocol
+    {
+        [SoapDocumentMethod("DrateVio/GerarPDF", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public RetSolicImp GerarPDF(SolicImp pSolicitacao)
+        {
+            object[] results = Invoke("GerarPDF", new object[] { pSolicitacao });
+            return (RetSolicImp)results[0];
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Services.WS.AvaWebRPT
+{
+    public enum enumStatusRetorno
+    {
+        Sucesso = 0
+    }
+}

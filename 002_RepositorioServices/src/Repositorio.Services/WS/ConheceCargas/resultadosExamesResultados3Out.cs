@@ -1,0 +1,7 @@
+namespace Repositorio.Services.WS.ConheceCargas
+{
+    public class resultadosExamesResultados3Out
+    {
+        public string erroExecucao { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Services.WS.Drateviovirtual2
+{
+    public class ConsultarDocumentoEletronicoTerceiroCompletedEventArgs
+    {
+    }
+}

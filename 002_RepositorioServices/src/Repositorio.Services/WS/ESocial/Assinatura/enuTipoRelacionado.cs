@@ -1,0 +1,7 @@
+namespace Repositorio.Services.WS.ESocial.Assinatura
+{
+    public enum enuTipoRelacionado
+    {
+        ConhecimentoEletronico = 0
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Services.WS.Interno
+{
+    public class Certificado
+    {
+    }
+}

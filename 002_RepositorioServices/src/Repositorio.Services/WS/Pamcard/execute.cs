@@ -1,0 +1,7 @@
+namespace Repositorio.Services.WS.Pamcard
+{
+    public class execute
+    {
+        public requestTO arg0 { get; set; }
+    }
+}

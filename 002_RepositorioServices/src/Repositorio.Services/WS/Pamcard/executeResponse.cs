@@ -1,0 +1,6 @@
+namespace Repositorio.Services.WS.Pamcard
+{
+    public class executeResponse
+    {
+    }
+}

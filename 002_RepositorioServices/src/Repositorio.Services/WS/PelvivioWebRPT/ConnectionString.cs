@@ -1,0 +1,19 @@
+namespace Repositorio.Services.WS.PelvivioWebRPT
+{
+    public class ConnectionString
+    {
+        public ConnectionString()
+        {
+        }
+
+        public ConnectionString(string pProviderName, string pConnectionString)
+        {
+        }
+
+        public string Servidor { get; set; }
+        public string Porta { get; set; }
+        public string NomeBanco { get; set; }
+        public string Usuario { get; set; }
+        public string Senha { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Repositorio.Services.WS.PelvivioWebRPT
+{
+    public class GerarPDFCompletedEventArgs
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Services.WS.PelvivioWebRPT
+{
+    public class LoteExportacaoEdiSituacao
+    {
+        public static short Aberto { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Services.WS.SolriRa
+{
+    public enum SituacaoEnvio
+    {
+        Item2 = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Services.WS.Target
+{
+    public class ErroResponse
+    {
+        public string MensagemErro { get; set; }
+    }
+}

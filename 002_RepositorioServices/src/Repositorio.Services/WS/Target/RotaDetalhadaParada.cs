@@ -1,0 +1,6 @@
+namespace Repositorio.Services.WS.Target
+{
+    public class RotaDetalhadaParada
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Repositorio.Services.XML.CTe.v2_00
+{
+    public enum TipoChecagemMedicinaSeguranca
+    {
+        Admissional = 0,
+        Periodico = 1,
+        Demissional = 2,
+        MudancaRisco = 3
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Services.XML.Cadastro
+{
+    public enum StatusDownloadXmlIntegracaoVBLOG
+    {
+        Nao_Realizado = 0
+    }
+}

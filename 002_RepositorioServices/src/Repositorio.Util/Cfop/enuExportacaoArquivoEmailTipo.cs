@@ -1,0 +1,7 @@
+namespace Repositorio.Util.Cfop
+{
+    public enum enuExportacaoArquivoEmailTipo
+    {
+        HTML = 0
+    }
+}

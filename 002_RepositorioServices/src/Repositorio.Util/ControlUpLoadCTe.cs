@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Repositorio.Util
+{
+    public class ControlUpLoadCTe
+    {
+        public List<grupoDoc> grupoDoc { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public class EmailModoEnvioAnexoExportacaoArquivo
+    {
+        public static int Url { get; set; }
+    }
+}

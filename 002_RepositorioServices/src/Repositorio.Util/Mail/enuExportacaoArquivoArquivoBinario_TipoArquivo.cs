@@ -1,0 +1,7 @@
+namespace Repositorio.Util.Mail
+{
+    public enum enuExportacaoArquivoArquivoBinario_TipoArquivo
+    {
+        Anexo = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public class Situacao
+    {
+        public static int Ativo { get; set; }
+    }
+}

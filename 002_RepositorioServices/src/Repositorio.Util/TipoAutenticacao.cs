@@ -1,0 +1,9 @@
+namespace Repositorio.Util
+{
+    public enum TipoAutenticacao
+    {
+        BASIC = 0,
+        BearerToken = 1,
+        SemAutenticacao = 2
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum TipoConteudoRequisicao
+    {
+        Form = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum TipoExportacaoDocumento
+    {
+        Arquivo = 0
+    }
+}

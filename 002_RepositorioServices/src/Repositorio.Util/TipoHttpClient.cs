@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum TipoHttpClient
+    {
+        HttpClient = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum TipoMetodoWebService
+    {
+        POST = 0
+    }
+}

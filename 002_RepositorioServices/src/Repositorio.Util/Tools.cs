@@ -1,0 +1,6 @@
+namespace Repositorio.Util
+{
+    public class Tools
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum enuArquivoBinarioSituacao
+    {
+        Ativo = 0
+    }
+}

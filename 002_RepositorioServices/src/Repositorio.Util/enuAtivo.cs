@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum enuAtivo
+    {
+        ativo = 0
+    }
+}

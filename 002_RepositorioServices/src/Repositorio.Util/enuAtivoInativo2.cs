@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum enuAtivoInativo2
+    {
+        Inativo = 0
+    }
+}

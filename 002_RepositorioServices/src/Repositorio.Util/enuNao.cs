@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum enuNao
+    {
+        Nao = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum enuPreExportArqCompSituacao
+    {
+        Aceito = 0
+    }
+}

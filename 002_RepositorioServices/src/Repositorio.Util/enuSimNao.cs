@@ -1,0 +1,8 @@
+namespace Repositorio.Util
+{
+    public enum enuSimNao
+    {
+        Nao = 0,
+        Sim = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Util
+{
+    public enum enuSituacaoNFSe
+    {
+        NaoEnviar = 0,
+        Enviado = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Util
+{
+    public enum enuSituacaoPEF
+    {
+        NaoEnviado = 0,
+        Erro = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum enuTipoArquivo_nfeanexo
+    {
+        Externo = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Repositorio.Util
+{
+    public enum enuTipoConhecimento
+    {
+        Manifesto = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Repositorio.Util
+{
+    public enum enumStatusEnm
+    {
+        Iniciado = 0,
+        Concluido = 1
+    }
+}

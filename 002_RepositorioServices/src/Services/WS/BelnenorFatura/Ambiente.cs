@@ -1,0 +1,6 @@
+namespace Services.WS.BelnenorFatura
+{
+    public class Ambiente
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Services.WS.BelnenorPreFatura
+{
+    public class DT_EnviaParamPreFaturaDados
+    {
+        public long codTranspMatriz { get; set; }
+        public DateTime dataDe { get; set; }
+        public DateTime dataAte { get; set; }
+    }
+}

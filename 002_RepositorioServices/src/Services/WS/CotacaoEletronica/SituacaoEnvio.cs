@@ -1,0 +1,7 @@
+namespace Services.WS.CotacaoEletronica
+{
+    public enum SituacaoEnvio
+    {
+        Item2 = 0
+    }
+}

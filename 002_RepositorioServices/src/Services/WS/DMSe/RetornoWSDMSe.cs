@@ -1,0 +1,8 @@
+namespace Services.WS.DMSe
+{
+    public class RetornoWSDMSe
+    {
+        public string SituacaoLoteDmse { get; set; }
+        public string Mensagem { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Services.WS.DMSe
+{
+    public class SituacaoLoteDmse
+    {
+        public static string Item5 { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Services.WS.Globus.Folha
+{
+    public class eRotinaEvento
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Services.WS.MultiCTe.CTe.Versao1
+{
+    public class CTe
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Services.WS.MultiCTe.MDFe.Versao1
+{
+    public enum enuAmbiente
+    {
+        Producao = 0
+    }
+}

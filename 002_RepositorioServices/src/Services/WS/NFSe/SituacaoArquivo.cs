@@ -1,0 +1,8 @@
+namespace Services.WS.NFSe
+{
+    public enum SituacaoArquivo
+    {
+        Item2 = 0,
+        OK = 1
+    }
+}

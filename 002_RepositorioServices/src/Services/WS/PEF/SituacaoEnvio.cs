@@ -1,0 +1,8 @@
+namespace Services.WS.PEF
+{
+    public enum SituacaoEnvio
+    {
+        Item2 = 0,
+        SOk = 1
+    }
+}

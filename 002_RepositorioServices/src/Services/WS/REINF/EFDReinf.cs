@@ -1,0 +1,47 @@
+using System.Web.Services;
+using System.Web.Services.Description;
+using System.Web.Services.Protocols;
+
+namespace Services.WS.REINF
+{
+    /// <summary>
+    /// Cliente SOAP do serviço EFDReinf.
+    /// </summary>
+    [WebServiceBinding(Name = "EFDReinfSoap", Namespace = "DrateVio")]
+    public class EFDReinf : SoapHttpClientProtocol
+    {
+        [SoapDocumentMethod("DrateVio/ProcessaLoteReinf", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public RetornoWSDrateVio ProcessaLoteReinf(string pChaveAcessoWS, int pGrupo, int pEmpresa, string pUf, int pTipoDocumento, long pNumeroLote, long pCodigoUsuario)
+        {
+            object[] results = Invoke("ProcessaLoteReinf", new object[] { pChaveAcessoWS, pGrupo, pEmpresa, pUf, pTipoDocumento, pNumeroLote, pCodigoUsuario });
+            return (RetornoWSDrateVio)results[0];
+        }
+
+        [SoapDocumentMethod("DrateVio/ProcessaDeclaracaoReinf", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public RetornoWSDrateVio ProcessaDeclaracaoReinf(string pChaveAcessoWS, int pGrupo, int pEmpresa, long pIdDeclaracao, long pCodigoUsuario)
+        {
+            object[] results = Invoke("ProcessaDeclaracaoReinf", new object[] { pChaveAcessoWS, pGrupo, pEmpresa, pIdDeclaracao, pCodigoUsuario });
+            return (RetornoWSDrateVio)results[0];
+        }
+
+        [SoapDocumentMethod("DrateVio/ConsultaRetornoFechamento", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public RetornoWSDrateVio ConsultaRetornoFechamento(string pChaveAcessoWS, int pGrupo, int pEmpresa, long pIdDeclaracao, long pCodigoUsuario)
+        {
+            object[] results = Invoke("ConsultaRetornoFechamento", new object[] { pChaveAcessoWS, pGrupo, pEmpresa, pIdDeclaracao, pCodigoUsuario });
+            return (RetornoWSDrateVio)results[0];
+        }
+
+        [SoapDocumentMethod("DrateVio/Dispose", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public void Dispose()
+        {
+            Invoke("Dispose", new object[0]);
+        }
+
+        [SoapDocumentMethod("DrateVio/ProcessaLotesPendentes", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public object ProcessaLotesPendentes(string pChaveAcessoWs, int pGrupo, int pEmpresa)
+        {
+            object[] results = Invoke("ProcessaLotesPendentes", new object[] { pChaveAcessoWs, pGrupo, pEmpresa });
+            return (object)results[0];
+        }
+    }
+}

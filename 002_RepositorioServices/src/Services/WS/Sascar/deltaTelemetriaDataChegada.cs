@@ -1,0 +1,6 @@
+namespace Services.WS.Sascar
+{
+    public class deltaTelemetriaDataChegada
+    {
+    }
+}

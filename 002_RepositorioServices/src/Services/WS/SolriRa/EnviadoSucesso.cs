@@ -1,0 +1,7 @@
+namespace Services.WS.SolriRa
+{
+    public class EnviadoSucesso
+    {
+        public static object Sim { get; set; }
+    }
+}

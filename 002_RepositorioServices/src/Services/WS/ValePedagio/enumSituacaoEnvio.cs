@@ -1,0 +1,7 @@
+namespace Services.WS.ValePedagio
+{
+    public enum enumSituacaoEnvio
+    {
+        Erro = 0
+    }
+}
