@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -13,6 +14,11 @@ namespace Substitutos
     /// </summary>
     public interface IServico
     {
+        /// <summary>
+        /// Caminhos (Url.AbsolutePath) que o serviço atende.
+        /// </summary>
+        string[] Caminhos { get; }
+
         void Responder(HttpListenerContext pContexto);
     }
 
@@ -21,10 +27,11 @@ namespace Substitutos
         /// <summary>
         /// Serviços pelo caminho em que respondem.
         /// </summary>
-        public static readonly Dictionary<string, IServico> Servicos = new Dictionary<string, IServico>(StringComparer.OrdinalIgnoreCase)
-        {
-            { "/DrateVio/EDIWS/SimConsulta.asmx", new EDIWS.SimConsulta() }
-        };
+        public static readonly Dictionary<string, IServico> Servicos = typeof(Program).Assembly.GetTypes()
+            .Where(x => typeof(IServico).IsAssignableFrom(x) && x.IsClass && !x.IsAbstract)
+            .Select(x => (IServico)Activator.CreateInstance(x))
+            .SelectMany(x => x.Caminhos.Select(c => new KeyValuePair<string, IServico>(c, x)))
+            .ToDictionary(x => x.Key, x => x.Value, StringComparer.OrdinalIgnoreCase);
 
         /// <param name="args">Endereço em que escutar (padrão http://127.0.0.1:8091/).</param>
         public static void Main(string[] args)

@@ -9,6 +9,8 @@ namespace Substitutos.EDIWS
 {
     public class SimConsulta : IServico
     {
+        public string[] Caminhos => new[] { "/DrateVio/EDIWS/SimConsulta.asmx" };
+
         public void Responder(HttpListenerContext pContexto)
         {
             var soap = Soap.Ler(pContexto.Request);
