@@ -5,20 +5,11 @@ namespace Tests
     /// <summary>
     /// SimConsulta.svc: consultas ao EDIWS (o substituto de stubs/Substitutos, neste processo).
     /// </summary>
-    public class SimConsultaTestes
+    public class SimConsultaTestes : TestesEDIWS
     {
-        private static readonly System.Net.HttpListener Substitutos = global::Substitutos.Program.Iniciar("http://127.0.0.1:8092/");
-
-        private static void ApontarEDIWS(string pUrl)
-        {
-            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pUrl}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
-        }
-
         [Fact]
         public void ConsultaSimNFeCompletaPassaAChaveAoEDIWS()
         {
-            ApontarEDIWS("http://127.0.0.1:8092/");
-
             var retorno = new SolreZo.SimConsulta().ConsultaSimNFeCompleta("1", "2", "3", "35261112345678000195550010000012341000012346", "true");
 
             Assert.False(retorno.erro, retorno.mensagem);

@@ -38,11 +38,45 @@ namespace Substitutos
         /// </summary>
         public void Responder(HttpListenerContext pContexto, params Tuple<string, object>[] pCampos)
         {
-            var resultado = new XElement(Namespace + (Operacao + "Result"),
-                pCampos.Select(x => new XElement(Namespace + x.Item1, x.Item2 is bool ? ((bool)x.Item2 ? "true" : "false") : x.Item2)));
+            ResponderConteudo(pContexto, Campos(pCampos));
+        }
+
+        /// <summary>
+        /// Responde &lt;OperacaoResponse&gt;&lt;OperacaoResult&gt; com o conteúdo: um texto, bytes (em base64) ou
+        /// elementos (os itens de uma lista, feitos por Elemento).
+        /// </summary>
+        public void ResponderConteudo(HttpListenerContext pContexto, object pConteudo)
+        {
+            var resultado = new XElement(Namespace + (Operacao + "Result"), pConteudo is byte[] ? Convert.ToBase64String((byte[])pConteudo) : pConteudo);
+            Escrever(pContexto, 200, new XElement(Namespace + (Operacao + "Response"), resultado));
+        }
+
+        /// <summary>
+        /// Um item de lista do retorno: &lt;pNome&gt; com os campos.
+        /// </summary>
+        public XElement Elemento(string pNome, params Tuple<string, object>[] pCampos)
+        {
+            return new XElement(Namespace + pNome, Campos(pCampos));
+        }
+
+        /// <summary>
+        /// Recusa a chamada com um soap:Fault (o cliente recebe uma SoapException com a mensagem).
+        /// </summary>
+        public void Falhar(HttpListenerContext pContexto, string pMensagem)
+        {
+            Escrever(pContexto, 500, new XElement(Envelope + "Fault", new XElement("faultcode", "soap:Server"), new XElement("faultstring", pMensagem)));
+        }
+
+        private IEnumerable<XElement> Campos(Tuple<string, object>[] pCampos)
+        {
+            return pCampos.Select(x => new XElement(Namespace + x.Item1, x.Item2 is bool ? ((bool)x.Item2 ? "true" : "false") : x.Item2));
+        }
+
+        private static void Escrever(HttpListenerContext pContexto, int pStatus, XElement pCorpo)
+        {
             var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
-                new XElement(Envelope + "Body", new XElement(Namespace + (Operacao + "Response"), resultado))));
-            Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+                new XElement(Envelope + "Body", pCorpo)));
+            Program.Escrever(pContexto, pStatus, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
         }
     }
 }

@@ -1,4 +1,3 @@
-using Repositorio.Entidades.SolreZo.CotacaoEletronica;
 using Services.WS.CotacaoEletronica;
 using System.ServiceModel;
 using System.ServiceModel.Web;

@@ -1,4 +1,3 @@
-using Repositorio.Entidades.SolreZo.DMSe;
 using Services.WS.DMSe;
 using System.ServiceModel;
 using System.ServiceModel.Web;

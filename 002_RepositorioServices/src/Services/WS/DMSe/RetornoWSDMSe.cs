@@ -1,8 +1,12 @@
 namespace Services.WS.DMSe
 {
+    /// <summary>
+    /// Retorno das operações do serviço DMSe do EDIWS.
+    /// </summary>
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "DrateVio")]
     public class RetornoWSDMSe
     {
-        public string SituacaoLoteDmse { get; set; }
+        public SituacaoLoteDmse SituacaoLoteDmse { get; set; }
         public string Mensagem { get; set; }
     }
 }

@@ -1,7 +1,14 @@
 namespace Services.WS.DMSe
 {
-    public class SituacaoLoteDmse
+    /// <summary>
+    /// Situação do lote da DMS-e no EDIWS ("0" recebido/processado sem críticas, "5" erro ou críticas).
+    /// </summary>
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "DrateVio")]
+    public enum SituacaoLoteDmse
     {
-        public static string Item5 { get; set; }
+        [System.Xml.Serialization.XmlEnumAttribute("5")]
+        Item5 = 0,
+        [System.Xml.Serialization.XmlEnumAttribute("0")]
+        Item0 = 1
     }
 }
