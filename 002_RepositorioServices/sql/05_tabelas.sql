@@ -23,7 +23,7 @@ CREATE TABLE administradorapef_configuracao (
     ambienteemissaopef                        integer NOT NULL DEFAULT 0,
     senhawebservice                           text,
     usuariowebservice                         text,
-    numeroserialcertificadodigitalvalepedagio bigint NOT NULL DEFAULT 0,
+    numeroserialcertificadodigitalvalepedagio text,
     dtultimaconsultatransacaofinanceira       timestamp,
     PRIMARY KEY (grupo, empresa, codigo)
 );
@@ -34,7 +34,7 @@ CREATE TABLE administradorapef_situacao (
     codigosituacao        text,
     versao                text,
     codigosituacaointerna bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (codigo, tipo, codigosituacao, versao)
 );
 
 CREATE TABLE administradorapef_urlwebservice (
@@ -42,7 +42,7 @@ CREATE TABLE administradorapef_urlwebservice (
     operacao                 integer NOT NULL DEFAULT 0,
     urlwebserviceproducao    text,
     urlwebservicehomologacao text,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (codigo, operacao)
 );
 
 CREATE TABLE afretamento (
@@ -239,6 +239,7 @@ CREATE TABLE blob_empresa (
 CREATE TABLE cadastro (
     numero                     bigint,
     codigo                     text,
+    tipo                       integer,
     inscricaoestadual          text,
     uf                         text,
     razaosocial                text,
@@ -246,10 +247,14 @@ CREATE TABLE cadastro (
     codigosistemaexterno       text,
     endereco                   text,
     complemento                text,
+    cep                        integer,
     cidade                     text,
     bairro                     text,
     fone                       text,
     email                      text,
+    pais                       text,
+    latitude                   numeric,
+    longitude                  numeric,
     identidade                 text,
     idOrgaoExpedidorIdentidade bigint,
     sexo                       integer NOT NULL DEFAULT 0,
@@ -265,13 +270,13 @@ CREATE TABLE cadastro (
     fonesemddd                 text,
     dddfone                    text,
     ufexpedicaoidentidade      text,
-    PRIMARY KEY (numero, codigo)
+    PRIMARY KEY (codigo)
 );
 
 CREATE TABLE cadastro_cartao (
     numero         bigint NOT NULL DEFAULT 0,
     cnpjcpfcodigo  text,
-    administradora text,
+    administradora integer NOT NULL DEFAULT 0,
     padrao         integer NOT NULL DEFAULT 0,
     ativoinativo   integer NOT NULL DEFAULT 0,
     utilizacao     integer NOT NULL DEFAULT 0,
@@ -292,7 +297,7 @@ CREATE TABLE cadastro_vinculo (
     cnpjcpfcodigo text,
     vinculo       integer NOT NULL DEFAULT 0,
     funcionario   integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, cnpjcpfcodigo, vinculo)
 );
 
 CREATE TABLE cadastro_vinculo_wms_programacaoinventariorotativo_agendamento (
@@ -340,8 +345,8 @@ CREATE TABLE cidade_parametro (
     pais       text,
     uf         text,
     nome       text,
-    codigoibge text,
-    PRIMARY KEY (pais)
+    codigoibge integer,
+    PRIMARY KEY (pais, uf, nome)
 );
 
 CREATE TABLE coleta (
@@ -467,10 +472,12 @@ CREATE TABLE contaapagar (
     empresa             integer NOT NULL DEFAULT 0,
     filial              integer NOT NULL DEFAULT 0,
     unidade             integer NOT NULL DEFAULT 0,
+    sequencia           bigint NOT NULL DEFAULT 0,
     sequenciapef        bigint,
     idparcelapef        bigint NOT NULL DEFAULT 0,
     tipodocumentoorigem integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade)
+    usuariomark         integer,
+    PRIMARY KEY (grupo, empresa, filial, unidade, sequencia)
 );
 
 CREATE TABLE Conteudoemail_configuracao (
@@ -704,9 +711,10 @@ CREATE TABLE empresa_configuracao (
 );
 
 CREATE TABLE estado (
-    sigla text,
-    pais  text,
-    PRIMARY KEY (sigla)
+    sigla      text,
+    codigoibge integer,
+    pais       text,
+    PRIMARY KEY (pais, sigla)
 );
 
 CREATE TABLE estado_parametrodocumentoeletronico (
@@ -1648,16 +1656,16 @@ CREATE TABLE manifestoeletronico (
 );
 
 CREATE TABLE marcaveiculo (
-    codigo    bigint NOT NULL DEFAULT 0,
+    codigo    text,
     descricao text,
     PRIMARY KEY (codigo)
 );
 
 CREATE TABLE marcaveiculo_modelo (
-    codigo       bigint NOT NULL DEFAULT 0,
+    codigo       text,
     marcaveiculo text,
-    descricao    integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    descricao    text,
+    PRIMARY KEY (marcaveiculo, codigo)
 );
 
 CREATE TABLE notafiscalsaida (
@@ -1737,12 +1745,15 @@ CREATE TABLE ocorrencia_filaemail_arquivobinario (
 );
 
 CREATE TABLE orgaoexpedidoridentidade (
+    id        bigint NOT NULL DEFAULT 0,
     descricao text,
-    PRIMARY KEY (descricao)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE pagamentoeletronicofrete (
-    sequencia                text,
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    sequencia                bigint NOT NULL DEFAULT 0,
     administradorapef        integer,
     idviagemadministradora   text,
     filial                   integer NOT NULL DEFAULT 0,
@@ -1754,47 +1765,49 @@ CREATE TABLE pagamentoeletronicofrete (
     encerrarautomaticamente  integer NOT NULL DEFAULT 0,
     qtdtentativaencerramento integer NOT NULL DEFAULT 0,
     dtinc                    timestamp,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, sequencia)
 );
 
 CREATE TABLE pagamentoeletronicofrete_arquivo (
-    sequencia        integer NOT NULL DEFAULT 0,
-    sequenciaarquivo bigint NOT NULL DEFAULT 0,
     grupo            integer NOT NULL DEFAULT 0,
     empresa          integer NOT NULL DEFAULT 0,
+    sequencia        bigint NOT NULL DEFAULT 0,
+    sequenciaarquivo bigint NOT NULL DEFAULT 0,
     operacao         integer NOT NULL DEFAULT 0,
     arquivoenvio     text,
     arquivoretorno   text,
     tipoarquivo      integer NOT NULL DEFAULT 0,
     dtinc            timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, sequencia, sequenciaarquivo)
 );
 
 CREATE TABLE pagamentoeletronicofrete_parcela (
-    sequencia               integer NOT NULL DEFAULT 0,
     grupo                   integer NOT NULL DEFAULT 0,
     empresa                 integer NOT NULL DEFAULT 0,
-    numerodocumentoorigem   text,
+    sequencia               bigint NOT NULL DEFAULT 0,
+    numerodocumentoorigem   bigint NOT NULL DEFAULT 0,
     idparcelaadministradora text,
     protocolopagamento      text,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, sequencia, numerodocumentoorigem)
 );
 
 CREATE TABLE pagamentoeletronicofrete_retorno (
-    sequencia                   integer NOT NULL DEFAULT 0,
-    grupo                       integer NOT NULL DEFAULT 0,
-    empresa                     integer NOT NULL DEFAULT 0,
-    sequenciaretorno            bigint NOT NULL DEFAULT 0,
-    operacao                    integer NOT NULL DEFAULT 0,
-    codigoretornoadministradora bigint,
-    situacao                    integer NOT NULL DEFAULT 0,
-    dtinc                       timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (sequencia)
+    grupo                         integer NOT NULL DEFAULT 0,
+    empresa                       integer NOT NULL DEFAULT 0,
+    sequencia                     bigint NOT NULL DEFAULT 0,
+    sequenciaretorno              bigint NOT NULL DEFAULT 0,
+    operacao                      integer NOT NULL DEFAULT 0,
+    codigoretornoadministradora   bigint,
+    mensagemretornoadministradora text,
+    situacao                      integer NOT NULL DEFAULT 0,
+    dtinc                         timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (grupo, empresa, sequencia, sequenciaretorno)
 );
 
 CREATE TABLE pais (
-    codigo bigint NOT NULL DEFAULT 0,
-    nome   text,
+    codigo             text,
+    codigobancocentral bigint,
+    nome               text,
     PRIMARY KEY (codigo)
 );
 
@@ -2120,6 +2133,8 @@ CREATE TABLE veiculo (
     numerochassi            text,
     anofabricacao           text,
     anomodelo               text,
+    marcaveiculo            text,
+    modeloveiculo           text,
     tipoveiculo             bigint NOT NULL DEFAULT 0,
     numerofrota             text,
     cidadeemplacamento      text,

@@ -21,7 +21,7 @@ namespace SolreZo
         {
             using (Repositorio.Services.SolreZo.PEF.PEF PEF = new Repositorio.Services.SolreZo.PEF.PEF(ParametroSistema, EventoWindowsLog, EventoWindowsFonte))
             {
-                return PEF.EnviarContratoFrete(Int32.Parse(grupo), Int32.Parse(empresa), Int64.Parse(sequenciaPEF));
+                return PEF.EnviarPagamentoAvulso(Int32.Parse(grupo), Int32.Parse(empresa), Int64.Parse(sequenciaPEF));
             }
         }
 

@@ -25,5 +25,13 @@ namespace Repositorio.Util
                 posicao = fim + pFim.Length;
             }
         }
+
+        /// <summary>
+        /// Completa o texto à esquerda com pCaractere até pTamanho.
+        /// </summary>
+        public static string LPad(this string pTexto, int pTamanho, char pCaractere)
+        {
+            return pTexto.PadLeft(pTamanho, pCaractere);
+        }
     }
 }

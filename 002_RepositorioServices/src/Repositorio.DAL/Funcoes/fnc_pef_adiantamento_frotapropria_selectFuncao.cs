@@ -13,9 +13,9 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_pef_adiantamento_frotapropria_select Executar(object pGrupo, object pEmpresa, object p3)
+        public Repositorio.Entidades.Funcoes.fnc_pef_adiantamento_frotapropria_select Executar(int pGrupo, int pEmpresa, decimal pSequenciapef)
         {
-            return ExecutarFuncao("fnc_pef_adiantamento_frotapropria_select", pGrupo, pEmpresa, p3).FirstOrDefault();
+            return ExecutarFuncao("fnc_pef_adiantamento_frotapropria_select", pGrupo, pEmpresa, pSequenciapef).FirstOrDefault();
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public List<Repositorio.Entidades.Funcoes.fnc_pef_adiantamento_frotapropria_select_documentos> Executar(object pGrupo, object pEmpresa, object pSequenciapef)
+        public List<Repositorio.Entidades.Funcoes.fnc_pef_adiantamento_frotapropria_select_documentos> Executar(int pGrupo, int pEmpresa, decimal pSequenciapef)
         {
             return ExecutarFuncao("fnc_pef_adiantamento_frotapropria_select_documentos", pGrupo, pEmpresa, pSequenciapef);
         }

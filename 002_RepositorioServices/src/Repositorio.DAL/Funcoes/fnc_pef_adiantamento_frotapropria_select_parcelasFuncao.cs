@@ -13,9 +13,9 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public List<Repositorio.Entidades.Funcoes.fnc_pef_adiantamento_frotapropria_select_parcelas> Executar(object pGrupo, object pEmpresa, object pSequenciapef, int p4)
+        public List<Repositorio.Entidades.Funcoes.fnc_pef_adiantamento_frotapropria_select_parcelas> Executar(int pGrupo, int pEmpresa, decimal pSequenciapef, int pTipo)
         {
-            return ExecutarFuncao("fnc_pef_adiantamento_frotapropria_select_parcelas", pGrupo, pEmpresa, pSequenciapef, p4);
+            return ExecutarFuncao("fnc_pef_adiantamento_frotapropria_select_parcelas", pGrupo, pEmpresa, pSequenciapef, pTipo);
         }
     }
 }

@@ -1,6 +1,6 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -15,9 +15,12 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Contas a pagar de adiantamento (com PEF) marcadas pelo usuário para pagamento.
+        /// </summary>
         public IEnumerable<Repositorio.Entidades.Repositorios.contaapagar> ConsultarMarcados(int pGrupo, int pEmpresa, int pFilial, int pUnidade, int pUsuarioMark)
         {
-            throw new NotImplementedException();
+            return Get(x => x.grupo == pGrupo && x.empresa == pEmpresa && x.filial == pFilial && x.unidade == pUnidade && x.usuariomark == pUsuarioMark && x.sequenciapef != null).ToList();
         }
     }
 }

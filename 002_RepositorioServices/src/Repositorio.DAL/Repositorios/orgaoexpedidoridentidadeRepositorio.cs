@@ -1,5 +1,4 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +13,9 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public Repositorio.Entidades.Repositorios.orgaoexpedidoridentidade SelectById(object p1)
+        public Repositorio.Entidades.Repositorios.orgaoexpedidoridentidade SelectById(long pId)
         {
-            throw new NotImplementedException();
+            return Find(pId);
         }
     }
 }

@@ -2,7 +2,7 @@ namespace Repositorio.Entidades.Funcoes
 {
     public class fnc_pef_adiantamento_frotapropria_select_documentos
     {
-        public string tipoDocumento { get; set; }
+        public Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta.TipoDocumento tipoDocumento { get; set; }
         public int serieSigla { get; set; }
         public string numero { get; set; }
         public decimal peso { get; set; }

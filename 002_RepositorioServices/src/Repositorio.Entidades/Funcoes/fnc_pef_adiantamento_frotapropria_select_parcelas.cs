@@ -4,7 +4,7 @@ namespace Repositorio.Entidades.Funcoes
 {
     public class fnc_pef_adiantamento_frotapropria_select_parcelas
     {
-        public string tipoCalculo { get; set; }
+        public Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta.TipoCalculo tipoCalculo { get; set; }
         public long idParcelaPef { get; set; }
         public decimal valor { get; set; }
         public DateTime? dtVencimento { get; set; }

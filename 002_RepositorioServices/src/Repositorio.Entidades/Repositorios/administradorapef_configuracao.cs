@@ -15,7 +15,7 @@ namespace Repositorio.Entidades.Repositorios
         public int ambienteemissaopef { get; set; }
         public string senhawebservice { get; set; }
         public string usuariowebservice { get; set; }
-        public long numeroserialcertificadodigitalvalepedagio { get; set; }
+        public string numeroserialcertificadodigitalvalepedagio { get; set; }
         public DateTime? dtultimaconsultatransacaofinanceira { get; set; }
     }
 }

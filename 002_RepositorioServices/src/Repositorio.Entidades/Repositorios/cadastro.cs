@@ -6,31 +6,25 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class cadastro
     {
-        [Key, Column(Order = 0)]
         public long? numero { get; set; }
-        [Key, Column(Order = 1)]
+        [Key]
         public string codigo { get; set; }
         public string inscricaoestadual { get; set; }
         public string uf { get; set; }
         public string razaosocial { get; set; }
         public string codigointegracao { get; set; }
         public string codigosistemaexterno { get; set; }
-        [NotMapped]
-        public object tipo { get; set; }
+        public int? tipo { get; set; }
         public string endereco { get; set; }
         public string complemento { get; set; }
-        [NotMapped]
-        public object cep { get; set; }
+        public int? cep { get; set; }
         public string cidade { get; set; }
         public string bairro { get; set; }
         public string fone { get; set; }
         public string email { get; set; }
-        [NotMapped]
-        public object pais { get; set; }
-        [NotMapped]
-        public object latitude { get; set; }
-        [NotMapped]
-        public object longitude { get; set; }
+        public string pais { get; set; }
+        public decimal? latitude { get; set; }
+        public decimal? longitude { get; set; }
         public string identidade { get; set; }
         public long? idOrgaoExpedidorIdentidade { get; set; }
         public int sexo { get; set; }

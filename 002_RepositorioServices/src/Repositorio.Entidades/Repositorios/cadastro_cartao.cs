@@ -7,7 +7,7 @@ namespace Repositorio.Entidades.Repositorios
         [Key]
         public long numero { get; set; }
         public string cnpjcpfcodigo { get; set; }
-        public string administradora { get; set; }
+        public int administradora { get; set; }
         public int padrao { get; set; }
         public int ativoinativo { get; set; }
         public int utilizacao { get; set; }

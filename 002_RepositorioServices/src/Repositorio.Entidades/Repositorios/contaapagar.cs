@@ -14,9 +14,10 @@ namespace Repositorio.Entidades.Repositorios
         [Key, Column(Order = 3)]
         public int unidade { get; set; }
         public long? sequenciapef { get; set; }
-        [NotMapped]
-        public object sequencia { get; set; }
+        [Key, Column(Order = 4)]
+        public long sequencia { get; set; }
         public long idparcelapef { get; set; }
         public int tipodocumentoorigem { get; set; }
+        public int? usuariomark { get; set; }
     }
 }

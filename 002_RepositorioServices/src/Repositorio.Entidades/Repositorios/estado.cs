@@ -5,10 +5,10 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class estado
     {
-        [Key]
+        [Key, Column(Order = 1)]
         public string sigla { get; set; }
-        [NotMapped]
-        public object codigoibge { get; set; }
+        public int? codigoibge { get; set; }
+        [Key, Column(Order = 0)]
         public string pais { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Repositorio.Entidades.Repositorios
     public class marcaveiculo
     {
         [Key]
-        public long codigo { get; set; }
+        public string codigo { get; set; }
         public string descricao { get; set; }
     }
 }

@@ -6,13 +6,13 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class pagamentoeletronicofrete
     {
-        [Key]
-        public string sequencia { get; set; }
+        [Key, Column(Order = 0)]
+        public int grupo { get; set; }
+        [Key, Column(Order = 1)]
+        public int empresa { get; set; }
+        [Key, Column(Order = 2)]
+        public long sequencia { get; set; }
         public int? administradorapef { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
         public string idviagemadministradora { get; set; }
         public int filial { get; set; }
         public int codigousuario { get; set; }

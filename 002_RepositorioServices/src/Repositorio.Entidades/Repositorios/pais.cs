@@ -6,9 +6,8 @@ namespace Repositorio.Entidades.Repositorios
     public class pais
     {
         [Key]
-        public long codigo { get; set; }
-        [NotMapped]
-        public object codigobancocentral { get; set; }
+        public string codigo { get; set; }
+        public long? codigobancocentral { get; set; }
         public string nome { get; set; }
     }
 }

@@ -19,10 +19,8 @@ namespace Repositorio.Entidades.Repositorios
         public string numerochassi { get; set; }
         public string anofabricacao { get; set; }
         public string anomodelo { get; set; }
-        [NotMapped]
-        public object marcaveiculo { get; set; }
-        [NotMapped]
-        public object modeloveiculo { get; set; }
+        public string marcaveiculo { get; set; }
+        public string modeloveiculo { get; set; }
         public long tipoveiculo { get; set; }
         public string numerofrota { get; set; }
         public string cidadeemplacamento { get; set; }

@@ -3,7 +3,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota
     public enum Administradora
     {
         GPSPamcary = 0,
-        Target = 1,
+        Target = 173,
         Extratta = 2
     }
 }

@@ -4,6 +4,6 @@ namespace Repositorio.Entidades.SolreZo.PEF
 {
     public class envPagarMultiplasParcelas
     {
-        public List<object> parcelas { get; set; }
+        public List<envParcela> parcelas { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace Repositorio.Entidades.SolreZo.PEF
         public int empresa { get; set; }
         public int filial { get; set; }
         public int unidade { get; set; }
-        public object sequencia { get; set; }
+        public int sequencia { get; set; }
     }
 }

@@ -1,8 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Services.WS.Pamcard
 {
+    [XmlType(Namespace = WSTransacional.Namespace)]
     public class fieldTO
     {
+        [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string key { get; set; }
-        public object value { get; set; }
+        [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string value { get; set; }
     }
 }

@@ -1,15 +1,16 @@
 using System.Collections.Generic;
+using Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary;
 
 namespace Repositorio.Services.WS.Pamcard
 {
     public class retConsumoWS
     {
         public bool Erro { get; set; }
-        public string arquivoEnvio { get; set; }
-        public string arquivoRetorno { get; set; }
+        public object arquivoEnvio { get; set; }
+        public object arquivoRetorno { get; set; }
         public string Mensagem { get; set; }
-        public List<Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary.Tag> tagRetorno { get; set; }
-        public List<object> mensagens { get; set; }
+        public List<Tag> tagRetorno { get; set; }
+        public List<MensagemRetorno> mensagens { get; set; } = new List<MensagemRetorno>();
         public string idViagemAdministradora { get; set; }
         public string digitoViagemAdministradora { get; set; }
         public string statusParcelaConsultada { get; set; }

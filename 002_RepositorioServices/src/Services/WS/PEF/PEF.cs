@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Web.Services;
 using System.Web.Services.Description;
 using System.Web.Services.Protocols;
@@ -7,13 +6,13 @@ using System.Web.Services.Protocols;
 namespace Services.WS.PEF
 {
     /// <summary>
-    /// Cliente SOAP do serviço PEF.
+    /// Cliente SOAP do serviço PEF do EDIWS (DrateVio/EDIWS/PEF.asmx): contratos de frete, parcelas, vale-pedágio, TAG e RNTRC junto às administradoras.
     /// </summary>
     [WebServiceBinding(Name = "PEFSoap", Namespace = "DrateVio")]
     public class PEF : SoapHttpClientProtocol
     {
         [SoapDocumentMethod("DrateVio/EnviarContratoFrete", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public RetornoWSDrateVio EnviarContratoFrete(object pGrupo, object pEmpresa, object pSequenciaPEF)
+        public RetornoWSDrateVio EnviarContratoFrete(int pGrupo, int pEmpresa, long pSequenciaPEF)
         {
             object[] results = Invoke("EnviarContratoFrete", new object[] { pGrupo, pEmpresa, pSequenciaPEF });
             return (RetornoWSDrateVio)results[0];
@@ -27,10 +26,10 @@ namespace Services.WS.PEF
         }
 
         [SoapDocumentMethod("DrateVio/EnviarContratosFretePendentes", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public List<object> EnviarContratosFretePendentes(int pGrupo, int pEmpresa, int pCodigoUsuario)
+        public RetornoWSDrateVio[] EnviarContratosFretePendentes(int pGrupo, int pEmpresa, int pCodigoUsuario)
         {
             object[] results = Invoke("EnviarContratosFretePendentes", new object[] { pGrupo, pEmpresa, pCodigoUsuario });
-            return (List<object>)results[0];
+            return (RetornoWSDrateVio[])results[0];
         }
 
         [SoapDocumentMethod("DrateVio/CancelarContratoFrete", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
@@ -118,17 +117,17 @@ namespace Services.WS.PEF
         }
 
         [SoapDocumentMethod("DrateVio/PagarParcela", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public RetornoWSDrateVio PagarParcela(int pGrupo, int pEmpresa, int pFilial, int pUnidade, object pSequencia)
+        public RetornoWSDrateVio PagarParcela(int pGrupo, int pEmpresa, int pFilial, int pUnidade, int pSequencia)
         {
             object[] results = Invoke("PagarParcela", new object[] { pGrupo, pEmpresa, pFilial, pUnidade, pSequencia });
             return (RetornoWSDrateVio)results[0];
         }
 
         [SoapDocumentMethod("DrateVio/PagarParcelasMarcadas", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public List<object> PagarParcelasMarcadas(int pGrupo, int pEmpresa, int pFilial, int pUnidade, int pUsuarioMark)
+        public RetornoWSDrateVio[] PagarParcelasMarcadas(int pGrupo, int pEmpresa, int pFilial, int pUnidade, int pUsuarioMark)
         {
             object[] results = Invoke("PagarParcelasMarcadas", new object[] { pGrupo, pEmpresa, pFilial, pUnidade, pUsuarioMark });
-            return (List<object>)results[0];
+            return (RetornoWSDrateVio[])results[0];
         }
 
         [SoapDocumentMethod("DrateVio/ConsultarSituacaoParcela", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
@@ -146,10 +145,10 @@ namespace Services.WS.PEF
         }
 
         [SoapDocumentMethod("DrateVio/AtualizarSituacaoParacelasEmProcessamento", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public List<object> AtualizarSituacaoParacelasEmProcessamento(int pGrupo, int pEmpresa, int pFilial, int pUnidade)
+        public RetornoWSDrateVio[] AtualizarSituacaoParacelasEmProcessamento(int pGrupo, int pEmpresa, int pFilial, int pUnidade)
         {
             object[] results = Invoke("AtualizarSituacaoParacelasEmProcessamento", new object[] { pGrupo, pEmpresa, pFilial, pUnidade });
-            return (List<object>)results[0];
+            return (RetornoWSDrateVio[])results[0];
         }
 
         [SoapDocumentMethod("DrateVio/VerificaStatusParcelaAdiantamentosEfetivados", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
@@ -192,12 +191,6 @@ namespace Services.WS.PEF
         {
             object[] results = Invoke("IncluirAdesaoTagPedagio", new object[] { pGrupo, pEmpresa, pFilial, pUnidade, pCodigoCadastro, pPlaca, pCategoriaVeiculo, pNumeroTag, pAdministradora });
             return (RetornoWSTag)results[0];
-        }
-
-        [SoapDocumentMethod("DrateVio/Dispose", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public void Dispose()
-        {
-            Invoke("Dispose", new object[0]);
         }
     }
 }

@@ -8,8 +8,8 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public string bairro { get; set; }
         public string nomeMae { get; set; }
         public string nomePai { get; set; }
-        public string BACENPais { get; set; }
-        public string IBGEEstado { get; set; }
-        public string IBGECidade { get; set; }
+        public long? BACENPais { get; set; }
+        public int? IBGEEstado { get; set; }
+        public int? IBGECidade { get; set; }
     }
 }

@@ -15,16 +15,16 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public string IE { get; set; }
         public string email { get; set; }
         public long? celular { get; set; }
-        public string BACENPais { get; set; }
-        public string IBGEEstado { get; set; }
-        public string IBGECidade { get; set; }
+        public long? BACENPais { get; set; }
+        public int? IBGEEstado { get; set; }
+        public int? IBGECidade { get; set; }
         public string CEP { get; set; }
         public string bairro { get; set; }
         public string endereco { get; set; }
-        public long numero { get; set; }
+        public long? numero { get; set; }
         public string complemento { get; set; }
-        public string latitude { get; set; }
-        public string longitude { get; set; }
+        public decimal? latitude { get; set; }
+        public decimal? longitude { get; set; }
         public string raioLocalizacao { get; set; }
         public bool obrigarCPFReceber { get; set; }
         public bool permitirAlterarData { get; set; }

@@ -11,14 +11,14 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public string sigla { get; set; }
         public string CEP { get; set; }
         public string endereco { get; set; }
-        public long numero { get; set; }
+        public long? numero { get; set; }
         public string bairro { get; set; }
         public string telefone { get; set; }
         public string email { get; set; }
-        public long codigoBACENPais { get; set; }
-        public string codigoIbgeEstado { get; set; }
-        public string codigoIbgeCidade { get; set; }
-        public string latitude { get; set; }
-        public string longitude { get; set; }
+        public long? codigoBACENPais { get; set; }
+        public int? codigoIbgeEstado { get; set; }
+        public int? codigoIbgeCidade { get; set; }
+        public decimal? latitude { get; set; }
+        public decimal? longitude { get; set; }
     }
 }

@@ -18,9 +18,9 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public int tipoContrato { get; set; }
         public string celular { get; set; }
         public string email { get; set; }
-        public string BACENPais { get; set; }
-        public string IBGEEstado { get; set; }
-        public string IBGECidade { get; set; }
+        public long? BACENPais { get; set; }
+        public int? IBGEEstado { get; set; }
+        public int? IBGECidade { get; set; }
         public string CEP { get; set; }
         public string endereco { get; set; }
         public string numero { get; set; }

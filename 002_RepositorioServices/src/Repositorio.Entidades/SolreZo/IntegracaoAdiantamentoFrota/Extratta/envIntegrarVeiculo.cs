@@ -13,7 +13,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public string anoFabricacao { get; set; }
         public string anoModelo { get; set; }
         public string marca { get; set; }
-        public int modelo { get; set; }
+        public string modelo { get; set; }
         public bool comTracao { get; set; }
         public int quantidadeEixos { get; set; }
         public int tipoContrato { get; set; }
@@ -21,7 +21,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public long? codigoDaOperacao { get; set; }
         public string CNPJFilial { get; set; }
         public string município { get; set; }
-        public string IBGECidade { get; set; }
+        public int? IBGECidade { get; set; }
         public string idTipoCavalo { get; set; }
         public string idTipoCarreta { get; set; }
         public string idTecnologia { get; set; }

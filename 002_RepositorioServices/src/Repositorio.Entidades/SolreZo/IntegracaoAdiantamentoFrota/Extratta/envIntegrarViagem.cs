@@ -31,10 +31,10 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public string documentoCliente { get; set; }
         public string numeroControle { get; set; }
         public List<string> carretas { get; set; }
-        public string valorFrete { get; set; }
-        public string IRRPF { get; set; }
-        public string INSS { get; set; }
-        public string SESTSENAT { get; set; }
+        public decimal valorFrete { get; set; }
+        public decimal? IRRPF { get; set; }
+        public decimal? INSS { get; set; }
+        public decimal? SESTSENAT { get; set; }
         public decimal pesoSaida { get; set; }
         public decimal valorMercadoria { get; set; }
         public int quantidade { get; set; }

@@ -13,8 +13,8 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public decimal? valorBruto { get; set; }
         public long? idMotivo { get; set; }
         public bool habilitarPagamentoCartao { get; set; }
-        public string IRRPF { get; set; }
-        public string INSS { get; set; }
-        public string SESTSENAT { get; set; }
+        public decimal? IRRPF { get; set; }
+        public decimal? INSS { get; set; }
+        public decimal? SESTSENAT { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Extratta
         public int taxaAntecipacao { get; set; }
         public int toleranciaPeso { get; set; }
         public int tarifaTonelada { get; set; }
-        public string totalFrete { get; set; }
+        public decimal totalFrete { get; set; }
         public string tipoQuebraMercadoria { get; set; }
     }
 }

@@ -1,6 +1,12 @@
+using System;
+
 namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
-    public class AtributoCampoPEF
+    /// <summary>
+    /// Campo do WSTransacional da Pamcard: nome (chave do fieldTO, montada a partir da propriedade pai) e formatação do valor.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class AtributoCampoPEF : Attribute
     {
         public int Decimais { get; set; }
         public string Mascara { get; set; }

@@ -2,6 +2,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public class CaminhoPedagio
     {
-        public static string FAZER_A_MELHOR_ROTA { get; set; }
+        public const string FAZER_A_MELHOR_ROTA = "1";
     }
 }

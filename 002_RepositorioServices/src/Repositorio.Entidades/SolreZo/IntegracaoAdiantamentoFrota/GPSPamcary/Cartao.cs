@@ -2,7 +2,9 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public class Cartao
     {
-        public long numero { get; set; }
+        [AtributoCampoPEF(Nome = "numero")]
+        public string numero { get; set; }
+        [AtributoCampoPEF(Nome = "portador")]
         public Portador portador { get; set; }
     }
 }

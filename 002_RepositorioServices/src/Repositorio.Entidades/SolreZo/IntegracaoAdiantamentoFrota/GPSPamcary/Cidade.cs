@@ -2,7 +2,9 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public class Cidade
     {
-        public string ibge { get; set; }
+        [AtributoCampoPEF(Nome = "ibge")]
+        public int? ibge { get; set; }
+        [AtributoCampoPEF(Nome = "nome")]
         public string nome { get; set; }
     }
 }

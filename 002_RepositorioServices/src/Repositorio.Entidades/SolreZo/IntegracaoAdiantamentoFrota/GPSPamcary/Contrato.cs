@@ -2,6 +2,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public class Contrato
     {
+        [AtributoCampoPEF(Nome = "numero")]
         public int numero { get; set; }
     }
 }

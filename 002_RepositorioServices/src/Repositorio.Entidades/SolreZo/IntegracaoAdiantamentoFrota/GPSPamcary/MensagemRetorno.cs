@@ -2,7 +2,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public class MensagemRetorno
     {
-        public long codigoErroAdministradora { get; set; }
+        public string codigoErroAdministradora { get; set; }
         public string descricao { get; set; }
         public TipoMensagemRetorno tipo { get; set; }
     }

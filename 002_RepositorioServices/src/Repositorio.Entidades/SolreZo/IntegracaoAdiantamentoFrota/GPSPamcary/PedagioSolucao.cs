@@ -2,6 +2,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public class PedagioSolucao
     {
+        [AtributoCampoPEF(Nome = "id")]
         public long id { get; set; }
     }
 }

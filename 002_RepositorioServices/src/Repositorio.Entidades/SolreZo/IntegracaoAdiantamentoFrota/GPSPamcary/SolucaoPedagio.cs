@@ -2,6 +2,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public class SolucaoPedagio
     {
-        public static long COMTAG { get; set; }
+        public const long COMTAG = 2;
     }
 }

@@ -2,7 +2,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public enum StatusParcela
     {
-        Cancelada = 0,
-        Pago = 1
+        Cancelada = 4,
+        Pago = 3
     }
 }

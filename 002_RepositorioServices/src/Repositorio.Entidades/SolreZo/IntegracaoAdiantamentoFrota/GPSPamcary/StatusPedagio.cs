@@ -2,7 +2,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public enum StatusPedagio
     {
-        Liberado = 0,
+        Liberado = 2,
         Pendente = 1
     }
 }

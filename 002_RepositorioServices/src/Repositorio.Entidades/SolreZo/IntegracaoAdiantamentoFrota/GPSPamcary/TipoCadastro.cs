@@ -2,7 +2,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public enum TipoCadastro
     {
-        PESSOAJURIDICA = 0,
+        PESSOAJURIDICA = 2,
         PESSOAFISICA = 1
     }
 }

@@ -2,7 +2,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public enum TipoDocumentoPessoa
     {
-        EmPassaporte = 0,
+        EmPassaporte = 3,
         PessoaJuridica = 1,
         CPF = 2
     }

@@ -2,6 +2,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public enum TipoDocumentoViagem
     {
-        CTe = 0
+        CTe = 5
     }
 }

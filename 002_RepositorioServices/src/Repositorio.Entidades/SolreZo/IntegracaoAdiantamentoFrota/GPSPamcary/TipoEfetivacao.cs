@@ -2,6 +2,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public enum TipoEfetivacao
     {
-        Pamcard = 0
+        Pamcard = 1
     }
 }

@@ -2,6 +2,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public enum TipoParcela
     {
-        Rota = 0
+        Rota = 1
     }
 }

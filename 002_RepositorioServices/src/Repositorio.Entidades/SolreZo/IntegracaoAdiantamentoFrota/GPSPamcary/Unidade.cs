@@ -2,6 +2,7 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
 {
     public class Unidade
     {
+        [AtributoCampoPEF(Nome = "documento")]
         public Documento documento { get; set; }
     }
 }

@@ -5,6 +5,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.GPSPamcary
         public bool sucesso { get; set; }
         public string descricao { get; set; }
         public string codigoSituacaoAdministradora { get; set; }
-        public long codigoErroAdministradora { get; set; }
+        public string codigoErroAdministradora { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using Repositorio.DAL.Contexto;
-using Repositorio.DAL.Functions;
 using Repositorio.DAL.Repositorios;
 using Repositorio.DAL.Repositorios.Base.Interface;
 using Repositorio.Entidades;
@@ -7,7 +6,6 @@ using Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota;
 using Repositorio.Entidades.SolreZo.IntegracaoAdiantamentoFrota.Target;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Procedures;
-using Repositorio.Entidades.Procedures.Views;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
