@@ -247,14 +247,10 @@ CREATE TABLE cadastro (
     codigosistemaexterno       text,
     endereco                   text,
     complemento                text,
-    cep                        integer,
     cidade                     text,
     bairro                     text,
     fone                       text,
     email                      text,
-    pais                       text,
-    latitude                   numeric,
-    longitude                  numeric,
     identidade                 text,
     idOrgaoExpedidorIdentidade bigint,
     sexo                       integer NOT NULL DEFAULT 0,
@@ -270,6 +266,10 @@ CREATE TABLE cadastro (
     fonesemddd                 text,
     dddfone                    text,
     ufexpedicaoidentidade      text,
+    cep                        bigint,
+    pais                       text,
+    latitude                   numeric,
+    longitude                  numeric,
     PRIMARY KEY (codigo)
 );
 

@@ -17,7 +17,7 @@ namespace Repositorio.Entidades.Repositorios
         public int? tipo { get; set; }
         public string endereco { get; set; }
         public string complemento { get; set; }
-        public int? cep { get; set; }
+        public long? cep { get; set; }
         public string cidade { get; set; }
         public string bairro { get; set; }
         public string fone { get; set; }
