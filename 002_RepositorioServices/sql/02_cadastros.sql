@@ -4,6 +4,7 @@ CREATE TABLE empresa (
     grupo  integer NOT NULL,
     codigo integer NOT NULL,
     nome   varchar(200) NOT NULL,
+    ativoinativo integer NOT NULL DEFAULT 1,
     PRIMARY KEY (grupo, codigo)
 );
 

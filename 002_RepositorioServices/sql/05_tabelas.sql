@@ -690,14 +690,14 @@ CREATE TABLE embarque_tabela (
     ordemexecucao            integer NOT NULL DEFAULT 0,
     tabela                   text,
     ultimasequenciaauditoria bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (ativo)
+    PRIMARY KEY (tabela)
 );
 
 CREATE TABLE empresa_configuracao (
     grupo                                    integer NOT NULL DEFAULT 0,
     empresa                                  integer NOT NULL DEFAULT 0,
     chaveacessowebservicedocumentoeletronico text,
-    importacaoxmlsefaz                       text,
+    importacaoxmlsefaz                       integer NOT NULL DEFAULT 2,
     numeroserialcertificadodigital           text,
     tokengerenciadoradocumentalveiculo       text,
     gerenciadoradocumentalveiculo            integer,
@@ -980,6 +980,9 @@ CREATE TABLE filaexecucaoscript_log (
 
 CREATE TABLE filaimportacaoxmlnfsemigrate (
     id       bigint NOT NULL DEFAULT 0,
+    grupo    integer NOT NULL DEFAULT 0,
+    empresa  integer NOT NULL DEFAULT 0,
+    filial   integer NOT NULL DEFAULT 0,
     situacao integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -1008,28 +1011,34 @@ CREATE TABLE filaxmldistribuicao (
 );
 
 CREATE TABLE filial (
+    grupo        integer NOT NULL DEFAULT 0,
+    empresa      integer NOT NULL DEFAULT 0,
     codigo       integer NOT NULL DEFAULT 0,
     cnpj         text,
     ativoinativo integer NOT NULL DEFAULT 0,
     pais         text,
     uf           text,
     matriz       integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (grupo, empresa, codigo)
 );
 
 CREATE TABLE filial_configuracao (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
     ultimonsucte            text,
     ultimonsu               text,
-    dtultimaconsultanfedfe4 timestamp NOT NULL DEFAULT now(),
+    dtultimaconsultanfedfe4 timestamp,
     mensagemretornonfedfe4  text,
-    PRIMARY KEY (ultimonsucte)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE filial_parametro (
     grupo                integer NOT NULL DEFAULT 0,
     empresa              integer NOT NULL DEFAULT 0,
+    filial               integer NOT NULL DEFAULT 0,
     chavecomunicacaonfse text,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE fiscal_data (
@@ -2166,7 +2175,7 @@ CREATE TABLE xmldistribuicaodfe (
     nomeschema    text,
     versaolayout  text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (chaveacesso)
+    PRIMARY KEY (cnpjcpf, nsu)
 );
 
 CREATE TABLE xmldistribuicaodfe_retorno (
@@ -2178,13 +2187,15 @@ CREATE TABLE xmldistribuicaodfe_retorno (
     xmlenvio      text,
     xmlretorno    text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, dtinc)
 );
 
 CREATE TABLE xmldocumentoeletronico (
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
     filial                        integer NOT NULL DEFAULT 0,
+    sequencia                     bigint NOT NULL DEFAULT 0,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     chaveacesso                   text,
     dtcancelamento                timestamp,
     dtalt                         timestamp NOT NULL DEFAULT now(),
@@ -2204,7 +2215,7 @@ CREATE TABLE xmldocumentoeletronico (
     protocoloaverbacaoseguradora  text,
     emissaoterceiro               integer NOT NULL DEFAULT 0,
     quantidadetentativaimportacao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, sequencia)
 );
 
 CREATE TABLE xmldocumentoeletronicocancelamento (

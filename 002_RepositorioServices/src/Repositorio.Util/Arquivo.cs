@@ -59,5 +59,16 @@ namespace Repositorio.Util
                 Directory.Delete(pCaminho, true);
             }
         }
+
+        /// <summary>
+        /// Exclui o arquivo quando existir.
+        /// </summary>
+        public static void ExcluirArquivo(string pArquivo)
+        {
+            if (File.Exists(pArquivo))
+            {
+                File.Delete(pArquivo);
+            }
+        }
     }
 }

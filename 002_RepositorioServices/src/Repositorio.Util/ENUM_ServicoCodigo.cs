@@ -1,8 +1,11 @@
 namespace Repositorio.Util
 {
-    public class ENUM_ServicoCodigo
+    /// <summary>
+    /// Códigos dos serviços em manutencao.gerenciamentoservico.
+    /// </summary>
+    public enum ENUM_ServicoCodigo
     {
-        public static int CxExportacaoKnLogin { get; set; }
-        public static int MDService { get; set; }
+        MDService = 1,
+        CxExportacaoKnLogin = 28
     }
 }

@@ -29,9 +29,12 @@ namespace Repositorio.DAL.Funcoes
             return Contexto.Consultar<long>("SELECT * FROM fnc_sequence(@p0,@p1,@p2,@p3,@p4,@p5,@p6)", p1, p2, p3, p4, p5, p6, p7).FirstOrDefault();
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_sequence Executar(string p1, object pGrupo, object pEmpresa, object pCodigo)
+        /// <summary>
+        /// Próximo código da tabela no agrupamento grupo, empresa e código (filial).
+        /// </summary>
+        public long Executar(string p1, int pGrupo, int pEmpresa, int pCodigo)
         {
-            return ExecutarFuncao("fnc_sequence", p1, pGrupo, pEmpresa, pCodigo).FirstOrDefault();
+            return Contexto.Consultar<long>("SELECT fnc_sequence(@p0, @p1::text, @p2::text, @p3::text, NULL, NULL, NULL)", p1, pGrupo, pEmpresa, pCodigo).FirstOrDefault();
         }
 
         public long Executar(string p1)

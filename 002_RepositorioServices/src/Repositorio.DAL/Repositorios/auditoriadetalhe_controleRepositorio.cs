@@ -19,9 +19,13 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Marca as tabelas auditadas como modificadas, para que a estrutura de auditoria de cada uma seja refeita
+        /// (fnc_atualizar_esquema_auditoria) depois de uma troca de versão do sistema.
+        /// </summary>
         public void AtualizarEstruturaTabela()
         {
-            throw new NotImplementedException();
+            Contexto.Executar("UPDATE auditoriadetalhe_controle SET modificado = true WHERE ativo");
         }
     }
 }

@@ -19,9 +19,12 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public void AtualizarSequenciaTabela(long pI, object pTabela)
+        /// <summary>
+        /// Grava a última sequência de auditoria exportada da tabela.
+        /// </summary>
+        public void AtualizarSequenciaTabela(long pI, string pTabela)
         {
-            throw new NotImplementedException();
+            Contexto.Executar("UPDATE embarque_tabela SET ultimasequenciaauditoria = @p0 WHERE tabela = @p1", pI, pTabela);
         }
     }
 }

@@ -1,5 +1,4 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +13,12 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Inclui o retorno da consulta (gravado no SaveAll).
+        /// </summary>
         public void Incluir(Repositorio.Entidades.Repositorios.xmldistribuicaodfe_retorno pXmldistribuicaodfe_ret)
         {
-            throw new NotImplementedException();
+            Adicionar(pXmldistribuicaodfe_ret);
         }
     }
 }

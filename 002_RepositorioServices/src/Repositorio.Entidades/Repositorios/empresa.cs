@@ -13,5 +13,14 @@ namespace Repositorio.Entidades.Repositorios
         [Key, Column(Order = 1)]
         public int codigo { get; set; }
         public string nome { get; set; }
+        public int ativoinativo { get; set; }
+
+        /// <summary>
+        /// Valores de ativoinativo.
+        /// </summary>
+        public static class enumAtivoInativo
+        {
+            public const int Ativo = 1;
+        }
     }
 }

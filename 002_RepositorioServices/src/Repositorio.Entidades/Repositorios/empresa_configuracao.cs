@@ -10,8 +10,7 @@ namespace Repositorio.Entidades.Repositorios
         [Key, Column(Order = 1)]
         public int empresa { get; set; }
         public string chaveacessowebservicedocumentoeletronico { get; set; }
-        public string importacaoxmlsefaz { get; set; }
-        public static string enumimportacaoxmlsefaz { get; set; }
+        public enumimportacaoxmlsefaz importacaoxmlsefaz { get; set; }
         public string numeroserialcertificadodigital { get; set; }
         public string tokengerenciadoradocumentalveiculo { get; set; }
         public int? gerenciadoradocumentalveiculo { get; set; }
@@ -21,5 +20,13 @@ namespace Repositorio.Entidades.Repositorios
         public string usuarioservidorproxy { get; set; }
         public string senhaservidorproxy { get; set; }
         public int prazocteaguardandoprocessarchaveacesso { get; set; }
+
+        /// <summary>
+        /// Valores de importacaoxmlsefaz.
+        /// </summary>
+        public enum enumimportacaoxmlsefaz
+        {
+            Nao = 2
+        }
     }
 }

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
@@ -7,13 +6,18 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public long id { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
-        [NotMapped]
-        public object filial { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int filial { get; set; }
         public int situacao { get; set; }
-        public static string enumSituacao { get; set; }
+
+        /// <summary>
+        /// Valores de situacao.
+        /// </summary>
+        public enum enumSituacao
+        {
+            AguardandoProcessamento = 1,
+            ProcessadoAguardandoConsultaEDIWS = 2
+        }
     }
 }

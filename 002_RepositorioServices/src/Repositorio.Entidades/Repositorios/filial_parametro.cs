@@ -9,8 +9,8 @@ namespace Repositorio.Entidades.Repositorios
         public int grupo { get; set; }
         [Key, Column(Order = 1)]
         public int empresa { get; set; }
+        [Key, Column(Order = 2)]
+        public int filial { get; set; }
         public string chavecomunicacaonfse { get; set; }
-        [NotMapped]
-        public object filial { get; set; }
     }
 }

@@ -16,6 +16,7 @@ namespace Repositorio.Entidades.Repositorios
         public string nsuconsulta { get; set; }
         public string xmlenvio { get; set; }
         public string xmlretorno { get; set; }
+        [Key, Column(Order = 3)]
         public DateTime dtinc { get; set; }
     }
 }

@@ -18,10 +18,9 @@ namespace Repositorio.Entidades.Repositorios
         public long? numeroprotocolocancelamento { get; set; }
         public string motivocancelamento { get; set; }
         public int cancelardocumentoidee { get; set; }
-        [NotMapped]
-        public object tipodocumento { get; set; }
-        [NotMapped]
-        public object sequencia { get; set; }
+        public int tipodocumento { get; set; }
+        [Key, Column(Order = 3)]
+        public long sequencia { get; set; }
         public DateTime dtinc { get; set; }
         public string cnpjcpfcodigoemissor { get; set; }
         public string versaolayout { get; set; }
@@ -35,8 +34,29 @@ namespace Repositorio.Entidades.Repositorios
         public string protocoloaverbacaoseguradora { get; set; }
         public int emissaoterceiro { get; set; }
         public int quantidadetentativaimportacao { get; set; }
-        public static string enumOperacao { get; set; }
-        public static string enumGeradoDocumentoIDEE { get; set; }
-        public static string enumCancelarDocumentoIDEE { get; set; }
+
+        /// <summary>
+        /// Valores de operacao.
+        /// </summary>
+        public enum enumOperacao
+        {
+            Entrada = 1
+        }
+
+        /// <summary>
+        /// Valores de geradodocumentoidee.
+        /// </summary>
+        public enum enumGeradoDocumentoIDEE
+        {
+            Nao = 2
+        }
+
+        /// <summary>
+        /// Valores de cancelardocumentoidee.
+        /// </summary>
+        public enum enumCancelarDocumentoIDEE
+        {
+            Nao = 2
+        }
     }
 }

@@ -11,6 +11,7 @@ using Repositorio.Entidades.ElteDor4.NFe.xml.v101;
 using CTeXml = Repositorio.Entidades.ElteDor4.CTe.xml.v100;
 using Repositorios = Repositorio.DAL.Repositorios;
 using System.Diagnostics;
+using DrateVio.Helpers;
 
 namespace Repositorio.Services.ElteDor4
 {
@@ -478,7 +479,7 @@ namespace Repositorio.Services.ElteDor4
             CultureInfo cultureInfo = new CultureInfo("pt-BR");
             bool removepasta = false;
             string nomearquivo = pRetdistdfeintlotedistdfeintdoczip.NSU + ".xml";
-            string pasta = AppDomain.CurrentDomain.BaseDirectory.ToString() + "TEMP\\CTE" + DateTime.Now.ToString("yyyyMMddHHmmss", cultureInfo);
+            string pasta = AppDomain.CurrentDomain.BaseDirectory.ToString() + "TEMP/CTE" + DateTime.Now.ToString("yyyyMMddHHmmss", cultureInfo);
 
             try
             {
@@ -1293,7 +1294,7 @@ namespace Repositorio.Services.ElteDor4
             CultureInfo cultureInfo = new CultureInfo("pt-BR");
             bool removepasta = false;
             string nomearquivo = pRetdistdfeintlotedistdfeintdoczip.NSU + ".xml";
-            string pasta = AppDomain.CurrentDomain.BaseDirectory.ToString() + "TEMP\\NFE" + DateTime.Now.ToString("yyyyMMddHHmmss", cultureInfo);
+            string pasta = AppDomain.CurrentDomain.BaseDirectory.ToString() + "TEMP/NFE" + DateTime.Now.ToString("yyyyMMddHHmmss", cultureInfo);
 
             try
             {

@@ -1,8 +1,16 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.ElteDor4.CTe.xml.v100
 {
-    public class TAmb
+    /// <summary>
+    /// Tipo de ambiente: 1 produção, 2 homologação.
+    /// </summary>
+    [XmlType(Namespace = "http://www.portalfiscal.inf.br/cte")]
+    public enum TAmb
     {
-        public static string Item1 { get; set; }
-        public static string Item2 { get; set; }
+        [XmlEnum("1")]
+        Item1,
+        [XmlEnum("2")]
+        Item2
     }
 }

@@ -1,7 +1,14 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.ElteDor4.CTe.xml.v100
 {
-    public class TVerDistDFe
+    /// <summary>
+    /// Versão do leiaute do pedido de distribuição.
+    /// </summary>
+    [XmlType(Namespace = "http://www.portalfiscal.inf.br/cte")]
+    public enum TVerDistDFe
     {
-        public static string Item100 { get; set; }
+        [XmlEnum("1.00")]
+        Item100
     }
 }
