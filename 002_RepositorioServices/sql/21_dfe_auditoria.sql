@@ -58,12 +58,12 @@ BEGIN
 END
 $$;
 
--- Auditoria detalhada: o gatilho de cada tabela auditada copia o registro alterado para auditoria_copia.registro;
+-- Auditoria detalhada: o gatilho de cada tabela auditada copia o registro alterado para autoria_copia.registro;
 -- o serviço DravoDor (fnc_autoria_detalhe) transforma cada cópia em linhas de auditoriadetalhe, uma por campo, com a
 -- sequência seguinte da tabela (auditoriadetalhe_controle.ultimasequencia).
-CREATE SCHEMA auditoria_copia;
+CREATE SCHEMA autoria_copia;
 
-CREATE TABLE auditoria_copia.registro (
+CREATE TABLE autoria_copia.registro (
     sequencia       bigserial PRIMARY KEY,
     schematabela    text NOT NULL,
     tabela          text NOT NULL,
@@ -92,10 +92,10 @@ CREATE TABLE auditoriadetalhe (
     PRIMARY KEY (tabela, sequencia, campo)
 );
 
-CREATE FUNCTION fnc_auditoria_copiar()
+CREATE FUNCTION fnc_autoria_copiar()
 RETURNS trigger LANGUAGE plpgsql AS $$
 BEGIN
-    INSERT INTO auditoria_copia.registro (schematabela, tabela, operacao, dadosanteriores, dadosnovos, comandosql)
+    INSERT INTO autoria_copia.registro (schematabela, tabela, operacao, dadosanteriores, dadosnovos, comandosql)
     VALUES (TG_TABLE_SCHEMA, TG_TABLE_NAME, left(TG_OP, 1),
             CASE WHEN TG_OP <> 'INSERT' THEN to_jsonb(OLD) END,
             CASE WHEN TG_OP <> 'DELETE' THEN to_jsonb(NEW) END,
@@ -117,9 +117,9 @@ BEGIN
         RETURN;
     END IF;
     SELECT c.ativo INTO v_ativo FROM auditoriadetalhe_controle c WHERE c.tabela = p_tabela;
-    EXECUTE format('DROP TRIGGER IF EXISTS trg_auditoria_copia ON %s', v_nome);
+    EXECUTE format('DROP TRIGGER IF EXISTS trg_autoria_copia ON %s', v_nome);
     IF v_ativo THEN
-        EXECUTE format('CREATE TRIGGER trg_auditoria_copia AFTER INSERT OR UPDATE OR DELETE ON %s FOR EACH ROW EXECUTE FUNCTION fnc_auditoria_copiar()', v_nome);
+        EXECUTE format('CREATE TRIGGER trg_autoria_copia AFTER INSERT OR UPDATE OR DELETE ON %s FOR EACH ROW EXECUTE FUNCTION fnc_autoria_copiar()', v_nome);
     END IF;
     UPDATE auditoriadetalhe_controle c SET modificado = false WHERE c.tabela = p_tabela;
     RETURN QUERY SELECT false, format('Auditoria da tabela %s %s.', v_nome, CASE WHEN v_ativo THEN 'ativada' ELSE 'desativada' END);
@@ -148,7 +148,7 @@ BEGIN
       FROM pg_index i JOIN pg_attribute a ON a.attrelid = i.indrelid AND a.attnum = ANY (i.indkey)
      WHERE i.indrelid = to_regclass(format('%I.%I', p_schematabela, p_tabela)) AND i.indisprimary;
 
-    FOR r IN SELECT * FROM auditoria_copia.registro g
+    FOR r IN SELECT * FROM autoria_copia.registro g
               WHERE g.schematabela = p_schematabela AND g.tabela = p_tabela AND NOT g.processado
               ORDER BY g.sequencia LIMIT c_lote LOOP
         v_qtd := v_qtd + 1;
@@ -164,9 +164,9 @@ BEGIN
             v_seq := v_seq + 1;
         END IF;
         IF p_excluircopia THEN
-            DELETE FROM auditoria_copia.registro g WHERE g.sequencia = r.sequencia;
+            DELETE FROM autoria_copia.registro g WHERE g.sequencia = r.sequencia;
         ELSE
-            UPDATE auditoria_copia.registro g SET processado = true WHERE g.sequencia = r.sequencia;
+            UPDATE autoria_copia.registro g SET processado = true WHERE g.sequencia = r.sequencia;
         END IF;
     END LOOP;
 
