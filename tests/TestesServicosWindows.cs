@@ -25,8 +25,10 @@ namespace Tests
             repositorio.Close();
         }
 
-        protected TestesServicosWindows(int pCodigoServico)
+        /// <param name="pCriarParametros">Cria os parâmetros do serviço que ainda não existem (a sua classe de parâmetros).</param>
+        protected TestesServicosWindows(int pCodigoServico, Action pCriarParametros)
         {
+            pCriarParametros();
             nCodigoServico = pCodigoServico;
             cParametros = (string)Banco.Coluna($"SELECT coalesce(string_agg(format('(%L, %L)', nomeparametro, valorparametro), ','), '') FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = {pCodigoServico}").Single();
             Banco.Executar($@"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = regexp_replace(valorparametro, '^http://127\.0\.0\.1:\d+/', '{Substitutos}')
