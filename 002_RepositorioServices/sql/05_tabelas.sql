@@ -409,7 +409,7 @@ CREATE TABLE conhecimento_documentoanterior (
     cnpjcpfcodigoemissor text,
     tipoemissao          integer NOT NULL DEFAULT 0,
     modelo               text,
-    seriedocumento       integer NOT NULL DEFAULT 0,
+    seriedocumento       text,
     subseriedocumento    text,
     numerodocumento      text,
     dtemissao            timestamp,
@@ -431,7 +431,7 @@ CREATE TABLE conhecimento_notafiscal (
     sequencianotafiscal                        text,
     numeroromaneio                             text,
     numeropedido                               text,
-    serienotafiscal                            integer NOT NULL DEFAULT 0,
+    serienotafiscal                            text,
     dtemissao                                  timestamp,
     valorbasecalculoicms                       numeric,
     valoricms                                  numeric,
@@ -509,51 +509,71 @@ CREATE TABLE despesaoperacional (
 );
 
 CREATE TABLE documentoeletronicoeventoregistrado (
-    sequencia                    integer NOT NULL DEFAULT 0,
+    sequencia                    bigint NOT NULL DEFAULT 0,
     tipodocumento                integer NOT NULL DEFAULT 0,
-    numerosequenciadocumento     integer NOT NULL DEFAULT 0,
-    documentoeletronicoevento    text,
     grupodocumento               integer NOT NULL DEFAULT 0,
     empresadocumento             integer NOT NULL DEFAULT 0,
     filialdocumento              integer NOT NULL DEFAULT 0,
     unidadedocumento             integer NOT NULL DEFAULT 0,
     diferenciadornumerodocumento integer NOT NULL DEFAULT 0,
     seriedocumento               integer NOT NULL DEFAULT 0,
-    hash                         text,
-    datahash                     timestamp NOT NULL DEFAULT now(),
-    numerolote                   bigint,
+    numerosequenciadocumento     bigint NOT NULL DEFAULT 0,
+    documentoeletronicoevento    integer NOT NULL DEFAULT 0,
     sequenciaevento              integer NOT NULL DEFAULT 0,
+    descricaoevento              text,
+    situacao                     integer NOT NULL DEFAULT 0,
+    ambienteemissao              integer NOT NULL DEFAULT 0,
+    dtevento                     timestamp,
+    idevento                     text,
+    numerolote                   bigint,
+    numeroprotocolo              bigint,
+    descricaostatusresposta      text,
+    hash                         text,
+    datahash                     timestamp,
     PRIMARY KEY (sequencia)
 );
 
 CREATE TABLE documentoeletronicolote (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    uf                      text,
+    tipodocumento           integer NOT NULL DEFAULT 0,
+    numerolote              bigint NOT NULL DEFAULT 0,
     filial                  integer NOT NULL DEFAULT 0,
     unidade                 integer NOT NULL DEFAULT 0,
     versaolayout            text,
-    uf                      text,
-    numerolote              bigint NOT NULL DEFAULT 0,
     situacao                integer NOT NULL DEFAULT 0,
     numeroreciboentrega     bigint NOT NULL DEFAULT 0,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtinc                   timestamp NOT NULL DEFAULT now(),
-    dtenvio                 timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (filial, unidade)
+    dtenvio                 timestamp,
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote)
 );
 
 CREATE TABLE documentoeletronicolote_documento (
-    sequencia                     integer NOT NULL DEFAULT 0,
+    grupo                         integer NOT NULL DEFAULT 0,
+    empresa                       integer NOT NULL DEFAULT 0,
     uf                            text,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     numerolote                    bigint NOT NULL DEFAULT 0,
-    unidadedocumento              text,
+    sequencia                     integer NOT NULL DEFAULT 0,
+    filialdocumento               integer NOT NULL DEFAULT 0,
+    unidadedocumento              integer NOT NULL DEFAULT 0,
     cnpjcpfcodigoemissordocumento text,
-    diferenciadornumerodocumento  text,
-    seriedocumento                text,
+    diferenciadornumerodocumento  integer NOT NULL DEFAULT 0,
+    seriedocumento                integer NOT NULL DEFAULT 0,
     dtemissaodocumento            timestamp,
+    numerosequenciadocumento      bigint NOT NULL DEFAULT 0,
     chaveacesso                   text,
     situacao                      integer NOT NULL DEFAULT 0,
+    codigostatus                  integer,
+    motivo                        text,
+    numeroprotocolo               bigint,
+    dtautorizacao                 timestamp,
+    hashprotocolo                 text,
     sincronizarsefaz              integer NOT NULL DEFAULT 0,
     dtinc                         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote, sequencia)
 );
 
 CREATE TABLE dratevioi_empresa_configuracao (
@@ -704,8 +724,9 @@ CREATE TABLE empresa_configuracao (
 );
 
 CREATE TABLE estado (
-    sigla text,
-    pais  text,
+    sigla      text,
+    codigoibge integer NOT NULL DEFAULT 0,
+    pais       text,
     PRIMARY KEY (sigla)
 );
 
@@ -717,7 +738,7 @@ CREATE TABLE estado_parametrodocumentoeletronico (
     versaolayout                                text,
     urlwebservicedocumentoeletronicoproducao    text,
     urlwebservicedocumentoeletronicohomologacao text,
-    PRIMARY KEY (pais)
+    PRIMARY KEY (pais, sigla, tipodocumento, servicodocumentoeletronico, versaolayout)
 );
 
 CREATE TABLE exportacaoarquivo (
@@ -2031,7 +2052,7 @@ CREATE TABLE servicovirtualcontingencia_servico (
     versaolayout                                text,
     urlwebservicedocumentoeletronicoproducao    text,
     urlwebservicedocumentoeletronicohomologacao text,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (codigo, tipodocumento, servicodocumentoeletronico, versaolayout)
 );
 
 CREATE TABLE tipodocumento (
@@ -2193,21 +2214,21 @@ CREATE TABLE xmldocumentoeletronico (
 );
 
 CREATE TABLE xmldocumentoeletronicocancelamento (
-    id              integer NOT NULL DEFAULT 0,
     grupo           integer NOT NULL DEFAULT 0,
     empresa         integer NOT NULL DEFAULT 0,
     uf              text,
     tipodocumento   integer NOT NULL DEFAULT 0,
     numerolote      bigint NOT NULL DEFAULT 0,
+    id              bigint NOT NULL DEFAULT 0,
     sequencia       bigint NOT NULL DEFAULT 0,
     chaveacesso     text,
-    dtinc           timestamp NOT NULL DEFAULT now(),
     dtcancelamento  timestamp,
     numeroprotocolo bigint,
     xmlenvio        text,
     xmlretorno      text,
-    dtalt           timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (id)
+    dtinc           timestamp NOT NULL DEFAULT now(),
+    dtalt           timestamp,
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote)
 );
 
 CREATE TABLE xmldocumentoeletronicolote (
@@ -2216,29 +2237,29 @@ CREATE TABLE xmldocumentoeletronicolote (
     uf                      text,
     tipodocumento           integer NOT NULL DEFAULT 0,
     numerolote              bigint NOT NULL DEFAULT 0,
-    dtinc                   timestamp NOT NULL DEFAULT now(),
     xmlenvio                text,
     xmlretornoprocessamento text,
-    dtalt                   timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (grupo, empresa)
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    dtalt                   timestamp,
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote)
 );
 
 CREATE TABLE xmldocumentoeletronicolote_documento (
-    sequencia                     integer NOT NULL DEFAULT 0,
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
     uf                            text,
-    tipodocumento                 text,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     numerolote                    bigint NOT NULL DEFAULT 0,
-    filialdocumento               text,
-    unidadedocumento              text,
+    sequencia                     integer NOT NULL DEFAULT 0,
+    filialdocumento               integer NOT NULL DEFAULT 0,
+    unidadedocumento              integer NOT NULL DEFAULT 0,
     cnpjcpfcodigoemissordocumento text,
-    diferencidornumerodocumento   text,
-    seriedocumento                text,
+    diferencidornumerodocumento   integer NOT NULL DEFAULT 0,
+    seriedocumento                integer NOT NULL DEFAULT 0,
     dtemissaodocumento            timestamp,
-    numerosequenciadocumento      text,
+    numerosequenciadocumento      bigint NOT NULL DEFAULT 0,
     xmldocumento                  text,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote, sequencia)
 );
 
 CREATE TABLE xmldownload (

@@ -1,8 +1,11 @@
 namespace Repositorio.Util
 {
-    public class HttpVerb
+    /// <summary>
+    /// Método HTTP da requisição do RestCliente.
+    /// </summary>
+    public enum HttpVerb
     {
-        public static HttpVerb POST { get; set; }
-        public static HttpVerb GET { get; set; }
+        GET,
+        POST
     }
 }

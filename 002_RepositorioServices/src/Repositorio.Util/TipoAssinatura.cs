@@ -1,8 +1,11 @@
 namespace Repositorio.Util
 {
-    public class TipoAssinatura
+    /// <summary>
+    /// Forma da assinatura digital do XML.
+    /// </summary>
+    public enum TipoAssinatura
     {
-        public static string EnvelopedSignature { get; set; }
-        public static string Modelo4 { get; set; }
+        EnvelopedSignature,
+        Modelo4
     }
 }

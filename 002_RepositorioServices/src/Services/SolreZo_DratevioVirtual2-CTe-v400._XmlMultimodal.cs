@@ -2,6 +2,8 @@ namespace Repositorio.Services.SolreZo.DratevioVirtual2.CTe.v400
 {
     using Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400;
     using Repositorio.Entidades.Funcoes;
+    using DrateVio.Virtual.OpenAccess;
+    using Repositorio.Util.Structs;
     using System.Collections.Generic;
 
     internal class XmlMultiModal

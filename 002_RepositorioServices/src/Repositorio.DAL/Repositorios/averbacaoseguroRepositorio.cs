@@ -10,7 +10,7 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public averbacaoseguroRepositorio(object pContexto)
+        public averbacaoseguroRepositorio(System.Data.Entity.DbContext pContexto)
             : base(pContexto)
         {
         }

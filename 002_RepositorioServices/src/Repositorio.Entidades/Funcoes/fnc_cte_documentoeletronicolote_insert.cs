@@ -5,9 +5,9 @@ namespace Repositorio.Entidades.Funcoes
         public bool erro { get; set; }
         public string mensagem { get; set; }
         public long? numerolote { get; set; }
-        public object tipodocumento { get; set; }
-        public object grupo { get; set; }
-        public object empresa { get; set; }
+        public int tipodocumento { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
         public string uf { get; set; }
     }
 }

@@ -4,11 +4,11 @@ namespace Repositorio.Entidades.Funcoes
     {
         public int situacao { get; set; }
         public string chaveacesso { get; set; }
-        public string tipodocumento { get; set; }
-        public string grupo { get; set; }
-        public bool? empresa { get; set; }
-        public string filial { get; set; }
-        public string unidade { get; set; }
+        public int tipodocumento { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int filial { get; set; }
+        public int unidade { get; set; }
         public int diferenciadornumero { get; set; }
         public int serie { get; set; }
         public long numero { get; set; }

@@ -73,7 +73,7 @@ namespace Repositorio.Entidades.Funcoes
         public string caracteristicaadicional { get; set; }
         public string caracteristicaadicionalservico { get; set; }
         public string observacoescontribuinte { get; set; }
-        public object cnpjcpfcodigodestinatario { get; set; }
+        public string cnpjcpfcodigodestinatario { get; set; }
         public string inscricaoestadualdestinatario { get; set; }
         public string razaosocialdestinatario { get; set; }
         public string fonedestinatario { get; set; }
@@ -83,7 +83,7 @@ namespace Repositorio.Entidades.Funcoes
         public string inscricaoestadualemitente { get; set; }
         public string inscricaoestadualemitenteST { get; set; }
         public string nomeempresa { get; set; }
-        public long codigoregimetributario { get; set; }
+        public int codigoregimetributario { get; set; }
         public string enderecoemitente { get; set; }
         public string numeroenderecoemitente { get; set; }
         public string complementoemitente { get; set; }
@@ -92,7 +92,7 @@ namespace Repositorio.Entidades.Funcoes
         public string cidadeemitente { get; set; }
         public string cepemitente { get; set; }
         public string ufemitente { get; set; }
-        public object cnpjcpfcodigoexpedidor { get; set; }
+        public string cnpjcpfcodigoexpedidor { get; set; }
         public string inscricaoestadualexpedidor { get; set; }
         public string razaosocialexpedidor { get; set; }
         public string foneexpedidor { get; set; }
@@ -101,7 +101,7 @@ namespace Repositorio.Entidades.Funcoes
         public string naturezaoperacao { get; set; }
         public string naturezaoperacaodescricao { get; set; }
         public int modelo { get; set; }
-        public int seriesigla { get; set; }
+        public string seriesigla { get; set; }
         public DateTime? dtemissao { get; set; }
         public int? orientacaoformulario { get; set; }
         public string formaemissao { get; set; }
@@ -124,31 +124,31 @@ namespace Repositorio.Entidades.Funcoes
         public DateTime? datahoracontingencia { get; set; }
         public string motivocontingencia { get; set; }
         public int? tomadorservico { get; set; }
-        public object cnpjcpfcodigotomador { get; set; }
+        public string cnpjcpfcodigotomador { get; set; }
         public string inscricaoestadualtomador { get; set; }
         public string razaosocialtomador { get; set; }
         public string nomefantasiatomador { get; set; }
         public string fonetomador { get; set; }
         public string emailtomador { get; set; }
-        public int? somaValorIcms { get; set; }
+        public decimal? somaValorIcms { get; set; }
         public string observacaoicms { get; set; }
         public string gruposituacaotributariaxml { get; set; }
         public decimal? valorbasecalculoicms { get; set; }
-        public int? percaliquotaicms { get; set; }
+        public decimal? percaliquotaicms { get; set; }
         public decimal? valoricms { get; set; }
-        public int? percbasecalculoicms { get; set; }
+        public decimal? percbasecalculoicms { get; set; }
         public string situacaotributariaicms { get; set; }
         public decimal? valorbasecalculoicmssubstituicaotributaria { get; set; }
         public decimal? valoricmssubstituicaotributaria { get; set; }
-        public int? percaliquotaicmssubstituicaotributaria { get; set; }
+        public decimal? percaliquotaicmssubstituicaotributaria { get; set; }
         public decimal? valorcreditopresumido { get; set; }
-        public int? percreducaobasecalculoicmsoutrauf { get; set; }
-        public int? valorbasecalculooicmsutrauf { get; set; }
-        public int? percaliquotaicmsoutrauf { get; set; }
-        public int? valoricmsoutrauf { get; set; }
+        public decimal? percreducaobasecalculoicmsoutrauf { get; set; }
+        public decimal? valorbasecalculooicmsutrauf { get; set; }
+        public decimal? percaliquotaicmsoutrauf { get; set; }
+        public decimal? valoricmsoutrauf { get; set; }
         public string autXML { get; set; }
-        public int? valorbasecalculoufterminoprestacao { get; set; }
-        public int? percicmsfundocombatepobreza { get; set; }
+        public decimal? valorbasecalculoufterminoprestacao { get; set; }
+        public decimal? percicmsfundocombatepobreza { get; set; }
         public decimal? aliquotainternaufterminoprestacao { get; set; }
         public decimal? aliquotainterestadualufenvolvidas { get; set; }
         public decimal? valoricmsfundocombatepobreza { get; set; }
@@ -157,10 +157,10 @@ namespace Repositorio.Entidades.Funcoes
         public string chaveacessoctecomplementado { get; set; }
         public string chaveacessoctesubstituido { get; set; }
         public int indicadoralteratomador { get; set; }
-        public object chaveacessonfeentrada { get; set; }
-        public object cnpjcpfcodigonfentrada { get; set; }
+        public string chaveacessonfeentrada { get; set; }
+        public string cnpjcpfcodigonfentrada { get; set; }
         public string modelonfentrada { get; set; }
-        public int seriesiglanfentrada { get; set; }
+        public string seriesiglanfentrada { get; set; }
         public long numeronfentrada { get; set; }
         public decimal? valornfentrada { get; set; }
         public DateTime? dtemissaonfentrada { get; set; }
@@ -172,31 +172,31 @@ namespace Repositorio.Entidades.Funcoes
         public string indcsrt { get; set; }
         public decimal? valortotalmercadoria { get; set; }
         public string naturezamercadoria { get; set; }
-        public int? valortotalmercadoriaefeitoseguro { get; set; }
-        public int? quantidadem3 { get; set; }
+        public decimal? valortotalmercadoriaefeitoseguro { get; set; }
+        public decimal? quantidadem3 { get; set; }
         public string unidademedidam3 { get; set; }
         public string tipomedidam3 { get; set; }
-        public int? peso { get; set; }
+        public decimal? peso { get; set; }
         public string unidademedidapeso { get; set; }
         public string tipomedidapeso { get; set; }
-        public int? pesoaferido { get; set; }
+        public decimal? pesoaferido { get; set; }
         public string tipomedidapesoaferido { get; set; }
-        public int? pesocubado { get; set; }
+        public decimal? pesocubado { get; set; }
         public string unidademedidapesocubado { get; set; }
         public string tipomedidapesocubado { get; set; }
-        public int? quantidade { get; set; }
+        public decimal? quantidade { get; set; }
         public string unidademedida { get; set; }
         public string especiemercadoria { get; set; }
         public int diferenciadornumero { get; set; }
         public int serie { get; set; }
         public string duplicatas { get; set; }
         public string observacoescteglobalizado { get; set; }
-        public object cnpjcpfcodigorecebedor { get; set; }
+        public string cnpjcpfcodigorecebedor { get; set; }
         public string inscricaoestadualrecebedor { get; set; }
         public string razaosocialrecebedor { get; set; }
         public string fonerecebedor { get; set; }
         public string emailrecebedor { get; set; }
-        public object cnpjcpfcodigoremetente { get; set; }
+        public string cnpjcpfcodigoremetente { get; set; }
         public string inscricaoestadualremetente { get; set; }
         public string razaosocialremetente { get; set; }
         public string nomefantasiaremetente { get; set; }
@@ -206,13 +206,13 @@ namespace Repositorio.Entidades.Funcoes
         public decimal? valortotalprestacao { get; set; }
         public decimal? valorareceber { get; set; }
         public string taxas { get; set; }
-        public int? valorfreteformulaa { get; set; }
+        public decimal? valorfreteformulaa { get; set; }
         public string nomevalorfreteformulaa { get; set; }
-        public int? valorfreteformulab { get; set; }
+        public decimal? valorfreteformulab { get; set; }
         public string nomevalorfreteformulab { get; set; }
-        public int? valorfreteformulac { get; set; }
+        public decimal? valorfreteformulac { get; set; }
         public string nomevalorfreteformulac { get; set; }
-        public int? valorfreteformulad { get; set; }
+        public decimal? valorfreteformulad { get; set; }
         public string nomevalorfreteformulad { get; set; }
         public bool erro { get; set; }
         public string mensagem { get; set; }

@@ -17,7 +17,7 @@ namespace Repositorio.Entidades.Repositorios
         public string cnpjcpfcodigoemissor { get; set; }
         public int tipoemissao { get; set; }
         public string modelo { get; set; }
-        public int seriedocumento { get; set; }
+        public string seriedocumento { get; set; }
         public string subseriedocumento { get; set; }
         public string numerodocumento { get; set; }
         public DateTime? dtemissao { get; set; }

@@ -26,7 +26,7 @@ namespace Repositorio.Entidades.Repositorios
         public string sequencianotafiscal { get; set; }
         public string numeroromaneio { get; set; }
         public string numeropedido { get; set; }
-        public int serienotafiscal { get; set; }
+        public string serienotafiscal { get; set; }
         public DateTime? dtemissao { get; set; }
         public decimal? valorbasecalculoicms { get; set; }
         public decimal? valoricms { get; set; }

@@ -6,27 +6,32 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class documentoeletronicolote_documento
     {
-        [Key]
-        public int sequencia { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
+        [Key, Column(Order = 0)]
+        public int grupo { get; set; }
+        [Key, Column(Order = 1)]
+        public int empresa { get; set; }
+        [Key, Column(Order = 2)]
         public string uf { get; set; }
-        [NotMapped]
-        public object tipodocumento { get; set; }
+        [Key, Column(Order = 3)]
+        public int tipodocumento { get; set; }
+        [Key, Column(Order = 4)]
         public long numerolote { get; set; }
-        [NotMapped]
-        public object filialdocumento { get; set; }
-        public string unidadedocumento { get; set; }
+        [Key, Column(Order = 5)]
+        public int sequencia { get; set; }
+        public int filialdocumento { get; set; }
+        public int unidadedocumento { get; set; }
         public string cnpjcpfcodigoemissordocumento { get; set; }
-        public string diferenciadornumerodocumento { get; set; }
-        public string seriedocumento { get; set; }
+        public int diferenciadornumerodocumento { get; set; }
+        public int seriedocumento { get; set; }
         public DateTime? dtemissaodocumento { get; set; }
-        [NotMapped]
-        public object numerosequenciadocumento { get; set; }
+        public long numerosequenciadocumento { get; set; }
         public string chaveacesso { get; set; }
         public int situacao { get; set; }
+        public int? codigostatus { get; set; }
+        public string motivo { get; set; }
+        public long? numeroprotocolo { get; set; }
+        public DateTime? dtautorizacao { get; set; }
+        public string hashprotocolo { get; set; }
         public int sincronizarsefaz { get; set; }
         public DateTime dtinc { get; set; }
     }

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
@@ -7,8 +6,7 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public string sigla { get; set; }
-        [NotMapped]
-        public object codigoibge { get; set; }
+        public int codigoibge { get; set; }
         public string pais { get; set; }
     }
 }

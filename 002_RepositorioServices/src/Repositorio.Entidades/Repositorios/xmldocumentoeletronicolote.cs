@@ -10,12 +10,15 @@ namespace Repositorio.Entidades.Repositorios
         public int grupo { get; set; }
         [Key, Column(Order = 1)]
         public int empresa { get; set; }
+        [Key, Column(Order = 2)]
         public string uf { get; set; }
+        [Key, Column(Order = 3)]
         public int tipodocumento { get; set; }
+        [Key, Column(Order = 4)]
         public long numerolote { get; set; }
-        public DateTime dtinc { get; set; }
         public string xmlenvio { get; set; }
         public string xmlretornoprocessamento { get; set; }
-        public DateTime dtalt { get; set; }
+        public DateTime dtinc { get; set; }
+        public DateTime? dtalt { get; set; }
     }
 }

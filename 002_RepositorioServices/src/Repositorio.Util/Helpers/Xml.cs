@@ -1,12 +1,13 @@
-using System;
-
 namespace Repositorio.Util.Helpers
 {
     public class Xml
     {
-        public static string RemoveDefaultNamespaces(object pLXml)
+        /// <summary>
+        /// Tira do XML as declarações xmlns:xsi e xmlns:xsd que o XmlSerializer acrescenta.
+        /// </summary>
+        public static string RemoveDefaultNamespaces(string pXml)
         {
-            throw new NotImplementedException();
+            return System.Text.RegularExpressions.Regex.Replace(pXml, @"\s+xmlns:(xsi|xsd)=""[^""]*""", "");
         }
     }
 }

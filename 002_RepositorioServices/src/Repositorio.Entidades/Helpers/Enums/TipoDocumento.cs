@@ -2,8 +2,8 @@ namespace Repositorio.Entidades.Helpers.Enums
 {
     public enum TipoDocumento
     {
-        NFE = 0,
-        CTE = 1,
-        MDFE = 2
+        NFE = 55,
+        CTE = 57,
+        MDFE = 58
     }
 }

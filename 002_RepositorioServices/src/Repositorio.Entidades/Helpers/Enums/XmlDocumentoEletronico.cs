@@ -2,7 +2,20 @@ namespace Repositorio.Entidades.Helpers.Enums
 {
     public class XmlDocumentoEletronico
     {
-        public static string eGeradoDocumentoIDEE { get; set; }
-        public static string eCancelarDocumentoIDEE { get; set; }
+        /// <summary>
+        /// Situação da geração do documento (IDEE) a partir do XML incluído.
+        /// </summary>
+        public enum eGeradoDocumentoIDEE
+        {
+            NAO_PROCESSAMENTO = 0
+        }
+
+        /// <summary>
+        /// Situação do cancelamento do documento (IDEE) a partir do XML incluído.
+        /// </summary>
+        public enum eCancelarDocumentoIDEE
+        {
+            NAO_PROCESSAMENTO = 0
+        }
     }
 }

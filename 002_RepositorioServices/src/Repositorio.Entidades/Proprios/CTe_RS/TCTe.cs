@@ -1,16 +1,18 @@
-using System;
+using Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400;
+using System.Xml;
+using System.Xml.Serialization;
 
 namespace Repositorio.Entidades.Proprios.CTe_RS
 {
-    public class TCTe
+    /// <summary>
+    /// Conhecimento de transporte eletrônico (CTe), leiaute 4.00.
+    /// </summary>
+    [XmlRoot("CTe")]
+    public class TCTe : LeiauteCTe<TCTe>
     {
-        public Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400.TCTeInfCte infCte { get; set; }
-        public Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400.TCTeInfCTeSupl infCTeSupl { get; set; }
-        public string Signature { get; set; }
-
-        public string Serialize()
-        {
-            throw new NotImplementedException();
-        }
+        public TCTeInfCte infCte { get; set; }
+        public TCTeInfCTeSupl infCTeSupl { get; set; }
+        [XmlAnyElement]
+        public XmlElement Signature { get; set; }
     }
 }

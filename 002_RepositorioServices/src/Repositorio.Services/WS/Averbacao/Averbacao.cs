@@ -5,7 +5,7 @@ using System.Web.Services.Protocols;
 namespace Repositorio.Services.WS.Averbacao
 {
     /// <summary>
-    /// Cliente SOAP do serviço Averbacao.
+    /// Cliente SOAP do serviço Averbacao do EDIWS (DrateVio/EDIWS/Averbacao.asmx): averbação do seguro da carga.
     /// </summary>
     [WebServiceBinding(Name = "AverbacaoSoap", Namespace = "DrateVio")]
     public class Averbacao : SoapHttpClientProtocol
@@ -15,12 +15,6 @@ namespace Repositorio.Services.WS.Averbacao
         {
             object[] results = Invoke("Averbar", new object[] { pChaveAcessoWebServiceDocumentoEletronico, pGrupo, pEmpresa, pSequencia });
             return (RetornoWSDrateVio)results[0];
-        }
-
-        [SoapDocumentMethod("DrateVio/Dispose", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public void Dispose()
-        {
-            Invoke("Dispose", new object[0]);
         }
     }
 }

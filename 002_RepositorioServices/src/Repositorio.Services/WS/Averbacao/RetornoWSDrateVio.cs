@@ -3,6 +3,6 @@ namespace Repositorio.Services.WS.Averbacao
     public class RetornoWSDrateVio
     {
         public SituacaoEnvio SituacaoEnvio { get; set; }
-        public object MensagemCompleta { get; set; }
+        public string MensagemCompleta { get; set; }
     }
 }

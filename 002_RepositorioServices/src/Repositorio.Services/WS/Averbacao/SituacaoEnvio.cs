@@ -1,8 +1,17 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Services.WS.Averbacao
 {
+    /// <summary>
+    /// Situação do envio da averbação: 1 pendente, 2 erro, 3 averbado.
+    /// </summary>
     public enum SituacaoEnvio
     {
-        Item3 = 0,
-        Item2 = 1
+        [XmlEnum("1")]
+        Item1,
+        [XmlEnum("2")]
+        Item2,
+        [XmlEnum("3")]
+        Item3
     }
 }

@@ -5,7 +5,7 @@ using System.Web.Services.Protocols;
 namespace Services.WS.Fusion
 {
     /// <summary>
-    /// Cliente SOAP do serviço Fusion.
+    /// Cliente SOAP do serviço Fusion do EDIWS (DrateVio/EDIWS/Fusion.asmx): integração com a plataforma Fusion (entregas, cadastros e cargas).
     /// </summary>
     [WebServiceBinding(Name = "FusionSoap", Namespace = "DrateVio")]
     public class Fusion : SoapHttpClientProtocol
@@ -50,12 +50,6 @@ namespace Services.WS.Fusion
         {
             object[] results = Invoke("ConfirmarUtilizacaoCarga", new object[] { pIDCarga });
             return (RetornoWSConfirmarUtilizacaoCarga)results[0];
-        }
-
-        [SoapDocumentMethod("DrateVio/Dispose", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public void Dispose()
-        {
-            Invoke("Dispose", new object[0]);
         }
     }
 }

@@ -5,22 +5,16 @@ using System.Web.Services.Protocols;
 namespace Services.WS.GNRE
 {
     /// <summary>
-    /// Cliente SOAP do serviço Gnre.
+    /// Cliente SOAP do serviço Gnre do EDIWS (DrateVio/EDIWS/Gnre.asmx): lotes de GNRE.
     /// </summary>
     [WebServiceBinding(Name = "GnreSoap", Namespace = "DrateVio")]
     public class Gnre : SoapHttpClientProtocol
     {
         [SoapDocumentMethod("DrateVio/ProcessarLoteGNRE", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public RetornoWSDrateVio ProcessarLoteGNRE(string pChaveAcessoWS, object pGrupo, object pEmpresa, string pUF, long pNumeroLote)
+        public RetornoWSDrateVio ProcessarLoteGNRE(string pChaveAcessoWS, int pGrupo, int pEmpresa, string pUF, long pNumeroLote)
         {
             object[] results = Invoke("ProcessarLoteGNRE", new object[] { pChaveAcessoWS, pGrupo, pEmpresa, pUF, pNumeroLote });
             return (RetornoWSDrateVio)results[0];
-        }
-
-        [SoapDocumentMethod("DrateVio/Dispose", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public void Dispose()
-        {
-            Invoke("Dispose", new object[0]);
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Web.Services.Protocols;
 namespace Services.WS.REINF
 {
     /// <summary>
-    /// Cliente SOAP do serviço EFDReinf.
+    /// Cliente SOAP do serviço EFDReinf do EDIWS (DrateVio/EDIWS/EFDReinf.asmx): lotes e declarações da EFD-Reinf.
     /// </summary>
     [WebServiceBinding(Name = "EFDReinfSoap", Namespace = "DrateVio")]
     public class EFDReinf : SoapHttpClientProtocol
@@ -29,12 +29,6 @@ namespace Services.WS.REINF
         {
             object[] results = Invoke("ConsultaRetornoFechamento", new object[] { pChaveAcessoWS, pGrupo, pEmpresa, pIdDeclaracao, pCodigoUsuario });
             return (RetornoWSDrateVio)results[0];
-        }
-
-        [SoapDocumentMethod("DrateVio/Dispose", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public void Dispose()
-        {
-            Invoke("Dispose", new object[0]);
         }
 
         [SoapDocumentMethod("DrateVio/ProcessaLotesPendentes", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]

@@ -2,7 +2,7 @@ namespace Services.WS.SolriRa
 {
     public class RetornoWSDrateVio
     {
-        public object SituacaoEnvio { get; set; }
+        public SituacaoEnvio SituacaoEnvio { get; set; }
         public string Mensagem { get; set; }
     }
 }

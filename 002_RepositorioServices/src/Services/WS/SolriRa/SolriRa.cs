@@ -5,7 +5,7 @@ using System.Web.Services.Protocols;
 namespace Services.WS.SolriRa
 {
     /// <summary>
-    /// Cliente SOAP do serviço SolriRa.
+    /// Cliente SOAP do serviço SolriRa do EDIWS (DrateVio/EDIWS/SolriRa.asmx): gerenciamento de risco (gerenciadoras de risco).
     /// </summary>
     [WebServiceBinding(Name = "SolriRaSoap", Namespace = "DrateVio")]
     public class SolriRa : SoapHttpClientProtocol
@@ -134,12 +134,6 @@ namespace Services.WS.SolriRa
         {
             object[] results = Invoke("ConsultarResultadoPesquisaMotoristaFicha", new object[] { pGrupo, pEmpresa, pFilial, pUnidade, pIdGR, pCnpjCpfCodigo, pCodigoUsuario, pVeiculo, pCarreta1, pCarreta2, pCarreta3, pCarga_tipo, pCarga_valor, pPais_origem, pUf_origem, pCidade_origem, pPais_destino, pUf_destino, pCidade_destino });
             return (RetornoWSMotorista)results[0];
-        }
-
-        [SoapDocumentMethod("DrateVio/Dispose", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public void Dispose()
-        {
-            Invoke("Dispose", new object[0]);
         }
     }
 }

@@ -32,8 +32,8 @@ namespace Repositorio.Services.SolreZo
             else
                 ParametroSistema = pParametroSistema;
             log = new LogIncluir(Repositorio.Services.Maintenance.Enums.enuCodigoServico.SolreZo, EventoWindowsLog,
-                                   EventoWindowsFonte, logArquivo: true, logDebug: ParametroSistema.logDebug,
-                                   logError: ParametroSistema.logError, logWarning: ParametroSistema.logWarning, logSQL: ParametroSistema.logSQL);
+                                   EventoWindowsFonte, pCarregarParametro: true, pLogDebug: ParametroSistema.logDebug,
+                                   pLogError: ParametroSistema.logError, pLogWarning: ParametroSistema.logWarning, pLogSQL: ParametroSistema.logSQL);
             interno = new Repositorio.Services.WS.Interno.Interno();
             interno.Timeout = 600000;
             string url = ParametroSistema.URLEDIWS;

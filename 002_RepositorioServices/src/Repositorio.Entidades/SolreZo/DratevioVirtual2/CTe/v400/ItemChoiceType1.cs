@@ -1,8 +1,14 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class ItemChoiceType1
+    /// <summary>
+    /// Elemento do documento do remetente: CNPJ ou CPF.
+    /// </summary>
+    [XmlType(IncludeInSchema = false)]
+    public enum ItemChoiceType1
     {
-        public static string CNPJ { get; set; }
-        public static string CPF { get; set; }
+        CNPJ,
+        CPF
     }
 }

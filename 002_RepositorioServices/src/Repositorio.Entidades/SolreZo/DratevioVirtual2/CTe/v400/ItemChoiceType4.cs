@@ -1,8 +1,14 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class ItemChoiceType4
+    /// <summary>
+    /// Elemento do documento do destinatário: CNPJ ou CPF.
+    /// </summary>
+    [XmlType(IncludeInSchema = false)]
+    public enum ItemChoiceType4
     {
-        public static string CNPJ { get; set; }
-        public static string CPF { get; set; }
+        CNPJ,
+        CPF
     }
 }

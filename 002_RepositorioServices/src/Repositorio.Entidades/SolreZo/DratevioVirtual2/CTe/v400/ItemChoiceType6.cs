@@ -1,8 +1,14 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class ItemChoiceType6
+    /// <summary>
+    /// Elemento do documento do emitente da NF referenciada: CNPJ ou CPF.
+    /// </summary>
+    [XmlType(IncludeInSchema = false)]
+    public enum ItemChoiceType6
     {
-        public static string CNPJ { get; set; }
-        public static string CPF { get; set; }
+        CNPJ,
+        CPF
     }
 }

@@ -1,8 +1,14 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class ItemChoiceType7
+    /// <summary>
+    /// Documento do tomador contribuinte do ICMS no CT-e substituto: NF ou NF-e.
+    /// </summary>
+    [XmlType(IncludeInSchema = false)]
+    public enum ItemChoiceType7
     {
-        public static string refNF { get; set; }
-        public static string refNFe { get; set; }
+        refNF,
+        refNFe
     }
 }

@@ -1,7 +1,15 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TAmb
+    /// <summary>
+    /// Ambiente: 1 produção, 2 homologação.
+    /// </summary>
+    public enum TAmb
     {
-        public static string Item1 { get; set; }
+        [XmlEnum("1")]
+        Item1,
+        [XmlEnum("2")]
+        Item2
     }
 }

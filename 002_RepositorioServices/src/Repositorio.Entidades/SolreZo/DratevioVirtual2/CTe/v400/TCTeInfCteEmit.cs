@@ -1,5 +1,10 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// Emitente (emit).
+    /// </summary>
     public class TCTeInfCteEmit
     {
         public string CNPJ { get; set; }
@@ -7,6 +12,6 @@ namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
         public string IEST { get; set; }
         public string xNome { get; set; }
         public TEndeEmi enderEmit { get; set; }
-        public string CRT { get; set; }
+        public TCRT CRT { get; set; }
     }
 }

@@ -1,7 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TCTeInfCteIdeToma4Toma
+    /// <summary>
+    /// Tomador: outros.
+    /// </summary>
+    public enum TCTeInfCteIdeToma4Toma
     {
-        public static string Item4 { get; set; }
+        [XmlEnum("4")]
+        Item4
     }
 }

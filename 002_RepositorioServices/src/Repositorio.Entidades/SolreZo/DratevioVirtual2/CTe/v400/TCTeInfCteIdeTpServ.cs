@@ -1,6 +1,21 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TCTeInfCteIdeTpServ
+    /// <summary>
+    /// Tipo do serviço.
+    /// </summary>
+    public enum TCTeInfCteIdeTpServ
     {
+        [XmlEnum("0")]
+        Item0,
+        [XmlEnum("1")]
+        Item1,
+        [XmlEnum("2")]
+        Item2,
+        [XmlEnum("3")]
+        Item3,
+        [XmlEnum("4")]
+        Item4
     }
 }

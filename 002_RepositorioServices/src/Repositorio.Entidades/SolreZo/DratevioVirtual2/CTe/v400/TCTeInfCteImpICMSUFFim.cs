@@ -1,5 +1,8 @@
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// ICMS de partilha com a UF de término do serviço.
+    /// </summary>
     public class TCTeInfCteImpICMSUFFim
     {
         public string vBCUFFim { get; set; }

@@ -1,8 +1,11 @@
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// Quantidade da carga (infQ).
+    /// </summary>
     public class TCTeInfCteInfCTeNormInfCargaInfQ
     {
-        public string cUnid { get; set; }
+        public TCTeInfCteInfCTeNormInfCargaInfQCUnid cUnid { get; set; }
         public string tpMed { get; set; }
         public string qCarga { get; set; }
     }

@@ -1,7 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TCTeInfCteInfCTeNormInfCteSubIndAlteraToma
+    /// <summary>
+    /// Indicador de alteração do tomador no CT-e substituto.
+    /// </summary>
+    public enum TCTeInfCteInfCTeNormInfCteSubIndAlteraToma
     {
-        public static string Item1 { get; set; }
+        [XmlEnum("1")]
+        Item1
     }
 }

@@ -1,13 +1,22 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// NF do tomador contribuinte (refNF).
+    /// </summary>
     public class TCTeInfCteInfCTeNormInfCteSubTomaICMSRefNF
     {
-        public string ItemElementName { get; set; }
-        public int Item { get; set; }
-        public string mod { get; set; }
-        public int serie { get; set; }
+        [XmlElement("CNPJ")]
+        [XmlElement("CPF")]
+        [XmlChoiceIdentifier("ItemElementName")]
+        public string Item { get; set; }
+        [XmlIgnore]
+        public ItemChoiceType6 ItemElementName { get; set; }
+        public TModDoc mod { get; set; }
+        public string serie { get; set; }
         public string nro { get; set; }
-        public decimal valor { get; set; }
+        public string valor { get; set; }
         public string dEmi { get; set; }
     }
 }

@@ -1,5 +1,8 @@
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// Responsável técnico (infRespTec).
+    /// </summary>
     public class TCTeInfCteInfRespTec
     {
         public string CNPJ { get; set; }

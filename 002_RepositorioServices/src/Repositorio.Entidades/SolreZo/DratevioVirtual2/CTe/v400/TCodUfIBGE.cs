@@ -1,6 +1,65 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TCodUfIBGE
+    /// <summary>
+    /// Código IBGE da UF (tipo TCodUfIBGE).
+    /// </summary>
+    public enum TCodUfIBGE
     {
+        [XmlEnum("11")]
+        Item11,
+        [XmlEnum("12")]
+        Item12,
+        [XmlEnum("13")]
+        Item13,
+        [XmlEnum("14")]
+        Item14,
+        [XmlEnum("15")]
+        Item15,
+        [XmlEnum("16")]
+        Item16,
+        [XmlEnum("17")]
+        Item17,
+        [XmlEnum("21")]
+        Item21,
+        [XmlEnum("22")]
+        Item22,
+        [XmlEnum("23")]
+        Item23,
+        [XmlEnum("24")]
+        Item24,
+        [XmlEnum("25")]
+        Item25,
+        [XmlEnum("26")]
+        Item26,
+        [XmlEnum("27")]
+        Item27,
+        [XmlEnum("28")]
+        Item28,
+        [XmlEnum("29")]
+        Item29,
+        [XmlEnum("31")]
+        Item31,
+        [XmlEnum("32")]
+        Item32,
+        [XmlEnum("33")]
+        Item33,
+        [XmlEnum("35")]
+        Item35,
+        [XmlEnum("41")]
+        Item41,
+        [XmlEnum("42")]
+        Item42,
+        [XmlEnum("43")]
+        Item43,
+        [XmlEnum("50")]
+        Item50,
+        [XmlEnum("51")]
+        Item51,
+        [XmlEnum("52")]
+        Item52,
+        [XmlEnum("53")]
+        Item53
     }
 }

@@ -1,5 +1,10 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// Endereço do emitente (tipo TEndeEmi).
+    /// </summary>
     public class TEndeEmi
     {
         public string xLgr { get; set; }
@@ -9,6 +14,6 @@ namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
         public string cMun { get; set; }
         public string xMun { get; set; }
         public string CEP { get; set; }
-        public string UF { get; set; }
+        public TUF_sem_EX UF { get; set; }
     }
 }

@@ -1,14 +1,15 @@
-using System;
+using System.Xml.Serialization;
 
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TEvento
+    /// <summary>
+    /// Evento do CT-e (eventoCTe).
+    /// </summary>
+    [XmlRoot("eventoCTe")]
+    public class TEvento : LeiauteCTe<TEvento>
     {
+        [XmlAttribute]
+        public string versao { get; set; }
         public TEventoInfEvento infEvento { get; set; }
-
-        public static TEvento Deserialize(string p1)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,7 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TImpICMS00CST
+    /// <summary>
+    /// CST do ICMS 00.
+    /// </summary>
+    public enum TImpICMS00CST
     {
-        public static string Item00 { get; set; }
+        [XmlEnum("00")]
+        Item00
     }
 }

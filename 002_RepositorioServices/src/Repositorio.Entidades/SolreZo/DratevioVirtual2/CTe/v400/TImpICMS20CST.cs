@@ -1,7 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TImpICMS20CST
+    /// <summary>
+    /// CST do ICMS 20.
+    /// </summary>
+    public enum TImpICMS20CST
     {
-        public static string Item20 { get; set; }
+        [XmlEnum("20")]
+        Item20
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// ICMS isento, não tributado ou diferido.
+    /// </summary>
     public class TImpICMS45
     {
-        public string CST { get; set; }
+        public TImpICMS45CST CST { get; set; }
     }
 }

@@ -1,7 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TImpICMS60CST
+    /// <summary>
+    /// CST do ICMS 60.
+    /// </summary>
+    public enum TImpICMS60CST
     {
-        public static string Item60 { get; set; }
+        [XmlEnum("60")]
+        Item60
     }
 }

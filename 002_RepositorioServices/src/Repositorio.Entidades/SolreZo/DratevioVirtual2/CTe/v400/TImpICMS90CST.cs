@@ -1,7 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TImpICMS90CST
+    /// <summary>
+    /// CST do ICMS 90.
+    /// </summary>
+    public enum TImpICMS90CST
     {
-        public static string Item90 { get; set; }
+        [XmlEnum("90")]
+        Item90
     }
 }

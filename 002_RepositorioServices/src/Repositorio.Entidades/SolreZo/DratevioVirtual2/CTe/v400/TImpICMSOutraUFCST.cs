@@ -1,7 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TImpICMSOutraUFCST
+    /// <summary>
+    /// CST do ICMS devido à UF de origem diferente da do emitente.
+    /// </summary>
+    public enum TImpICMSOutraUFCST
     {
-        public static string Item90 { get; set; }
+        [XmlEnum("90")]
+        Item90
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// Emitente optante pelo Simples Nacional.
+    /// </summary>
     public class TImpICMSSN
     {
-        public string indSN { get; set; }
+        public TImpICMSSNIndSN indSN { get; set; }
     }
 }

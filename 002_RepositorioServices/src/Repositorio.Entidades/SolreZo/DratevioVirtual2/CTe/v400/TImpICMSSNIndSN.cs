@@ -1,7 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TImpICMSSNIndSN
+    /// <summary>
+    /// Indicador do Simples Nacional.
+    /// </summary>
+    public enum TImpICMSSNIndSN
     {
-        public static string Item1 { get; set; }
+        [XmlEnum("1")]
+        Item1
     }
 }

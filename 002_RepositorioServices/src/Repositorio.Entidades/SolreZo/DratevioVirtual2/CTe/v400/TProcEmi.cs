@@ -1,6 +1,15 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TProcEmi
+    /// <summary>
+    /// Processo de emissão.
+    /// </summary>
+    public enum TProcEmi
     {
+        [XmlEnum("0")]
+        Item0,
+        [XmlEnum("3")]
+        Item3
     }
 }

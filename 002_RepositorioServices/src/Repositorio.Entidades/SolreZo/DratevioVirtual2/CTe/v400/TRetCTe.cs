@@ -1,25 +1,20 @@
-using System;
+using System.Xml.Serialization;
 
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TRetCTe
+    /// <summary>
+    /// Retorno da recepção síncrona do CT-e (retCTe).
+    /// </summary>
+    [XmlRoot("retCTe")]
+    public class TRetCTe : LeiauteCTe<TRetCTe>
     {
-        public TProtCTe protCTe { get; set; }
+        [XmlAttribute]
+        public string versao { get; set; }
+        public TAmb tpAmb { get; set; }
+        public TCodUfIBGE cUF { get; set; }
+        public string verAplic { get; set; }
         public string cStat { get; set; }
         public string xMotivo { get; set; }
-        public string versao { get; set; }
-        public string tpAmb { get; set; }
-        public string cUF { get; set; }
-        public string verAplic { get; set; }
-
-        public static TRetCTe Deserialize(string p1)
-        {
-            throw new NotImplementedException();
-        }
-
-        public object Serialize()
-        {
-            throw new NotImplementedException();
-        }
+        public TProtCTe protCTe { get; set; }
     }
 }

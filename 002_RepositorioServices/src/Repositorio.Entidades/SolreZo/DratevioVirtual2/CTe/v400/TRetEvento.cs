@@ -1,14 +1,15 @@
-using System;
+using System.Xml.Serialization;
 
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TRetEvento
+    /// <summary>
+    /// Retorno do evento do CT-e (retEventoCTe).
+    /// </summary>
+    [XmlRoot("retEventoCTe")]
+    public class TRetEvento : LeiauteCTe<TRetEvento>
     {
+        [XmlAttribute]
+        public string versao { get; set; }
         public TRetEventoInfEvento infEvento { get; set; }
-
-        public static TRetEvento Deserialize(string p1)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,6 +1,38 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class TUF_sem_EX
+    /// <summary>
+    /// Sigla da UF sem o exterior (tipo TUF_sem_EX).
+    /// </summary>
+    public enum TUF_sem_EX
     {
+        AC,
+        AL,
+        AM,
+        AP,
+        BA,
+        CE,
+        DF,
+        ES,
+        GO,
+        MA,
+        MG,
+        MS,
+        MT,
+        PA,
+        PB,
+        PE,
+        PI,
+        PR,
+        RJ,
+        RN,
+        RO,
+        RR,
+        RS,
+        SC,
+        SE,
+        SP,
+        TO
     }
 }

@@ -1,12 +1,10 @@
-using System;
-
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class evCCeCTe
+    /// <summary>
+    /// Evento de carta de correção do CT-e (evCCeCTe).
+    /// </summary>
+    public class evCCeCTe : LeiauteCTe<evCCeCTe>
     {
-        public static evCCeCTe Deserialize(string pXmlInfEvento)
-        {
-            throw new NotImplementedException();
-        }
+        public string descEvento { get; set; }
     }
 }

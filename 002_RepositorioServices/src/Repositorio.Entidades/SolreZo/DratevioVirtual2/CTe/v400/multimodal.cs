@@ -1,16 +1,12 @@
-using System;
-
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class multimodal
+    /// <summary>
+    /// Modal multimodal (multimodal).
+    /// </summary>
+    public class multimodal : LeiauteCTe<multimodal>
     {
         public string COTM { get; set; }
-        public string indNegociavel { get; set; }
+        public multimodalIndNegociavel indNegociavel { get; set; }
         public multimodalSeg seg { get; set; }
-
-        public string Serialize()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

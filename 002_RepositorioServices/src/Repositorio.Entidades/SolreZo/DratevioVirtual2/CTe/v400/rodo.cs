@@ -1,14 +1,10 @@
-using System;
-
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class rodo
+    /// <summary>
+    /// Modal rodoviário (rodo).
+    /// </summary>
+    public class rodo : LeiauteCTe<rodo>
     {
         public string RNTRC { get; set; }
-
-        public string Serialize()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,8 +1,10 @@
+using DrateVio.Virtual.OpenAccess;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.SolreZo.DratevioVirtual2;
 using Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400;
+using Repositorio.Entidades.SolreZo.DratevioVirtual2.Enums;
 using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
@@ -19,7 +21,7 @@ using System.Xml;
 
 namespace Repositorio.Services.SolreZo.DratevioVirtual2.CTe.v400
 {
-    public class CTe
+    public partial class CTe
     {
         #region CONSTRUTOR
         string EventoWindowsLog;

@@ -9,6 +9,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using Repositorio.Util;
 using Repositorio.Util.Helpers;
+using Repositorio.Util.Structs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,7 @@ using System.Xml;
 using Xml = System.Xml.Serialization;
 
 using System.Web.Script.Serialization;
+using DrateVio.Virtual.OpenAccess;
 
 namespace Repositorio.Services.SolreZo.DratevioVirtual2.CTe.v400
 {

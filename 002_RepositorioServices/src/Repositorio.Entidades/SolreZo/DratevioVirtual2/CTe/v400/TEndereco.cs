@@ -1,5 +1,10 @@
-namespace Repositorio.Util.Helpers
+using System.Xml.Serialization;
+
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// Endereço (tipo TEndereco).
+    /// </summary>
     public class TEndereco
     {
         public string xLgr { get; set; }
@@ -9,8 +14,8 @@ namespace Repositorio.Util.Helpers
         public string cMun { get; set; }
         public string xMun { get; set; }
         public string CEP { get; set; }
+        public TUf UF { get; set; }
         public string cPais { get; set; }
         public string xPais { get; set; }
-        public string UF { get; set; }
     }
 }
