@@ -246,6 +246,9 @@ CREATE TABLE cadastro (
     codigosistemaexterno       text,
     endereco                   text,
     complemento                text,
+    cep                        text,
+    numeroendereco             text,
+    codigoibgecidade           integer,
     cidade                     text,
     bairro                     text,
     fone                       text,
@@ -394,6 +397,16 @@ CREATE TABLE conhecimento (
     usuarioemissor            integer,
     tipodocumento             integer,
     dtcancelamento            timestamp,
+    dtemissao                 timestamp,
+    naturezaoperacao          integer,
+    tomadorservico            integer NOT NULL DEFAULT 0,
+    valortotalprestacao       numeric,
+    valorbasecalculoicms      numeric,
+    percaliquotaicms          numeric,
+    valoricms                 numeric,
+    valortotalmercadoria      numeric,
+    naturezamercadoria        text,
+    peso                      numeric,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -720,6 +733,10 @@ CREATE TABLE empresa_configuracao (
     usuarioservidorproxy                     text,
     senhaservidorproxy                       text,
     prazocteaguardandoprocessarchaveacesso   integer NOT NULL DEFAULT 0,
+    versaolayoutcte                          text,
+    ambienteemissao                          integer NOT NULL DEFAULT 0,
+    contingencia                             integer NOT NULL DEFAULT 0,
+    servicovirtualcontingencia               text,
     PRIMARY KEY (grupo, empresa)
 );
 
@@ -1021,13 +1038,15 @@ CREATE TABLE filaxmldistribuicao (
 );
 
 CREATE TABLE filial (
+    grupo        integer NOT NULL DEFAULT 0,
+    empresa      integer NOT NULL DEFAULT 0,
     codigo       integer NOT NULL DEFAULT 0,
     cnpj         text,
     ativoinativo integer NOT NULL DEFAULT 0,
     pais         text,
     uf           text,
     matriz       integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (grupo, empresa, codigo)
 );
 
 CREATE TABLE filial_configuracao (
@@ -1929,6 +1948,8 @@ CREATE TABLE produtodistribuicao_licenca (
     id         bigint NOT NULL DEFAULT 0,
     idproddist integer NOT NULL DEFAULT 0,
     filial     integer,
+    grupo       integer,
+    empresa     integer,
     token      text,
     situacao   integer NOT NULL DEFAULT 0,
     validade   timestamp NOT NULL DEFAULT now(),

@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -20,14 +21,29 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public Repositorio.Entidades.Repositorios.documentoeletronicolote BuscarLoteDocumento(int p1, object pGrupo, object pEmpresa, object pFilial, object pUnidade, object p6, object pDiferenciadornumero, object pSerie, object pNumero)
+        /// <summary>
+        /// Último lote em que o documento foi transmitido.
+        /// </summary>
+        public Repositorio.Entidades.Repositorios.documentoeletronicolote BuscarLoteDocumento(int pTipoDocumento, int pGrupo, int pEmpresa, int pFilial, int pUnidade, string pCnpjCpfCodigoEmissor, int pDiferenciadorNumero, int pSerie, long pNumero)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.documentoeletronicolote>(
+                "SELECT l.* FROM documentoeletronicolote l JOIN documentoeletronicolote_documento d"
+                + " ON d.grupo = l.grupo AND d.empresa = l.empresa AND d.uf = l.uf AND d.tipodocumento = l.tipodocumento AND d.numerolote = l.numerolote"
+                + " WHERE l.tipodocumento = @p0 AND l.grupo = @p1 AND l.empresa = @p2 AND d.filialdocumento = @p3 AND d.unidadedocumento = @p4"
+                + " AND (@p5::text IS NULL OR d.cnpjcpfcodigoemissordocumento = @p5) AND d.diferenciadornumerodocumento = @p6 AND d.seriedocumento = @p7"
+                + " AND d.numerosequenciadocumento = @p8 ORDER BY l.dtinc DESC, l.numerolote DESC LIMIT 1",
+                pTipoDocumento, pGrupo, pEmpresa, pFilial, pUnidade, pCnpjCpfCodigoEmissor, pDiferenciadorNumero, pSerie, pNumero).FirstOrDefault();
         }
 
-        public Repositorio.Entidades.Repositorios.documentoeletronicolote BuscarLoteEvento(long p1)
+        /// <summary>
+        /// Lote do evento registrado (documentoeletronicoeventoregistrado.sequencia).
+        /// </summary>
+        public Repositorio.Entidades.Repositorios.documentoeletronicolote BuscarLoteEvento(long pSequenciaEvento)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.documentoeletronicolote>(
+                "SELECT l.* FROM documentoeletronicolote l JOIN documentoeletronicolote_documento d"
+                + " ON d.grupo = l.grupo AND d.empresa = l.empresa AND d.uf = l.uf AND d.tipodocumento = l.tipodocumento AND d.numerolote = l.numerolote"
+                + " WHERE l.tipodocumento = 143 AND d.numerosequenciadocumento = @p0 ORDER BY l.dtinc DESC LIMIT 1", pSequenciaEvento).FirstOrDefault();
         }
 
         public List<Repositorio.Entidades.Repositorios.documentoeletronicolote> BuscarLoteTipoInclusao(int p1, int pGrupo, int pEmpresa, int pFilial, List<int> pTipoInclusaoCTe, int p6, DateTime pDtInclusaoFiltro)

@@ -6,6 +6,6 @@ namespace Repositorio.Entidades.Funcoes
         public string mensagem { get; set; }
         public bool sincronizarporchaveacesso { get; set; }
         public string jsdocumentos { get; set; }
-        public int situacaodocumento { get; set; }
+        public int? situacaodocumento { get; set; }
     }
 }

@@ -19,8 +19,9 @@ namespace Repositorio.Entidades.Repositorios
         public object tipo { get; set; }
         public string endereco { get; set; }
         public string complemento { get; set; }
-        [NotMapped]
-        public object cep { get; set; }
+        public string cep { get; set; }
+        public string numeroendereco { get; set; }
+        public int? codigoibgecidade { get; set; }
         public string cidade { get; set; }
         public string bairro { get; set; }
         public string fone { get; set; }

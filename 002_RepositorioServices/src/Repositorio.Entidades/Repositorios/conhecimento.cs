@@ -30,5 +30,15 @@ namespace Repositorio.Entidades.Repositorios
         public int? usuarioemissor { get; set; }
         public int? tipodocumento { get; set; }
         public DateTime? dtcancelamento { get; set; }
+        public DateTime? dtemissao { get; set; }
+        public int? naturezaoperacao { get; set; }
+        public int tomadorservico { get; set; }
+        public decimal? valortotalprestacao { get; set; }
+        public decimal? valorbasecalculoicms { get; set; }
+        public decimal? percaliquotaicms { get; set; }
+        public decimal? valoricms { get; set; }
+        public decimal? valortotalmercadoria { get; set; }
+        public string naturezamercadoria { get; set; }
+        public decimal? peso { get; set; }
     }
 }

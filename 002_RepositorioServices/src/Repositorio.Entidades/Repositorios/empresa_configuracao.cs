@@ -21,5 +21,9 @@ namespace Repositorio.Entidades.Repositorios
         public string usuarioservidorproxy { get; set; }
         public string senhaservidorproxy { get; set; }
         public int prazocteaguardandoprocessarchaveacesso { get; set; }
+        public string versaolayoutcte { get; set; }
+        public int ambienteemissao { get; set; }
+        public int contingencia { get; set; }
+        public string servicovirtualcontingencia { get; set; }
     }
 }

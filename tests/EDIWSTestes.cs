@@ -1,0 +1,179 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using Repositorio.Services.WS.Drateviovirtual2;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Os substitutos dos servidores de fora (stubs/Substitutos) neste processo, em 127.0.0.1:8102, e o EDIWS apontado para eles.
+    /// </summary>
+    public static class EDIWSSubstituto
+    {
+        public static readonly string Endereco = "http://127.0.0.1:8102/";
+        private static readonly System.Net.HttpListener Servidor = global::Substitutos.Program.Iniciar(Endereco);
+
+        /// <summary>
+        /// Executa pAcao com o parâmetro URLEDIWS em pUrl (padrão: os substitutos) e volta o valor anterior.
+        /// </summary>
+        public static void ComURLEDIWS(Action pAcao, string pUrl = null)
+        {
+            string anterior = (string)Banco.Coluna("SELECT valorparametro FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'")[0];
+            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pUrl ?? Endereco}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
+            try
+            {
+                pAcao();
+            }
+            finally
+            {
+                Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{anterior}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
+            }
+        }
+    }
+
+    /// <summary>
+    /// EDIWS.svc: o CT-e 4.00 transmitido direto à SEFAZ (substituto SEFAZ/CTe) e os serviços do EDIWS. Grupo 910, filial em MS.
+    /// </summary>
+    public class EDIWSTestes
+    {
+        private const string ChaveWS = "CHAVEWS910";
+        private const string CnpjEmitente = "11222333000181";
+        private static readonly string NumeroSerie = CertificadoDeTeste();
+
+        static EDIWSTestes()
+        {
+            Banco.Executar($@"
+                DELETE FROM empresa WHERE grupo = 910; DELETE FROM filial WHERE grupo = 910; DELETE FROM empresa_configuracao WHERE grupo = 910;
+                DELETE FROM cadastro WHERE codigo IN ('{CnpjEmitente}', '33000167000101', '45997418000153');
+                DELETE FROM estado_parametrodocumentoeletronico WHERE sigla = 'MS';
+                INSERT INTO empresa (grupo, codigo, nome) VALUES (910, 1, 'TRANSPORTES TESTE LTDA');
+                INSERT INTO filial (grupo, empresa, codigo, cnpj, ativoinativo, pais, uf, matriz) VALUES (910, 1, 1, '{CnpjEmitente}', 1, 'BRA', 'MS', 1);
+                INSERT INTO empresa_configuracao (grupo, empresa, chaveacessowebservicedocumentoeletronico, numeroserialcertificadodigital, versaolayoutcte, ambienteemissao)
+                    VALUES (910, 1, '{ChaveWS}', '{NumeroSerie}', '4.00', 2);
+                INSERT INTO cadastro (numero, codigo, inscricaoestadual, uf, razaosocial, endereco, numeroendereco, bairro, cidade, codigoibgecidade, cep, numerorntrc) VALUES
+                    (1, '{CnpjEmitente}', '283456789', 'MS', 'TRANSPORTES TESTE LTDA', 'RUA DAS FLORES', '100', 'CENTRO', 'CAMPO GRANDE', 5002704, '79002000', '12345678'),
+                    (2, '33000167000101', '284567890', 'MS', 'REMETENTE TESTE SA', 'AV AFONSO PENA', '200', 'CENTRO', 'CAMPO GRANDE', 5002704, '79002001', NULL),
+                    (3, '45997418000153', '110042490114', 'SP', 'DESTINATARIO TESTE LTDA', 'RUA AUGUSTA', '300', 'CONSOLACAO', 'SAO PAULO', 3550308, '01305000', NULL);
+                INSERT INTO estado_parametrodocumentoeletronico (pais, sigla, tipodocumento, servicodocumentoeletronico, versaolayout, urlwebservicedocumentoeletronicoproducao, urlwebservicedocumentoeletronicohomologacao)
+                SELECT 'BRA', 'MS', 6, s, '4.00', NULL, '{EDIWSSubstituto.Endereco}ws/' || w || '.asmx'
+                  FROM (VALUES (1, 'CTeRecepcaoSincV4'), (2, 'CTeStatusServicoV4'), (3, 'CTeConsultaV4'), (4, 'CTeRecepcaoEventoV4')) v (s, w);");
+        }
+
+        [Fact]
+        public void LoteDeCTeEnviadoTemAAutorizacaoGravada()
+        {
+            string chave = CriarCTe(101, true);
+
+            var retorno = new SolreZo.EDIWS().EnviarLoteDocumentoEletronicoLote(ChaveWS, "910", "1", "MS", "6", "101");
+
+            Assert.Equal(SituacaoProcessamento.Item1, retorno.SituacaoProcessamento);
+            Assert.Contains("100 - Autorizado o uso do CT-e", retorno.Mensagem);
+            Assert.Equal(3, Banco.Coluna($"SELECT situacao FROM documentoeletronicolote_documento WHERE chaveacesso = '{chave}'")[0]);
+            Assert.NotEqual(DBNull.Value, Banco.Coluna($"SELECT numeroprotocolo FROM documentoeletronicolote_documento WHERE chaveacesso = '{chave}'")[0]);
+            Assert.Contains("<Signature", (string)Banco.Coluna("SELECT xmlenvio FROM xmldocumentoeletronicolote WHERE grupo = 910 AND numerolote = 101")[0]);
+            Assert.Equal(1, Banco.Coluna($"SELECT emissaoeletronica FROM conhecimento WHERE chaveacessocte = '{chave}'")[0]);
+        }
+
+        [Fact]
+        public void RejeicaoDaSefazFicaGravadaNoDocumento()
+        {
+            string chave = CriarCTe(102, false);
+
+            var retorno = new SolreZo.EDIWS().EnviarLoteDocumentoEletronicoLote(ChaveWS, "910", "1", "MS", "6", "102");
+
+            Assert.Contains("253 - Rejeição: Digito Verificador", retorno.Mensagem);
+            Assert.Equal(4, Banco.Coluna($"SELECT situacao FROM documentoeletronicolote_documento WHERE chaveacesso = '{chave}'")[0]);
+            Assert.Equal(DBNull.Value, Banco.Coluna($"SELECT numeroprotocolo FROM documentoeletronicolote_documento WHERE chaveacesso = '{chave}'")[0]);
+        }
+
+        /// <summary>
+        /// Cria o CT-e pNumero (série 1) e o seu lote (de mesmo número, pendente); a chave com o dígito verificador certo ou errado.
+        /// </summary>
+        private static string CriarCTe(int pNumero, bool pChaveValida)
+        {
+            string chave = "50" + DateTime.Now.ToString("yyMM") + CnpjEmitente + "57" + "001" + pNumero.ToString("000000000") + "1" + pNumero.ToString("00000000");
+            int digito = Digito(chave);
+            chave += pChaveValida ? digito : (digito + 1) % 10;
+            Banco.Executar($@"
+                DELETE FROM conhecimento WHERE grupo = 910 AND numero = {pNumero};
+                DELETE FROM conhecimento_notafiscal WHERE grupo = 910 AND numero = {pNumero};
+                DELETE FROM documentoeletronicolote WHERE grupo = 910 AND numerolote = {pNumero};
+                DELETE FROM documentoeletronicolote_documento WHERE grupo = 910 AND numerolote = {pNumero};
+                DELETE FROM xmldocumentoeletronicolote WHERE grupo = 910 AND numerolote = {pNumero};
+                INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, remetente, destinatario, chaveacessocte,
+                    dtemissao, naturezaoperacao, tomadorservico, valortotalprestacao, valorbasecalculoicms, percaliquotaicms, valoricms,
+                    valortotalmercadoria, naturezamercadoria, peso)
+                VALUES (910, 1, 1, 1, 0, 1, {pNumero}, '33000167000101', '45997418000153', '{chave}', now(), 6353, 0, 1500.00, 1500.00, 12, 180.00,
+                    48000.00, 'PECAS AUTOMOTIVAS', 1250.5);
+                INSERT INTO conhecimento_notafiscal (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessonfe, modelo, numeronotafiscal)
+                VALUES (910, 1, 1, 1, 0, 1, {pNumero}, '50240533000167000101550010000045671000045672', '55', 4567);
+                INSERT INTO documentoeletronicolote (grupo, empresa, uf, tipodocumento, numerolote, filial, unidade, versaolayout, situacao)
+                VALUES (910, 1, 'MS', 6, {pNumero}, 1, 1, '4.00', 0);
+                INSERT INTO documentoeletronicolote_documento (grupo, empresa, uf, tipodocumento, numerolote, sequencia, filialdocumento, unidadedocumento,
+                    cnpjcpfcodigoemissordocumento, diferenciadornumerodocumento, seriedocumento, dtemissaodocumento, numerosequenciadocumento, chaveacesso, situacao)
+                VALUES (910, 1, 'MS', 6, {pNumero}, 1, 1, 1, '{CnpjEmitente}', 0, 1, now(), {pNumero}, '{chave}', 0);");
+            return chave;
+        }
+
+        private static int Digito(string pChave)
+        {
+            int soma = 0;
+            for (int i = pChave.Length - 1, peso = 2; i >= 0; i--, peso = peso == 9 ? 2 : peso + 1)
+            {
+                soma += (pChave[i] - '0') * peso;
+            }
+            int digito = 11 - soma % 11;
+            return digito >= 10 ? 0 : digito;
+        }
+
+        /// <summary>
+        /// Certificado digital da empresa de teste no repositório pessoal do Mono, com a chave privada: criado uma vez com
+        /// openssl e importado com certmgr.
+        /// </summary>
+        private static string CertificadoDeTeste()
+        {
+            string numeroSerie = ProcurarCertificado();
+            if (numeroSerie != null)
+            {
+                return numeroSerie;
+            }
+            string pasta = Path.Combine(Path.GetTempPath(), "solrezo-cte-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(pasta);
+            Rodar(pasta, "openssl", "req -x509 -newkey rsa:2048 -nodes -keyout chave.pem -out certificado.pem -days 3650 -subj \"/CN=SolreZo Testes CT-e\"");
+            Rodar(pasta, "openssl", "x509 -in certificado.pem -outform der -out certificado.cer");
+            Rodar(pasta, "openssl", "pkcs12 -export -inkey chave.pem -in certificado.pem -out certificado.pfx -passout pass:solrezo -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
+            Rodar(pasta, "certmgr", "-add -c My certificado.cer");
+            Rodar(pasta, "certmgr", "-importKey -c -p solrezo My certificado.pfx");
+            Directory.Delete(pasta, true);
+            return ProcurarCertificado();
+        }
+
+        private static string ProcurarCertificado()
+        {
+            var repositorio = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            repositorio.Open(OpenFlags.ReadOnly);
+            try
+            {
+                return repositorio.Certificates.Cast<X509Certificate2>().FirstOrDefault(x => x.Subject == "CN=SolreZo Testes CT-e" && x.HasPrivateKey)?.SerialNumber;
+            }
+            finally
+            {
+                repositorio.Close();
+            }
+        }
+
+        private static void Rodar(string pPasta, string pPrograma, string pArgumentos)
+        {
+            var inicio = new ProcessStartInfo(pPrograma, pArgumentos) { WorkingDirectory = pPasta, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (var processo = Process.Start(inicio))
+            {
+                processo.StandardOutput.ReadToEnd();
+                processo.StandardError.ReadToEnd();
+                processo.WaitForExit();
+            }
+        }
+    }
+}
