@@ -89,6 +89,81 @@ namespace Tests
             Assert.Equal(DBNull.Value, Banco.Coluna($"SELECT numeroprotocolo FROM documentoeletronicolote_documento WHERE chaveacesso = '{chave}'")[0]);
         }
 
+        [Fact]
+        public void CancelamentoDoCTeAutorizadoRegistraOEventoNaSefaz()
+        {
+            string chave = CriarCTe(103, true);
+            new SolreZo.EDIWS().EnviarLoteDocumentoEletronicoLote(ChaveWS, "910", "1", "MS", "6", "103");
+
+            var retorno = new SolreZo.EDIWS().CancelamentoDocumentoEletronico(ChaveWS, "6", "910", "1", "1", "1", CnpjEmitente, "0", "1", "103", "7", "Frete contratado em duplicidade");
+
+            Assert.True(retorno.CodigoRetorno, retorno.DescricaoRetorno);
+            Assert.NotEqual(DBNull.Value, Banco.Coluna($"SELECT dtcancelamento FROM conhecimento WHERE chaveacessocte = '{chave}'")[0]);
+            Assert.Equal(3, Banco.Coluna("SELECT situacao FROM documentoeletronicoeventoregistrado WHERE grupodocumento = 910 AND numerosequenciadocumento = 103 AND documentoeletronicoevento = 110111")[0]);
+            Assert.Contains("<cStat>135</cStat>", (string)Banco.Coluna($"SELECT xmlretorno FROM xmldocumentoeletronicocancelamento WHERE chaveacesso = '{chave}'")[0]);
+        }
+
+        [Fact]
+        public void CancelamentoDeCTeNaoAutorizadoEhRecusado()
+        {
+            CriarCTe(104, true);
+
+            var retorno = new SolreZo.EDIWS().CancelamentoDocumentoEletronico(ChaveWS, "6", "910", "1", "1", "1", CnpjEmitente, "0", "1", "104", "7", "Frete contratado em duplicidade");
+
+            Assert.False(retorno.CodigoRetorno);
+            Assert.Equal("Processo Abortado! CT-e 104 não está autorizado.", retorno.DescricaoRetorno);
+        }
+
+        [Fact]
+        public void LoteReinfVaiAoEDIWS()
+        {
+            Services.WS.REINF.RetornoWSDrateVio retorno = null;
+            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().ProcessaLoteReinf(ChaveWS, "910", "1", "MS", "1", "9101", "7"));
+
+            Assert.True(retorno.sucesso, retorno.mensagem);
+            Assert.Contains("Lote 9101 (tipo 1) da empresa 910/1 enviado à EFD-Reinf", retorno.mensagem);
+        }
+
+        [Fact]
+        public void LoteGNREVaiAoEDIWS()
+        {
+            Services.WS.GNRE.RetornoWSDrateVio retorno = null;
+            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().ProcessaLoteGNRE(ChaveWS, "910", "1", "MG", "9102"));
+
+            Assert.True(retorno.sucesso, retorno.mensagem);
+            Assert.NotNull(retorno.idsessao);
+        }
+
+        [Fact]
+        public void AverbacaoVaiAoEDIWS()
+        {
+            Repositorio.Services.WS.Averbacao.RetornoWSDrateVio retorno = null;
+            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().Averbar(ChaveWS, "910", "1", "9103"));
+
+            Assert.Equal(Repositorio.Services.WS.Averbacao.SituacaoEnvio.Item3, retorno.SituacaoEnvio);
+            Assert.Contains("Averbação da sequência 9103 (grupo 910, empresa 1) realizada", retorno.MensagemCompleta);
+        }
+
+        [Fact]
+        public void SolicitacaoDeGerenciamentoDeRiscoVaiAoEDIWS()
+        {
+            Services.WS.SolriRa.RetornoWSDrateVio retorno = null;
+            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().EnviarGerenciamentoRisco("9104"));
+
+            Assert.Equal(Services.WS.SolriRa.SituacaoEnvio.Item1, retorno.SituacaoEnvio);
+            Assert.Contains("Solicitação de monitoramento 9104 enviada", retorno.Mensagem);
+        }
+
+        [Fact]
+        public void EDIWSForaDoArRetornaErroComAUrl()
+        {
+            Services.WS.SolriRa.RetornoWSDrateVio retorno = null;
+            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().EnviarGerenciamentoRisco("9105"), "http://127.0.0.1:1");
+
+            Assert.Equal(Services.WS.SolriRa.SituacaoEnvio.Item2, retorno.SituacaoEnvio);
+            Assert.Contains("http://127.0.0.1:1/DrateVio/EDIWS/SolriRa.asmx", retorno.Mensagem);
+        }
+
         /// <summary>
         /// Cria o CT-e pNumero (série 1) e o seu lote (de mesmo número, pendente); a chave com o dígito verificador certo ou errado.
         /// </summary>
@@ -103,6 +178,7 @@ namespace Tests
                 DELETE FROM documentoeletronicolote WHERE grupo = 910 AND numerolote = {pNumero};
                 DELETE FROM documentoeletronicolote_documento WHERE grupo = 910 AND numerolote = {pNumero};
                 DELETE FROM xmldocumentoeletronicolote WHERE grupo = 910 AND numerolote = {pNumero};
+                DELETE FROM documentoeletronicoeventoregistrado WHERE grupodocumento = 910 AND numerosequenciadocumento = {pNumero};
                 INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, remetente, destinatario, chaveacessocte,
                     dtemissao, naturezaoperacao, tomadorservico, valortotalprestacao, valorbasecalculoicms, percaliquotaicms, valoricms,
                     valortotalmercadoria, naturezamercadoria, peso)

@@ -38,10 +38,16 @@ namespace Substitutos
         /// </summary>
         public void Responder(HttpListenerContext pContexto, params Tuple<string, object>[] pCampos)
         {
-            var resultado = new XElement(Namespace + (Operacao + "Result"),
-                pCampos.Select(x => new XElement(Namespace + x.Item1, x.Item2 is bool ? ((bool)x.Item2 ? "true" : "false") : x.Item2)));
+            ResponderConteudo(pContexto, pCampos.Select(x => new XElement(Namespace + x.Item1, x.Item2 is bool ? ((bool)x.Item2 ? "true" : "false") : x.Item2)));
+        }
+
+        /// <summary>
+        /// Responde &lt;OperacaoResponse&gt;&lt;OperacaoResult&gt; com o conteúdo (um texto, elementos ou nada).
+        /// </summary>
+        public void ResponderConteudo(HttpListenerContext pContexto, object pConteudo)
+        {
             var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
-                new XElement(Envelope + "Body", new XElement(Namespace + (Operacao + "Response"), resultado))));
+                new XElement(Envelope + "Body", new XElement(Namespace + (Operacao + "Response"), new XElement(Namespace + (Operacao + "Result"), pConteudo)))));
             Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
         }
     }

@@ -56,7 +56,7 @@ namespace Substitutos.EDIWS
         /// <summary>
         /// Chave de acesso: 44 dígitos com o dígito verificador (módulo 11, pesos 2 a 9) certo.
         /// </summary>
-        private static string ConferirChave(string pChave)
+        internal static string ConferirChave(string pChave)
         {
             if (pChave == null || pChave.Length != 44 || !pChave.All(char.IsDigit))
             {
@@ -71,12 +71,12 @@ namespace Substitutos.EDIWS
             return (digito >= 10 ? 0 : digito) == pChave[43] - '0' ? null : "Dígito verificador da chave de acesso inválido: " + pChave;
         }
 
-        private static bool CpfValido(string pCpf)
+        internal static bool CpfValido(string pCpf)
         {
             return DigitosConferem(pCpf, 11, new[] { 10, 9, 8, 7, 6, 5, 4, 3, 2 }) && DigitosConferem(pCpf, 11, new[] { 11, 10, 9, 8, 7, 6, 5, 4, 3, 2 }, 10);
         }
 
-        private static bool CnpjValido(string pCnpj)
+        internal static bool CnpjValido(string pCnpj)
         {
             return DigitosConferem(pCnpj, 14, new[] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 }) && DigitosConferem(pCnpj, 14, new[] { 6, 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 }, 13);
         }

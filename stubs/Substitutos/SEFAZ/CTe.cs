@@ -105,7 +105,7 @@ namespace Substitutos.SEFAZ
             {
                 cStat = 297; xMotivo = "Rejeição: Assinatura difere do calculado";
             }
-            else if (!ChaveValida(chave))
+            else if (EDIWS.SimConsulta.ConferirChave(chave) != null)
             {
                 cStat = 253; xMotivo = "Rejeição: Digito Verificador da chave de acesso composta inválida";
             }
@@ -165,7 +165,7 @@ namespace Substitutos.SEFAZ
             var retorno = new XElement(Cte + "retConsSitCTe", new XAttribute("versao", "4.00"), new XElement(Cte + "tpAmb", tpAmb),
                 new XElement(Cte + "verAplic", "SUBSTITUTO-SEFAZ"));
             Autorizado autorizado;
-            if (!ChaveValida(chave))
+            if (EDIWS.SimConsulta.ConferirChave(chave) != null)
             {
                 retorno.Add(new XElement(Cte + "cStat", 236), new XElement(Cte + "xMotivo", "Rejeição: Chave de Acesso inválida"), new XElement(Cte + "cUF", "35"));
             }
@@ -260,24 +260,6 @@ namespace Substitutos.SEFAZ
                 return null;
             }
             return Convert.ToBase64String(referencia.DigestValue);
-        }
-
-        /// <summary>
-        /// Chave de acesso: 44 dígitos com o dígito verificador (módulo 11) certo.
-        /// </summary>
-        private static bool ChaveValida(string pChave)
-        {
-            if (pChave == null || pChave.Length != 44 || !pChave.All(char.IsDigit))
-            {
-                return false;
-            }
-            int soma = 0;
-            for (int i = 42, peso = 2; i >= 0; i--, peso = peso == 9 ? 2 : peso + 1)
-            {
-                soma += (pChave[i] - '0') * peso;
-            }
-            int digito = 11 - soma % 11;
-            return (digito >= 10 ? 0 : digito) == pChave[43] - '0';
         }
 
         private static string NovoProtocolo(string pCUF)
