@@ -1228,15 +1228,18 @@ CREATE TABLE gerenciamentorisco (
 );
 
 CREATE TABLE gerenciamentotemperatura (
-    grupo                          text,
-    empresa                        text,
+    id                             bigint NOT NULL DEFAULT 0,
+    grupo                          integer NOT NULL DEFAULT 0,
+    empresa                        integer NOT NULL DEFAULT 0,
+    placa                          text,
     numerogerenciamentotemperatura text,
-    dtencerramentoviagem           timestamp NOT NULL DEFAULT now(),
-    dtalt                          timestamp NOT NULL DEFAULT now(),
-    dtautorizacao                  timestamp NOT NULL DEFAULT now(),
+    dtencerramentoviagem           timestamp,
+    situacao                       integer NOT NULL DEFAULT 0,
+    dtalt                          timestamp,
+    dtautorizacao                  timestamp,
     idgerenciadoratemperatura      integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao        integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE gerenciamentotemperatura_evento (
@@ -1257,9 +1260,9 @@ CREATE TABLE gerenciamentotemperatura_xml (
     jsonxmlenvio               text,
     jsonxmlretorno             text,
     mensagemretornodetalhada   text,
-    idcarga                    bigint NOT NULL DEFAULT 0,
+    idcarga                    text,
     dtinc                      timestamp NOT NULL DEFAULT now(),
-    dtalt                      timestamp NOT NULL DEFAULT now(),
+    dtalt                      timestamp,
     PRIMARY KEY (id)
 );
 
@@ -1481,6 +1484,8 @@ CREATE TABLE integracaomotoristamedsegsenior (
 CREATE TABLE integracaopneu_configuracao (
     id               bigint NOT NULL DEFAULT 0,
     idintegracaopneu integer NOT NULL DEFAULT 0,
+    urlwebservice    text,
+    token            text,
     PRIMARY KEY (id)
 );
 
@@ -1933,7 +1938,7 @@ CREATE TABLE rastreadora_configuracao (
 CREATE TABLE rastreadora_conta (
     id               bigint NOT NULL DEFAULT 0,
     idrastcfg        bigint NOT NULL DEFAULT 0,
-    codigoconta      bigint NOT NULL DEFAULT 0,
+    codigoconta      text,
     codigointegracao text,
     PRIMARY KEY (id)
 );
@@ -1947,9 +1952,9 @@ CREATE TABLE rastreadora_urlwebservice (
 CREATE TABLE rastreadora_veiculo (
     idrastcfg        bigint NOT NULL DEFAULT 0,
     idrastcta        bigint NOT NULL DEFAULT 0,
-    numeroantena     bigint NOT NULL DEFAULT 0,
+    numeroantena     text,
     codigointegracao text,
-    PRIMARY KEY (idrastcfg)
+    PRIMARY KEY (idrastcfg, idrastcta, numeroantena)
 );
 
 CREATE TABLE recibo (
@@ -2112,6 +2117,8 @@ CREATE TABLE valepedagio_parametro (
 
 CREATE TABLE veiculo (
     placa                   text,
+    codigocontarastreadora  text,
+    numeroantena            text,
     cnpjcpfcodigorastreador text,
     tipofrota               integer NOT NULL DEFAULT 0,
     ativoinativo            integer NOT NULL DEFAULT 0,

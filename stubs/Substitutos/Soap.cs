@@ -44,5 +44,27 @@ namespace Substitutos
                 new XElement(Envelope + "Body", new XElement(Namespace + (Operacao + "Response"), resultado))));
             Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
         }
+
+        /// <summary>
+        /// Responde &lt;OperacaoResponse&gt; com os elementos informados (por exemplo &lt;OperacaoResult&gt;texto ou vários &lt;return&gt;).
+        /// </summary>
+        public void ResponderElementos(HttpListenerContext pContexto, params XElement[] pElementos)
+        {
+            Escrever(pContexto, 200, new XElement(Namespace + (Operacao + "Response"), pElementos));
+        }
+
+        /// <summary>
+        /// Responde uma falha SOAP (HTTP 500) com a mensagem.
+        /// </summary>
+        public static void Falha(HttpListenerContext pContexto, string pMensagem)
+        {
+            Escrever(pContexto, 500, new XElement(Envelope + "Fault", new XElement("faultcode", "soap:Server"), new XElement("faultstring", pMensagem)));
+        }
+
+        private static void Escrever(HttpListenerContext pContexto, int pStatus, XElement pCorpo)
+        {
+            var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope), new XElement(Envelope + "Body", pCorpo)));
+            Program.Escrever(pContexto, pStatus, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+        }
     }
 }

@@ -6,6 +6,7 @@ namespace Repositorio.Util
         Success = 1,
         Sucesso = 2,
         Ok = 3,
-        OK = 4
+        OK = 4,
+        Erro = 5
     }
 }

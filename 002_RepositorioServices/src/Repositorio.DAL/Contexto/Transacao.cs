@@ -7,7 +7,7 @@ namespace Repositorio.DAL.Contexto
     /// Unidade de trabalho: um contexto do banco compartilhado pelos repositórios e funções,
     /// com transação opcional (Begin/Commit/Rollback).
     /// </summary>
-    public class Transacao : IDisposable
+    public class Transacao : IDisposable, ITransacao
     {
         private readonly BancoContexto contexto = new BancoContexto();
 

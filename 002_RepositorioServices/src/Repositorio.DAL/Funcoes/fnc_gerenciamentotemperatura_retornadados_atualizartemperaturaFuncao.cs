@@ -8,12 +8,12 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public fnc_gerenciamentotemperatura_retornadados_atualizartemperaturaFuncao(object pContexto)
+        public fnc_gerenciamentotemperatura_retornadados_atualizartemperaturaFuncao(System.Data.Entity.DbContext pContexto)
             : base(pContexto)
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_gerenciamentotemperatura_retornadados_atualizartemperatura Executar(object pId)
+        public Repositorio.Entidades.Funcoes.fnc_gerenciamentotemperatura_retornadados_atualizartemperatura Executar(long pId)
         {
             return ExecutarFuncao("fnc_gerenciamentotemperatura_retornadados_atualizartemperatura", pId).FirstOrDefault();
         }

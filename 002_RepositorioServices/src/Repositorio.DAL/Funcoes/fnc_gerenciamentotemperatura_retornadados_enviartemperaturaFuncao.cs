@@ -8,12 +8,12 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public fnc_gerenciamentotemperatura_retornadados_enviartemperaturaFuncao(object pContexto)
+        public fnc_gerenciamentotemperatura_retornadados_enviartemperaturaFuncao(System.Data.Entity.DbContext pContexto)
             : base(pContexto)
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_gerenciamentotemperatura_retornadados_enviartemperatura Executar(object pId)
+        public Repositorio.Entidades.Funcoes.fnc_gerenciamentotemperatura_retornadados_enviartemperatura Executar(long pId)
         {
             return ExecutarFuncao("fnc_gerenciamentotemperatura_retornadados_enviartemperatura", pId).FirstOrDefault();
         }

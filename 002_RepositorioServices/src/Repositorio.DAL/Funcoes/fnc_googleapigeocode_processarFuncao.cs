@@ -13,9 +13,14 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_googleapigeocode_processar Executar(int p1, int p2, int p3, object p4, string p5, string p6, object p7, string pVComputador)
+        /// <summary>
+        /// Conta uma chamada à API do Google na configuração (serviço, método e máquina que chamaram).
+        /// </summary>
+        public Repositorio.Entidades.Funcoes.fnc_googleapigeocode_processar Executar(int nomeServicoWindows, int incluirlogchamada, int exibirexcecaoservico, int idgoogleapigeocode,
+            string nomeservico, string nomemetodo, string chaveapigoogle, string nomemaquina)
         {
-            return ExecutarFuncao("fnc_googleapigeocode_processar", p1, p2, p3, p4, p5, p6, p7, pVComputador).FirstOrDefault();
+            return ExecutarFuncao("fnc_googleapigeocode_processar", nomeServicoWindows, incluirlogchamada, exibirexcecaoservico, idgoogleapigeocode,
+                nomeservico, nomemetodo, chaveapigoogle, nomemaquina).FirstOrDefault();
         }
     }
 }

@@ -13,9 +13,12 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_googleapigeocode_retornar Executar(int p1, int pGrupo, int pEmpresa)
+        /// <summary>
+        /// Configuração ativa da API do Google (chave e endereços das APIs Geocode e Directions), ou erro com a mensagem.
+        /// </summary>
+        public Repositorio.Entidades.Funcoes.fnc_googleapigeocode_retornar Executar(int nomeServicoWindows, int incluirlogchamada, int exibirexcecaoservico)
         {
-            return ExecutarFuncao("fnc_googleapigeocode_retornar", p1, pGrupo, pEmpresa).FirstOrDefault();
+            return ExecutarFuncao("fnc_googleapigeocode_retornar", nomeServicoWindows, incluirlogchamada, exibirexcecaoservico).FirstOrDefault();
         }
     }
 }

@@ -1,5 +1,5 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -9,14 +9,17 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public gerenciamentotemperaturaRepositorio(object pContexto)
+        public gerenciamentotemperaturaRepositorio(System.Data.Entity.DbContext pContexto)
             : base(pContexto)
         {
         }
 
-        public Repositorio.Entidades.Repositorios.gerenciamentotemperatura RetornaOUltimoGerenciamentoEmAbertoDaPlaca(object pPlaca)
+        /// <summary>
+        /// O último gerenciamento aprovado da placa cuja viagem ainda não foi encerrada.
+        /// </summary>
+        public Repositorio.Entidades.Repositorios.gerenciamentotemperatura RetornaOUltimoGerenciamentoEmAbertoDaPlaca(string pPlaca)
         {
-            throw new NotImplementedException();
+            return Get(x => x.placa == pPlaca && x.situacao == 3 && x.dtencerramentoviagem == null).OrderByDescending(x => x.id).FirstOrDefault();
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public gerenciamentotemperatura_eventoRepositorio(object pContexto)
+        public gerenciamentotemperatura_eventoRepositorio(System.Data.Entity.DbContext pContexto)
             : base(pContexto)
         {
         }

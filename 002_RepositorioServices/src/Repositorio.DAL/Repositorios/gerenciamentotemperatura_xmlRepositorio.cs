@@ -8,7 +8,7 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public gerenciamentotemperatura_xmlRepositorio(object pContexto)
+        public gerenciamentotemperatura_xmlRepositorio(System.Data.Entity.DbContext pContexto)
             : base(pContexto)
         {
         }

@@ -6,8 +6,8 @@ namespace Repositorio.Entidades.Funcoes
     {
         public bool erro { get; set; }
         public string mensagem { get; set; }
-        public DateTime? datafinal { get; set; }
-        public DateTime? datainicial { get; set; }
+        public DateTime datafinal { get; set; }
+        public DateTime datainicial { get; set; }
         public string iniciocarga { get; set; }
         public bool fimcarga { get; set; }
         public string placa { get; set; }

@@ -6,8 +6,8 @@ namespace Repositorio.Entidades.Funcoes
     {
         public bool erro { get; set; }
         public string mensagem { get; set; }
-        public DateTime? datafinal { get; set; }
-        public DateTime? datainicial { get; set; }
+        public DateTime datafinal { get; set; }
+        public DateTime datainicial { get; set; }
         public string placa { get; set; }
         public string numcarga { get; set; }
         public string tempminima { get; set; }

@@ -12,8 +12,8 @@ namespace Repositorio.Entidades.Repositorios
         public string jsonxmlenvio { get; set; }
         public string jsonxmlretorno { get; set; }
         public string mensagemretornodetalhada { get; set; }
-        public long idcarga { get; set; }
+        public string idcarga { get; set; }
         public DateTime dtinc { get; set; }
-        public DateTime dtalt { get; set; }
+        public DateTime? dtalt { get; set; }
     }
 }

@@ -7,5 +7,11 @@ namespace Repositorio.Entidades.Repositorios
         [Key]
         public long id { get; set; }
         public int idintegracaopneu { get; set; }
+
+        /// <summary>
+        /// Endereço da API da integração de pneus (Aferineu).
+        /// </summary>
+        public string urlwebservice { get; set; }
+        public string token { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace Repositorio.Entidades.Repositorios
         [Key]
         public long id { get; set; }
         public long idrastcfg { get; set; }
-        public long codigoconta { get; set; }
+        public string codigoconta { get; set; }
         public string codigointegracao { get; set; }
     }
 }

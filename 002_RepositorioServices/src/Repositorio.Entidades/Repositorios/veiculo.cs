@@ -7,10 +7,8 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public string placa { get; set; }
-        [NotMapped]
-        public object codigocontarastreadora { get; set; }
-        [NotMapped]
-        public object numeroantena { get; set; }
+        public string codigocontarastreadora { get; set; }
+        public string numeroantena { get; set; }
         public string cnpjcpfcodigorastreador { get; set; }
         public int tipofrota { get; set; }
         public int ativoinativo { get; set; }

@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura
 {
-    public enum enuSituacaoGerenciamento
+    /// <summary>
+    /// Situação do gerenciamento de temperatura (gerenciamentotemperatura.situacao).
+    /// </summary>
+    public static class enuSituacaoGerenciamento
     {
-        Aprovado = 0
+        public const int Aprovado = 3;
     }
 }

@@ -3,5 +3,11 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
     public class envEnviarPneu
     {
         public long idcontaintegracaopneu { get; set; }
+        public string numerofogo { get; set; }
+
+        /// <summary>
+        /// Descrição da marca, já enviada em EnviarMarcaPneu.
+        /// </summary>
+        public string marca { get; set; }
     }
 }

@@ -3,5 +3,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
     public class envEnviarVeiculo
     {
         public long idcontaintegracaopneu { get; set; }
+        public string placa { get; set; }
     }
 }

@@ -2,8 +2,15 @@ namespace Repositorio.Entidades.SolreZo.Mapas
 {
     public class MapaDistanciaTempo
     {
-        public object distancia { get; set; }
+        /// <summary>
+        /// Quilômetros.
+        /// </summary>
+        public double distancia { get; set; }
+
+        /// <summary>
+        /// Segundos.
+        /// </summary>
         public int tempo { get; set; }
-        public object erro { get; set; }
+        public string erro { get; set; }
     }
 }

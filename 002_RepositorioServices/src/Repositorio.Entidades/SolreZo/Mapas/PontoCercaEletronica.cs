@@ -2,7 +2,7 @@ namespace Repositorio.Entidades.SolreZo.Mapas
 {
     public class PontoCercaEletronica
     {
-        public string latitude { get; set; }
-        public string longitude { get; set; }
+        public double latitude { get; set; }
+        public double longitude { get; set; }
     }
 }

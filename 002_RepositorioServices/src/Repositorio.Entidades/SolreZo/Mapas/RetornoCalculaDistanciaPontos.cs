@@ -4,11 +4,11 @@ namespace Repositorio.Entidades.SolreZo.Mapas
     {
         public int grupo { get; set; }
         public int empresa { get; set; }
-        public int distancia { get; set; }
+        public double distancia { get; set; }
         public int ordem { get; set; }
         public int sequencia { get; set; }
         public int tempo { get; set; }
         public string trajeto { get; set; }
-        public bool erro { get; set; }
+        public string erro { get; set; }
     }
 }

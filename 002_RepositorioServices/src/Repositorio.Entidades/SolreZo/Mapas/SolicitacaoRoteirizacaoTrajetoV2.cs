@@ -4,9 +4,14 @@ namespace Repositorio.Entidades.SolreZo.Mapas
 {
     public class SolicitacaoRoteirizacaoTrajetoV2
     {
-        public string origem { get; set; }
+        public SolicitacaoRoteirizacaoTrajetoV2Ponto origem { get; set; }
         public bool retornarpontosorientacao { get; set; }
-        public string destino { get; set; }
-        public List<object> pontos { get; set; }
+
+        /// <summary>
+        /// Sem destino, o ponto mais distante da origem fica como destino.
+        /// </summary>
+        public SolicitacaoRoteirizacaoTrajetoV2Ponto destino { get; set; }
+
+        public List<SolicitacaoRoteirizacaoTrajetoV2Ponto> pontos { get; set; }
     }
 }

@@ -2,8 +2,8 @@ namespace Repositorio.Entidades.SolreZo.Mapas
 {
     public class SolicitacaoRoteirizacaoTrajetoV2Ponto
     {
-        public string sequenciapercurso { get; set; }
-        public string latitude { get; set; }
-        public string longitude { get; set; }
+        public int sequenciapercurso { get; set; }
+        public double latitude { get; set; }
+        public double longitude { get; set; }
     }
 }

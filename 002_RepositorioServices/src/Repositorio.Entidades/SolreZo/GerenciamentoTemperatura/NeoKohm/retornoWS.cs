@@ -8,6 +8,6 @@ namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.NeoKohm
         public string jsonRetorno { get; set; }
         public string mensagem { get; set; }
         public string jsonEnvio { get; set; }
-        public object idCarga { get; set; }
+        public string idCarga { get; set; }
     }
 }

@@ -8,7 +8,10 @@ using System.IO;
 using System.Web.Script.Serialization;
 using System.Web;
 
+using GoogleMapsApi;
 using GoogleMapsApi.Entities.Common;
+using GoogleMapsApi.Entities.Directions.Request;
+using GoogleMapsApi.Entities.Directions.Response;
 
 using Repositorio.Entidades;
 using Repositorio.Entidades.SolreZo.Mapas;

@@ -6,8 +6,8 @@ namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.NeoKohm.Conexã
     public class AtualizarTemperatura
     {
         public bool fim_carga { get; set; }
-        public DateTime? data_final { get; set; }
-        public DateTime? data_inicial { get; set; }
+        public string data_final { get; set; }
+        public string data_inicial { get; set; }
         public string inicio_carga { get; set; }
         public string placa { get; set; }
         public string numcarga { get; set; }

@@ -5,8 +5,8 @@ namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.NeoKohm.Conexã
 {
     public class EnvioTemperatura
     {
-        public DateTime? data_final { get; set; }
-        public DateTime? data_inicial { get; set; }
+        public string data_final { get; set; }
+        public string data_inicial { get; set; }
         public string placa { get; set; }
         public string numcarga { get; set; }
         public string tempminima { get; set; }

@@ -2,5 +2,7 @@ namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.NeoKohm.Conexã
 {
     public class Origem
     {
+        public string cidade { get; set; }
+        public string uf { get; set; }
     }
 }

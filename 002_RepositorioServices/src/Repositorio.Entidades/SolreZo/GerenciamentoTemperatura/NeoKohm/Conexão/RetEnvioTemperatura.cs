@@ -3,10 +3,10 @@ namespace Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.NeoKohm.Conexã
     public class RetEnvioTemperatura
     {
         public string title { get; set; }
-        public object status { get; set; }
-        public object detail { get; set; }
+        public int status { get; set; }
+        public string detail { get; set; }
         public int codigo { get; set; }
-        public object numcarga { get; set; }
-        public object id { get; set; }
+        public string numcarga { get; set; }
+        public long id { get; set; }
     }
 }

@@ -283,7 +283,7 @@ namespace Repositorio.Services.SolreZo.GerenciadoraTemperatura
             {
                 #region CONEXÃO WEBSERVICE
 
-                var url                    = pUrlWebService;
+                var url                    = Repositorio.Util.EnderecoExterno.Url(pUrlWebService);
                 var javaScriptSerializer   = new JavaScriptSerializer();
                 javaScriptSerializer.MaxJsonLength = 500000000;
                 HttpContent conteudoEnvio = null;

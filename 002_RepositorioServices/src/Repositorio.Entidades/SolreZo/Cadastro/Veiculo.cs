@@ -1,4 +1,4 @@
-namespace Repositorio.Services.Funcoes
+namespace Repositorio.Entidades.SolreZo.Cadastro
 {
     public class Veiculo
     {

@@ -1,6 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
-{
-    public class Aferineu
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.Mapas
-{
-    public class GoogleMapsApi
-    {
-    }
-}

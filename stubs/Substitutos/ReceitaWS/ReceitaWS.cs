@@ -1,0 +1,60 @@
+// Substituto da API pública de CNPJ da ReceitaWS (https://www.receitaws.com.br/v1/cnpj/{cnpj}/). Confere os dígitos
+// verificadores do CNPJ; um CNPJ válido recebe um cadastro formado a partir dele (raiz no nome, matriz quando a ordem é
+// 0001, situação ATIVA) e um inválido recebe {"status": "ERROR", "message": "CNPJ inválido"}, como a ReceitaWS.
+using System.Linq;
+using System.Net;
+using System.Web.Script.Serialization;
+
+namespace Substitutos.ReceitaWS
+{
+    public class ReceitaWS : IServico
+    {
+        public string[] Caminhos => new[] { "/www.receitaws.com.br/v1/cnpj/" };
+
+        public void Responder(HttpListenerContext pContexto)
+        {
+            string cnpj = new string(pContexto.Request.Url.AbsolutePath.Substring("/www.receitaws.com.br/v1/cnpj/".Length).Where(char.IsDigit).ToArray());
+            object resposta;
+            if (!CnpjValido(cnpj))
+            {
+                resposta = new { status = "ERROR", message = "CNPJ inválido" };
+            }
+            else
+            {
+                bool matriz = cnpj.Substring(8, 4) == "0001";
+                resposta = new
+                {
+                    status = "OK",
+                    cnpj = string.Format("{0}.{1}.{2}/{3}-{4}", cnpj.Substring(0, 2), cnpj.Substring(2, 3), cnpj.Substring(5, 3), cnpj.Substring(8, 4), cnpj.Substring(12)),
+                    tipo = matriz ? "MATRIZ" : "FILIAL",
+                    nome = "EMPRESA " + cnpj.Substring(0, 8) + " LTDA",
+                    fantasia = matriz ? "" : "FILIAL " + int.Parse(cnpj.Substring(8, 4)),
+                    situacao = "ATIVA"
+                };
+            }
+            Program.Escrever(pContexto, 200, "application/json", new JavaScriptSerializer().Serialize(resposta));
+        }
+
+        private static bool CnpjValido(string pCnpj)
+        {
+            if (pCnpj.Length != 14 || pCnpj.Distinct().Count() == 1)
+            {
+                return false;
+            }
+            for (int tamanho = 12; tamanho <= 13; tamanho++)
+            {
+                int soma = 0;
+                for (int i = 0; i < tamanho; i++)
+                {
+                    soma += (pCnpj[i] - '0') * ((tamanho - i - 1) % 8 + 2);
+                }
+                int digito = soma % 11 < 2 ? 0 : 11 - soma % 11;
+                if (digito != pCnpj[tamanho] - '0')
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+    }
+}
