@@ -19,7 +19,7 @@ namespace Substitutos.Smartec
     {
         private static readonly ConcurrentDictionary<string, string> Veiculos = new ConcurrentDictionary<string, string>();
 
-        public string[] Caminhos => new[] { "/Smartec/WebService.asmx", "/Smartec/api/Veiculo" };
+        public string[] Caminhos => new[] { "/Smartec/WebService.asmx", "/Smartec/api/Veiculo", "/Smartec/api/Veiculo/" };
 
         public void Responder(HttpListenerContext pContexto)
         {
