@@ -24,7 +24,7 @@ namespace Substitutos.Sascar
             var senhas = Senhas.GetOrAdd(usuario, x => new HashSet<string> { senha });
             if (usuario == "" || senha == "" || !senhas.Contains(senha))
             {
-                Soap.Falha(pContexto, "Usuário ou senha inválidos.");
+                soap.Falhar(pContexto, "Usuário ou senha inválidos.");
                 return;
             }
 
@@ -33,7 +33,7 @@ namespace Substitutos.Sascar
                 case "obterMacroTd50Tmcd":
                     if (!p.ContainsKey("tipoTeclado"))
                     {
-                        Soap.Falha(pContexto, "Informe o tipoTeclado.");
+                        soap.Falhar(pContexto, "Informe o tipoTeclado.");
                         return;
                     }
                     bool teclado = p["tipoTeclado"] == "1";
@@ -47,7 +47,7 @@ namespace Substitutos.Sascar
                     string nova = p.ContainsKey("novaSenha") ? p["novaSenha"] : "";
                     if (nova.Length < 6 || nova == senha)
                     {
-                        Soap.Falha(pContexto, "Não existe nova senha de login para ser atualizada.");
+                        soap.Falhar(pContexto, "Não existe nova senha de login para ser atualizada.");
                         return;
                     }
                     lock (senhas)
@@ -57,7 +57,7 @@ namespace Substitutos.Sascar
                     soap.ResponderElementos(pContexto, new XElement("return", "Login Atualizado com Sucesso! Agora o webservice já esta pronto para utilizacao!"));
                     break;
                 default:
-                    Soap.Falha(pContexto, "Operação desconhecida: " + soap.Operacao);
+                    soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                     break;
             }
         }

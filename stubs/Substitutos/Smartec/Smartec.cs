@@ -11,7 +11,6 @@ using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
-using System.Xml.Linq;
 
 namespace Substitutos.Smartec
 {
@@ -26,7 +25,7 @@ namespace Substitutos.Smartec
             if (pContexto.Request.Url.AbsolutePath.EndsWith(".asmx", StringComparison.OrdinalIgnoreCase))
             {
                 var soap = Soap.Ler(pContexto.Request);
-                soap.ResponderElementos(pContexto, new XElement(soap.Namespace + (soap.Operacao + "Result"), Pendencias(soap.Operacao, soap.Parametros)));
+                soap.ResponderConteudo(pContexto, Pendencias(soap.Operacao, soap.Parametros));
                 return;
             }
 
