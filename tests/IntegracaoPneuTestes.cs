@@ -31,7 +31,7 @@ namespace Tests
             var retorno = integracao.EnviarMarcaPneu(new envEnviarMarcaPneu { idcontaintegracaopneu = 12140, descricao = "Pirelli" });
 
             Assert.False(retorno.erro, retorno.mensagem);
-            Assert.Equal("Marca Pirelli cadastrado.", retorno.mensagem);
+            Assert.Equal("Marca Pirelli cadastrada.", retorno.mensagem);
         }
 
         [Fact]

@@ -58,7 +58,7 @@ namespace Substitutos.Aferineu
                 string chave = recurso == "veiculos" ? Campo(envio, "placa") : recurso == "marcas" ? Campo(envio, "descricao") : Campo(envio, "numerofogo");
                 if (Recebidos.TryAdd(token + "|" + recurso + "|" + chave.ToUpperInvariant(), true) || recurso == "marcas")
                 {
-                    mensagem = (recurso == "veiculos" ? "Veículo " : recurso == "marcas" ? "Marca " : "Pneu ") + chave + " cadastrado.";
+                    mensagem = (recurso == "veiculos" ? "Veículo " + chave + " cadastrado." : recurso == "marcas" ? "Marca " + chave + " cadastrada." : "Pneu " + chave + " cadastrado.");
                 }
                 else
                 {
