@@ -1236,15 +1236,18 @@ CREATE TABLE gerenciamentorisco (
 );
 
 CREATE TABLE gerenciamentotemperatura (
-    grupo                          text,
-    empresa                        text,
+    id                             bigint NOT NULL DEFAULT 0,
+    grupo                          integer NOT NULL DEFAULT 0,
+    empresa                        integer NOT NULL DEFAULT 0,
+    placa                          text,
     numerogerenciamentotemperatura text,
-    dtencerramentoviagem           timestamp NOT NULL DEFAULT now(),
-    dtalt                          timestamp NOT NULL DEFAULT now(),
-    dtautorizacao                  timestamp NOT NULL DEFAULT now(),
+    dtencerramentoviagem           timestamp,
+    situacao                       integer NOT NULL DEFAULT 0,
+    dtalt                          timestamp,
+    dtautorizacao                  timestamp,
     idgerenciadoratemperatura      integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao        integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE gerenciamentotemperatura_evento (
@@ -1265,9 +1268,9 @@ CREATE TABLE gerenciamentotemperatura_xml (
     jsonxmlenvio               text,
     jsonxmlretorno             text,
     mensagemretornodetalhada   text,
-    idcarga                    bigint NOT NULL DEFAULT 0,
+    idcarga                    text,
     dtinc                      timestamp NOT NULL DEFAULT now(),
-    dtalt                      timestamp NOT NULL DEFAULT now(),
+    dtalt                      timestamp,
     PRIMARY KEY (id)
 );
 
@@ -1489,6 +1492,8 @@ CREATE TABLE integracaomotoristamedsegsenior (
 CREATE TABLE integracaopneu_configuracao (
     id               bigint NOT NULL DEFAULT 0,
     idintegracaopneu integer NOT NULL DEFAULT 0,
+    urlwebservice    text,
+    token            text,
     PRIMARY KEY (id)
 );
 
@@ -1946,7 +1951,7 @@ CREATE TABLE rastreadora_configuracao (
 CREATE TABLE rastreadora_conta (
     id               bigint NOT NULL DEFAULT 0,
     idrastcfg        bigint NOT NULL DEFAULT 0,
-    codigoconta      bigint NOT NULL DEFAULT 0,
+    codigoconta      text,
     codigointegracao text,
     PRIMARY KEY (id)
 );
@@ -1960,9 +1965,9 @@ CREATE TABLE rastreadora_urlwebservice (
 CREATE TABLE rastreadora_veiculo (
     idrastcfg        bigint NOT NULL DEFAULT 0,
     idrastcta        bigint NOT NULL DEFAULT 0,
-    numeroantena     bigint NOT NULL DEFAULT 0,
+    numeroantena     text,
     codigointegracao text,
-    PRIMARY KEY (idrastcfg)
+    PRIMARY KEY (idrastcfg, idrastcta, numeroantena)
 );
 
 CREATE TABLE recibo (
@@ -2125,6 +2130,8 @@ CREATE TABLE valepedagio_parametro (
 
 CREATE TABLE veiculo (
     placa                   text,
+    codigocontarastreadora  text,
+    numeroantena            text,
     cnpjcpfcodigorastreador text,
     tipofrota               integer NOT NULL DEFAULT 0,
     ativoinativo            integer NOT NULL DEFAULT 0,
