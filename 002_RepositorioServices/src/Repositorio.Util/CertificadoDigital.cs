@@ -1,18 +1,16 @@
-using System;
-using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 
 namespace Repositorio.Util
 {
     /// <summary>
-    /// Certificados digitais instalados na máquina.
+    /// Certificados digitais instalados no repositório "My" (Pessoal) do usuário ou da máquina.
     /// </summary>
     public class CertificadoDigital
     {
         /// <summary>
-        /// Certificado pelo número de série, no repositório pessoal do usuário ou, se não estiver lá, no da máquina.
+        /// Certificado pelo número de série (primeiro o do usuário, depois o da máquina); null quando não instalado.
         /// </summary>
-        public static X509Certificate2 GetCertificado(string pNumeroSerie)
+        public static X509Certificate2 GetCertificado(string pNumeroSerial)
         {
             foreach (StoreLocation local in new[] { StoreLocation.CurrentUser, StoreLocation.LocalMachine })
             {
@@ -20,11 +18,10 @@ namespace Repositorio.Util
                 repositorio.Open(OpenFlags.ReadOnly);
                 try
                 {
-                    X509Certificate2 certificado = repositorio.Certificates.Cast<X509Certificate2>()
-                        .FirstOrDefault(x => string.Equals(x.SerialNumber, pNumeroSerie, StringComparison.OrdinalIgnoreCase));
-                    if (certificado != null)
+                    var encontrados = repositorio.Certificates.Find(X509FindType.FindBySerialNumber, pNumeroSerial, false);
+                    if (encontrados.Count > 0)
                     {
-                        return certificado;
+                        return encontrados[0];
                     }
                 }
                 finally
@@ -32,7 +29,7 @@ namespace Repositorio.Util
                     repositorio.Close();
                 }
             }
-            throw new InvalidOperationException(string.Format("Certificado digital de número de série {0} não encontrado.", pNumeroSerie));
+            return null;
         }
     }
 }

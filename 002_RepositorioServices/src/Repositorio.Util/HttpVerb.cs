@@ -1,8 +1,5 @@
 namespace Repositorio.Util
 {
-    /// <summary>
-    /// Método HTTP da requisição do RestCliente.
-    /// </summary>
     public enum HttpVerb
     {
         GET,

@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
 
 namespace Repositorio.Util
 {
@@ -22,23 +26,22 @@ namespace Repositorio.Util
         }
 
         private string cUrl;
-        private HttpVerb eMetodo;
+        private HttpVerb verbo;
         private string cContentType;
-        private System.Security.Cryptography.X509Certificates.X509Certificate2 oCertificado;
 
-        /// <summary>
-        /// Requisição a pUrl com o certificado digital do cliente (web services da SEFAZ).
-        /// </summary>
-        public RestCliente(string pUrl, HttpVerb pMetodo, string pContentType, System.Security.Cryptography.X509Certificates.X509Certificate2 pCertificado, bool p5)
+        /// <param name="pContentType">Tipo do conteúdo enviado e aceito na resposta.</param>
+        /// <param name="pCertificado">Certificado do cliente, quando o serviço o exige.</param>
+        public RestCliente(string pCUrlWebService, HttpVerb pPOST, string pContentType, X509Certificate2 pCertificado, bool p5)
         {
-            cUrl = pUrl;
-            eMetodo = pMetodo;
+            cUrl = pCUrlWebService;
+            verbo = pPOST;
             cContentType = pContentType;
-            oCertificado = pCertificado;
+            certificado = pCertificado;
         }
 
         public string postDados { get; set; }
         public List<object> parametros { get; set; }
+        public X509Certificate2 certificado { get; set; }
         public string senhaCertificado { get; set; }
 
         public void login(object pBASIC, object pWsoauth2clientid, object pWsoauth2clientsecret)
@@ -47,47 +50,47 @@ namespace Repositorio.Util
         }
 
         /// <summary>
-        /// Envia postDados e devolve a resposta: situacao Success quando o servidor responde com sucesso (2xx);
-        /// senão Erro, com o status e o conteúdo em descricaoRetorno.
+        /// Faz a requisição (com postDados no corpo, em POST) e devolve o corpo da resposta em descricaoRetorno:
+        /// situacao Sucesso, ou Erro com a resposta de erro do servidor ou a mensagem da falha.
         /// </summary>
-        public RestRetorno MakeRequest(TipoClient pTipoClient, bool p2, System.Net.SecurityProtocolType pProtocolo)
+        public RestRetorno MakeRequest(TipoClient pHttp, bool p2, SecurityProtocolType pTls12)
         {
-            System.Net.ServicePointManager.SecurityProtocol = pProtocolo;
-            var requisicao = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(cUrl);
-            requisicao.Method = eMetodo.ToString();
-            requisicao.ContentType = cContentType;
-            if (oCertificado != null)
+            ServicePointManager.SecurityProtocol |= pTls12;
+            var requisicao = (HttpWebRequest)WebRequest.Create(EnderecoExterno.Url(cUrl));
+            requisicao.Method = verbo.ToString();
+            requisicao.Accept = cContentType;
+            if (certificado != null)
             {
-                requisicao.ClientCertificates.Add(oCertificado);
+                requisicao.ClientCertificates.Add(certificado);
             }
-            if (eMetodo == HttpVerb.POST)
-            {
-                byte[] dados = System.Text.Encoding.UTF8.GetBytes(postDados ?? "");
-                using (var corpo = requisicao.GetRequestStream())
-                {
-                    corpo.Write(dados, 0, dados.Length);
-                }
-            }
-            System.Net.HttpWebResponse resposta;
             try
             {
-                resposta = (System.Net.HttpWebResponse)requisicao.GetResponse();
-            }
-            catch (System.Net.WebException ex) when (ex.Response != null)
-            {
-                resposta = (System.Net.HttpWebResponse)ex.Response;
-            }
-            using (resposta)
-            using (var leitor = new System.IO.StreamReader(resposta.GetResponseStream()))
-            {
-                string conteudo = leitor.ReadToEnd();
-                bool sucesso = (int)resposta.StatusCode >= 200 && (int)resposta.StatusCode < 300;
-                return new RestRetorno
+                if (verbo == HttpVerb.POST)
                 {
-                    situacao = sucesso ? SituacaoRetorno.Success : SituacaoRetorno.Erro,
-                    descricaoRetorno = sucesso ? null : string.Format("{0} {1}: {2}", (int)resposta.StatusCode, resposta.StatusDescription, conteudo),
-                    responseValue = conteudo
-                };
+                    requisicao.ContentType = cContentType;
+                    byte[] corpo = Encoding.UTF8.GetBytes(postDados ?? "");
+                    using (var envio = requisicao.GetRequestStream())
+                    {
+                        envio.Write(corpo, 0, corpo.Length);
+                    }
+                }
+                using (var resposta = requisicao.GetResponse())
+                {
+                    string conteudo = Ler(resposta);
+                    return new RestRetorno { situacao = SituacaoRetorno.Sucesso, descricaoRetorno = conteudo, responseValue = conteudo };
+                }
+            }
+            catch (WebException ex)
+            {
+                return new RestRetorno { situacao = SituacaoRetorno.Erro, descricaoRetorno = ex.Response == null ? ex.Message : Ler(ex.Response) };
+            }
+        }
+
+        private static string Ler(WebResponse pResposta)
+        {
+            using (var leitor = new StreamReader(pResposta.GetResponseStream(), Encoding.UTF8))
+            {
+                return leitor.ReadToEnd();
             }
         }
 
