@@ -9,35 +9,9 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Os substitutos dos servidores de fora (stubs/Substitutos) neste processo, em 127.0.0.1:8102, e o EDIWS apontado para eles.
-    /// </summary>
-    public static class EDIWSSubstituto
-    {
-        public static readonly string Endereco = "http://127.0.0.1:8102/";
-        private static readonly System.Net.HttpListener Servidor = global::Substitutos.Program.Iniciar(Endereco);
-
-        /// <summary>
-        /// Executa pAcao com o parâmetro URLEDIWS em pUrl (padrão: os substitutos) e volta o valor anterior.
-        /// </summary>
-        public static void ComURLEDIWS(Action pAcao, string pUrl = null)
-        {
-            string anterior = (string)Banco.Coluna("SELECT valorparametro FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'")[0];
-            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pUrl ?? Endereco}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
-            try
-            {
-                pAcao();
-            }
-            finally
-            {
-                Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{anterior}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
-            }
-        }
-    }
-
-    /// <summary>
     /// EDIWS.svc: o CT-e 4.00 transmitido direto à SEFAZ (substituto SEFAZ/CTe) e os serviços do EDIWS. Grupo 910, filial em MS.
     /// </summary>
-    public class EDIWSTestes
+    public class EDIWSTestes : TestesEDIWS
     {
         private const string ChaveWS = "CHAVEWS910";
         private const string CnpjEmitente = "11222333000181";
@@ -58,7 +32,7 @@ namespace Tests
                     (2, '33000167000101', '284567890', 'MS', 'REMETENTE TESTE SA', 'AV AFONSO PENA', '200', 'CENTRO', 'CAMPO GRANDE', 5002704, '79002001', NULL),
                     (3, '45997418000153', '110042490114', 'SP', 'DESTINATARIO TESTE LTDA', 'RUA AUGUSTA', '300', 'CONSOLACAO', 'SAO PAULO', 3550308, '01305000', NULL);
                 INSERT INTO estado_parametrodocumentoeletronico (pais, sigla, tipodocumento, servicodocumentoeletronico, versaolayout, urlwebservicedocumentoeletronicoproducao, urlwebservicedocumentoeletronicohomologacao)
-                SELECT 'BRA', 'MS', 6, s, '4.00', NULL, '{EDIWSSubstituto.Endereco}ws/' || w || '.asmx'
+                SELECT 'BRA', 'MS', 6, s, '4.00', NULL, 'http://127.0.0.1:8092/ws/' || w || '.asmx'
                   FROM (VALUES (1, 'CTeRecepcaoSincV4'), (2, 'CTeStatusServicoV4'), (3, 'CTeConsultaV4'), (4, 'CTeRecepcaoEventoV4')) v (s, w);");
         }
 
@@ -117,8 +91,7 @@ namespace Tests
         [Fact]
         public void LoteReinfVaiAoEDIWS()
         {
-            Services.WS.REINF.RetornoWSDrateVio retorno = null;
-            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().ProcessaLoteReinf(ChaveWS, "910", "1", "MS", "1", "9101", "7"));
+            var retorno = new SolreZo.EDIWS().ProcessaLoteReinf(ChaveWS, "910", "1", "MS", "1", "9101", "7");
 
             Assert.True(retorno.sucesso, retorno.mensagem);
             Assert.Contains("Lote 9101 (tipo 1) da empresa 910/1 enviado à EFD-Reinf", retorno.mensagem);
@@ -127,8 +100,7 @@ namespace Tests
         [Fact]
         public void LoteGNREVaiAoEDIWS()
         {
-            Services.WS.GNRE.RetornoWSDrateVio retorno = null;
-            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().ProcessaLoteGNRE(ChaveWS, "910", "1", "MG", "9102"));
+            var retorno = new SolreZo.EDIWS().ProcessaLoteGNRE(ChaveWS, "910", "1", "MG", "9102");
 
             Assert.True(retorno.sucesso, retorno.mensagem);
             Assert.NotNull(retorno.idsessao);
@@ -137,8 +109,7 @@ namespace Tests
         [Fact]
         public void AverbacaoVaiAoEDIWS()
         {
-            Repositorio.Services.WS.Averbacao.RetornoWSDrateVio retorno = null;
-            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().Averbar(ChaveWS, "910", "1", "9103"));
+            var retorno = new SolreZo.EDIWS().Averbar(ChaveWS, "910", "1", "9103");
 
             Assert.Equal(Repositorio.Services.WS.Averbacao.SituacaoEnvio.Item3, retorno.SituacaoEnvio);
             Assert.Contains("Averbação da sequência 9103 (grupo 910, empresa 1) realizada", retorno.MensagemCompleta);
@@ -147,8 +118,7 @@ namespace Tests
         [Fact]
         public void SolicitacaoDeGerenciamentoDeRiscoVaiAoEDIWS()
         {
-            Services.WS.SolriRa.RetornoWSDrateVio retorno = null;
-            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().EnviarGerenciamentoRisco("9104"));
+            var retorno = new SolreZo.EDIWS().EnviarGerenciamentoRisco("9104");
 
             Assert.Equal(Services.WS.SolriRa.SituacaoEnvio.Item1, retorno.SituacaoEnvio);
             Assert.Contains("Solicitação de monitoramento 9104 enviada", retorno.Mensagem);
@@ -157,8 +127,9 @@ namespace Tests
         [Fact]
         public void EDIWSForaDoArRetornaErroComAUrl()
         {
-            Services.WS.SolriRa.RetornoWSDrateVio retorno = null;
-            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.EDIWS().EnviarGerenciamentoRisco("9105"), "http://127.0.0.1:1");
+            ApontarEDIWS("http://127.0.0.1:1");
+
+            var retorno = new SolreZo.EDIWS().EnviarGerenciamentoRisco("9105");
 
             Assert.Equal(Services.WS.SolriRa.SituacaoEnvio.Item2, retorno.SituacaoEnvio);
             Assert.Contains("http://127.0.0.1:1/DrateVio/EDIWS/SolriRa.asmx", retorno.Mensagem);

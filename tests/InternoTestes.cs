@@ -5,16 +5,15 @@ namespace Tests
     /// <summary>
     /// Interno.svc: validação do endereço do EDIWS (substituto de stubs/Substitutos, neste processo) e a verificação de licença.
     /// </summary>
-    public class InternoTestes
+    public class InternoTestes : TestesEDIWS
     {
         [Fact]
         public void ValidarUrlEDIWSServicoConsultaAVersaoDoEDIWS()
         {
-            Repositorio.Entidades.SolreZo.Interno.retValidarUrlEDIWSServico retorno = null;
-            EDIWSSubstituto.ComURLEDIWS(() => retorno = new SolreZo.Interno().ValidarUrlEDIWSServico("33", "URLEDIWS"));
+            var retorno = new SolreZo.Interno().ValidarUrlEDIWSServico("33", "URLEDIWS");
 
             Assert.False(retorno.erro, retorno.mensagem);
-            Assert.Equal(EDIWSSubstituto.Endereco + "DrateVio/EDIWS/DrateVioVirtual2.asmx", retorno.urlvalidacaows);
+            Assert.Equal("http://127.0.0.1:8092/DrateVio/EDIWS/DrateVioVirtual2.asmx", retorno.urlvalidacaows);
             Assert.StartsWith("DrateVioVirtual2 ", retorno.versaoediws);
         }
 

@@ -52,7 +52,7 @@ BEGIN
       INTO f
       FROM filial fi
       JOIN empresa_configuracao ec ON ec.grupo = fi.grupo AND ec.empresa = fi.empresa
-      LEFT JOIN estado e ON e.sigla = fi.uf
+      LEFT JOIN estado e ON e.sigla = fi.uf AND e.pais = COALESCE(fi.pais, 'BRA')
      WHERE fi.grupo = v_grupo AND fi.empresa = v_empresa AND fi.codigo = v_filial;
     IF NOT FOUND THEN
         RETURN QUERY SELECT true, format('Processo Abortado! Configuração do documento eletrônico não encontrada (grupo %s, empresa %s, filial %s).', v_grupo, v_empresa, v_filial),
@@ -110,11 +110,11 @@ LANGUAGE sql AS $$
            CASE WHEN COALESCE(tom.inscricaoestadual, '') IN ('', 'ISENTO') THEN 9 ELSE 1 END,
            k.tomadorservico, ec.contingencia = 1,
            emi.codigo, emi.inscricaoestadual, em.nome, emi.endereco, emi.numeroendereco, emi.complemento, emi.bairro,
-           emi.codigoibgecidade::text, emi.cidade, emi.cep, emi.uf, 3,
+           emi.codigoibgecidade::text, emi.cidade, lpad(emi.cep::text, 8, '0'), emi.uf, 3,
            rem.codigo, rem.inscricaoestadual, rem.razaosocial, rem.nomefantasia, rem.fone, rem.email, rem.endereco, rem.numeroendereco,
-           rem.complemento, rem.bairro, rem.codigoibgecidade::text, rem.cidade, rem.cep, rem.uf, '1058', 'BRASIL',
+           rem.complemento, rem.bairro, rem.codigoibgecidade::text, rem.cidade, lpad(rem.cep::text, 8, '0'), rem.uf, '1058', 'BRASIL',
            des.codigo, des.inscricaoestadual, des.razaosocial, des.fone, des.email, des.endereco, des.numeroendereco, des.complemento,
-           des.bairro, des.codigoibgecidade::text, des.cidade, des.cep, des.uf, '1058', 'BRASIL',
+           des.bairro, des.codigoibgecidade::text, des.cidade, lpad(des.cep::text, 8, '0'), des.uf, '1058', 'BRASIL',
            k.valortotalprestacao, k.valortotalprestacao, COALESCE(k.valoricms, 0),
            CASE WHEN COALESCE(k.percaliquotaicms, 0) > 0 THEN 'ICMS00' ELSE 'ICMS45' END,
            CASE WHEN COALESCE(k.percaliquotaicms, 0) > 0 THEN '00' ELSE '40' END,
@@ -127,7 +127,7 @@ LANGUAGE sql AS $$
       JOIN filial f ON f.grupo = k.grupo AND f.empresa = k.empresa AND f.codigo = k.filial
       JOIN empresa em ON em.grupo = k.grupo AND em.codigo = k.empresa
       JOIN empresa_configuracao ec ON ec.grupo = k.grupo AND ec.empresa = k.empresa
-      LEFT JOIN estado e ON e.sigla = f.uf
+      LEFT JOIN estado e ON e.sigla = f.uf AND e.pais = COALESCE(f.pais, 'BRA')
       LEFT JOIN cadastro emi ON emi.codigo = f.cnpj
       LEFT JOIN cadastro rem ON rem.codigo = k.remetente
       LEFT JOIN cadastro des ON des.codigo = k.destinatario

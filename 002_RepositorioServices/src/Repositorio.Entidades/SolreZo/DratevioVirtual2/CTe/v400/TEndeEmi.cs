@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
     /// <summary>
