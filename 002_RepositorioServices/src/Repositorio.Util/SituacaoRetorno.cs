@@ -2,11 +2,11 @@ namespace Repositorio.Util
 {
     public enum SituacaoRetorno
     {
-        SUCESSO = 0,
-        Success = 1,
         Sucesso = 2,
-        Ok = 3,
-        OK = 4,
+        SUCESSO = Sucesso,
+        Success = Sucesso,
+        Ok = Sucesso,
+        OK = Sucesso,
         Erro = 5
     }
 }

@@ -18,6 +18,8 @@ namespace Repositorio.Entidades.Repositorios
         public string endereco { get; set; }
         public string complemento { get; set; }
         public long? cep { get; set; }
+        public string numeroendereco { get; set; }
+        public int? codigoibgecidade { get; set; }
         public string cidade { get; set; }
         public string bairro { get; set; }
         public string fone { get; set; }
