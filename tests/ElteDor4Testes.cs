@@ -16,7 +16,7 @@ namespace Tests
         private const string ChaveCTe = "52261133044455000168570010000007021000007020";
 
         public ElteDor4Testes()
-            : base(6, () => new ElteDor4Service("ElteDor4Service", "ServicoDownLoadXML"))
+            : base(() => new ElteDor4Service("ElteDor4Service", "ServicoDownLoadXML"), 6)
         {
             Banco.Executar($@"
                 DELETE FROM xmldocumentoeletronico WHERE chaveacesso IN ('{ChaveNFe}', '{ChaveCTe}');

@@ -13,7 +13,7 @@ namespace Tests
     public abstract class TestesServicosWindows : IDisposable
     {
         protected const string Substitutos = "http://127.0.0.1:8212/";
-        private readonly int nCodigoServico;
+        private readonly string cServicos;
         private readonly string cParametros;
 
         static TestesServicosWindows()
@@ -25,14 +25,15 @@ namespace Tests
             repositorio.Close();
         }
 
-        /// <param name="pCriarParametros">Cria os parâmetros do serviço que ainda não existem (a sua classe de parâmetros).</param>
-        protected TestesServicosWindows(int pCodigoServico, Action pCriarParametros)
+        /// <param name="pCriarParametros">Cria os parâmetros dos serviços que ainda não existem (as suas classes de parâmetros).</param>
+        /// <param name="pCodigosServico">Serviços cujos parâmetros o teste usa.</param>
+        protected TestesServicosWindows(Action pCriarParametros, params int[] pCodigosServico)
         {
             pCriarParametros();
-            nCodigoServico = pCodigoServico;
-            cParametros = (string)Banco.Coluna($"SELECT coalesce(string_agg(format('(%L, %L)', nomeparametro, valorparametro), ','), '') FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = {pCodigoServico}").Single();
+            cServicos = string.Join(",", pCodigosServico);
+            cParametros = (string)Banco.Coluna($"SELECT coalesce(string_agg(format('(%s, %L, %L)', codigoservico, nomeparametro, valorparametro), ','), '') FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico IN ({cServicos})").Single();
             Banco.Executar($@"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = regexp_replace(valorparametro, '^http://127\.0\.0\.1:\d+/', '{Substitutos}')
-                WHERE codigoservico = {pCodigoServico}");
+                WHERE codigoservico IN ({cServicos})");
         }
 
         protected static void Parametro(int pCodigoServico, string pNome, string pValor)
@@ -61,7 +62,7 @@ namespace Tests
             if (cParametros != "")
             {
                 Banco.Executar($@"UPDATE manutencao.gerenciamentoservico_parametro p SET valorparametro = v.valor
-                    FROM (VALUES {cParametros}) AS v(nome, valor) WHERE p.codigoservico = {nCodigoServico} AND p.nomeparametro = v.nome");
+                    FROM (VALUES {cParametros}) AS v(servico, nome, valor) WHERE p.codigoservico = v.servico AND p.nomeparametro = v.nome");
             }
         }
     }

@@ -200,6 +200,11 @@ CREATE TABLE averbacaoseguro (
     xmlretorno                    text,
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
+    filialdocumento               integer,
+    unidadedocumento              integer,
+    diferenciadornumerodocumento  integer,
+    seriedocumento                integer,
+    numerodocumento               integer,
     evento                        integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao       integer NOT NULL DEFAULT 0,
     usuarioemissor                integer NOT NULL DEFAULT 0,
@@ -209,7 +214,7 @@ CREATE TABLE averbacaoseguro (
 
 CREATE TABLE averbacaoseguro_listaerro (
     servicoreprocessarerro   integer NOT NULL DEFAULT 0,
-    codigoerroadministradora bigint NOT NULL DEFAULT 0,
+    codigoerroadministradora text,
     PRIMARY KEY (servicoreprocessarerro)
 );
 
@@ -1681,11 +1686,11 @@ CREATE TABLE manifesto_composicao (
     empresa                      integer NOT NULL DEFAULT 0,
     numero                       bigint NOT NULL DEFAULT 0,
     tipodocumento                integer NOT NULL DEFAULT 0,
-    filialdocumento              text,
-    unidadedocumento             text,
-    diferenciadornumerodocumento text,
-    seriedocumento               text,
-    numerodocumento              text,
+    filialdocumento              integer,
+    unidadedocumento             integer,
+    diferenciadornumerodocumento integer,
+    seriedocumento               integer,
+    numerodocumento              integer,
     PRIMARY KEY (grupo, empresa, numero)
 );
 

@@ -203,14 +203,14 @@ namespace Repositorio.Services.Averbacao
             try
             {
                 WS.Averbacao.RetornoWSDrateVio retornoWS = averbacao.Averbar(pChaveAcessoWebServiceDocumentoEletronico, pGrupo, pEmpresa, pSequencia);
-                if (retornoWS.SituacaoEnvio == WS.Averbacao.SituacaoEnvio.Item3)
+                if (retornoWS.SituacaoEnvio == WS.Averbacao.SituacaoEnvio.Item2)
                 {
                     retorno.gravarlog = true;
                     retorno.tipolog = enuTipoLog.Warning;
                     retorno.mensagem = string.Format("Erro processamento, averbação seguro grupo: {0}, empresa: {1}, sequencia: {2}, Mensagem de retorno: {3}", pGrupo, pEmpresa, pSequencia, retornoWS.MensagemCompleta);
                     retorno.rotina = this.ToString() + ".AverbarDocumento";
                 }
-                else if (retornoWS.SituacaoEnvio == WS.Averbacao.SituacaoEnvio.Item2)
+                else if (retornoWS.SituacaoEnvio == WS.Averbacao.SituacaoEnvio.Item3)
                 {
                     retorno.gravarlog = true;
                     retorno.tipolog = enuTipoLog.Debug;
