@@ -8,7 +8,7 @@ namespace Tests
 {
     /// <summary>
     /// ElteDor4Service (DownloadDFe): NF-e e CT-e da distribuição da SEFAZ e NFS-e da Migrate pelo EDIWS (substitutos
-    /// neste processo). Empresa 2101/1, uma filial por teste (CNPJ 2101000F0001DV).
+    /// neste processo). Empresa 2101/1, uma filial (e um CNPJ) por teste.
     /// </summary>
     public class ElteDor4Testes : TestesServicosWindows
     {
