@@ -158,7 +158,7 @@ namespace Tests
                 INSERT INTO conhecimento_notafiscal (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessonfe, modelo, numeronotafiscal)
                 VALUES (910, 1, 1, 1, 0, 1, {pNumero}, '50240533000167000101550010000045671000045672', '55', 4567);
                 INSERT INTO documentoeletronicolote (grupo, empresa, uf, tipodocumento, numerolote, filial, unidade, versaolayout, situacao)
-                VALUES (910, 1, 'MS', 6, {pNumero}, 1, 1, '4.00', 0);
+                VALUES (910, 1, 'MS', 6, {pNumero}, 1, 1, '4.00', 1);
                 INSERT INTO documentoeletronicolote_documento (grupo, empresa, uf, tipodocumento, numerolote, sequencia, filialdocumento, unidadedocumento,
                     cnpjcpfcodigoemissordocumento, diferenciadornumerodocumento, seriedocumento, dtemissaodocumento, numerosequenciadocumento, chaveacesso, situacao)
                 VALUES (910, 1, 'MS', 6, {pNumero}, 1, 1, 1, '{CnpjEmitente}', 0, 1, now(), {pNumero}, '{chave}', 0);");

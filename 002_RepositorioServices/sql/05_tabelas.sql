@@ -46,12 +46,15 @@ CREATE TABLE administradorapef_urlwebservice (
 );
 
 CREATE TABLE afretamento (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
     unidade             integer NOT NULL DEFAULT 0,
     diferenciadornumero integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
     usuarioemissor      bigint NOT NULL DEFAULT 0,
-    codigousuario       bigint,
-    PRIMARY KEY (unidade, diferenciadornumero, numero)
+    codigousuario       integer,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, numero)
 );
 
 CREATE TABLE apidocumento_retorno (
@@ -399,7 +402,7 @@ CREATE TABLE conhecimento (
     remetente                 text,
     destinatario              text,
     cnpjcpfcodigopagadorfrete text,
-    codigousuario             bigint,
+    codigousuario             integer,
     chaveacessocte            text,
     emissaoeletronica         integer NOT NULL DEFAULT 0,
     tipoinclusao              integer NOT NULL DEFAULT 0,
@@ -516,7 +519,7 @@ CREATE TABLE crt (
     filial                 integer NOT NULL DEFAULT 0,
     unidade                integer NOT NULL DEFAULT 0,
     diferenciadorsequencia integer NOT NULL DEFAULT 0,
-    codigousuario          bigint,
+    codigousuario          integer,
     usuarioemissor         integer,
     PRIMARY KEY (sequencia)
 );
@@ -981,11 +984,23 @@ CREATE TABLE fatura_baixalote (
 );
 
 CREATE TABLE filacancelamento (
-    grupo    integer NOT NULL DEFAULT 0,
-    empresa  integer NOT NULL DEFAULT 0,
-    filial   integer NOT NULL DEFAULT 0,
-    situacao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    sequencia           bigserial,
+    tipodocumento       integer NOT NULL DEFAULT 0,
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigo       text,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    chaveacesso         text,
+    justificativa       text,
+    codigousuario       integer NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    mensagem            text,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (sequencia)
 );
 
 CREATE TABLE filadespesaoperacional (
@@ -1169,9 +1184,9 @@ CREATE TABLE gerardocumentoautomatico_manifesto (
 CREATE TABLE gerardocumentoautomatico_pef (
     grupo               integer NOT NULL DEFAULT 0,
     empresa             integer NOT NULL DEFAULT 0,
-    sequenciapef        text,
+    sequenciapef        bigint NOT NULL DEFAULT 0,
     tentativatransmitir integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, sequenciapef)
 );
 
 CREATE TABLE gerardocumentoautomatico_pregerenciamentorisco (
@@ -1188,15 +1203,17 @@ CREATE TABLE gerardocumentoautomatico_pregerenciamentorisco (
 );
 
 CREATE TABLE gerardocumentoautomatico_valepedagio (
-    grupo               text,
-    empresa             boolean,
-    filial              text,
-    unidade             text,
-    situacao            integer NOT NULL DEFAULT 0,
-    dtinc               timestamp NOT NULL DEFAULT now(),
-    sequenciadocumento  integer NOT NULL DEFAULT 0,
-    tentativatransmitir integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade)
+    sequencia              bigint NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    diferenciadorsequencia integer NOT NULL DEFAULT 0,
+    sequenciadocumento     integer NOT NULL DEFAULT 0,
+    situacao               integer NOT NULL DEFAULT 0,
+    dtinc                  timestamp NOT NULL DEFAULT now(),
+    tentativatransmitir    integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, grupo, empresa, filial, unidade, diferenciadorsequencia, sequenciadocumento)
 );
 
 CREATE TABLE gerenciadoradocumentalveiculo (
@@ -1675,9 +1692,13 @@ CREATE TABLE manifesto (
     diferenciadornumero integer NOT NULL DEFAULT 0,
     serie               integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
-    codigousuario       bigint,
+    codigousuario       integer,
     dtcancelamento      timestamp,
     numeroafretamento   bigint,
+    pagamentoeletronicofrete       integer NOT NULL DEFAULT 0,
+    filialafretamento              integer,
+    unidadeafretamento             integer,
+    diferenciadornumeroafretamento integer,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1695,18 +1716,22 @@ CREATE TABLE manifesto_composicao (
 );
 
 CREATE TABLE manifestoeletronico (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              integer NOT NULL DEFAULT 0,
-    chaveacessomdfe     text,
-    codigousuario       bigint NOT NULL DEFAULT 0,
-    tipoinclusao        integer NOT NULL DEFAULT 0,
-    usuarioemissor      integer,
-    tipodocumento       integer,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
+    unidade                 integer NOT NULL DEFAULT 0,
+    diferenciadornumero     integer NOT NULL DEFAULT 0,
+    serie                   integer NOT NULL DEFAULT 0,
+    numero                  integer NOT NULL DEFAULT 0,
+    chaveacessomdfe         text,
+    codigousuario           bigint NOT NULL DEFAULT 0,
+    tipoinclusao            integer NOT NULL DEFAULT 0,
+    usuarioemissor          integer,
+    tipodocumento           integer,
+    placa                   text,
+    encerrarautomaticamente integer NOT NULL DEFAULT 0,
+    dtencerramento          timestamp,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1743,19 +1768,20 @@ CREATE TABLE notafiscalsaida (
 );
 
 CREATE TABLE notafiscalservico (
-    empresa                 boolean,
-    filial                  text,
-    unidade                 text,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
+    unidade                 integer NOT NULL DEFAULT 0,
     diferenciadornumero     integer NOT NULL DEFAULT 0,
     serie                   integer NOT NULL DEFAULT 0,
     numero                  integer NOT NULL DEFAULT 0,
     emissaoeletronica       integer NOT NULL DEFAULT 0,
-    codigousuario           bigint,
+    codigousuario           integer,
     cnpjcpfcodigo           text,
     usuarioemissor          integer,
     situacaonfse            integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (empresa, filial, unidade, diferenciadornumero, serie, numero)
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE ocorrencia_filaemail (
@@ -1953,6 +1979,7 @@ CREATE TABLE preexportacaoarquivo_composicao_arquivo (
 );
 
 CREATE TABLE processarconhecimento (
+    id                  bigserial PRIMARY KEY,
     grupo               integer NOT NULL DEFAULT 0,
     empresa             integer NOT NULL DEFAULT 0,
     filial              integer NOT NULL DEFAULT 0,
@@ -1960,8 +1987,7 @@ CREATE TABLE processarconhecimento (
     diferenciadornumero integer NOT NULL DEFAULT 0,
     serie               integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
-    operacao            text,
-    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+    operacao            integer NOT NULL DEFAULT 0
 );
 
 CREATE TABLE produtodistribuicao (
@@ -2138,6 +2164,11 @@ CREATE TABLE unidade (
 );
 
 CREATE TABLE unidade_parametro (
+    grupo                                       integer NOT NULL DEFAULT 0,
+    empresa                                     integer NOT NULL DEFAULT 0,
+    filial                                      integer NOT NULL DEFAULT 0,
+    unidade                                     integer NOT NULL DEFAULT 0,
+    tipodocumento                               integer NOT NULL DEFAULT 0,
     emitirdocumentoeletronico                   integer NOT NULL DEFAULT 0,
     contingenciadocumentoeletronico             integer NOT NULL DEFAULT 0,
     modalidadecontingencia                      integer,
@@ -2146,7 +2177,7 @@ CREATE TABLE unidade_parametro (
     utilizarseriedistinta                       integer NOT NULL DEFAULT 0,
     seriepadrao                                 integer,
     imprimirafretamentoaposdocumento            integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (emitirdocumentoeletronico)
+    PRIMARY KEY (grupo, empresa, filial, unidade, tipodocumento)
 );
 
 CREATE TABLE unidade_sslprotocols (

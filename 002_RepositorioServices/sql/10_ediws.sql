@@ -276,7 +276,7 @@ BEGIN
     IF p_gerarlote = 1 THEN
         v_lote := fnc_sequence('documentoeletronicolote', p_grupo::text, p_empresa::text, v_uf, '143', NULL, NULL);
         INSERT INTO documentoeletronicolote (grupo, empresa, uf, tipodocumento, numerolote, filial, unidade, versaolayout, situacao)
-        SELECT p_grupo, p_empresa, v_uf, 143, v_lote, p_filial, p_unidade, ec.versaolayoutcte, 0
+        SELECT p_grupo, p_empresa, v_uf, 143, v_lote, p_filial, p_unidade, ec.versaolayoutcte, 1
           FROM empresa_configuracao ec WHERE ec.grupo = p_grupo AND ec.empresa = p_empresa;
         INSERT INTO documentoeletronicolote_documento (grupo, empresa, uf, tipodocumento, numerolote, sequencia, filialdocumento,
             unidadedocumento, diferenciadornumerodocumento, seriedocumento, numerosequenciadocumento, situacao)

@@ -16,7 +16,7 @@ INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, 
 VALUES (920, 1, 1, 1, 0, 1, 201, '33000167000101', '45997418000153', '35250111222333000181570010000002011000002010', now(), 6353, 0,
     1500.00, 1500.00, 12, 180.00, 48000.00, 'PECAS AUTOMOTIVAS', 1250.5);
 INSERT INTO documentoeletronicolote (grupo, empresa, uf, tipodocumento, numerolote, filial, unidade, versaolayout, situacao)
-VALUES (920, 1, 'SP', 6, 201, 1, 1, '4.00', 0);
+VALUES (920, 1, 'SP', 6, 201, 1, 1, '4.00', 1);
 INSERT INTO documentoeletronicolote_documento (grupo, empresa, uf, tipodocumento, numerolote, sequencia, filialdocumento, unidadedocumento,
     cnpjcpfcodigoemissordocumento, diferenciadornumerodocumento, seriedocumento, dtemissaodocumento, numerosequenciadocumento, chaveacesso, situacao)
 VALUES (920, 1, 'SP', 6, 201, 1, 1, 1, '11222333000181', 0, 1, now(), 201, '35250111222333000181570010000002011000002010', 0);

@@ -4,7 +4,6 @@ using System.ServiceModel;
 using Repositorio.Entidades.SolreZo.Cadastro;
 using Repositorio.Services.SolreZo;
 using System.ServiceModel.Web;
-using Repositorio.Services.Funcoes;
 
 namespace SolreZo
 {

@@ -2,7 +2,7 @@ namespace Repositorio.Entidades
 {
     public enum enuCTRC
     {
-        Manifesto = 0,
-        Afretamento = 1
+        Manifesto = 23,
+        Afretamento = 24
     }
 }

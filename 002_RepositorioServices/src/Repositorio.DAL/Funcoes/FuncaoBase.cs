@@ -36,9 +36,17 @@ namespace Repositorio.DAL.Funcoes
         /// <summary>
         /// Executa a função com os parâmetros já escritos em SQL ("NULL", "'texto'", "10", ...).
         /// </summary>
-        public IEnumerable<T> ExecuteProc(string pFuncao, params string[] pParametros)
+        public List<T> ExecuteProc(string pFuncao, params string[] pParametros)
         {
             return Contexto.Consultar<T>("SELECT * FROM " + pFuncao + "(" + string.Join(",", pParametros) + ")");
+        }
+
+        /// <summary>
+        /// Executa a função com os parâmetros já escritos em SQL, montando o retorno no tipo pedido.
+        /// </summary>
+        public List<TRetorno> ExecuteProc<TRetorno>(string pFuncao, params string[] pParametros)
+        {
+            return Contexto.Consultar<TRetorno>("SELECT * FROM " + pFuncao + "(" + string.Join(",", pParametros) + ")");
         }
 
         /// <summary>

@@ -13,9 +13,9 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public List<Repositorio.Entidades.Funcoes.fnc_cte_automatico_ratear> Executar(int p1, object pGrupo, object pEmpresa, object pFilial, object pUnidade, object pDiferenciadornumero, object pSerie, object pNumero, object p9)
+        public List<Repositorio.Entidades.Funcoes.fnc_cte_automatico_ratear> Executar(int rotinaId, int grupo, int empresa, int filial, int unidade, int diferenciadornumero, int? serie, long numero, int usuario)
         {
-            return ExecutarFuncao("fnc_cte_automatico_ratear", p1, pGrupo, pEmpresa, pFilial, pUnidade, pDiferenciadornumero, pSerie, pNumero, p9);
+            return ExecutarFuncao("fnc_cte_automatico_ratear", rotinaId, grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, usuario);
         }
     }
 }

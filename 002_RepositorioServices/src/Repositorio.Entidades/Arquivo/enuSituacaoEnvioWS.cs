@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades.Arquivo
 {
-    public enum enuSituacaoEnvioWS
+    /// <summary>
+    /// Situação de envio devolvida pelos web services do EDIWS (gerenciadora de risco).
+    /// </summary>
+    public static class enuSituacaoEnvioWS
     {
-        Sucesso = 0
+        public const global::Services.WS.SolriRa.SituacaoEnvio Sucesso = global::Services.WS.SolriRa.SituacaoEnvio.Item1;
     }
 }

@@ -4,11 +4,11 @@ namespace Repositorio.Entidades.Funcoes
     {
         public int? grupo { get; set; }
         public int? empresa { get; set; }
-        public long? idPropostaCotacaoEletronica { get; set; }
-        public long codigoPedido { get; set; }
+        public int? idPropostaCotacaoEletronica { get; set; }
+        public string codigoPedido { get; set; }
         public int? filial { get; set; }
         public int? unidade { get; set; }
-        public object diferenciadorNumeroOrdemCompra { get; set; }
-        public object numeroOrdemCompra { get; set; }
+        public int? diferenciadorNumeroOrdemCompra { get; set; }
+        public long? numeroOrdemCompra { get; set; }
     }
 }

@@ -5,13 +5,13 @@ namespace Repositorio.Entidades.Funcoes
         public bool erro { get; set; }
         public bool efetuarrollback { get; set; }
         public string mensagem { get; set; }
-        public string grupo { get; set; }
-        public bool? empresa { get; set; }
-        public string filial { get; set; }
-        public string unidade { get; set; }
-        public object diferenciadornumero { get; set; }
-        public object serie { get; set; }
-        public object numero { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int filial { get; set; }
+        public int unidade { get; set; }
+        public int diferenciadornumero { get; set; }
+        public int? serie { get; set; }
+        public long numero { get; set; }
         public int tipolog { get; set; }
         public int tipodocumento { get; set; }
     }

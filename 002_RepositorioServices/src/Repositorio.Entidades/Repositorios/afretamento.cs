@@ -6,18 +6,18 @@ namespace Repositorio.Entidades.Repositorios
     public class afretamento
     {
         [Key, Column(Order = 0)]
-        public int unidade { get; set; }
+        public int grupo { get; set; }
         [Key, Column(Order = 1)]
-        public int diferenciadornumero { get; set; }
+        public int empresa { get; set; }
         [Key, Column(Order = 2)]
+        public int filial { get; set; }
+        [Key, Column(Order = 3)]
+        public int unidade { get; set; }
+        [Key, Column(Order = 4)]
+        public int diferenciadornumero { get; set; }
+        [Key, Column(Order = 5)]
         public int numero { get; set; }
         public long usuarioemissor { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
-        [NotMapped]
-        public object filial { get; set; }
-        public long? codigousuario { get; set; }
+        public int? codigousuario { get; set; }
     }
 }

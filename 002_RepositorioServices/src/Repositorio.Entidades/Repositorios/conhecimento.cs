@@ -23,7 +23,7 @@ namespace Repositorio.Entidades.Repositorios
         public string remetente { get; set; }
         public string destinatario { get; set; }
         public string cnpjcpfcodigopagadorfrete { get; set; }
-        public long? codigousuario { get; set; }
+        public int? codigousuario { get; set; }
         public string chaveacessocte { get; set; }
         public int emissaoeletronica { get; set; }
         public int tipoinclusao { get; set; }

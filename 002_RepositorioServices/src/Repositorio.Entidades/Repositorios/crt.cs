@@ -11,7 +11,7 @@ namespace Repositorio.Entidades.Repositorios
         public int filial { get; set; }
         public int unidade { get; set; }
         public int diferenciadorsequencia { get; set; }
-        public long? codigousuario { get; set; }
+        public int? codigousuario { get; set; }
         public int? usuarioemissor { get; set; }
     }
 }

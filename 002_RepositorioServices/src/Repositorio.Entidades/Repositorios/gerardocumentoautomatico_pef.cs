@@ -9,7 +9,8 @@ namespace Repositorio.Entidades.Repositorios
         public int grupo { get; set; }
         [Key, Column(Order = 1)]
         public int empresa { get; set; }
-        public string sequenciapef { get; set; }
+        [Key, Column(Order = 2)]
+        public long sequenciapef { get; set; }
         public int tentativatransmitir { get; set; }
     }
 }

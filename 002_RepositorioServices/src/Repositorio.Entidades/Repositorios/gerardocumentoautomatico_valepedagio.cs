@@ -7,20 +7,21 @@ namespace Repositorio.Entidades.Repositorios
     public class gerardocumentoautomatico_valepedagio
     {
         [Key, Column(Order = 0)]
-        public string grupo { get; set; }
+        public long sequencia { get; set; }
         [Key, Column(Order = 1)]
-        public bool? empresa { get; set; }
+        public int grupo { get; set; }
         [Key, Column(Order = 2)]
-        public string filial { get; set; }
+        public int empresa { get; set; }
         [Key, Column(Order = 3)]
-        public string unidade { get; set; }
+        public int filial { get; set; }
+        [Key, Column(Order = 4)]
+        public int unidade { get; set; }
+        [Key, Column(Order = 5)]
+        public int diferenciadorsequencia { get; set; }
+        [Key, Column(Order = 6)]
+        public int sequenciadocumento { get; set; }
         public int situacao { get; set; }
         public DateTime dtinc { get; set; }
-        [NotMapped]
-        public object diferenciadorsequencia { get; set; }
-        public int sequenciadocumento { get; set; }
-        [NotMapped]
-        public object sequencia { get; set; }
         public int tentativatransmitir { get; set; }
     }
 }

@@ -20,16 +20,12 @@ namespace Repositorio.Entidades.Repositorios
         public int serie { get; set; }
         [Key, Column(Order = 6)]
         public int numero { get; set; }
-        public long? codigousuario { get; set; }
+        public int? codigousuario { get; set; }
         public DateTime? dtcancelamento { get; set; }
         public long? numeroafretamento { get; set; }
-        [NotMapped]
-        public object pagamentoeletronicofrete { get; set; }
-        [NotMapped]
-        public object filialafretamento { get; set; }
-        [NotMapped]
-        public object unidadeafretamento { get; set; }
-        [NotMapped]
-        public object diferenciadornumeroafretamento { get; set; }
+        public int pagamentoeletronicofrete { get; set; }
+        public int? filialafretamento { get; set; }
+        public int? unidadeafretamento { get; set; }
+        public int? diferenciadornumeroafretamento { get; set; }
     }
 }

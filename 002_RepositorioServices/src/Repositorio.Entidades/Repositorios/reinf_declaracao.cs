@@ -13,8 +13,8 @@ namespace Repositorio.Entidades.Repositorios
         public long idreinfdeclaracao { get; set; }
         public long usuarioinclusao { get; set; }
         [NotMapped]
-        public object Grupo { get; set; }
+        public int Grupo { get; set; }
         [NotMapped]
-        public object Empresa { get; set; }
+        public int Empresa { get; set; }
     }
 }

@@ -35,7 +35,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                 {
                     try
                     {
-                        using (SolriRa _SolriRa = new SolriRa())
+                        using (global::Services.WS.SolriRa.SolriRa _SolriRa = new global::Services.WS.SolriRa.SolriRa())
                         {
                             _SolriRa.Url = cUrlWebService + @"DrateVio/EDIWS/SolriRa.asmx";
                             _SolriRa.Timeout = 300000;
@@ -130,7 +130,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                         // Incrementa número de tentativas de envio.
                         RegistraQtdDeTentativasGerenciamentoTemperaturaEvento(pTransacao, pLog, item);
                         // Invoca o serviço para atualizar a temperatura
-                        GerenciamentoTemperatura _GerenciamentoTemperatura = new GerenciamentoTemperatura(cUrlWebService: null, EventoWindowsLog: EventoWindowsLog, EventoWindowsFonte: EventoWindowsFonte);
+                        GerenciamentoTemperatura _GerenciamentoTemperatura = new GerenciamentoTemperatura(null, EventoWindowsLog, EventoWindowsFonte);
                         Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.RetornoWS retornoWS = _GerenciamentoTemperatura.AtualizarTemperatura((int)item.idgerenciamentotemperatura);
 
                         if (retornoWS.Erro == true)
@@ -265,7 +265,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                         // Incrementa número de tentativas de envio.
                         RegistraQtdDeTentativasGerenciamentoTemperatura(pTransacao, pLog, item);
                         // Invoca o serviço para enviar a temperatura
-                        GerenciamentoTemperatura _GerenciamentoTemperatura = new GerenciamentoTemperatura(cUrlWebService: null, EventoWindowsLog: EventoWindowsLog, EventoWindowsFonte: EventoWindowsFonte);
+                        GerenciamentoTemperatura _GerenciamentoTemperatura = new GerenciamentoTemperatura(null, EventoWindowsLog, EventoWindowsFonte);
                         Repositorio.Entidades.SolreZo.GerenciamentoTemperatura.RetornoWS retornoWS = _GerenciamentoTemperatura.EnviarTemperatura((int)item.id);
 
                         if (retornoWS.Erro == true)

@@ -102,9 +102,9 @@ namespace Repositorio.DAL.Repositorios.Base
         /// <summary>
         /// Atualiza somente as colunas informadas.
         /// </summary>
-        public void Atualizar(T pEntidade, params string[] pCampos)
+        public void Atualizar(T pEntidade, params string[] CamposAtualizar)
         {
-            lstPendentes.Add(() => AtualizarColunas(pEntidade, lstColunas.Where(x => pCampos.Contains(x.Name, StringComparer.OrdinalIgnoreCase)).ToList()));
+            lstPendentes.Add(() => AtualizarColunas(pEntidade, lstColunas.Where(x => CamposAtualizar.Contains(x.Name, StringComparer.OrdinalIgnoreCase)).ToList()));
         }
 
         public void Excluir(T pEntidade)

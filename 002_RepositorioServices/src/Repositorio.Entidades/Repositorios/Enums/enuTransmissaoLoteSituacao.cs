@@ -2,6 +2,6 @@ namespace Repositorio.Entidades.Repositorios.Enums
 {
     public enum enuTransmissaoLoteSituacao
     {
-        pendente = 0
+        pendente = 1
     }
 }

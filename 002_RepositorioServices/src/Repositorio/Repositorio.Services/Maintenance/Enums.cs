@@ -19,7 +19,19 @@ namespace Repositorio.Services.Maintenance
             Transmitir = 13,
             GerarMic = 14,
             GerarRecibo = 15,
-            GerarGerenciamentoTemperatura = 16
+            GerarGerenciamentoTemperatura = 16,
+            TrocarNumerosDocumentosNaImpressao = 17,
+            emitirDocEletronico = 18,
+            Rotina_Recibo = 19,
+            ProcessarDocumentos = 20,
+            Nota_Fiscal_Servico_TrocarNumero = 21,
+            DocumentoAutomaticoEletronico = 22,
+            ZaldeTor_Recibo = 23,
+            NotaFiscalTipoLoteProcessamento = 24,
+            PEF = 25,
+            Envio_VALE_PEDAGIO = 26,
+            IntegracaoNNKote = 27,
+            ZaldeTor = 28
         }
 
         public enum enuTipoLog
@@ -67,6 +79,7 @@ namespace Repositorio.Services.Maintenance
             AvaTracert = 23,
             MelbeLixAutomatico = 24,
             AvaImportacao = 25,
+            Ava_C = 26,
             AvaExportacao = 27,
             KnLogin = 28,
             AvaExportacaoDocumento = 29,
@@ -85,6 +98,32 @@ namespace Repositorio.Services.Maintenance
             Numeric = 4,
             DateTime = 5,
             BigInt = 6
+        }
+
+        /// <summary>
+        /// Tipo do documento emitido (código gravado em tipodocumento).
+        /// </summary>
+        public enum enuTipoDocEmissao
+        {
+            CTe = 6,
+            NFS = 10,
+            RateioCRT = 13
+        }
+
+        /// <summary>
+        /// Modelo do documento na emissão automática.
+        /// </summary>
+        public enum enuModeloDocumento
+        {
+            RomaneioCargas = 23
+        }
+
+        /// <summary>
+        /// Documento fiscal na configuração de impressão (fnc_verifica_dados_imprimir).
+        /// </summary>
+        public enum enuImpressaoDocumentoFiscal
+        {
+            Afretamento = 24
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                             pTransacao.Commit();
                                         var mensagem2 = rateio.mensagem;
                                         plog.GravarLog(enuTipoLog.Debug, ToString() + ".ProcessarConhecimento", mensagem2, grupo: 6, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
-                                        plog.GravarLogDocumentoAutomatico(rateio.tipolog, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".ProcessarConhecimento", mensagem2, conhecimento.usuarioemissor.Value, grupo: 6, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
+                                        plog.GravarLogDocumentoAutomatico(rateio.tipolog, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".ProcessarConhecimento", mensagem2, conhecimento.usuarioemissor.Value, 6, rateio.grupo, rateio.empresa, rateio.filial, rateio.unidade, rateio.diferenciadornumero, rateio.serie, rateio.numero);
                                         break;
                                     }
 
@@ -65,7 +65,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                             erro = true;
                                             mensagem = "Não foi possível localizar o conhecimento.";
                                             plog.GravarLog(enuTipoLog.Debug, ToString() + ".ProcessarConhecimento", mensagem, grupo: 6, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
-                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".ProcessarConhecimento", mensagem, conhecimento.usuarioemissor.Value, grupo: 6, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
+                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".ProcessarConhecimento", mensagem, conhecimento.usuarioemissor.Value, 6, rateio.grupo, rateio.empresa, rateio.filial, rateio.unidade, rateio.diferenciadornumero, rateio.serie, rateio.numero);
                                             break;
                                         }
                                         var ret = trocarNumeroConhecimento(objConhecimento, pTransacao, plog);
@@ -87,7 +87,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                             pTransacao.Rollback();
                                             erro = true;
                                             plog.GravarLog(enuTipoLog.Debug, ToString() + ".trocarNumeroConhecimento", ret.mensagem, grupo: 6, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
-                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".trocarNumeroConhecimento", ret.mensagem, conhecimento.usuarioemissor.Value, grupo: 6, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
+                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".trocarNumeroConhecimento", ret.mensagem, conhecimento.usuarioemissor.Value, 6, rateio.grupo, rateio.empresa, rateio.filial, rateio.unidade, rateio.diferenciadornumero, rateio.serie, rateio.numero);
                                             break;
                                         }
                                     }
@@ -98,7 +98,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                         {
                                             mensagem = "Não foi possível localizar a nota fiscal serviço.";
                                             plog.GravarLog(enuTipoLog.Debug, ToString() + ".ProcessarNotaFiscalServico", mensagem, grupo: 8, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
-                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".trocarNumeroConhecimento", mensagem, conhecimento.codigousuario.Value, grupo: 8, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
+                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".trocarNumeroConhecimento", mensagem, conhecimento.codigousuario.Value, 8, rateio.grupo, rateio.empresa, rateio.filial, rateio.unidade, rateio.diferenciadornumero, rateio.serie, rateio.numero);
                                             pTransacao.Rollback();
                                             erro = true;
                                             break;
@@ -109,7 +109,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                             pTransacao.Rollback();
                                             erro = true;
                                             plog.GravarLog(enuTipoLog.Debug, ToString() + ".trocarNumeroNotaFiscalServico", ret.mensagem, grupo: 8, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
-                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".trocarNumeroRecibo", ret.mensagem, conhecimento.codigousuario.Value, grupo: 8, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
+                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".trocarNumeroRecibo", ret.mensagem, conhecimento.codigousuario.Value, 8, rateio.grupo, rateio.empresa, rateio.filial, rateio.unidade, rateio.diferenciadornumero, rateio.serie, rateio.numero);
                                             break;
                                         }
                                     }
@@ -122,7 +122,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                             erro = true;
                                             mensagem = "Não foi possível localizar a nota fiscal serviço.";
                                             plog.GravarLog(enuTipoLog.Debug, ToString() + ".ProcessarConhecimento", mensagem, grupo: 10, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
-                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".ProcessarConhecimento", mensagem, conhecimento.usuarioemissor.Value, grupo: 10, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
+                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".ProcessarConhecimento", mensagem, conhecimento.usuarioemissor.Value, 10, rateio.grupo, rateio.empresa, rateio.filial, rateio.unidade, rateio.diferenciadornumero, rateio.serie, rateio.numero);
                                             break;
                                         }
                                         var ret = trocarNumeroNotaFiscalServico(objNota, pTransacao, plog);
@@ -131,7 +131,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                             pTransacao.Rollback();
                                             erro = true;
                                             plog.GravarLog(enuTipoLog.Debug, ToString() + ".trocarNumeroNotaFiscalServico", ret.mensagem, grupo: 10, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
-                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".trocarNumeroNotaFiscalServico", ret.mensagem, conhecimento.usuarioemissor.Value, grupo: 10, empresa: rateio.grupo, filial: rateio.empresa, unidade: rateio.filial, diferenciadornumero: rateio.unidade, serie: rateio.diferenciadornumero, numero: rateio.serie, itemnumero: rateio.numero);
+                                            plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ProcessarDocumentos, ToString() + ".trocarNumeroNotaFiscalServico", ret.mensagem, conhecimento.usuarioemissor.Value, 10, rateio.grupo, rateio.empresa, rateio.filial, rateio.unidade, rateio.diferenciadornumero, rateio.serie, rateio.numero);
                                             break;
                                         }
                                     }

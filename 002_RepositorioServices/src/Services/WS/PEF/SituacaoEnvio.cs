@@ -9,6 +9,7 @@ namespace Services.WS.PEF
         [System.Xml.Serialization.XmlEnumAttribute("2")]
         Item2 = 0,
         [System.Xml.Serialization.XmlEnumAttribute("0")]
-        Item0 = 1
+        Item0 = 1,
+        SOk = Item0
     }
 }

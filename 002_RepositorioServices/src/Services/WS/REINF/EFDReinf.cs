@@ -32,10 +32,10 @@ namespace Services.WS.REINF
         }
 
         [SoapDocumentMethod("DrateVio/ProcessaLotesPendentes", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public object ProcessaLotesPendentes(string pChaveAcessoWs, int pGrupo, int pEmpresa)
+        public RetornoWSDrateVio ProcessaLotesPendentes(string pChaveAcessoWs, int pGrupo, int pEmpresa)
         {
             object[] results = Invoke("ProcessaLotesPendentes", new object[] { pChaveAcessoWs, pGrupo, pEmpresa });
-            return (object)results[0];
+            return (RetornoWSDrateVio)results[0];
         }
     }
 }

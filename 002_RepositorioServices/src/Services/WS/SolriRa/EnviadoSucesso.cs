@@ -1,7 +1,10 @@
 namespace Services.WS.SolriRa
 {
-    public class EnviadoSucesso
+    /// <summary>
+    /// Situação de envio que a gerenciadora de risco devolve quando recebeu a solicitação.
+    /// </summary>
+    public static class EnviadoSucesso
     {
-        public static object Sim { get; set; }
+        public const SituacaoEnvio Sim = SituacaoEnvio.Item1;
     }
 }

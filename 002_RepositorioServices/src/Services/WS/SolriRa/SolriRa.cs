@@ -52,6 +52,13 @@ namespace Services.WS.SolriRa
             return (RetornoWSDrateVio)results[0];
         }
 
+        [SoapDocumentMethod("DrateVio/EncerrarGerenciamentoRisco", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public RetornoWSDrateVio EncerrarGerenciamentoRisco(long pSequenciaGR)
+        {
+            object[] results = Invoke("EncerrarGerenciamentoRisco", new object[] { pSequenciaGR });
+            return (RetornoWSDrateVio)results[0];
+        }
+
         [SoapDocumentMethod("DrateVio/ConsultarStatusGerenciamentoRisco", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public RetornoWSDrateVio ConsultarStatusGerenciamentoRisco(long pSequenciaGR)
         {

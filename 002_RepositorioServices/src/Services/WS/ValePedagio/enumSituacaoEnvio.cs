@@ -1,7 +1,10 @@
 namespace Services.WS.ValePedagio
 {
-    public enum enumSituacaoEnvio
+    /// <summary>
+    /// Situação de envio que a integração de vale-pedágio devolve quando a administradora recusou.
+    /// </summary>
+    public static class enumSituacaoEnvio
     {
-        Erro = 0
+        public const SituacaoEnvio Erro = SituacaoEnvio.Item2;
     }
 }

@@ -555,7 +555,7 @@ namespace Repositorio.Services.Maintenance
         /// <param name="pDtEmissao">Data de Emissão do Documento</param>
         public void GravarLogDocumentoAutomatico(int pTipolog, int pCodigoServico, long pSequenciaAutomatica, enuRotinaEmissaoAutomatica pRotinaEmissaoAutomatica
             , string pRotina, Exception pException, int pUsuario, int? pTipoDocumento, int? pGrupo, int? pEmpresa, int? pFilial, int? pUnidade, int? pDiferenciadorNumero
-            , int? pSerie, long? pNumeroSequencia, string pCnpjCpfCodigoEmissor, DateTime? pDtEmissao)
+            , int? pSerie, long? pNumeroSequencia, string pCnpjCpfCodigoEmissor = null, DateTime? pDtEmissao = null)
         {
             GravarLogDocumentoAutomatico(pTipolog, pCodigoServico, pSequenciaAutomatica, pRotinaEmissaoAutomatica, pRotina, null, pException, pUsuario, pTipoDocumento, pGrupo, pEmpresa, pFilial, pUnidade, pDiferenciadorNumero
                 , pSerie, pNumeroSequencia, pCnpjCpfCodigoEmissor, pDtEmissao);
@@ -578,7 +578,7 @@ namespace Repositorio.Services.Maintenance
         /// <param name="pDtEmissao">Data de Emissão do Documento</param>
         public void GravarLogDocumentoAutomatico(int pTipolog, int pCodigoServico, long pSequenciaAutomatica, enuRotinaEmissaoAutomatica pRotinaEmissaoAutomatica
             , string pRotina, string pMensagem, int pUsuario, int? pTipoDocumento, int? pGrupo, int? pEmpresa, int? pFilial, int? pUnidade, int? pDiferenciadorNumero
-            , int? pSerie, long? pNumeroSequencia, string pCnpjCpfCodigoEmissor, DateTime? pDtEmissao)
+            , int? pSerie, long? pNumeroSequencia, string pCnpjCpfCodigoEmissor = null, DateTime? pDtEmissao = null)
         {
             GravarLogDocumentoAutomatico(pTipolog, pCodigoServico, pSequenciaAutomatica, pRotinaEmissaoAutomatica, pRotina, pMensagem, null, pUsuario, pTipoDocumento, pGrupo, pEmpresa, pFilial, pUnidade, pDiferenciadorNumero
                 , pSerie, pNumeroSequencia, pCnpjCpfCodigoEmissor, pDtEmissao);
