@@ -180,7 +180,7 @@ namespace Tests
         /// Certificado digital da empresa de teste no repositório pessoal do Mono, com a chave privada: criado uma vez com
         /// openssl e importado com certmgr.
         /// </summary>
-        private static string CertificadoDeTeste()
+        internal static string CertificadoDeTeste()
         {
             string numeroSerie = ProcurarCertificado();
             if (numeroSerie != null)

@@ -521,6 +521,8 @@ CREATE TABLE crt (
     diferenciadorsequencia integer NOT NULL DEFAULT 0,
     codigousuario          integer,
     usuarioemissor         integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (sequencia)
 );
 
@@ -557,6 +559,7 @@ CREATE TABLE documentoeletronicoeventoregistrado (
     descricaostatusresposta      text,
     hash                         text,
     datahash                     timestamp,
+    tipoinclusao integer NOT NULL DEFAULT 0,
     PRIMARY KEY (sequencia)
 );
 
@@ -1699,6 +1702,8 @@ CREATE TABLE manifesto (
     filialafretamento              integer,
     unidadeafretamento             integer,
     diferenciadornumeroafretamento integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1764,6 +1769,7 @@ CREATE TABLE notafiscalsaida (
     tipoinclusao         integer NOT NULL DEFAULT 0,
     usuarioemissor       integer,
     tipodocumento        integer,
+    dtemissao timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero)
 );
 
@@ -1781,6 +1787,8 @@ CREATE TABLE notafiscalservico (
     usuarioemissor          integer,
     situacaonfse            integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -2058,6 +2066,8 @@ CREATE TABLE recibo (
     numero              integer NOT NULL DEFAULT 0,
     usuarioemissor      integer,
     codigousuario       integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 

@@ -2,6 +2,6 @@ namespace Repositorio.Util
 {
     public enum enuTipoConhecimento
     {
-        Manifesto = 0
+        Manifesto = 23
     }
 }

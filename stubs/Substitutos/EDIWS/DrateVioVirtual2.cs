@@ -39,7 +39,7 @@ namespace Substitutos.EDIWS
                 case "ConsultarDocumentoEletronico":
                 case "ConsultarDocumentoEletronicoTerceiro":
                     erro = erro ?? SimConsulta.ConferirChave(chave);
-                    if (soap.Operacao == "ExportXmlCancelamento" && erro == null && !Cancelados.ContainsKey(chave))
+                    if (soap.Operacao == "ExportXmlCancelamento" && erro == null && !Cancelados.Keys.Any(x => x.EndsWith("|" + chave.Substring(25, 9).TrimStart('0'))))
                     {
                         erro = "Documento " + chave + " não cancelado.";
                     }

@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -22,12 +23,14 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.conhecimento> BuscarCTePorTipoInclusaoTrocarNumero(List<int> pTipoInclusaoCTe_TrocarNumero, DateTime pDataCTe)
         {
-            throw new NotImplementedException();
+            return Get(x => x.numero >= 1000000 && x.dtcancelamento == null && x.dtemissao >= pDataCTe
+                && (pTipoInclusaoCTe_TrocarNumero == null || pTipoInclusaoCTe_TrocarNumero.Contains(x.tipoinclusao))).ToList();
         }
 
         public List<Repositorio.Entidades.Repositorios.conhecimento> BuscarCTePorTipoInclusao(List<int> pTipoInclusaoCTe, DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return Get(x => x.emissaoeletronica == 2 && x.dtemissao >= pDtInclusaoFiltro
+                && (pTipoInclusaoCTe == null || pTipoInclusaoCTe.Contains(x.tipoinclusao))).ToList();
         }
     }
 }

@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -17,7 +18,8 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.crt> BuscarCRTTipoInclusaoTrocarNumero(List<int> pTipoInclusaoCRT_TrocarNumero, DateTime pDDataInicio)
         {
-            throw new NotImplementedException();
+            return Get(x => x.sequencia >= 1000000 && x.dtemissao >= pDDataInicio
+                && (pTipoInclusaoCRT_TrocarNumero == null || pTipoInclusaoCRT_TrocarNumero.Contains(x.tipoinclusao))).ToList();
         }
     }
 }

@@ -48,7 +48,12 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.documentoeletronicolote> BuscarLoteTipoInclusao(int p1, int pGrupo, int pEmpresa, int pFilial, List<int> pTipoInclusaoCTe, int p6, DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.documentoeletronicolote>(
+                "SELECT l.* FROM documentoeletronicolote l WHERE l.tipodocumento = @p0 AND l.grupo = @p1 AND l.empresa = @p2 AND l.filial = @p3 AND l.situacao = @p5"
+                + " AND l.dtinc >= @p6 AND l.qtdtentativatransmissao < 3 AND EXISTS (SELECT 1 FROM documentoeletronicolote_documento d WHERE d.grupo = l.grupo"
+                + " AND d.empresa = l.empresa AND d.uf = l.uf AND d.tipodocumento = l.tipodocumento AND d.numerolote = l.numerolote AND "
+                + documentoeletronicolote_documentoRepositorio.OrigemTipoInclusao + ") ORDER BY l.filial, l.unidade",
+                p1, pGrupo, pEmpresa, pFilial, (pTipoInclusaoCTe ?? new List<int>()).ToArray(), p6, pDtInclusaoFiltro);
         }
     }
 }

@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -17,12 +18,14 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.manifesto> BuscarManifestoTipoInclusaoTrocarNumero(List<int> pTipoInclusaoManifesto_TrocarNumero, DateTime pDataDoDocumentoEmissao)
         {
-            throw new NotImplementedException();
+            return Get(x => x.numero >= 1000000 && x.dtcancelamento == null && x.dtemissao >= pDataDoDocumentoEmissao
+                && (pTipoInclusaoManifesto_TrocarNumero == null || pTipoInclusaoManifesto_TrocarNumero.Contains(x.tipoinclusao))).ToList();
         }
 
         public void BloquerManifestoMaiorUmMilhao(object pGrupo, object pEmpresa, object pFilial, object pUnidade)
         {
-            throw new NotImplementedException();
+            Contexto.Executar("SELECT 1 FROM manifesto WHERE grupo = @p0 AND empresa = @p1 AND filial = @p2 AND unidade = @p3 AND numero >= 1000000 FOR UPDATE",
+                pGrupo, pEmpresa, pFilial, pUnidade);
         }
     }
 }

@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -17,12 +18,14 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.notafiscalsaida> BuscarNFePorTipoInclusao(List<int> pTipoInclusaoNFe, DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return Get(x => x.emissaoeletronica == 2 && x.dtemissao >= pDtInclusaoFiltro
+                && (pTipoInclusaoNFe == null || pTipoInclusaoNFe.Contains(x.tipoinclusao))).ToList();
         }
 
         public List<Repositorio.Entidades.Repositorios.notafiscalsaida> BuscarNFePorTipoInclusaoTrocarNumero(List<int> pTipoInclusaoNFe_TrocarNumero, DateTime pDtiDia)
         {
-            throw new NotImplementedException();
+            return Get(x => x.numero >= 1000000 && x.dtemissao >= pDtiDia
+                && (pTipoInclusaoNFe_TrocarNumero == null || pTipoInclusaoNFe_TrocarNumero.Contains(x.tipoinclusao))).ToList();
         }
     }
 }

@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -17,7 +18,8 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.recibo> BuscarReciboTipoInclusaoTrocarNumero(List<int> pTipoInclusaoRecibo_TrocarNumero, DateTime pDataInicial)
         {
-            throw new NotImplementedException();
+            return Get(x => x.numero >= 1000000 && x.dtemissao >= pDataInicial
+                && (pTipoInclusaoRecibo_TrocarNumero == null || pTipoInclusaoRecibo_TrocarNumero.Contains(x.tipoinclusao))).ToList();
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Repositorio.Entidades.Funcoes
         public long? numerolote { get; set; }
         public int? grupo { get; set; }
         public int? empresa { get; set; }
-        public object uf { get; set; }
+        public string uf { get; set; }
         public int? tipodocumento { get; set; }
     }
 }

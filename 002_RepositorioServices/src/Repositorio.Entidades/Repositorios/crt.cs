@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 
 namespace Repositorio.Entidades.Repositorios
@@ -13,5 +14,7 @@ namespace Repositorio.Entidades.Repositorios
         public int diferenciadorsequencia { get; set; }
         public int? codigousuario { get; set; }
         public int? usuarioemissor { get; set; }
+        public int tipoinclusao { get; set; }
+        public DateTime? dtemissao { get; set; }
     }
 }

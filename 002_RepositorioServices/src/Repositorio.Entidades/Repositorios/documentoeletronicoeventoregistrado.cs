@@ -27,5 +27,6 @@ namespace Repositorio.Entidades.Repositorios
         public string descricaostatusresposta { get; set; }
         public string hash { get; set; }
         public DateTime? datahash { get; set; }
+        public int tipoinclusao { get; set; }
     }
 }

@@ -27,5 +27,7 @@ namespace Repositorio.Entidades.Repositorios
         public int? filialafretamento { get; set; }
         public int? unidadeafretamento { get; set; }
         public int? diferenciadornumeroafretamento { get; set; }
+        public int tipoinclusao { get; set; }
+        public DateTime? dtemissao { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -25,5 +26,7 @@ namespace Repositorio.Entidades.Repositorios
         public int? usuarioemissor { get; set; }
         public int situacaonfse { get; set; }
         public int qtdtentativatransmissao { get; set; }
+        public int tipoinclusao { get; set; }
+        public DateTime? dtemissao { get; set; }
     }
 }

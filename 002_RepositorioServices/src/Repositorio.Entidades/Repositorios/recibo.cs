@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -21,5 +22,7 @@ namespace Repositorio.Entidades.Repositorios
         public int numero { get; set; }
         public int? usuarioemissor { get; set; }
         public int? codigousuario { get; set; }
+        public int tipoinclusao { get; set; }
+        public DateTime? dtemissao { get; set; }
     }
 }
