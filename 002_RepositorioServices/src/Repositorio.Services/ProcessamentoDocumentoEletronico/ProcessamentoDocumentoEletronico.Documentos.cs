@@ -16,7 +16,8 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
     {
         /// <summary>
         /// Cancela o documento da fila de cancelamento: o CT-e 4.00 pela SEFAZ (SolreZo), os demais pelo EDIWS, que devolve
-        /// o XML do cancelamento homologado (gravado por XMLCancelamento). A fila fica cancelada ou recusada, com a mensagem.
+        /// o XML do cancelamento homologado (gravado por XMLCancelamento). A fila fica cancelada ou recusada (também quando a
+        /// chamada falha), com a mensagem.
         /// </summary>
         private void CancelarDocumento(empresa_configuracao pEmpresaConfiguracao, filacancelamento pFila, Transacao pTransacao, LogIncluir plog)
         {
@@ -25,27 +26,34 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                 DescricaoRetorno = string.Format("Grupo: {0}, Empresa: {1} não possui configuração definida.", pFila.grupo, pFila.empresa)
             };
 
-            if (pEmpresaConfiguracao != null && pFila.tipodocumento == 6 && pEmpresaConfiguracao.versaolayoutcte == "4.00")
+            try
             {
-                using (var solreZo = new SolreZo.DratevioVirtual2.DratevioVirtual2(null, EventoWindowsLog, EventoWindowsFonte))
+                if (pEmpresaConfiguracao != null && pFila.tipodocumento == 6 && pEmpresaConfiguracao.versaolayoutcte == "4.00")
                 {
-                    retorno = solreZo.CancelamentoDocumentoEletronico(pEmpresaConfiguracao.chaveacessowebservicedocumentoeletronico, pFila.tipodocumento, pFila.grupo, pFila.empresa,
-                        pFila.filial, pFila.unidade, pFila.cnpjcpfcodigo, pFila.diferenciadornumero, pFila.serie, pFila.numero, pFila.codigousuario, pFila.justificativa);
-                }
-            }
-            else if (pEmpresaConfiguracao != null)
-            {
-                using (var ws = new DrateVioVirtual2() { Url = cUrlWebService + "DrateVio/EDIWS/DrateVioVirtual2.asmx", Timeout = 600000 })
-                {
-                    retorno = ws.CancelamentoDocumentoEletronico(pEmpresaConfiguracao.chaveacessowebservicedocumentoeletronico, pFila.tipodocumento, pFila.grupo, pFila.empresa,
-                        pFila.filial, pFila.unidade, pFila.cnpjcpfcodigo, pFila.diferenciadornumero, pFila.serie, pFila.numero, pFila.codigousuario, pFila.justificativa);
-                    if (retorno.CodigoRetorno)
+                    using (var solreZo = new SolreZo.DratevioVirtual2.DratevioVirtual2(null, EventoWindowsLog, EventoWindowsFonte))
                     {
-                        var xml = new XmlDocument();
-                        xml.LoadXml(ws.ExportXmlCancelamento(pEmpresaConfiguracao.chaveacessowebservicedocumentoeletronico, pFila.tipodocumento, pFila.chaveacesso));
-                        XMLCancelamento.GravarXMLCancelamento(pTransacao, xml, pFila.chaveacesso, plog);
+                        retorno = solreZo.CancelamentoDocumentoEletronico(pEmpresaConfiguracao.chaveacessowebservicedocumentoeletronico, pFila.tipodocumento, pFila.grupo, pFila.empresa,
+                            pFila.filial, pFila.unidade, pFila.cnpjcpfcodigo, pFila.diferenciadornumero, pFila.serie, pFila.numero, pFila.codigousuario, pFila.justificativa);
                     }
                 }
+                else if (pEmpresaConfiguracao != null)
+                {
+                    using (var ws = new DrateVioVirtual2() { Url = cUrlWebService + "DrateVio/EDIWS/DrateVioVirtual2.asmx", Timeout = 600000 })
+                    {
+                        retorno = ws.CancelamentoDocumentoEletronico(pEmpresaConfiguracao.chaveacessowebservicedocumentoeletronico, pFila.tipodocumento, pFila.grupo, pFila.empresa,
+                            pFila.filial, pFila.unidade, pFila.cnpjcpfcodigo, pFila.diferenciadornumero, pFila.serie, pFila.numero, pFila.codigousuario, pFila.justificativa);
+                        if (retorno.CodigoRetorno)
+                        {
+                            var xml = new XmlDocument();
+                            xml.LoadXml(ws.ExportXmlCancelamento(pEmpresaConfiguracao.chaveacessowebservicedocumentoeletronico, pFila.tipodocumento, pFila.chaveacesso));
+                            XMLCancelamento.GravarXMLCancelamento(pTransacao, xml, pFila.chaveacesso, plog);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                retorno.DescricaoRetorno = ex.Message;
             }
 
             using (var repositorio = new filacancelamentoRepositorio(pTransacao.getContext()))
