@@ -41,5 +41,8 @@ CREATE TABLE ocorrencia_emailconfiguracao (
     empresa             integer NOT NULL,
     ocorrencia          integer NOT NULL,
     tipodocumentoorigem integer NOT NULL,
+    ativoinativo        integer NOT NULL DEFAULT 1,
+    dtinativo           timestamp,
+    emailquery          text,
     PRIMARY KEY (grupo, empresa, ocorrencia, tipodocumentoorigem)
 );

@@ -95,6 +95,7 @@ CREATE TABLE arquivobinario (
     nomearquivo                 text,
     extensao                    text,
     tamanho                     integer,
+    conteudoarquivo             bytea,
     idconfiguracaoarmazenamento bigint NOT NULL DEFAULT 0,
     caminhoarmazenamento        text,
     processo                    text,
@@ -232,7 +233,7 @@ CREATE TABLE banco_conta_cedente (
 CREATE TABLE blob_empresa (
     grupo   integer NOT NULL DEFAULT 0,
     codigo  bigint NOT NULL DEFAULT 0,
-    arquivo text,
+    arquivo bytea,
     PRIMARY KEY (grupo, codigo)
 );
 
@@ -721,19 +722,19 @@ CREATE TABLE estado_parametrodocumentoeletronico (
 );
 
 CREATE TABLE exportacaoarquivo (
-    grupo                            integer NOT NULL DEFAULT 0,
-    empresa                          integer NOT NULL DEFAULT 0,
-    filial                           integer NOT NULL DEFAULT 0,
-    unidade                          integer NOT NULL DEFAULT 0,
+    grupo                            integer,
+    empresa                          integer,
+    filial                           integer,
+    unidade                          integer,
     diferenciadornumero              integer NOT NULL DEFAULT 0,
     serie                            integer NOT NULL DEFAULT 0,
-    situacao                         integer NOT NULL DEFAULT 0,
+    situacao                         integer,
     emailidmensagem                  text,
     dtenvio                          timestamp,
     numerotentativaenvio             bigint,
     tipoenvio                        integer NOT NULL DEFAULT 0,
-    usuarioinclusao                  integer NOT NULL DEFAULT 0,
-    tipodocumento                    text,
+    usuarioinclusao                  integer,
+    tipodocumento                    integer,
     dtemissao                        timestamp,
     numerosequencia                  bigint,
     descricao                        text,
@@ -759,19 +760,21 @@ CREATE TABLE exportacaoarquivo (
     ftpsenha                         text,
     idcadastrointegracao             bigint,
     wssenha                          text,
-    ftphabilitarssl                  text,
+    ftphabilitarssl                  integer,
     ftpmodocriptografia              text,
     wsurlenvio                       text,
     wsresourseenvio                  text,
     wsusuario                        text,
-    wsidarquivobinariocertificado    text,
+    wsidarquivobinariocertificado    bigint,
     wssenhacertificado               text,
     wscodigoidentificadorcertificado text,
-    wsmetodoenvio                    text,
-    wstipoconteudo                   text,
-    wstipoconteudoretorno            text,
+    wsmetodoenvio                    integer,
+    wstipoconteudo                   integer,
+    wstipoconteudoretorno            integer,
     wstipoautenticacao               integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie)
+    id                               bigint NOT NULL DEFAULT 0,
+    emailenviaurlanexo               integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaoarquivo_arquivobinario (
@@ -785,33 +788,54 @@ CREATE TABLE exportacaoarquivo_arquivobinario (
     extensao            text,
     tamanho             integer,
     dtinc               timestamp NOT NULL DEFAULT now(),
+    idarquivobinario    bigint,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaoarquivo_log (
     idexportacaoarquivo bigint NOT NULL DEFAULT 0,
     mensagem            text,
-    dtinc               timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (idexportacaoarquivo)
+    dtinc               timestamp NOT NULL DEFAULT now()
 );
 
 CREATE TABLE exportacaoarquivo_parametro (
     id                  bigint NOT NULL DEFAULT 0,
     nome                text,
     valor               text,
-    idexportacaoarquivo text,
+    idexportacaoarquivo bigint NOT NULL DEFAULT 0,
     dtinc               timestamp NOT NULL DEFAULT now(),
     PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaoarquivo_sslprotocols (
-    idexportacaoarquivo text,
-    PRIMARY KEY (idexportacaoarquivo)
+    idexportacaoarquivo bigint NOT NULL DEFAULT 0,
+    idsslprotocols      integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (idexportacaoarquivo, idsslprotocols)
 );
 
 CREATE TABLE exportacaodocumento (
     id               bigint NOT NULL DEFAULT 0,
     sequenciaarquivo integer NOT NULL DEFAULT 0,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    filial           integer NOT NULL DEFAULT 0,
+    unidade          integer NOT NULL DEFAULT 0,
+    descricao        text,
+    nomearquivo      text,
+    idrelatorio      bigint NOT NULL DEFAULT 0,
+    tipoexportacao   integer NOT NULL DEFAULT 0,
+    geraedi          integer NOT NULL DEFAULT 0,
+    tipoarquivo      text,
+    sequenciacliente integer,
+    sequenciainicialcliente integer,
+    cnpjcpfcodigo    text,
+    usuarioinclusao  integer,
+    odbcalternativonome text,
+    odbcalternativoporta text,
+    odbcalternativonomedatabase text,
+    odbcalternativousuario text,
+    odbcalternativosenha text,
+    ativoinativo     integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -824,11 +848,39 @@ CREATE TABLE exportacaodocumento_destino (
     wsoauth2clientsecret   text,
     wsoauth2scope          text,
     wssenha                text,
-    PRIMARY KEY (wstipoautenticacao)
+    id                     bigint NOT NULL DEFAULT 0,
+    idexportacaodocumento  bigint NOT NULL DEFAULT 0,
+    tipodestino            integer NOT NULL DEFAULT 0,
+    emailassunto           text,
+    emailtexto             text,
+    emailmodoenvioanexo    integer NOT NULL DEFAULT 0,
+    emaildestinatario      text,
+    emailretorno           text,
+    diretoriodestino       text,
+    ftpservidor            text,
+    ftpcaminhopasta        text,
+    ftpporta               text,
+    ftptipoconexao         integer NOT NULL DEFAULT 0,
+    ftpusuario             text,
+    ftpsenha               text,
+    ftphabilitarssl        integer,
+    ftpmodocriptografia    text,
+    wsurlenvio             text,
+    wsresourseenvio        text,
+    wsusuario              text,
+    wsidarquivobinariocertificado bigint,
+    wssenhacertificado     text,
+    wscodigoidentificadorcertificado text,
+    wsmetodoenvio          integer,
+    wstipoconteudo         integer,
+    wstipoconteudoretorno  integer,
+    wstipoclient           integer,
+    ativoinativo           integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaodocumento_destino_horario_status (
-    idexportacaoarquivo          text,
+    idexportacaoarquivo          bigint,
     nomearquivo                  text,
     idrelatorio                  bigint NOT NULL DEFAULT 0,
     idrelatorioupload            bigint NOT NULL DEFAULT 0,
@@ -846,19 +898,20 @@ CREATE TABLE exportacaodocumento_destino_horario_status (
     idexportacaodocumentohorario bigint NOT NULL DEFAULT 0,
     dthoraexecucao               timestamp,
     dtinc                        timestamp NOT NULL DEFAULT now(),
+    id                           bigint NOT NULL DEFAULT 0,
     PRIMARY KEY (idexportacaoarquivo)
 );
 
 CREATE TABLE exportacaodocumento_destino_horario_status_parametro (
-    idexportdocdesthorstat text,
+    idexportdocdesthorstat bigint NOT NULL DEFAULT 0,
     nome                   text,
     valor                  text,
-    PRIMARY KEY (idexportdocdesthorstat)
+    PRIMARY KEY (idexportdocdesthorstat, nome)
 );
 
 CREATE TABLE exportacaodocumento_destino_parametro (
     id                           bigint NOT NULL DEFAULT 0,
-    idexportacaodocumentodestino text,
+    idexportacaodocumentodestino bigint NOT NULL DEFAULT 0,
     nomeparametro                text,
     valorparametro               text,
     tipoparametro                integer,
@@ -869,14 +922,14 @@ CREATE TABLE exportacaodocumento_destino_parametro (
 );
 
 CREATE TABLE exportacaodocumento_horario_parametro (
-    idexportacaodocumentohorario text,
+    idexportacaodocumentohorario bigint NOT NULL DEFAULT 0,
     nomeparametro                text,
     valorparametro               text,
     tipoparametro                integer,
     tipodata                     integer,
     quantidadedias               integer,
     mascaradata                  text,
-    PRIMARY KEY (idexportacaodocumentohorario)
+    PRIMARY KEY (idexportacaodocumentohorario, nomeparametro)
 );
 
 CREATE TABLE fatura (
@@ -1000,13 +1053,15 @@ CREATE TABLE filaxmldistribuicao (
 );
 
 CREATE TABLE filial (
+    grupo        integer NOT NULL DEFAULT 0,
+    empresa      integer NOT NULL DEFAULT 0,
     codigo       integer NOT NULL DEFAULT 0,
     cnpj         text,
     ativoinativo integer NOT NULL DEFAULT 0,
     pais         text,
     uf           text,
     matriz       integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (grupo, empresa, codigo)
 );
 
 CREATE TABLE filial_configuracao (
@@ -1573,7 +1628,7 @@ CREATE TABLE loteexportacaoedi (
     sequenciaediautomaticolog text,
     filial                    integer NOT NULL DEFAULT 0,
     unidade                   integer NOT NULL DEFAULT 0,
-    usuarioinclusao           text,
+    usuarioinclusao           integer NOT NULL DEFAULT 0,
     nomearquivo               text,
     origem                    smallint NOT NULL DEFAULT 0,
     tipoarquivo               text,
@@ -1699,7 +1754,7 @@ CREATE TABLE ocorrencia_filaemail (
     id                                  bigint NOT NULL DEFAULT 0,
     situacaoemail                       integer NOT NULL DEFAULT 0,
     dtinc                               timestamp NOT NULL DEFAULT now(),
-    tipodocumentoorigem                 text,
+    tipodocumentoorigem                 integer NOT NULL DEFAULT 0,
     emailconteudo                       text,
     emailassunto                        text,
     filialdocumentoorigem               integer NOT NULL DEFAULT 0,
@@ -1717,23 +1772,30 @@ CREATE TABLE ocorrencia_filaemail (
     idexportacaoarquivo                 bigint,
     logenvio                            text,
     cnpjcpfcodigoemissordocumentoorigem text,
-    filialdigitadodocumentoorigem       text,
-    unidadedigitadodocumentoorigem      text,
-    sequenciadocumentoorigem            text,
-    grupomanifesto                      text,
-    empresamanifesto                    text,
-    filialmanifesto                     text,
-    unidademanifesto                    text,
-    diferenciadornumeromanifesto        text,
-    seriemanifesto                      text,
+    filialdigitadodocumentoorigem       integer,
+    unidadedigitadodocumentoorigem      integer,
+    sequenciadocumentoorigem            integer,
+    grupomanifesto                      integer,
+    empresamanifesto                    integer,
+    filialmanifesto                     integer,
+    unidademanifesto                    integer,
+    diferenciadornumeromanifesto        integer,
+    seriemanifesto                      integer,
     numerosequenciamanifesto            bigint,
-    dtocorrencia                        integer,
+    dtocorrencia                        timestamp,
+    grupo                               integer NOT NULL DEFAULT 0,
+    empresa                             integer NOT NULL DEFAULT 0,
+    ocorrencia                          integer NOT NULL DEFAULT 0,
+    grupodocumentoorigem                integer NOT NULL DEFAULT 0,
+    empresadocumentoorigem              integer NOT NULL DEFAULT 0,
+    numeronotafiscaldocumentoorigem     bigint,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE ocorrencia_filaemail_arquivobinario (
     idocorrencia_filaemail bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (idocorrencia_filaemail)
+    idarquivobinario       bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (idocorrencia_filaemail, idarquivobinario)
 );
 
 CREATE TABLE orgaoexpedidoridentidade (
@@ -1843,6 +1905,8 @@ CREATE TABLE preexportacaoarquivo (
     identificadordownload text,
     idexportacaoarquivo   bigint,
     dtalt                 timestamp NOT NULL DEFAULT now(),
+    tipodocumento         integer NOT NULL DEFAULT 0,
+    enviarurl             integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1901,6 +1965,7 @@ CREATE TABLE produtodistribuicao (
     nome  text,
     ativo integer NOT NULL DEFAULT 0,
     dtinc timestamp NOT NULL DEFAULT now(),
+    tipolicenca integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1913,6 +1978,8 @@ CREATE TABLE produtodistribuicao_licenca (
     validade   timestamp NOT NULL DEFAULT now(),
     dtinc      timestamp NOT NULL DEFAULT now(),
     dtalt      timestamp NOT NULL DEFAULT now(),
+    grupo      integer,
+    empresa    integer,
     PRIMARY KEY (id)
 );
 
@@ -2080,11 +2147,12 @@ CREATE TABLE unidade_parametro (
 );
 
 CREATE TABLE unidade_sslprotocols (
-    grupo   integer NOT NULL DEFAULT 0,
-    empresa integer NOT NULL DEFAULT 0,
-    filial  integer NOT NULL DEFAULT 0,
-    unidade integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade)
+    grupo          integer NOT NULL DEFAULT 0,
+    empresa        integer NOT NULL DEFAULT 0,
+    filial         integer NOT NULL DEFAULT 0,
+    unidade        integer NOT NULL DEFAULT 0,
+    idsslprotocols integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, unidade, idsslprotocols)
 );
 
 CREATE TABLE url (

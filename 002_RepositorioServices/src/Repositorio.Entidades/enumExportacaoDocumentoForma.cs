@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades
 {
+    /// <summary>
+    /// Origem do lote de exportação EDI (1 = manual, 2 = automática).
+    /// </summary>
     public enum enumExportacaoDocumentoForma
     {
-        Automatico = 0
+        Automatico = 2
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades
 {
+    /// <summary>
+    /// Tipo de geração do lote de exportação EDI.
+    /// </summary>
     public enum enumTipoGeracao
     {
-        Normal = 0
+        Normal = 1
     }
 }

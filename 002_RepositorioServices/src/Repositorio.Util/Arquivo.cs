@@ -26,6 +26,49 @@ namespace Repositorio.Util
         }
 
         /// <summary>
+        /// Grava o conteúdo do stream no arquivo, substituindo o que houver; retorna false se não foi possível gravar.
+        /// </summary>
+        public static bool gravarArquivo(string pArquivo, Stream pConteudo)
+        {
+            try
+            {
+                using (var arquivo = File.Create(pArquivo))
+                {
+                    pConteudo.CopyTo(arquivo);
+                }
+                return true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Tamanho do arquivo em bytes, ou -1 quando não existir.
+        /// </summary>
+        public static long tamanhoArquivo(string pArquivo)
+        {
+            return File.Exists(pArquivo) ? new FileInfo(pArquivo).Length : -1;
+        }
+
+        /// <summary>
+        /// Exclui o arquivo quando existir.
+        /// </summary>
+        public static void excluirArquivo(string pArquivo)
+        {
+            File.Delete(pArquivo);
+        }
+
+        /// <summary>
+        /// Stream em memória com o conteúdo.
+        /// </summary>
+        public static Stream generateStreamFromByte(byte[] pConteudo)
+        {
+            return new MemoryStream(pConteudo);
+        }
+
+        /// <summary>
         /// Cria a pasta (e as pastas acima dela) quando não existir.
         /// </summary>
         public static void CreateFolder(string pCaminho)

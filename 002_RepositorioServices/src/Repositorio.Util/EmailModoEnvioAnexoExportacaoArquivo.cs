@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
-    public class EmailModoEnvioAnexoExportacaoArquivo
+    /// <summary>
+    /// Modo de envio do arquivo no e-mail da exportação de documento (1 = anexo, 2 = URL).
+    /// </summary>
+    public static class EmailModoEnvioAnexoExportacaoArquivo
     {
-        public static int Url { get; set; }
+        public const int Url = 2;
     }
 }

@@ -23,12 +23,12 @@ namespace Repositorio.Util
 
         public RestCliente(string pCUrlWebService, object pPOST, object pContentType, System.Security.Cryptography.X509Certificates.X509Certificate2 pCertificado, bool p5)
         {
-            certificado = pCertificado;
+
         }
 
         public string postDados { get; set; }
         public List<object> parametros { get; set; }
-        public string certificado { get; set; }
+        public byte[] certificado { get; set; }
         public string senhaCertificado { get; set; }
 
         public void login(object pBASIC, object pWsoauth2clientid, object pWsoauth2clientsecret)

@@ -1,9 +1,18 @@
 using System;
+using System.IO;
+using System.Linq;
+using Renci.SshNet;
 
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Conta SFTP (SSH.NET): conecta no construtor e grava, mede e exclui arquivos na pasta da conta.
+    /// </summary>
     public class SFTPHelper
     {
+        private readonly SftpClient cliente;
+        private readonly string cCaminhoPasta;
+
         public SFTPHelper()
         {
         }
@@ -12,28 +21,48 @@ namespace Repositorio.Util
         {
         }
 
+        /// <param name="pIsActiveDirectory">Conta de domínio: a senha é dada também por keyboard-interactive.</param>
         public SFTPHelper(string pServidor, string pLogin, string pSenha, string pPorta, string pCaminhoPasta, bool pIsActiveDirectory)
         {
+            var porta = string.IsNullOrEmpty(pPorta) ? 22 : Convert.ToInt32(pPorta);
+            AuthenticationMethod autenticacao = new PasswordAuthenticationMethod(pLogin, pSenha);
+            if (pIsActiveDirectory)
+            {
+                var interativa = new KeyboardInteractiveAuthenticationMethod(pLogin);
+                interativa.AuthenticationPrompt += (remetente, e) => e.Prompts.ToList().ForEach(x => x.Response = pSenha);
+                autenticacao = interativa;
+            }
+            cliente = new SftpClient(new ConnectionInfo(pServidor, porta, pLogin, autenticacao));
+            cliente.Connect();
+            cCaminhoPasta = pCaminhoPasta ?? "";
         }
 
-        public void upload(string pSNomeArquivoZip, object pObjfile)
+        public void upload(string pNomeArquivo, Stream pArquivo)
         {
-            throw new NotImplementedException();
+            cliente.UploadFile(pArquivo, Caminho(pNomeArquivo), true);
+        }
+
+        /// <summary>
+        /// Tamanho do arquivo gravado, ou -1 quando não existir.
+        /// </summary>
+        public long buscaTamanhoArquivo(string pNomeArquivo)
+        {
+            return cliente.Exists(Caminho(pNomeArquivo)) ? cliente.GetAttributes(Caminho(pNomeArquivo)).Size : -1;
+        }
+
+        public void deleteFile(string pNomeArquivo)
+        {
+            cliente.DeleteFile(Caminho(pNomeArquivo));
         }
 
         public void desconecta()
         {
-            throw new NotImplementedException();
+            cliente.Dispose();
         }
 
-        public long buscaTamanhoArquivo(string pPatch_file)
+        private string Caminho(string pNomeArquivo)
         {
-            throw new NotImplementedException();
-        }
-
-        public void deleteFile(string pPatch_file)
-        {
-            throw new NotImplementedException();
+            return cCaminhoPasta.Length == 0 ? pNomeArquivo : cCaminhoPasta.TrimEnd('/') + "/" + pNomeArquivo;
         }
     }
 }

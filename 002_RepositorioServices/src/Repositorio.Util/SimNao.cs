@@ -1,8 +1,11 @@
 namespace Repositorio.Util
 {
-    public class SimNao
+    /// <summary>
+    /// Valores das colunas sim/não.
+    /// </summary>
+    public static class SimNao
     {
-        public static int Nao { get; set; }
-        public static int Sim { get; set; }
+        public const int Sim = 1;
+        public const int Nao = 2;
     }
 }

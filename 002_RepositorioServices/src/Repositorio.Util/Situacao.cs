@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
-    public class Situacao
+    /// <summary>
+    /// Situação do arquivo de uma exportação: 1 = aguardando envio.
+    /// </summary>
+    public static class Situacao
     {
-        public static int Ativo { get; set; }
+        public const int Ativo = 1;
     }
 }

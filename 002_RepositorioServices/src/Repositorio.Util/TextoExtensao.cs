@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Repositorio.Util
 {
@@ -24,6 +26,15 @@ namespace Repositorio.Util
                 yield return pTexto.Substring(posicao, fim - posicao);
                 posicao = fim + pFim.Length;
             }
+        }
+
+        /// <summary>
+        /// Compara o texto com um padrão como o LIKE do SQL: pCuringa vale qualquer trecho (inclusive vazio).
+        /// </summary>
+        public static bool like(this string pTexto, string pPadrao, char pCuringa, bool pIgnorarCaixa)
+        {
+            string expressao = "^" + string.Join(".*", pPadrao.Split(pCuringa).Select(Regex.Escape)) + "$";
+            return Regex.IsMatch(pTexto, expressao, (pIgnorarCaixa ? RegexOptions.IgnoreCase : RegexOptions.None) | RegexOptions.Singleline);
         }
     }
 }

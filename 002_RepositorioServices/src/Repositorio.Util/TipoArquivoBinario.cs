@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Armazenamento do arquivo de uma exportação: 2 = conteúdo no próprio registro.
+    /// </summary>
     public enum TipoArquivoBinario
     {
-        Banco = 0
+        Banco = 2
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Formato do e-mail (1 = HTML, 2 = texto).
+    /// </summary>
     public enum TipoConteudoEmail
     {
-        HTML = 0
+        HTML = 1
     }
 }

@@ -1,11 +1,14 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Destino da exportação de documento, nos códigos de exportacaoarquivo.tipoenvio.
+    /// </summary>
     public enum TipoDestino
     {
-        Email = 0,
-        DiretorioRede = 1,
-        FTP = 2,
-        SFTP = 3,
-        WebService = 4
+        Email = 1,
+        DiretorioRede = 2,
+        FTP = 3,
+        SFTP = 4,
+        WebService = 5
     }
 }

@@ -1,11 +1,14 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Tipo de envio da exportação de arquivo (exportacaoarquivo.tipoenvio).
+    /// </summary>
     public enum TipoEnvio
     {
-        Email = 0,
-        Copiar = 1,
-        FTP = 2,
-        SFTP = 3,
-        WebService = 4
+        Email = 1,
+        Copiar = 2,
+        FTP = 3,
+        SFTP = 4,
+        WebService = 5
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Cliente HTTP do envio por web service (exportacaoarquivo.wstipoclient).
+    /// </summary>
     public enum TipoHttpClient
     {
-        HttpClient = 0
+        HttpClient = 2
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Tipo do arquivo de uma exportação: 1 = arquivo a enviar.
+    /// </summary>
     public enum enuArquivoBinarioTipoArquivo
     {
-        PdfDocumento = 0
+        PdfDocumento = 1
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
-    public enum enuNao
+    /// <summary>
+    /// Valor "não" das colunas sim/não (1 = sim, 2 = não).
+    /// </summary>
+    public static class enuNao
     {
-        Nao = 0
+        public const int Nao = 2;
     }
 }

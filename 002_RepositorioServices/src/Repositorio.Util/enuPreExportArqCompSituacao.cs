@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Situação da composição da pré-exportação: 2 = processamento concluído.
+    /// </summary>
     public enum enuPreExportArqCompSituacao
     {
-        Aceito = 0
+        Aceito = 2
     }
 }

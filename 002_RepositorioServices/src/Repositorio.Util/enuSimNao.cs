@@ -1,8 +1,11 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Valores das colunas sim/não.
+    /// </summary>
     public enum enuSimNao
     {
-        Nao = 0,
-        Sim = 1
+        Sim = 1,
+        Nao = 2
     }
 }

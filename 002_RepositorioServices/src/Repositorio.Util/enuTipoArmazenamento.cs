@@ -1,8 +1,11 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Armazenamento do arquivo: 1 = conteúdo no banco.
+    /// </summary>
     public enum enuTipoArmazenamento
     {
-        BancoDados = 0,
+        BancoDados = 1,
         Banco = 1
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Tipo do arquivo anexado: 1 = arquivo a enviar.
+    /// </summary>
     public enum enuTipoArquivo_nfeanexo
     {
-        Externo = 0
+        Externo = 1
     }
 }

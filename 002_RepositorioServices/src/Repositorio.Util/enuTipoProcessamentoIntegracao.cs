@@ -1,10 +1,13 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Destino da pré-exportação (preexportacaoarquivo.tipoenvio), nos códigos de exportacaoarquivo.tipoenvio.
+    /// </summary>
     public enum enuTipoProcessamentoIntegracao
     {
-        Email = 0,
-        Diretorio = 1,
-        FTP = 2,
-        FTPS = 3
+        Email = 1,
+        Diretorio = 2,
+        FTP = 3,
+        FTPS = 6
     }
 }

@@ -19,9 +19,12 @@ namespace Repositorio.DAL.Funcoes
             return ExecutarFuncao("fnc_usercontrol", pUser);
         }
 
-        public void Encerrar(object pPid)
+        /// <summary>
+        /// Encerra a sessão (processo) do banco.
+        /// </summary>
+        public void Encerrar(string pPid)
         {
-            throw new NotImplementedException();
+            Contexto.Consultar<bool>("SELECT pg_terminate_backend(@p0::integer)", pPid);
         }
     }
 }

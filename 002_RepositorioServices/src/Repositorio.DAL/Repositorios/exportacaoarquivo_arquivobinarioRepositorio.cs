@@ -16,7 +16,16 @@ namespace Repositorio.DAL.Repositorios
 
         public void Incluir(Repositorio.Entidades.Repositorios.exportacaoarquivo_arquivobinario pOEPArqBinario)
         {
-            throw new NotImplementedException();
+            Adicionar(pOEPArqBinario);
+        }
+
+        /// <summary>
+        /// Exclui os arquivos das exportações na situação informada incluídos antes de pDataLimite.
+        /// </summary>
+        public int ExcluirAntigos(int pSituacaoExportacao, DateTime pDataLimite)
+        {
+            return Contexto.Executar("DELETE FROM exportacaoarquivo_arquivobinario b USING exportacaoarquivo e"
+                + " WHERE e.id = b.idexportacaoarquivo AND e.situacao = @p0 AND b.dtinc < @p1", pSituacaoExportacao, pDataLimite);
         }
     }
 }

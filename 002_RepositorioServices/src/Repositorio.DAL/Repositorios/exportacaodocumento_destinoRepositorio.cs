@@ -1,5 +1,5 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +14,13 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public Repositorio.Entidades.Repositorios.exportacaodocumento_destino BuscarDestinoOAuth2(long pIdExportacaoDocumento)
+        /// <summary>
+        /// Destino da exportação de documento que gerou a exportação de arquivo pIdExportacaoArquivo.
+        /// </summary>
+        public Repositorio.Entidades.Repositorios.exportacaodocumento_destino BuscarDestinoOAuth2(long pIdExportacaoArquivo)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.exportacaodocumento_destino>("SELECT d.* FROM exportacaodocumento_destino d"
+                + " JOIN exportacaodocumento_destino_horario_status s ON s.idexportacaodocumentodestino = d.id WHERE s.idexportacaoarquivo = @p0", pIdExportacaoArquivo).FirstOrDefault();
         }
     }
 }

@@ -16,7 +16,16 @@ namespace Repositorio.DAL.Repositorios
 
         public void Incluir(Repositorio.Entidades.Repositorios.preexportacaoarquivo_composicao_arquivo pPea)
         {
-            throw new NotImplementedException();
+            Adicionar(pPea);
+        }
+
+        /// <summary>
+        /// Exclui os arquivos das composições de pré-exportação com erro no processamento incluídos antes de pDataLimite.
+        /// </summary>
+        public int ExcluirAntigosComErro(DateTime pDataLimite)
+        {
+            return Contexto.Executar("DELETE FROM preexportacaoarquivo_composicao_arquivo a USING preexportacaoarquivo_composicao c"
+                + " WHERE c.id = a.idpreexportacaoarquivocomp AND c.situacao = 3 AND a.dtinc < @p0", pDataLimite);
         }
     }
 }

@@ -6,8 +6,8 @@ namespace Repositorio.Entidades.Funcoes
         public int empresa { get; set; }
         public int filial { get; set; }
         public int unidade { get; set; }
-        public object id { get; set; }
-        public string tipoenvio { get; set; }
+        public long id { get; set; }
+        public int tipoenvio { get; set; }
         public string ftpservidor { get; set; }
         public string ftpusuario { get; set; }
         public string ftpsenha { get; set; }
@@ -22,7 +22,7 @@ namespace Repositorio.Entidades.Funcoes
         public int wstipoautenticacao { get; set; }
         public string wssenha { get; set; }
         public string wsusuario { get; set; }
-        public int? wsidarquivobinariocertificado { get; set; }
+        public long? wsidarquivobinariocertificado { get; set; }
         public string wssenhacertificado { get; set; }
         public int wstipoclient { get; set; }
         public string emaildestinatario { get; set; }
@@ -34,7 +34,7 @@ namespace Repositorio.Entidades.Funcoes
         public string emailcopia { get; set; }
         public string emailcopiaoculta { get; set; }
         public string emailretorno { get; set; }
-        public int ftphabilitarssl { get; set; }
+        public int? ftphabilitarssl { get; set; }
         public string ftpmodocriptografia { get; set; }
         public string diretorioexportacao { get; set; }
     }

@@ -5,11 +5,11 @@ namespace Repositorio.Entidades.Funcoes
     public class fnc_exportacaodocumento_retornar_horarioexecucao
     {
         public int regerar { get; set; }
-        public object idexportacaodocumentodestinohorariostatus { get; set; }
+        public long? idexportacaodocumentodestinohorariostatus { get; set; }
         public long idrelatorio { get; set; }
         public long idrelatorioupload { get; set; }
-        public object idexportacaodocumentodestino { get; set; }
-        public object idexportacaodocumentohorario { get; set; }
+        public long? idexportacaodocumentodestino { get; set; }
+        public long? idexportacaodocumentohorario { get; set; }
         public DateTime? datahoraexecucao { get; set; }
         public int? grupo { get; set; }
         public int? empresa { get; set; }
@@ -46,18 +46,18 @@ namespace Repositorio.Entidades.Funcoes
         public int ftptipoconexao { get; set; }
         public string ftpusuario { get; set; }
         public string ftpsenha { get; set; }
-        public string ftphabilitarssl { get; set; }
+        public int? ftphabilitarssl { get; set; }
         public string ftpmodocriptografia { get; set; }
         public string wsurlenvio { get; set; }
         public string wsresourseenvio { get; set; }
         public string wsusuario { get; set; }
         public string wssenha { get; set; }
-        public string wsidarquivobinariocertificado { get; set; }
+        public long? wsidarquivobinariocertificado { get; set; }
         public string wssenhacertificado { get; set; }
         public string wscodigoidentificadorcertificado { get; set; }
-        public string wsmetodoenvio { get; set; }
-        public string wstipoconteudo { get; set; }
-        public string wstipoconteudoretorno { get; set; }
+        public int? wsmetodoenvio { get; set; }
+        public int? wstipoconteudo { get; set; }
+        public int? wstipoconteudoretorno { get; set; }
         public int? wstipoclient { get; set; }
         public int? wstipoautenticacao { get; set; }
         public string mensagem { get; set; }

@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades.Planejamento
 {
+    /// <summary>
+    /// Anexo obrigatório no e-mail de exportação (1 = sim, 2 = não).
+    /// </summary>
     public enum enuExportacaoArquivoObrigatorioAnexoEmail
     {
-        Sim = 0
+        Sim = 1
     }
 }

@@ -9,6 +9,6 @@ namespace Repositorio.Entidades.Repositorios
         public int grupo { get; set; }
         [Key, Column(Order = 1)]
         public long codigo { get; set; }
-        public string arquivo { get; set; }
+        public byte[] arquivo { get; set; }
     }
 }

@@ -1,32 +1,25 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
     public class exportacaoarquivo
     {
-        [Key, Column(Order = 0)]
-        public int grupo { get; set; }
-        [Key, Column(Order = 1)]
-        public int empresa { get; set; }
-        [Key, Column(Order = 2)]
-        public int filial { get; set; }
-        [Key, Column(Order = 3)]
-        public int unidade { get; set; }
-        [Key, Column(Order = 4)]
+        public int? grupo { get; set; }
+        public int? empresa { get; set; }
+        public int? filial { get; set; }
+        public int? unidade { get; set; }
         public int diferenciadornumero { get; set; }
-        [Key, Column(Order = 5)]
         public int serie { get; set; }
-        public int situacao { get; set; }
+        public int? situacao { get; set; }
         public string emailidmensagem { get; set; }
         public DateTime? dtenvio { get; set; }
         public long? numerotentativaenvio { get; set; }
-        [NotMapped]
-        public object id { get; set; }
+        [Key]
+        public long id { get; set; }
         public int tipoenvio { get; set; }
-        public int usuarioinclusao { get; set; }
-        public string tipodocumento { get; set; }
+        public int? usuarioinclusao { get; set; }
+        public int? tipodocumento { get; set; }
         public DateTime? dtemissao { get; set; }
         public long? numerosequencia { get; set; }
         public string descricao { get; set; }
@@ -41,8 +34,7 @@ namespace Repositorio.Entidades.Repositorios
         public int emailtipo { get; set; }
         public string emailcopiaoculta { get; set; }
         public string emailcopia { get; set; }
-        [NotMapped]
-        public Repositorio.Util.enuNao emailenviaurlanexo { get; set; }
+        public int emailenviaurlanexo { get; set; }
         public DateTime dtalt { get; set; }
         public string cnpjcpfcodigo { get; set; }
         public string diretorioexportacao { get; set; }
@@ -54,17 +46,17 @@ namespace Repositorio.Entidades.Repositorios
         public string ftpsenha { get; set; }
         public long? idcadastrointegracao { get; set; }
         public string wssenha { get; set; }
-        public string ftphabilitarssl { get; set; }
+        public int? ftphabilitarssl { get; set; }
         public string ftpmodocriptografia { get; set; }
         public string wsurlenvio { get; set; }
         public string wsresourseenvio { get; set; }
         public string wsusuario { get; set; }
-        public string wsidarquivobinariocertificado { get; set; }
+        public long? wsidarquivobinariocertificado { get; set; }
         public string wssenhacertificado { get; set; }
         public string wscodigoidentificadorcertificado { get; set; }
-        public string wsmetodoenvio { get; set; }
-        public string wstipoconteudo { get; set; }
-        public string wstipoconteudoretorno { get; set; }
+        public int? wsmetodoenvio { get; set; }
+        public int? wstipoconteudo { get; set; }
+        public int? wstipoconteudoretorno { get; set; }
         public int wstipoautenticacao { get; set; }
     }
 }

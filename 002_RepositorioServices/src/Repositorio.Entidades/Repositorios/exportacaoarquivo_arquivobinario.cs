@@ -12,8 +12,7 @@ namespace Repositorio.Entidades.Repositorios
         public int situacao { get; set; }
         public int tipoarquivo { get; set; }
         public int tipoarmazenamento { get; set; }
-        [NotMapped]
-        public object idarquivobinario { get; set; }
+        public long? idarquivobinario { get; set; }
         public byte[] conteudoarquivo { get; set; }
         public string nomearquivo { get; set; }
         public string extensao { get; set; }

@@ -10,7 +10,7 @@ namespace Repositorio.Entidades.Repositorios
         public long id { get; set; }
         public string nome { get; set; }
         public string valor { get; set; }
-        public string idexportacaoarquivo { get; set; }
+        public long idexportacaoarquivo { get; set; }
         [NotMapped]
         public Repositorio.Util.TipoParametro tipo { get; set; }
         public DateTime dtinc { get; set; }

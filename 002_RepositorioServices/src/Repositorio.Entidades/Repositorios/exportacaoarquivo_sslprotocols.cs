@@ -5,9 +5,9 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class exportacaoarquivo_sslprotocols
     {
-        [Key]
-        public string idexportacaoarquivo { get; set; }
-        [NotMapped]
+        [Key, Column(Order = 0)]
+        public long idexportacaoarquivo { get; set; }
+        [Key, Column(Order = 1)]
         public System.Net.SecurityProtocolType idsslprotocols { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace Repositorio.Entidades.Repositorios
     public class exportacaodocumento_destino_horario_status
     {
         [Key]
-        public string idexportacaoarquivo { get; set; }
+        public long? idexportacaoarquivo { get; set; }
         public string nomearquivo { get; set; }
         public long idrelatorio { get; set; }
         public long idrelatorioupload { get; set; }
@@ -21,8 +21,7 @@ namespace Repositorio.Entidades.Repositorios
         public int situacaoarquivo { get; set; }
         public int visualizado { get; set; }
         public string mensagemerro { get; set; }
-        [NotMapped]
-        public object id { get; set; }
+        public long id { get; set; }
         public long idexportacaodocumentodestino { get; set; }
         public long idexportacaodocumentohorario { get; set; }
         public DateTime? dthoraexecucao { get; set; }

@@ -7,7 +7,7 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public long id { get; set; }
-        public string idexportacaodocumentodestino { get; set; }
+        public long idexportacaodocumentodestino { get; set; }
         public string nomeparametro { get; set; }
         public string valorparametro { get; set; }
         public int? tipoparametro { get; set; }

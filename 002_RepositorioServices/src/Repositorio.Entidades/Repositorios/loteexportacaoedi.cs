@@ -13,7 +13,7 @@ namespace Repositorio.Entidades.Repositorios
         public string sequenciaediautomaticolog { get; set; }
         public int filial { get; set; }
         public int unidade { get; set; }
-        public string usuarioinclusao { get; set; }
+        public int usuarioinclusao { get; set; }
         public string nomearquivo { get; set; }
         public short origem { get; set; }
         public string tipoarquivo { get; set; }

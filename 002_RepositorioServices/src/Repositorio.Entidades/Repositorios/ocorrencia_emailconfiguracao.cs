@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -16,5 +17,8 @@ namespace Repositorio.Entidades.Repositorios
         public int ocorrencia { get; set; }
         [Key, Column(Order = 3)]
         public int tipodocumentoorigem { get; set; }
+        public int ativoinativo { get; set; }
+        public DateTime? dtinativo { get; set; }
+        public string emailquery { get; set; }
     }
 }

@@ -10,13 +10,10 @@ namespace Repositorio.Entidades.Repositorios
         public long id { get; set; }
         public int situacaoemail { get; set; }
         public DateTime dtinc { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
-        [NotMapped]
-        public object ocorrencia { get; set; }
-        public string tipodocumentoorigem { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int ocorrencia { get; set; }
+        public int tipodocumentoorigem { get; set; }
         public string emailconteudo { get; set; }
         public string emailassunto { get; set; }
         public int filialdocumentoorigem { get; set; }
@@ -33,23 +30,20 @@ namespace Repositorio.Entidades.Repositorios
         public int compactararquivo { get; set; }
         public long? idexportacaoarquivo { get; set; }
         public string logenvio { get; set; }
-        [NotMapped]
-        public object grupodocumentoorigem { get; set; }
-        [NotMapped]
-        public object empresadocumentoorigem { get; set; }
+        public int grupodocumentoorigem { get; set; }
+        public int empresadocumentoorigem { get; set; }
         public string cnpjcpfcodigoemissordocumentoorigem { get; set; }
-        public string filialdigitadodocumentoorigem { get; set; }
-        public string unidadedigitadodocumentoorigem { get; set; }
-        public string sequenciadocumentoorigem { get; set; }
-        public string grupomanifesto { get; set; }
-        public string empresamanifesto { get; set; }
-        public string filialmanifesto { get; set; }
-        public string unidademanifesto { get; set; }
-        public string diferenciadornumeromanifesto { get; set; }
-        public string seriemanifesto { get; set; }
+        public int? filialdigitadodocumentoorigem { get; set; }
+        public int? unidadedigitadodocumentoorigem { get; set; }
+        public int? sequenciadocumentoorigem { get; set; }
+        public int? grupomanifesto { get; set; }
+        public int? empresamanifesto { get; set; }
+        public int? filialmanifesto { get; set; }
+        public int? unidademanifesto { get; set; }
+        public int? diferenciadornumeromanifesto { get; set; }
+        public int? seriemanifesto { get; set; }
         public long? numerosequenciamanifesto { get; set; }
-        [NotMapped]
-        public object numeronotafiscaldocumentoorigem { get; set; }
-        public int? dtocorrencia { get; set; }
+        public long? numeronotafiscaldocumentoorigem { get; set; }
+        public DateTime? dtocorrencia { get; set; }
     }
 }

@@ -5,9 +5,9 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class ocorrencia_filaemail_arquivobinario
     {
-        [Key]
+        [Key, Column(Order = 0)]
         public long idocorrencia_filaemail { get; set; }
-        [NotMapped]
-        public object idarquivobinario { get; set; }
+        [Key, Column(Order = 1)]
+        public long idarquivobinario { get; set; }
     }
 }

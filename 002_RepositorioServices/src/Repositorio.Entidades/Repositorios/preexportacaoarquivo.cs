@@ -14,8 +14,7 @@ namespace Repositorio.Entidades.Repositorios
         public int empresa { get; set; }
         public int filial { get; set; }
         public int unidade { get; set; }
-        [NotMapped]
-        public object tipodocumento { get; set; }
+        public int tipodocumento { get; set; }
         public int diferenciadornumero { get; set; }
         public int serie { get; set; }
         public long? numerosequencia { get; set; }
@@ -30,8 +29,7 @@ namespace Repositorio.Entidades.Repositorios
         public string emailconteudo { get; set; }
         public string emailcopiaoculta { get; set; }
         public string emailcopia { get; set; }
-        [NotMapped]
-        public Repositorio.Util.enuNao enviarurl { get; set; }
+        public int enviarurl { get; set; }
         public string diretorioexportacao { get; set; }
         public string ftpservidor { get; set; }
         public string ftpcaminhopasta { get; set; }

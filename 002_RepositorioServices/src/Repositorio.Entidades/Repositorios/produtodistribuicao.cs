@@ -9,8 +9,7 @@ namespace Repositorio.Entidades.Repositorios
         [Key]
         public int id { get; set; }
         public string nome { get; set; }
-        [NotMapped]
-        public object tipolicenca { get; set; }
+        public int tipolicenca { get; set; }
         public int ativo { get; set; }
         public DateTime dtinc { get; set; }
     }

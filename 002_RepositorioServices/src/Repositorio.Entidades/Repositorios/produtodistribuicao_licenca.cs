@@ -10,10 +10,8 @@ namespace Repositorio.Entidades.Repositorios
         public long id { get; set; }
         public int idproddist { get; set; }
         public int? filial { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
+        public int? grupo { get; set; }
+        public int? empresa { get; set; }
         public string token { get; set; }
         public int situacao { get; set; }
         public DateTime validade { get; set; }

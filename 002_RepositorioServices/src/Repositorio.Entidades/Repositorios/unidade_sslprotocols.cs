@@ -13,7 +13,7 @@ namespace Repositorio.Entidades.Repositorios
         public int filial { get; set; }
         [Key, Column(Order = 3)]
         public int unidade { get; set; }
-        [NotMapped]
+        [Key, Column(Order = 4)]
         public System.Security.Authentication.SslProtocols idsslprotocols { get; set; }
     }
 }

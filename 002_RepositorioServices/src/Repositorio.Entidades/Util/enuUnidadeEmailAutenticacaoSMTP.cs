@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades.Util
 {
+    /// <summary>
+    /// Autenticação SMTP da conta de e-mail da unidade (unidade.autenticacaosmtp): 1 = autenticar antes de enviar.
+    /// </summary>
     public enum enuUnidadeEmailAutenticacaoSMTP
     {
-        AutenticarAntesEnviar = 0
+        AutenticarAntesEnviar = 1
     }
 }

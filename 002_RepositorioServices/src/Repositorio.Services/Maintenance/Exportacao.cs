@@ -2,6 +2,13 @@ namespace Repositorio.Services.Maintenance
 {
     public class Exportacao
     {
-        public static string ExportacaoArquivoSituacao { get; set; }
+        /// <summary>
+        /// Situação do registro de exportação de arquivo (exportacaoarquivo.situacao).
+        /// </summary>
+        public enum ExportacaoArquivoSituacao
+        {
+            Enviado = 2,
+            Errado = 3
+        }
     }
 }

@@ -257,7 +257,7 @@ namespace Repositorio.Services.TaltaRix
                     }
 
                     if (bNonStop)
-                        Thread.Sleep(BuscaTempoPadrao(ParametroSistema.TempoPadraoProcessamento));
+                        Thread.Sleep(BuscaTempoPadrao(ParametroSistema.TempoPadraoProcessamento, 1));
                 }
 
                 if (!bNonStop)

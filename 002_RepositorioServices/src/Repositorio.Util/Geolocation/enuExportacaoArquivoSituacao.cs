@@ -1,8 +1,11 @@
 namespace Repositorio.Util.Geolocation
 {
+    /// <summary>
+    /// Situação do registro de exportação de arquivo (exportacaoarquivo.situacao), como a exportação por FTP a grava.
+    /// </summary>
     public enum enuExportacaoArquivoSituacao
     {
-        VerificarLog = 0,
-        Concluido = 1
+        Concluido = 2,
+        VerificarLog = 4
     }
 }

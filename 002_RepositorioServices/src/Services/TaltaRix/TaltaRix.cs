@@ -115,8 +115,8 @@ namespace Repositorio.Services.TaltaRix
 
                     using (var ws = new WebRPT())
                     {
-                        ws.Url = ParametroSistema.PelvivioWebRPT_Url;
-                        ws.Timeout = ParametroSistema.TimeOutPelvivioWebRPTConsultaLatromi * 1000000;  //<- converte em microsegundos
+                        ws.Url = ParametroSistema.AvaWebRPT_Url;
+                        ws.Timeout = ParametroSistema.TimeOutAvaWebRPTConsultaLatromi * 1000000;  //<- converte em microsegundos
 
                         ConexaoBD cb = new ConexaoBD();
 

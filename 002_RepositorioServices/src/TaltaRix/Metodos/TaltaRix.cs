@@ -33,7 +33,6 @@ using System.Threading;
 using System.Web.Script.Serialization;
 using System.Xml.Serialization;
 using static Repositorio.Entidades.Funcoes.fnc_retornapedidos_provisoriattResult;
-using static Repositorio.Services.Maintenance.Enums.Enumerator;
 
 namespace Repositorio.Services.TaltaRix
 {

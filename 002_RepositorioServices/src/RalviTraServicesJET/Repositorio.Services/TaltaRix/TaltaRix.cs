@@ -405,7 +405,7 @@ namespace Repositorio.Services.TaltaRix
 
                         foreach (var item in users)
                         {
-                            this.ProcessarControleUsuario(transacao, plog, item, pTempoQuery);
+                            this.ProcessarControleUsuario(transacao, item, pTempoQuery, plog);
                         }
 
                         if (!ParametroSistema.ProcessarControleUsuario)

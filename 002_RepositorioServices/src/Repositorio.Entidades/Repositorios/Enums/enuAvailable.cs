@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades.Repositorios.Enums
 {
+    /// <summary>
+    /// Disponível (1).
+    /// </summary>
     public enum enuAvailable
     {
-        Yes = 0
+        Yes = 1
     }
 }

@@ -1,8 +1,11 @@
 namespace Repositorio.Entidades.Repositorios.Enums
 {
+    /// <summary>
+    /// Situação do registro de exportação de arquivo (exportacaoarquivo.situacao).
+    /// </summary>
     public enum enuExportacaoArquivoSituacao
     {
-        Erro = 0,
-        Enviado = 1
+        Enviado = 2,
+        Erro = 3
     }
 }

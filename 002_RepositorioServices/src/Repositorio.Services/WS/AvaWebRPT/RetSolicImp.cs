@@ -1,11 +1,12 @@
-using System.Collections.Generic;
-
 namespace Repositorio.Services.WS.AvaWebRPT
 {
+    /// <summary>
+    /// Retorno do GerarPDF: a situação e um arquivo gerado por item de impressão.
+    /// </summary>
     public class RetSolicImp
     {
-        public object situacaoProcessamento { get; set; }
+        public enumStatusRetorno situacaoProcessamento { get; set; }
         public string mensagemRespota { get; set; }
-        public List<object> retImpList { get; set; }
+        public RetImpItem[] retImpList { get; set; }
     }
 }

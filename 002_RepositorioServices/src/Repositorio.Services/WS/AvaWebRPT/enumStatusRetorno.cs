@@ -2,6 +2,7 @@ namespace Repositorio.Services.WS.AvaWebRPT
 {
     public enum enumStatusRetorno
     {
-        Sucesso = 0
+        Sucesso,
+        Erro
     }
 }

@@ -1,19 +1,13 @@
 namespace Repositorio.Services.WS.PelvivioWebRPT
 {
-    public class ConnectionString
+    /// <summary>
+    /// Partes de uma string de conexão (servidor, porta, banco, usuário e senha).
+    /// </summary>
+    public class ConnectionString : NFsGatewayWS.ConnectionString
     {
-        public ConnectionString()
-        {
-        }
-
         public ConnectionString(string pProviderName, string pConnectionString)
+            : base(pProviderName, pConnectionString)
         {
         }
-
-        public string Servidor { get; set; }
-        public string Porta { get; set; }
-        public string NomeBanco { get; set; }
-        public string Usuario { get; set; }
-        public string Senha { get; set; }
     }
 }

@@ -1,7 +1,10 @@
 namespace Repositorio.Services.WS.PelvivioWebRPT
 {
-    public class LoteExportacaoEdiSituacao
+    /// <summary>
+    /// Situação do lote de exportação EDI (loteexportacaoedi.situacao).
+    /// </summary>
+    public enum LoteExportacaoEdiSituacao : short
     {
-        public static short Aberto { get; set; }
+        Aberto = 1
     }
 }

@@ -1,12 +1,22 @@
-using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Repositorio.Services.WS.PelvivioWebRPT
 {
+    /// <summary>
+    /// Retorno do GerarPDF: a situação e um arquivo gerado por item de impressão.
+    /// </summary>
     public class RetSolicImp
     {
-        public string situacaoProcessamento { get; set; }
-        public static string SituacaoProcessamento { get; set; }
-        public List<object> retImpList { get; set; }
-        public object mensagemRespota { get; set; }
+        public SituacaoProcessamento situacaoProcessamento { get; set; }
+        public string mensagemRespota { get; set; }
+        public RetImpItem[] retImpList { get; set; }
+
+        public enum SituacaoProcessamento
+        {
+            [XmlEnum("Sucesso")]
+            SUCESSO,
+            [XmlEnum("Erro")]
+            ERRO
+        }
     }
 }

@@ -86,5 +86,13 @@ namespace Repositorio.Services.Maintenance
             DateTime = 5,
             BigInt = 6
         }
+
+        /// <summary>
+        /// Permissão do usuário do backoffice para alterar o parâmetro (ocupa, nas chamadas de RetornaValor, a posição de DesabilitarAutomaticamente: 2 = não).
+        /// </summary>
+        public enum enumFormatoPermissaoUsuario
+        {
+            Administrador = 2
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace Repositorio.Services.TaltaRix.APIME.Request
     {
         public long idcliente { get; set; }
         public long idproduto { get; set; }
-        public string tipolicenca { get; set; }
+        public int tipolicenca { get; set; }
         public string cnpj { get; set; }
         public List<string> cnpjvalidarcadastro { get; set; }
     }

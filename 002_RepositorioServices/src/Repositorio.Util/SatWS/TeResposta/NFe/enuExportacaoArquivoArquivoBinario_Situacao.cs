@@ -1,9 +1,12 @@
 namespace Repositorio.Util.SatWS.TeResposta.NFe
 {
+    /// <summary>
+    /// Situação do arquivo de uma exportação (exportacaoarquivo_arquivobinario.situacao).
+    /// </summary>
     public enum enuExportacaoArquivoArquivoBinario_Situacao
     {
-        Aguardando = 0,
-        AguardandoRetentativa = 1,
-        AguardandoRetentativa_ArqXML_Exportado = 2
+        Aguardando = 1,
+        AguardandoRetentativa = 3,
+        AguardandoRetentativa_ArqXML_Exportado = 4
     }
 }

@@ -345,7 +345,7 @@ namespace Repositorio.Services.TaltaRix
                                     pParam.cliente_secret = objCadastroIntegracao.wsoauth2clientsecret;
                                     pParam.scope = objCadastroIntegracao.wsoauth2scope;
 
-                                    Helpers.ExportacaoGerarToken.ExportacaoGerarToken oGerarToken = new Helpers.ExportacaoGerarToken.ExportacaoGerarToken(plog, EventoWindowsLog, EventoWindowsFonte);
+                                    Helpers.ExportacaoGerarToken.ExportacaoGerarToken oGerarToken = new Helpers.ExportacaoGerarToken.ExportacaoGerarToken(plog, EventoWindowsLog, EventoWindowsFonte, null);
                                     var retToken = oGerarToken.ExportarDocumentoGerarToken(pParam);
                                     if (!retToken.erro)
                                     {
@@ -412,7 +412,7 @@ namespace Repositorio.Services.TaltaRix
                                 pParam.cliente_secret = objExpDocDest.wsoauth2clientsecret;
                                 pParam.scope = objExpDocDest.wsoauth2scope;
 
-                                Helpers.ExportacaoGerarToken.ExportacaoGerarToken oGerarToken = new Helpers.ExportacaoGerarToken.ExportacaoGerarToken(plog, EventoWindowsLog, EventoWindowsFonte);
+                                Helpers.ExportacaoGerarToken.ExportacaoGerarToken oGerarToken = new Helpers.ExportacaoGerarToken.ExportacaoGerarToken(plog, EventoWindowsLog, EventoWindowsFonte, null);
                                 var retToken = oGerarToken.ExportarDocumentoGerarToken(pParam);
                                 if (!retToken.erro)
                                 {

@@ -1,0 +1,12 @@
+namespace Repositorio.Services.WS.AvaWebRPT
+{
+    /// <summary>
+    /// Arquivo gerado para um item de impressão (ImpItem) e a quantidade de registros que o relatório leu.
+    /// </summary>
+    public class RetImpItem
+    {
+        public string nomePDF { get; set; }
+        public byte[] arquivoGerado { get; set; }
+        public int quantidadeRegistro { get; set; }
+    }
+}

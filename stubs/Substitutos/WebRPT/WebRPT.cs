@@ -1,0 +1,158 @@
+// Substituto do web service WebRPT do fabricante (dratevio/ediws/WebRPT.asmx, operação GerarPDF), que imprime relatórios
+// Crystal Reports. Aqui o relatório é o arquivo de texto do substituto do Crystal Reports (titulo=, sql=, parametro=; veja
+// stubs/CrystalDecisions/ReportDocument.cs): para cada item de impressão o comando SQL é executado no banco da conexão
+// enviada, com os valores dos parâmetros, e o arquivo gerado traz as linhas lidas: um PDF com o título e uma linha por
+// registro quando o nome termina em .pdf, ou texto (EDI) com as colunas separadas por ";" nos demais casos.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Npgsql;
+
+namespace Substitutos.WebRPT
+{
+    public class WebRPT : IServico
+    {
+        private static readonly XNamespace Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
+        private static readonly XNamespace DrateVio = "DrateVio";
+
+        public string[] Caminhos => new[] { "/dratevio/ediws/WebRPT.asmx" };
+
+        public void Responder(HttpListenerContext pContexto)
+        {
+            XElement operacao;
+            using (var leitor = new StreamReader(pContexto.Request.InputStream))
+            {
+                operacao = XDocument.Parse(leitor.ReadToEnd()).Root.Element(Envelope + "Body").Elements().First();
+            }
+            if (operacao.Name.LocalName != "GerarPDF")
+            {
+                Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + operacao.Name.LocalName);
+                return;
+            }
+
+            var itens = new List<XElement>();
+            string erro = null;
+            foreach (var rpt in operacao.Elements().First().Element(DrateVio + "RPT").Elements(DrateVio + "Rpt"))
+            {
+                try
+                {
+                    itens.AddRange(Imprimir(rpt));
+                }
+                catch (Exception ex) when (ex is NpgsqlException || ex is FormatException || ex is ArgumentException)
+                {
+                    erro = "Relatório " + (string)rpt.Element(DrateVio + "nome") + ": " + ex.Message;
+                    break;
+                }
+            }
+
+            var resultado = new XElement(DrateVio + "GerarPDFResult",
+                new XElement(DrateVio + "situacaoProcessamento", erro == null ? "Sucesso" : "Erro"),
+                new XElement(DrateVio + "mensagemRespota", erro ?? ""),
+                new XElement(DrateVio + "retImpList", erro == null ? itens : null));
+            var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
+                new XElement(Envelope + "Body", new XElement(DrateVio + "GerarPDFResponse", resultado))));
+            Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+        }
+
+        /// <summary>
+        /// Um RetImpItem por item de impressão do relatório.
+        /// </summary>
+        private static IEnumerable<XElement> Imprimir(XElement pRpt)
+        {
+            var definicao = Encoding.UTF8.GetString(Convert.FromBase64String((string)pRpt.Element(DrateVio + "arquivoRPT") ?? ""))
+                .Split('\n').Select(x => x.Trim()).Where(x => x.Contains("=") && !x.StartsWith("#"))
+                .Select(x => new { Chave = x.Substring(0, x.IndexOf('=')), Valor = x.Substring(x.IndexOf('=') + 1) }).ToList();
+            string titulo = definicao.Where(x => x.Chave == "titulo").Select(x => x.Valor).FirstOrDefault() ?? (string)pRpt.Element(DrateVio + "nome");
+            string sql = definicao.Where(x => x.Chave == "sql").Select(x => x.Valor).FirstOrDefault();
+            if (string.IsNullOrEmpty(sql))
+            {
+                throw new ArgumentException("o arquivo do relatório não tem o comando SQL (sql=).");
+            }
+            var numericos = definicao.Where(x => x.Chave == "parametro" && x.Valor.Split('|').ElementAtOrDefault(1) == "NumberParameter")
+                .Select(x => x.Valor.Split('|')[0]).ToList();
+
+            var banco = pRpt.Element(DrateVio + "conexaoBD");
+            var conexao = new NpgsqlConnectionStringBuilder
+            {
+                Host = (string)banco.Element(DrateVio + "servidor"),
+                Port = int.Parse((string)banco.Element(DrateVio + "porta")),
+                Database = (string)banco.Element(DrateVio + "banco"),
+                Username = (string)banco.Element(DrateVio + "usuario"),
+                Password = (string)banco.Element(DrateVio + "senha")
+            }.ConnectionString;
+
+            foreach (var item in pRpt.Element(DrateVio + "impList").Elements(DrateVio + "ImpItem"))
+            {
+                var valores = (item.Element(DrateVio + "paramList")?.Elements(DrateVio + "Param") ?? Enumerable.Empty<XElement>())
+                    .ToDictionary(x => (string)x.Element(DrateVio + "nome"), x => (string)x.Element(DrateVio + "value"));
+                string comando = Regex.Replace(sql, @"\{\?(\w+)\}", m =>
+                {
+                    string valor;
+                    if (!valores.TryGetValue(m.Groups[1].Value, out valor))
+                    {
+                        throw new ArgumentException("o parâmetro " + m.Groups[1].Value + " não foi informado.");
+                    }
+                    return numericos.Contains(m.Groups[1].Value) ? decimal.Parse(valor, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture) : "'" + valor.Replace("'", "''") + "'";
+                });
+
+                var linhas = new List<string>();
+                using (var db = new NpgsqlConnection(conexao))
+                using (var consulta = new NpgsqlCommand(comando, db))
+                {
+                    db.Open();
+                    using (var leitor = consulta.ExecuteReader())
+                    {
+                        while (leitor.Read())
+                        {
+                            linhas.Add(string.Join(";", Enumerable.Range(0, leitor.FieldCount).Select(i => Convert.ToString(leitor.GetValue(i), CultureInfo.InvariantCulture))));
+                        }
+                    }
+                }
+
+                string nome = (string)item.Element(DrateVio + "nomePDF") ?? "";
+                byte[] arquivo = nome.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase)
+                    ? Pdf(new[] { titulo }.Concat(linhas).ToList())
+                    : Encoding.UTF8.GetBytes(string.Concat(linhas.Select(x => x + "\r\n")));
+                yield return new XElement(DrateVio + "RetImpItem",
+                    new XElement(DrateVio + "nomePDF", nome),
+                    new XElement(DrateVio + "arquivoGerado", Convert.ToBase64String(arquivo)),
+                    new XElement(DrateVio + "quantidadeRegistro", linhas.Count));
+            }
+        }
+
+        /// <summary>
+        /// PDF de uma página com uma linha de texto por item.
+        /// </summary>
+        private static byte[] Pdf(List<string> pLinhas)
+        {
+            var latin1 = Encoding.GetEncoding("iso-8859-1");
+            string texto = "BT /F1 12 Tf 50 800 Td 16 TL " + string.Concat(pLinhas.Select(x => "(" + x.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") ' ")) + "ET";
+            var objetos = new[]
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
+                "<< /Length " + latin1.GetByteCount(texto) + " >>\nstream\n" + texto + "\nendstream",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>"
+            };
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var posicoes = new List<int>();
+            for (int i = 0; i < objetos.Length; i++)
+            {
+                posicoes.Add(latin1.GetByteCount(pdf.ToString()));
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objetos[i]).Append("\nendobj\n");
+            }
+            int xref = latin1.GetByteCount(pdf.ToString());
+            pdf.Append("xref\n0 ").Append(objetos.Length + 1).Append("\n0000000000 65535 f \n");
+            posicoes.ForEach(x => pdf.Append(x.ToString("D10")).Append(" 00000 n \n"));
+            pdf.Append("trailer\n<< /Size ").Append(objetos.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            return latin1.GetBytes(pdf.ToString());
+        }
+    }
+}
