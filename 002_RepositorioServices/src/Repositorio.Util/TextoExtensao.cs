@@ -29,6 +29,14 @@ namespace Repositorio.Util
         }
 
         /// <summary>
+        /// Completa o texto à esquerda com pCaractere até pTamanho.
+        /// </summary>
+        public static string LPad(this string pTexto, int pTamanho, char pCaractere)
+        {
+            return pTexto.PadLeft(pTamanho, pCaractere);
+        }
+
+        /// <summary>
         /// Compara o texto com um padrão como o LIKE do SQL: pCuringa vale qualquer trecho (inclusive vazio).
         /// </summary>
         public static bool like(this string pTexto, string pPadrao, char pCuringa, bool pIgnorarCaixa)
