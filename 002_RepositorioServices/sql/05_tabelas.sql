@@ -907,7 +907,7 @@ CREATE TABLE exportacaodocumento_destino_horario_status (
     dthoraexecucao               timestamp,
     dtinc                        timestamp NOT NULL DEFAULT now(),
     id                           bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (idexportacaoarquivo)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaodocumento_destino_horario_status_parametro (

@@ -33,8 +33,9 @@ CREATE TABLE usuario_sessaolatromi (
     ativo    integer NOT NULL DEFAULT 1
 );
 
--- Registros de exportação de arquivo a enviar: pendentes (1), com erro (3) ou a verificar (4), não bloqueados, com
--- menos de 5 tentativas e incluídos a partir de p_dtinclusao; p_limite > 0 limita a quantidade.
+-- Registros de exportação de arquivo a enviar: novos (situação vazia, como as rotinas os gravam), pendentes (1), com erro
+-- (3) ou a verificar (4), não bloqueados, com menos de 5 tentativas e incluídos a partir de p_dtinclusao; p_limite > 0
+-- limita a quantidade.
 CREATE FUNCTION fnc_exportacaoarquivo_buscaregistro_tipoenvio(p_grupo integer, p_empresa integer, p_idregistropai bigint,
     p_tipoenvio integer, p_dtinclusao timestamp, p_limite integer)
 RETURNS TABLE (grupo integer, empresa integer, filial integer, unidade integer, id bigint, tipoenvio integer, registropai integer,
@@ -54,7 +55,7 @@ LANGUAGE sql AS $$
            e.emailtipo, e.emailcopia, e.emailcopiaoculta, e.emailretorno
       FROM exportacaoarquivo e
      WHERE p_idregistropai IS NULL
-       AND e.situacao IN (1, 3, 4)
+       AND coalesce(e.situacao, 1) IN (1, 3, 4)
        AND e.bloqueado <> 1
        AND coalesce(e.numerotentativaenvio, 0) < 5
        AND e.dtinc >= p_dtinclusao
@@ -168,3 +169,14 @@ RETURNS TABLE (erro boolean, mensagem text, exceptioncontext text) LANGUAGE sql 
      ORDER BY b.id DESC LIMIT 1;
     SELECT false, NULL::text, NULL::text
 $$;
+
+-- Parâmetros iniciais do TaltaRix (serviço 35): o WebRPT e o EDIWS são os substitutos em 127.0.0.1 (stubs/Substitutos);
+-- o código curto do Globus começa em 0 (sem valor, a leitura do parâmetro inteiro falha). Os demais parâmetros são
+-- criados com o valor padrão na primeira execução.
+INSERT INTO manutencao.gerenciamentoservico (codigoservico, nome, descricao) VALUES (35, 'TaltaRix', 'Serviço processamento de EDI de importação e exportação.');
+
+INSERT INTO manutencao.gerenciamentoservico_parametro
+    (codigoservico, nomeparametro, descricaoparametro, formatoparametro, valorparametro, lista, visivel, agrupador, ordenacao, desabilitarautomaticamente, horasdesabilitarautomaticamente, dtinc)
+VALUES (35, 'AvaWebRPT_Url', 'Url do WS AvaWebRPT.', 1, 'http://127.0.0.1:8091/dratevio/ediws/WebRPT.asmx', 2, 1, 'Exportação Documento', 0, 2, 0, now()),
+       (35, 'EDIWS_RaizUrl', 'Endereço onde está instalado o EDIWS.', 1, 'http://127.0.0.1:8091/', 2, 1, 'Exportação Documento', 0, 2, 0, now()),
+       (35, 'ProcessarIntegrarCadastroGlobus_ShortCode', 'ShortCode', 2, '0', 2, 1, 'Integração Globus', 0, 2, 0, now());

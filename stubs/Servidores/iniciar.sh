@@ -56,6 +56,7 @@ pasv_min_port=40000
 pasv_max_port=40100
 ssl_enable=YES
 require_ssl_reuse=NO
+strict_ssl_read_eof=NO
 force_local_logins_ssl=NO
 force_local_data_ssl=NO
 rsa_cert_file=/etc/ssl/certs/ssl-cert-snakeoil.pem

@@ -6,7 +6,6 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class exportacaodocumento_destino_horario_status
     {
-        [Key]
         public long? idexportacaoarquivo { get; set; }
         public string nomearquivo { get; set; }
         public long idrelatorio { get; set; }
@@ -21,6 +20,7 @@ namespace Repositorio.Entidades.Repositorios
         public int situacaoarquivo { get; set; }
         public int visualizado { get; set; }
         public string mensagemerro { get; set; }
+        [Key]
         public long id { get; set; }
         public long idexportacaodocumentodestino { get; set; }
         public long idexportacaodocumentohorario { get; set; }

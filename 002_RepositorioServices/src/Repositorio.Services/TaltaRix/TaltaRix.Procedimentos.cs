@@ -21,35 +21,28 @@ namespace Repositorio.Services.TaltaRix
         #region Procedimento - ExecutarProcedimentoProcessarVerificarLicenca
 
         /// <summary>
-        /// Consulta no TelnetoIntegra as licenças novas e renova as que vencem nos próximos dias.
+        /// Consulta no TelnetoIntegra as licenças novas e renova as que vencem nos próximos dias (um turno; o
+        /// ExecutarProcedimento a inicia de novo a cada execução do serviço).
         /// </summary>
         public void ExecutarProcedimentoProcessarVerificarLicenca()
         {
             try
             {
-                while (bNonStop)
+                using (var t = new Transacao())
                 {
-                    using (var t = new Transacao())
+                    LogIncluir plog = new LogIncluir(enuCodigoServico.TaltaRix, EventoWindowsLog, EventoWindowsFonte, t.getContext());
+                    t.SetProcedureLog(plog.GravaLog);
+
+                    aboutjetclass about;
+                    using (var repAbout = new aboutjetclassRepositorio(t.getContext()))
                     {
-                        LogIncluir plog = new LogIncluir(enuCodigoServico.TaltaRix, EventoWindowsLog, EventoWindowsFonte, t.getContext());
-                        t.SetProcedureLog(plog.GravaLog);
-
-                        aboutjetclass about;
-                        using (var repAbout = new aboutjetclassRepositorio(t.getContext()))
-                        {
-                            about = repAbout.GetAll().FirstOrDefault();
-                        }
-
-                        if (about != null && !string.IsNullOrEmpty(about.urlwspraxiointegra) && about.idclientepraxiointegra != null)
-                        {
-                            ProcessarConsultarNovasLicenca(t, plog, about);
-                            ProcessarVerificarLicenca(t, plog, about);
-                        }
+                        about = repAbout.GetAll().FirstOrDefault();
                     }
 
-                    if (bNonStop)
+                    if (about != null && !string.IsNullOrEmpty(about.urlwspraxiointegra) && about.idclientepraxiointegra != null)
                     {
-                        Thread.Sleep(BuscaTempoPadrao(ParametroSistema.TempoPadraoProcessamento, 1));
+                        ProcessarConsultarNovasLicenca(t, plog, about);
+                        ProcessarVerificarLicenca(t, plog, about);
                     }
                 }
             }
