@@ -248,6 +248,8 @@ CREATE TABLE cadastro (
     codigosistemaexterno       text,
     endereco                   text,
     complemento                text,
+    numeroendereco             text,
+    codigoibgecidade           integer,
     cidade                     text,
     bairro                     text,
     fone                       text,
@@ -400,6 +402,16 @@ CREATE TABLE conhecimento (
     usuarioemissor            integer,
     tipodocumento             integer,
     dtcancelamento            timestamp,
+    dtemissao                 timestamp,
+    naturezaoperacao          integer,
+    tomadorservico            integer NOT NULL DEFAULT 0,
+    valortotalprestacao       numeric,
+    valorbasecalculoicms      numeric,
+    percaliquotaicms          numeric,
+    valoricms                 numeric,
+    valortotalmercadoria      numeric,
+    naturezamercadoria        text,
+    peso                      numeric,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -415,7 +427,7 @@ CREATE TABLE conhecimento_documentoanterior (
     cnpjcpfcodigoemissor text,
     tipoemissao          integer NOT NULL DEFAULT 0,
     modelo               text,
-    seriedocumento       integer NOT NULL DEFAULT 0,
+    seriedocumento       text,
     subseriedocumento    text,
     numerodocumento      text,
     dtemissao            timestamp,
@@ -437,7 +449,7 @@ CREATE TABLE conhecimento_notafiscal (
     sequencianotafiscal                        text,
     numeroromaneio                             text,
     numeropedido                               text,
-    serienotafiscal                            integer NOT NULL DEFAULT 0,
+    serienotafiscal                            text,
     dtemissao                                  timestamp,
     valorbasecalculoicms                       numeric,
     valoricms                                  numeric,
@@ -517,51 +529,71 @@ CREATE TABLE despesaoperacional (
 );
 
 CREATE TABLE documentoeletronicoeventoregistrado (
-    sequencia                    integer NOT NULL DEFAULT 0,
+    sequencia                    bigint NOT NULL DEFAULT 0,
     tipodocumento                integer NOT NULL DEFAULT 0,
-    numerosequenciadocumento     integer NOT NULL DEFAULT 0,
-    documentoeletronicoevento    text,
     grupodocumento               integer NOT NULL DEFAULT 0,
     empresadocumento             integer NOT NULL DEFAULT 0,
     filialdocumento              integer NOT NULL DEFAULT 0,
     unidadedocumento             integer NOT NULL DEFAULT 0,
     diferenciadornumerodocumento integer NOT NULL DEFAULT 0,
     seriedocumento               integer NOT NULL DEFAULT 0,
-    hash                         text,
-    datahash                     timestamp NOT NULL DEFAULT now(),
-    numerolote                   bigint,
+    numerosequenciadocumento     bigint NOT NULL DEFAULT 0,
+    documentoeletronicoevento    integer NOT NULL DEFAULT 0,
     sequenciaevento              integer NOT NULL DEFAULT 0,
+    descricaoevento              text,
+    situacao                     integer NOT NULL DEFAULT 0,
+    ambienteemissao              integer NOT NULL DEFAULT 0,
+    dtevento                     timestamp,
+    idevento                     text,
+    numerolote                   bigint,
+    numeroprotocolo              bigint,
+    descricaostatusresposta      text,
+    hash                         text,
+    datahash                     timestamp,
     PRIMARY KEY (sequencia)
 );
 
 CREATE TABLE documentoeletronicolote (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    uf                      text,
+    tipodocumento           integer NOT NULL DEFAULT 0,
+    numerolote              bigint NOT NULL DEFAULT 0,
     filial                  integer NOT NULL DEFAULT 0,
     unidade                 integer NOT NULL DEFAULT 0,
     versaolayout            text,
-    uf                      text,
-    numerolote              bigint NOT NULL DEFAULT 0,
     situacao                integer NOT NULL DEFAULT 0,
     numeroreciboentrega     bigint NOT NULL DEFAULT 0,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtinc                   timestamp NOT NULL DEFAULT now(),
-    dtenvio                 timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (filial, unidade)
+    dtenvio                 timestamp,
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote)
 );
 
 CREATE TABLE documentoeletronicolote_documento (
-    sequencia                     integer NOT NULL DEFAULT 0,
+    grupo                         integer NOT NULL DEFAULT 0,
+    empresa                       integer NOT NULL DEFAULT 0,
     uf                            text,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     numerolote                    bigint NOT NULL DEFAULT 0,
-    unidadedocumento              text,
+    sequencia                     integer NOT NULL DEFAULT 0,
+    filialdocumento               integer NOT NULL DEFAULT 0,
+    unidadedocumento              integer NOT NULL DEFAULT 0,
     cnpjcpfcodigoemissordocumento text,
-    diferenciadornumerodocumento  text,
-    seriedocumento                text,
+    diferenciadornumerodocumento  integer NOT NULL DEFAULT 0,
+    seriedocumento                integer NOT NULL DEFAULT 0,
     dtemissaodocumento            timestamp,
+    numerosequenciadocumento      bigint NOT NULL DEFAULT 0,
     chaveacesso                   text,
     situacao                      integer NOT NULL DEFAULT 0,
+    codigostatus                  integer,
+    motivo                        text,
+    numeroprotocolo               bigint,
+    dtautorizacao                 timestamp,
+    hashprotocolo                 text,
     sincronizarsefaz              integer NOT NULL DEFAULT 0,
     dtinc                         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote, sequencia)
 );
 
 CREATE TABLE dratevioi_empresa_configuracao (
@@ -708,6 +740,10 @@ CREATE TABLE empresa_configuracao (
     usuarioservidorproxy                     text,
     senhaservidorproxy                       text,
     prazocteaguardandoprocessarchaveacesso   integer NOT NULL DEFAULT 0,
+    versaolayoutcte                          text,
+    ambienteemissao                          integer NOT NULL DEFAULT 0,
+    contingencia                             integer NOT NULL DEFAULT 0,
+    servicovirtualcontingencia               text,
     PRIMARY KEY (grupo, empresa)
 );
 
@@ -726,7 +762,7 @@ CREATE TABLE estado_parametrodocumentoeletronico (
     versaolayout                                text,
     urlwebservicedocumentoeletronicoproducao    text,
     urlwebservicedocumentoeletronicohomologacao text,
-    PRIMARY KEY (pais)
+    PRIMARY KEY (pais, sigla, tipodocumento, servicodocumentoeletronico, versaolayout)
 );
 
 CREATE TABLE exportacaoarquivo (
@@ -1291,15 +1327,18 @@ CREATE TABLE gerenciamentorisco (
 );
 
 CREATE TABLE gerenciamentotemperatura (
-    grupo                          text,
-    empresa                        text,
+    id                             bigint NOT NULL DEFAULT 0,
+    grupo                          integer NOT NULL DEFAULT 0,
+    empresa                        integer NOT NULL DEFAULT 0,
+    placa                          text,
     numerogerenciamentotemperatura text,
-    dtencerramentoviagem           timestamp NOT NULL DEFAULT now(),
-    dtalt                          timestamp NOT NULL DEFAULT now(),
-    dtautorizacao                  timestamp NOT NULL DEFAULT now(),
+    dtencerramentoviagem           timestamp,
+    situacao                       integer NOT NULL DEFAULT 0,
+    dtalt                          timestamp,
+    dtautorizacao                  timestamp,
     idgerenciadoratemperatura      integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao        integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE gerenciamentotemperatura_evento (
@@ -1320,9 +1359,9 @@ CREATE TABLE gerenciamentotemperatura_xml (
     jsonxmlenvio               text,
     jsonxmlretorno             text,
     mensagemretornodetalhada   text,
-    idcarga                    bigint NOT NULL DEFAULT 0,
+    idcarga                    text,
     dtinc                      timestamp NOT NULL DEFAULT now(),
-    dtalt                      timestamp NOT NULL DEFAULT now(),
+    dtalt                      timestamp,
     PRIMARY KEY (id)
 );
 
@@ -1544,6 +1583,8 @@ CREATE TABLE integracaomotoristamedsegsenior (
 CREATE TABLE integracaopneu_configuracao (
     id               bigint NOT NULL DEFAULT 0,
     idintegracaopneu integer NOT NULL DEFAULT 0,
+    urlwebservice    text,
+    token            text,
     PRIMARY KEY (id)
 );
 
@@ -1986,6 +2027,8 @@ CREATE TABLE produtodistribuicao_licenca (
     id         bigint NOT NULL DEFAULT 0,
     idproddist integer NOT NULL DEFAULT 0,
     filial     integer,
+    grupo       integer,
+    empresa     integer,
     token      text,
     situacao   integer NOT NULL DEFAULT 0,
     validade   timestamp NOT NULL DEFAULT now(),
@@ -2013,7 +2056,7 @@ CREATE TABLE rastreadora_configuracao (
 CREATE TABLE rastreadora_conta (
     id               bigint NOT NULL DEFAULT 0,
     idrastcfg        bigint NOT NULL DEFAULT 0,
-    codigoconta      bigint NOT NULL DEFAULT 0,
+    codigoconta      text,
     codigointegracao text,
     PRIMARY KEY (id)
 );
@@ -2027,9 +2070,9 @@ CREATE TABLE rastreadora_urlwebservice (
 CREATE TABLE rastreadora_veiculo (
     idrastcfg        bigint NOT NULL DEFAULT 0,
     idrastcta        bigint NOT NULL DEFAULT 0,
-    numeroantena     bigint NOT NULL DEFAULT 0,
+    numeroantena     text,
     codigointegracao text,
-    PRIMARY KEY (idrastcfg)
+    PRIMARY KEY (idrastcfg, idrastcta, numeroantena)
 );
 
 CREATE TABLE recibo (
@@ -2111,7 +2154,7 @@ CREATE TABLE servicovirtualcontingencia_servico (
     versaolayout                                text,
     urlwebservicedocumentoeletronicoproducao    text,
     urlwebservicedocumentoeletronicohomologacao text,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (codigo, tipodocumento, servicodocumentoeletronico, versaolayout)
 );
 
 CREATE TABLE tipodocumento (
@@ -2193,6 +2236,8 @@ CREATE TABLE valepedagio_parametro (
 
 CREATE TABLE veiculo (
     placa                   text,
+    codigocontarastreadora  text,
+    numeroantena            text,
     cnpjcpfcodigorastreador text,
     tipofrota               integer NOT NULL DEFAULT 0,
     ativoinativo            integer NOT NULL DEFAULT 0,
@@ -2276,21 +2321,21 @@ CREATE TABLE xmldocumentoeletronico (
 );
 
 CREATE TABLE xmldocumentoeletronicocancelamento (
-    id              integer NOT NULL DEFAULT 0,
     grupo           integer NOT NULL DEFAULT 0,
     empresa         integer NOT NULL DEFAULT 0,
     uf              text,
     tipodocumento   integer NOT NULL DEFAULT 0,
     numerolote      bigint NOT NULL DEFAULT 0,
+    id              bigint NOT NULL DEFAULT 0,
     sequencia       bigint NOT NULL DEFAULT 0,
     chaveacesso     text,
-    dtinc           timestamp NOT NULL DEFAULT now(),
     dtcancelamento  timestamp,
     numeroprotocolo bigint,
     xmlenvio        text,
     xmlretorno      text,
-    dtalt           timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (id)
+    dtinc           timestamp NOT NULL DEFAULT now(),
+    dtalt           timestamp,
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote)
 );
 
 CREATE TABLE xmldocumentoeletronicolote (
@@ -2299,29 +2344,29 @@ CREATE TABLE xmldocumentoeletronicolote (
     uf                      text,
     tipodocumento           integer NOT NULL DEFAULT 0,
     numerolote              bigint NOT NULL DEFAULT 0,
-    dtinc                   timestamp NOT NULL DEFAULT now(),
     xmlenvio                text,
     xmlretornoprocessamento text,
-    dtalt                   timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (grupo, empresa)
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    dtalt                   timestamp,
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote)
 );
 
 CREATE TABLE xmldocumentoeletronicolote_documento (
-    sequencia                     integer NOT NULL DEFAULT 0,
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
     uf                            text,
-    tipodocumento                 text,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     numerolote                    bigint NOT NULL DEFAULT 0,
-    filialdocumento               text,
-    unidadedocumento              text,
+    sequencia                     integer NOT NULL DEFAULT 0,
+    filialdocumento               integer NOT NULL DEFAULT 0,
+    unidadedocumento              integer NOT NULL DEFAULT 0,
     cnpjcpfcodigoemissordocumento text,
-    diferencidornumerodocumento   text,
-    seriedocumento                text,
+    diferencidornumerodocumento   integer NOT NULL DEFAULT 0,
+    seriedocumento                integer NOT NULL DEFAULT 0,
     dtemissaodocumento            timestamp,
-    numerosequenciadocumento      text,
+    numerosequenciadocumento      bigint NOT NULL DEFAULT 0,
     xmldocumento                  text,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, uf, tipodocumento, numerolote, sequencia)
 );
 
 CREATE TABLE xmldownload (
