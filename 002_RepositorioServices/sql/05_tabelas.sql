@@ -2015,10 +2015,10 @@ CREATE TABLE processarconhecimento (
 );
 
 CREATE TABLE produtodistribuicao (
-    id    integer NOT NULL DEFAULT 0,
-    nome  text,
-    ativo integer NOT NULL DEFAULT 0,
-    dtinc timestamp NOT NULL DEFAULT now(),
+    id          integer NOT NULL DEFAULT 0,
+    nome        text,
+    ativo       integer NOT NULL DEFAULT 0,
+    dtinc       timestamp NOT NULL DEFAULT now(),
     tipolicenca integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -2034,8 +2034,6 @@ CREATE TABLE produtodistribuicao_licenca (
     validade   timestamp NOT NULL DEFAULT now(),
     dtinc      timestamp NOT NULL DEFAULT now(),
     dtalt      timestamp NOT NULL DEFAULT now(),
-    grupo      integer,
-    empresa    integer,
     PRIMARY KEY (id)
 );
 
