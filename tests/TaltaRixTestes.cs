@@ -280,7 +280,7 @@ namespace Tests
             NovoTaltaRix().ExecutarProcedimentoProcessarExportacao(1);
 
             string caixa = Path.Combine(PastaEdi, "Maildir", "new");
-            Func<string> mensagem = () => Directory.GetFiles(caixa).Select(File.ReadAllText).FirstOrDefault(x => x.Contains("Entrega " + codigo));
+            Func<string> mensagem = () => Directory.Exists(caixa) ? Directory.GetFiles(caixa).Select(File.ReadAllText).FirstOrDefault(x => x.Contains("Entrega " + codigo)) : null;
             Aguardar(() => mensagem() != null);
             Assert.Contains("Subject: Entrega " + codigo + " do CT-e 2 para Cliente B", mensagem());
             Assert.Contains("To: cliente@destino.com.br", mensagem());
