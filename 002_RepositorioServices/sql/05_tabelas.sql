@@ -201,6 +201,11 @@ CREATE TABLE averbacaoseguro (
     xmlretorno                    text,
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
+    filialdocumento               integer,
+    unidadedocumento              integer,
+    diferenciadornumerodocumento  integer,
+    seriedocumento                integer,
+    numerodocumento               integer,
     evento                        integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao       integer NOT NULL DEFAULT 0,
     usuarioemissor                integer NOT NULL DEFAULT 0,
@@ -210,7 +215,7 @@ CREATE TABLE averbacaoseguro (
 
 CREATE TABLE averbacaoseguro_listaerro (
     servicoreprocessarerro   integer NOT NULL DEFAULT 0,
-    codigoerroadministradora bigint NOT NULL DEFAULT 0,
+    codigoerroadministradora text,
     PRIMARY KEY (servicoreprocessarerro)
 );
 
@@ -723,14 +728,14 @@ CREATE TABLE embarque_tabela (
     ordemexecucao            integer NOT NULL DEFAULT 0,
     tabela                   text,
     ultimasequenciaauditoria bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (ativo)
+    PRIMARY KEY (tabela)
 );
 
 CREATE TABLE empresa_configuracao (
     grupo                                    integer NOT NULL DEFAULT 0,
     empresa                                  integer NOT NULL DEFAULT 0,
     chaveacessowebservicedocumentoeletronico text,
-    importacaoxmlsefaz                       text,
+    importacaoxmlsefaz                       integer NOT NULL DEFAULT 2,
     numeroserialcertificadodigital           text,
     tokengerenciadoradocumentalveiculo       text,
     gerenciadoradocumentalveiculo            integer,
@@ -1069,6 +1074,9 @@ CREATE TABLE filaexecucaoscript_log (
 
 CREATE TABLE filaimportacaoxmlnfsemigrate (
     id       bigint NOT NULL DEFAULT 0,
+    grupo    integer NOT NULL DEFAULT 0,
+    empresa  integer NOT NULL DEFAULT 0,
+    filial   integer NOT NULL DEFAULT 0,
     situacao integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -1109,18 +1117,22 @@ CREATE TABLE filial (
 );
 
 CREATE TABLE filial_configuracao (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
     ultimonsucte            text,
     ultimonsu               text,
-    dtultimaconsultanfedfe4 timestamp NOT NULL DEFAULT now(),
+    dtultimaconsultanfedfe4 timestamp,
     mensagemretornonfedfe4  text,
-    PRIMARY KEY (ultimonsucte)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE filial_parametro (
     grupo                integer NOT NULL DEFAULT 0,
     empresa              integer NOT NULL DEFAULT 0,
+    filial               integer NOT NULL DEFAULT 0,
     chavecomunicacaonfse text,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE fiscal_data (
@@ -1727,11 +1739,11 @@ CREATE TABLE manifesto_composicao (
     empresa                      integer NOT NULL DEFAULT 0,
     numero                       bigint NOT NULL DEFAULT 0,
     tipodocumento                integer NOT NULL DEFAULT 0,
-    filialdocumento              text,
-    unidadedocumento             text,
-    diferenciadornumerodocumento text,
-    seriedocumento               text,
-    numerodocumento              text,
+    filialdocumento              integer,
+    unidadedocumento             integer,
+    diferenciadornumerodocumento integer,
+    seriedocumento               integer,
+    numerodocumento              integer,
     PRIMARY KEY (grupo, empresa, numero)
 );
 
@@ -2277,7 +2289,7 @@ CREATE TABLE xmldistribuicaodfe (
     nomeschema    text,
     versaolayout  text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (chaveacesso)
+    PRIMARY KEY (cnpjcpf, nsu)
 );
 
 CREATE TABLE xmldistribuicaodfe_retorno (
@@ -2289,13 +2301,15 @@ CREATE TABLE xmldistribuicaodfe_retorno (
     xmlenvio      text,
     xmlretorno    text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, dtinc)
 );
 
 CREATE TABLE xmldocumentoeletronico (
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
     filial                        integer NOT NULL DEFAULT 0,
+    sequencia                     bigint NOT NULL DEFAULT 0,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     chaveacesso                   text,
     dtcancelamento                timestamp,
     dtalt                         timestamp NOT NULL DEFAULT now(),
@@ -2315,7 +2329,7 @@ CREATE TABLE xmldocumentoeletronico (
     protocoloaverbacaoseguradora  text,
     emissaoterceiro               integer NOT NULL DEFAULT 0,
     quantidadetentativaimportacao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, sequencia)
 );
 
 CREATE TABLE xmldocumentoeletronicocancelamento (

@@ -13,9 +13,17 @@ namespace Repositorio.Entidades.Repositorios
         public int codigo { get; set; }
         public string cnpj { get; set; }
         public int ativoinativo { get; set; }
-        public static string enumAtivoInativo { get; set; }
         public string pais { get; set; }
         public string uf { get; set; }
         public int matriz { get; set; }
+
+        /// <summary>
+        /// Valores de ativoinativo.
+        /// </summary>
+        public static class enumAtivoInativo
+        {
+            public const int Ativo = 1;
+            public const int Inativo = 2;
+        }
     }
 }
