@@ -57,11 +57,12 @@ namespace Tests
                 DELETE FROM ocorrencia_emailconfiguracao WHERE grupo = 918;
                 DELETE FROM unidade WHERE grupo = 918;
                 DELETE FROM cadastro_continua WHERE cnpjcpfcodigo = '52998224725';
-                DELETE FROM cadastro WHERE numero = 918040;
+                DELETE FROM cadastro WHERE codigo = '52998224725';
                 DELETE FROM cadastro_vinculo WHERE grupo = 918;
                 DELETE FROM filial WHERE grupo = 918;
                 DELETE FROM produtodistribuicao_licenca WHERE idproddist = 9181;
                 DELETE FROM produtodistribuicao WHERE id = 9181;
+                DELETE FROM usuario_sessaolatromi WHERE idsessao LIKE 'taltarix-%';
                 DROP TABLE IF EXISTS edi_taltarix_teste;
                 CREATE TABLE edi_taltarix_teste (numero integer, cliente text, lote integer);");
         }
@@ -304,7 +305,7 @@ namespace Tests
 
             taltaRix.ExecutarProcedimentoProcessarIntegrarCadastroGlobus();
 
-            Assert.Matches("^[0-9]+$", (string)Valor("SELECT codigosistemaexterno FROM cadastro WHERE numero = 918040"));
+            Assert.Matches("^[0-9]+$", (string)Valor("SELECT codigosistemaexterno FROM cadastro WHERE codigo = '52998224725'"));
         }
 
         [Fact]
@@ -374,6 +375,30 @@ namespace Tests
 
             Assert.Equal(0L, Valor("SELECT count(*) FROM exportacaoarquivo_arquivobinario WHERE idexportacaoarquivo = 918060"));
             Assert.Equal(1L, Valor("SELECT count(*) FROM exportacaoarquivo_arquivobinario WHERE idexportacaoarquivo = 918061"));
+        }
+
+        [Fact]
+        public void LoginsDoLatromiDoDiaSaoGravados()
+        {
+            string sessao = "taltarix-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var web = new WebClient())
+            {
+                web.Headers["X-Latromi-IntegrationKey"] = "chave-" + sessao;
+                web.UploadString(Substitutos + "latromi/web/api/user-sessions", "{\"sessionId\":\"" + sessao + "\",\"userName\":\"analista\",\"start\":\"" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss") + "\",\"end\":\"\"}");
+            }
+            TrocarAbout($"'taltarix-teste', NULL, NULL, NULL, '{Substitutos}latromi/web', 'chave-{sessao}'");
+            try
+            {
+                var taltaRix = NovoTaltaRix();
+                taltaRix.ParametroSistema.ProcessarLatromiLogins = false;
+                taltaRix.ExecutarProcedimentoProcessarLatromiLogins();
+            }
+            finally
+            {
+                RestaurarAbout();
+            }
+
+            Assert.Equal("analista", Valor($"SELECT usuario FROM usuario_sessaolatromi WHERE idsessao = '{sessao}' AND ativo = 1"));
         }
     }
 }
