@@ -95,6 +95,7 @@ CREATE TABLE arquivobinario (
     nomearquivo                 text,
     extensao                    text,
     tamanho                     integer,
+    conteudoarquivo             bytea,
     idconfiguracaoarmazenamento bigint NOT NULL DEFAULT 0,
     caminhoarmazenamento        text,
     processo                    text,
@@ -113,6 +114,7 @@ CREATE TABLE arquivodigital (
     grupo              integer NOT NULL DEFAULT 0,
     empresa            integer NOT NULL DEFAULT 0,
     nomearquivo        text,
+    arquivo            bytea,
     tipoarquivodigital integer NOT NULL DEFAULT 0,
     dtarquivo          timestamp NOT NULL DEFAULT now(),
     idarquivobinario   bigint NOT NULL DEFAULT 0,
@@ -214,10 +216,15 @@ CREATE TABLE averbacaoseguro_listaerro (
 );
 
 CREATE TABLE banco_conta_cedente (
+    grupo                       integer NOT NULL DEFAULT 0,
+    empresa                     integer NOT NULL DEFAULT 0,
+    banco                       integer NOT NULL DEFAULT 0,
+    agencia                     text NOT NULL,
+    conta                       text NOT NULL,
+    codigocedente               text NOT NULL,
+    modalidadecobranca          text NOT NULL,
     codigoconvenio              text,
-    agencia                     text,
-    codigocedente               text,
-    modalidadecobranca          text,
+    idcadastrointegracao        bigint NOT NULL DEFAULT 0,
     codigooperacao              text,
     codigocarteira              text,
     instrucaoprotesto           text,
@@ -226,7 +233,7 @@ CREATE TABLE banco_conta_cedente (
     codigodesconto              text,
     percentualvalordesconto     numeric,
     codigojurosmora             text,
-    PRIMARY KEY (codigoconvenio)
+    PRIMARY KEY (grupo, empresa, banco, agencia, conta, codigocedente, modalidadecobranca)
 );
 
 CREATE TABLE blob_empresa (
@@ -244,8 +251,10 @@ CREATE TABLE cadastro (
     razaosocial                text,
     codigointegracao           text,
     codigosistemaexterno       text,
+    tipo                       integer NOT NULL DEFAULT 0,
     endereco                   text,
     complemento                text,
+    cep                        bigint,
     cidade                     text,
     bairro                     text,
     fone                       text,
@@ -315,6 +324,7 @@ CREATE TABLE cadastrointegracao (
     id                       bigint NOT NULL DEFAULT 0,
     cnpj                     text,
     processo                 integer NOT NULL DEFAULT 0,
+    ambiente                 integer NOT NULL DEFAULT 0,
     tipointegracao           integer NOT NULL DEFAULT 0,
     usuario                  text,
     senha                    text,
@@ -358,17 +368,22 @@ CREATE TABLE coleta (
     dtemissao           timestamp,
     dtbloqueadoservico  timestamp,
     dtinc               timestamp NOT NULL DEFAULT now(),
+    veiculo             text,
+    carreta1            text,
+    carreta2            text,
+    carreta3            text,
+    motorista           text,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE configuracaoarmazenamento (
     id                      bigint NOT NULL DEFAULT 0,
-    tipoarmazenamento       integer,
+    tipoarmazenamento       integer NOT NULL DEFAULT 0,
     emailcontaservico       text,
     emailcontaprincipal     text,
-    contagoogleworkspace    text,
+    contagoogleworkspace    integer NOT NULL DEFAULT 2,
     senhacertificadodigital text,
-    certificadodigital      text,
+    certificadodigital      bytea,
     diretorioprincipal      text,
     configuracaovalidada    integer NOT NULL DEFAULT 0,
     iddiretorioprincipal    text,
@@ -394,6 +409,7 @@ CREATE TABLE conhecimento (
     usuarioemissor            integer,
     tipodocumento             integer,
     dtcancelamento            timestamp,
+    dtemissao                 timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -459,6 +475,10 @@ CREATE TABLE conhecimento_notafiscal_ocorrencia (
     numeronotafiscal    bigint NOT NULL DEFAULT 0,
     filialdigitado      text,
     unidadedigitado     text,
+    codigomotivo        integer NOT NULL DEFAULT 0,
+    recebedor           text,
+    dtocorrencia        timestamp,
+    observacao          text,
     PRIMARY KEY (sequencia)
 );
 
@@ -896,27 +916,27 @@ CREATE TABLE fatura (
     composicao                         integer NOT NULL DEFAULT 0,
     dtcancelamento                     timestamp,
     codigousuario                      bigint NOT NULL DEFAULT 0,
-    nossonumero                        bigint NOT NULL DEFAULT 0,
+    nossonumero                        text,
     banco                              integer,
     tipodocumentofaturado              integer,
     diferenciadornumero                integer,
     dtemissao                          timestamp,
-    posicaocnab                        text,
+    posicaocnab                        integer NOT NULL DEFAULT 0,
     numero                             bigint NOT NULL DEFAULT 0,
     agencia                            text,
     conta                              text,
-    codigocedente                      bigint NOT NULL DEFAULT 0,
+    codigocedente                      text,
     modalidadecobranca                 text,
     dtvencimento                       timestamp,
     valorimpressao                     numeric,
-    diasprotesto                       integer NOT NULL DEFAULT 0,
-    valordescontosconcedidos           integer NOT NULL DEFAULT 0,
-    valordiarioatraso                  integer NOT NULL DEFAULT 0,
-    percentualmulta                    integer NOT NULL DEFAULT 0,
-    valorportebancario                 integer NOT NULL DEFAULT 0,
+    diasprotesto                       integer,
+    valordescontosconcedidos           numeric,
+    valordiarioatraso                  numeric,
+    percentualmulta                    numeric,
+    valorportebancario                 numeric,
     dtdesconto                         timestamp,
     percentualjuros                    numeric,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, filial, unidade, sequencia)
 );
 
 CREATE TABLE fatura_baixalote (
@@ -1000,13 +1020,15 @@ CREATE TABLE filaxmldistribuicao (
 );
 
 CREATE TABLE filial (
+    grupo        integer NOT NULL DEFAULT 0,
+    empresa      integer NOT NULL DEFAULT 0,
     codigo       integer NOT NULL DEFAULT 0,
     cnpj         text,
     ativoinativo integer NOT NULL DEFAULT 0,
     pais         text,
     uf           text,
     matriz       integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (grupo, empresa, codigo)
 );
 
 CREATE TABLE filial_configuracao (
@@ -1978,6 +2000,7 @@ CREATE TABLE sac_solicitacaodownload (
     id       bigint NOT NULL DEFAULT 0,
     dtexpira timestamp NOT NULL DEFAULT now(),
     situacao integer NOT NULL DEFAULT 0,
+    conteudoarquivodownload bytea,
     PRIMARY KEY (id)
 );
 
@@ -2003,12 +2026,14 @@ CREATE TABLE sac_solicitacaodownloaddocumento (
     conteudoarquivoxmlcancelamento text,
     cnpjcpfcodigoemissor           text,
     nomearquivopdfdocumento        text,
+    conteudoarquivopdfdocumento    bytea,
     sequenciafatura                integer,
     filialfatura                   integer NOT NULL DEFAULT 0,
     unidadefatura                  integer NOT NULL DEFAULT 0,
     diferenciadornumerofatura      text,
-    numerofatura                   bigint NOT NULL DEFAULT 0,
+    numerofatura                   bigint,
     nomearquivopdffatura           text,
+    conteudoarquivopdffatura       bytea,
     cnpjcpfcodigopagadorfrete      text,
     PRIMARY KEY (id)
 );
@@ -2040,9 +2065,10 @@ CREATE TABLE tipodocumento (
 );
 
 CREATE TABLE tipointegracao (
+    id                       integer NOT NULL DEFAULT 0,
     urlwebserviceproducao    text,
     urlwebservicehomologacao text,
-    PRIMARY KEY (urlwebserviceproducao)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE tipoveiculo (

@@ -15,7 +15,7 @@ namespace Substitutos
     public interface IServico
     {
         /// <summary>
-        /// Caminhos (Url.AbsolutePath) que o serviço atende.
+        /// Caminhos (Url.AbsolutePath) que o serviço atende; um caminho terminado em / atende também os que começam por ele.
         /// </summary>
         string[] Caminhos { get; }
 
@@ -72,8 +72,11 @@ namespace Substitutos
         {
             try
             {
+                string caminho = pContexto.Request.Url.AbsolutePath;
                 IServico servico;
-                if (Servicos.TryGetValue(pContexto.Request.Url.AbsolutePath, out servico))
+                if (Servicos.TryGetValue(caminho, out servico)
+                    || (servico = Servicos.Where(x => x.Key.EndsWith("/") && caminho.StartsWith(x.Key, StringComparison.OrdinalIgnoreCase))
+                        .OrderByDescending(x => x.Key.Length).Select(x => x.Value).FirstOrDefault()) != null)
                 {
                     servico.Responder(pContexto);
                 }

@@ -18,11 +18,51 @@ namespace Repositorio.Util
         }
 
         /// <summary>
-        /// Grava o conteúdo no arquivo, substituindo o que houver.
+        /// Grava o conteúdo no arquivo, substituindo o que houver; retorna false se não foi possível gravar.
         /// </summary>
-        public static void gravarArquivo(string pArquivo, byte[] pConteudo)
+        public static bool gravarArquivo(string pArquivo, byte[] pConteudo)
         {
-            File.WriteAllBytes(pArquivo, pConteudo);
+            try
+            {
+                File.WriteAllBytes(pArquivo, pConteudo);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Exclui o arquivo quando existir.
+        /// </summary>
+        public static void excluirArquivo(string pArquivo)
+        {
+            File.Delete(pArquivo);
+        }
+
+        /// <summary>
+        /// Conteúdo do arquivo.
+        /// </summary>
+        public static byte[] BuscaArquivoByte(string pArquivo)
+        {
+            return File.ReadAllBytes(pArquivo);
+        }
+
+        /// <summary>
+        /// Bytes (UTF-8) do texto.
+        /// </summary>
+        public static byte[] generateByteFromString(string pTexto)
+        {
+            return System.Text.Encoding.UTF8.GetBytes(pTexto);
+        }
+
+        /// <summary>
+        /// Indica se a pasta existe.
+        /// </summary>
+        public static bool ExisteDiretorio(string pCaminho)
+        {
+            return Directory.Exists(pCaminho);
         }
 
         /// <summary>

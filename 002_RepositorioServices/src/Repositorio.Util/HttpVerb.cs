@@ -1,8 +1,8 @@
 namespace Repositorio.Util
 {
-    public class HttpVerb
+    public enum HttpVerb
     {
-        public static HttpVerb POST { get; set; }
-        public static HttpVerb GET { get; set; }
+        GET,
+        POST
     }
 }

@@ -1,64 +1,180 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
 
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Requisição REST: endereço, verbo, tipo de conteúdo, autenticação, parâmetros (cabeçalho ou corpo) e certificado do cliente.
+    /// </summary>
     public class RestCliente
     {
-        public RestCliente()
+        private readonly string cUrl;
+        private readonly HttpVerb verbo;
+        private readonly string cContentType;
+        private X509Certificate2 certificadoCliente;
+        private string cAutorizacao;
+        private bool bParametrosNaUrl;
+        private readonly bool bIgnorarCertificadoServidor;
+
+        public RestCliente(string pUrl, HttpVerb pVerbo, string pContentType)
+            : this(pUrl, pVerbo, pContentType, (X509Certificate2)null, false)
         {
         }
 
-        public RestCliente(string pStrUrl, object pPOST)
+        public RestCliente(string pUrl, HttpVerb pVerbo, string pContentType, X509Certificate2 pCertificado, bool pIgnorarCertificadoServidor)
         {
+            cUrl = pUrl;
+            verbo = pVerbo;
+            cContentType = pContentType;
+            certificadoCliente = pCertificado;
+            bIgnorarCertificadoServidor = pIgnorarCertificadoServidor;
+            parametros = new List<RestParametro>();
         }
 
-        public RestCliente(object p1, object pPOST, string p3)
-        {
-        }
-
-        public RestCliente(string pSUrl, object pPOST, string p3, string p4)
-        {
-        }
-
-        public RestCliente(string pCUrlWebService, object pPOST, object pContentType, System.Security.Cryptography.X509Certificates.X509Certificate2 pCertificado, bool p5)
-        {
-            certificado = pCertificado;
-        }
-
+        /// <summary>
+        /// Corpo da requisição; quando vazio, os parâmetros RequestBody vão no corpo como formulário.
+        /// </summary>
         public string postDados { get; set; }
-        public List<object> parametros { get; set; }
-        public string certificado { get; set; }
+        public List<RestParametro> parametros { get; set; }
+        /// <summary>
+        /// Certificado do cliente (PKCS #12) e a sua senha.
+        /// </summary>
+        public byte[] certificado { get; set; }
         public string senhaCertificado { get; set; }
 
-        public void login(object pBASIC, object pWsoauth2clientid, object pWsoauth2clientsecret)
+        public void login(TipoAutenticacao pTipo, string pUsuario, string pSenha)
         {
-            throw new NotImplementedException();
+            login(pTipo, pUsuario, pSenha, true, false);
         }
 
-        public RestRetorno MakeRequest(object pHttp, bool p2, System.Net.SecurityProtocolType pTls12)
+        /// <param name="pIncluirTipo">Inclui o tipo (Basic/Bearer) antes das credenciais no cabeçalho Authorization.</param>
+        /// <param name="pParametrosNaUrl">Os parâmetros de cabeçalho vão na URL (query string).</param>
+        public void login(TipoAutenticacao pTipo, string pUsuario, string pSenhaToken, bool pIncluirTipo, bool pParametrosNaUrl)
         {
-            throw new NotImplementedException();
+            bParametrosNaUrl = pParametrosNaUrl;
+            switch (pTipo)
+            {
+                case TipoAutenticacao.BASIC:
+                    cAutorizacao = (pIncluirTipo ? "Basic " : "") + Convert.ToBase64String(Encoding.UTF8.GetBytes(pUsuario + ":" + pSenhaToken));
+                    break;
+                case TipoAutenticacao.BearerToken:
+                    cAutorizacao = (pIncluirTipo ? "Bearer " : "") + pSenhaToken;
+                    break;
+                default:
+                    cAutorizacao = null;
+                    break;
+            }
         }
 
-        public void login(object pBearerToken, object p2, object pToken, bool p4, bool p5)
+        public void adicionaParametro(string pNome, string pValor, TipoParametro pTipo)
         {
-            throw new NotImplementedException();
+            adicionaParametro(new RestParametro { nome = pNome, valor = pValor, tipo = pTipo });
         }
 
-        public void adicionaParametro(string p1, object pApplicationkey, object pHeader)
+        public void adicionaParametro(RestParametro pParametro)
         {
-            throw new NotImplementedException();
+            parametros.Add(pParametro);
         }
 
-        public void adicionaParametro(RestParametro p1)
+        public RestRetorno MakeRequest(bool pDefinirProtocolo)
         {
-            throw new NotImplementedException();
+            return MakeRequest(TipoClient.HttpWebRequest, pDefinirProtocolo, SecurityProtocolType.Tls12);
         }
 
-        public RestRetorno MakeRequest(bool p1)
+        /// <summary>
+        /// Envia a requisição. Sucesso (2xx): descricaoRetorno e responseValue com o corpo da resposta; senão situacao Erro,
+        /// descricaoRetorno com o código e a descrição do erro e responseValue com o corpo devolvido (quando houver).
+        /// </summary>
+        /// <param name="pTipo">Todos os tipos de cliente são atendidos pela mesma requisição HTTP.</param>
+        /// <param name="pDefinirProtocolo">Usa o protocolo de segurança pProtocolo nas conexões.</param>
+        public RestRetorno MakeRequest(TipoClient pTipo, bool pDefinirProtocolo, SecurityProtocolType pProtocolo)
         {
-            throw new NotImplementedException();
+            if (pDefinirProtocolo)
+            {
+                ServicePointManager.SecurityProtocol = pProtocolo;
+            }
+
+            var cabecalhos = parametros.Where(x => x.tipo == TipoParametro.Header || x.tipo == TipoParametro.HEADER).ToList();
+            string url = cUrl;
+            if (bParametrosNaUrl && cabecalhos.Any())
+            {
+                url += (url.Contains("?") ? "&" : "?") + string.Join("&", cabecalhos.Select(x => Uri.EscapeDataString(x.nome) + "=" + Uri.EscapeDataString(x.valor ?? "")));
+                cabecalhos.Clear();
+            }
+
+            var requisicao = (HttpWebRequest)WebRequest.Create(url);
+            requisicao.Method = verbo.ToString();
+            if (bIgnorarCertificadoServidor)
+            {
+                requisicao.ServerCertificateValidationCallback = (remetente, certificadoServidor, cadeia, erros) => true;
+            }
+            if (cAutorizacao != null)
+            {
+                requisicao.Headers[HttpRequestHeader.Authorization] = cAutorizacao;
+            }
+            cabecalhos.ForEach(x => requisicao.Headers[x.nome] = x.valor);
+            if (certificado != null)
+            {
+                certificadoCliente = new X509Certificate2(certificado, senhaCertificado);
+            }
+            if (certificadoCliente != null)
+            {
+                requisicao.ClientCertificates.Add(certificadoCliente);
+            }
+
+            string corpo = postDados;
+            var formulario = parametros.Where(x => x.tipo == TipoParametro.RequestBody).ToList();
+            if (string.IsNullOrEmpty(corpo) && formulario.Any())
+            {
+                corpo = string.Join("&", formulario.Select(x => Uri.EscapeDataString(x.nome) + "=" + Uri.EscapeDataString(x.valor ?? "")));
+            }
+            if (verbo != HttpVerb.GET && corpo != null)
+            {
+                requisicao.ContentType = cContentType;
+                byte[] dados = Encoding.UTF8.GetBytes(corpo);
+                using (var envio = requisicao.GetRequestStream())
+                {
+                    envio.Write(dados, 0, dados.Length);
+                }
+            }
+
+            var retorno = new RestRetorno();
+            try
+            {
+                using (var resposta = (HttpWebResponse)requisicao.GetResponse())
+                {
+                    retorno.responseValue = Ler(resposta);
+                    retorno.descricaoRetorno = retorno.responseValue;
+                    retorno.situacao = SituacaoRetorno.Sucesso;
+                }
+            }
+            catch (WebException ex)
+            {
+                retorno.situacao = SituacaoRetorno.Erro;
+                retorno.descricaoRetorno = ex.Message;
+                if (ex.Response != null)
+                {
+                    using (var resposta = (HttpWebResponse)ex.Response)
+                    {
+                        retorno.descricaoRetorno = (int)resposta.StatusCode + " " + resposta.StatusDescription;
+                        retorno.responseValue = Ler(resposta);
+                    }
+                }
+            }
+            return retorno;
+        }
+
+        private static string Ler(HttpWebResponse pResposta)
+        {
+            using (var leitor = new StreamReader(pResposta.GetResponseStream(), Encoding.UTF8))
+            {
+                return leitor.ReadToEnd();
+            }
         }
     }
 }

@@ -1,13 +1,17 @@
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// PDF a mesclar, na ordem da sequência.
+    /// </summary>
     public class envPDF
     {
-        public envPDF()
+        public envPDF(int pSequencia, byte[] pConteudo)
         {
+            sequencia = pSequencia;
+            conteudo = pConteudo;
         }
 
-        public envPDF(object pSequenciaPDF, object pConteudoarquivo)
-        {
-        }
+        public int sequencia { get; set; }
+        public byte[] conteudo { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +13,9 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public Repositorio.Entidades.Repositorios.banco_conta_cedente BuscarContaCedente(object pGrupo, object pEmpresa, object p3, object pAgencia, object pConta, object pCodigocedente, object pModalidadecobranca)
+        public Repositorio.Entidades.Repositorios.banco_conta_cedente BuscarContaCedente(int pGrupo, int pEmpresa, int pBanco, string pAgencia, string pConta, string pCodigoCedente, string pModalidadeCobranca)
         {
-            throw new NotImplementedException();
+            return Find(pGrupo, pEmpresa, pBanco, pAgencia, pConta, pCodigoCedente, pModalidadeCobranca);
         }
     }
 }

@@ -1,5 +1,5 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +14,9 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public Repositorio.Entidades.Repositorios.cadastro BuscarByPK(object pCliente)
+        public Repositorio.Entidades.Repositorios.cadastro BuscarByPK(string pCnpjCpfCodigo)
         {
-            throw new NotImplementedException();
+            return Get(x => x.codigo == pCnpjCpfCodigo).FirstOrDefault();
         }
     }
 }

@@ -10,5 +10,10 @@ namespace Repositorio.DAL.Repositorios
             : base(pContexto)
         {
         }
+
+        public empresa BuscarByPK(int pGrupo, int pEmpresa)
+        {
+            return Find(pGrupo, pEmpresa);
+        }
     }
 }

@@ -1,5 +1,5 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,14 +14,18 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public Repositorio.Entidades.Repositorios.fatura BuscarFaturaByPK(int pPnGrupo, int pPnEmpresa, int pPnFilial, int pPnUnidade, int pPnSequencia)
+        public Repositorio.Entidades.Repositorios.fatura BuscarFaturaByPK(int pGrupo, int pEmpresa, int pFilial, int pUnidade, int pSequencia)
         {
-            throw new NotImplementedException();
+            return Get(x => x.grupo == pGrupo && x.empresa == pEmpresa && x.filial == pFilial && x.unidade == pUnidade && x.sequencia == pSequencia).FirstOrDefault();
         }
 
-        public void GravaHistorico(Repositorio.Entidades.Repositorios.fatura pLoFatura, object pMensagem)
+        /// <summary>
+        /// Registra a mensagem no histórico da fatura (fatura_historico).
+        /// </summary>
+        public void GravaHistorico(Repositorio.Entidades.Repositorios.fatura pFatura, string pMensagem)
         {
-            throw new NotImplementedException();
+            Contexto.Executar("INSERT INTO fatura_historico (grupo, empresa, filial, unidade, sequencia, historico) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
+                pFatura.grupo, pFatura.empresa, pFatura.filial, pFatura.unidade, pFatura.sequencia, pMensagem);
         }
     }
 }

@@ -1,5 +1,4 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +13,9 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public Repositorio.Entidades.Repositorios.filial BuscarByPK(object pGrupo, object pEmpresa, object pFilial)
+        public Repositorio.Entidades.Repositorios.filial BuscarByPK(int pGrupo, int pEmpresa, int pFilial)
         {
-            throw new NotImplementedException();
+            return Find(pGrupo, pEmpresa, pFilial);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Repositorio.Entidades.Fields
         public string codigoTipoTitulo { get; set; }
         public string descricaoTipoTitulo { get; set; }
         public string indicadorPermissaoRecebimentoParcial { get; set; }
-        public long numeroTituloCliente { get; set; }
+        public string numeroTituloCliente { get; set; }
         public string campoUtilizacaoBeneficiario { get; set; }
         public string numeroTituloBeneficiario { get; set; }
         public string mensagemBloquetoOcorrencia { get; set; }

@@ -15,7 +15,7 @@ namespace Repositorio.Entidades.Funcoes
         public long numero { get; set; }
         public string tipodocumento { get; set; }
         public string chaveacesso { get; set; }
-        public DateTime? dtemissao { get; set; }
+        public DateTime dtemissao { get; set; }
         public DateTime? dtentrada { get; set; }
         public string situacaodocumento { get; set; }
         public DateTime? dtcancelamento { get; set; }

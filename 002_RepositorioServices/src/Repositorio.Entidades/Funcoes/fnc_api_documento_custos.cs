@@ -4,7 +4,7 @@ namespace Repositorio.Entidades.Funcoes
 {
     public class fnc_api_documento_custos
     {
-        public DateTime? dtinc { get; set; }
+        public DateTime dtinc { get; set; }
         public string tipocusto { get; set; }
         public string descricao { get; set; }
         public decimal valor { get; set; }

@@ -5,7 +5,7 @@ namespace Repositorio.Entidades.Funcoes
     public class fnc_api_documento_itens
     {
         public int sequencia { get; set; }
-        public DateTime? dtinc { get; set; }
+        public DateTime dtinc { get; set; }
         public string descricao { get; set; }
         public int quantidade { get; set; }
         public decimal valorunitario { get; set; }

@@ -4,6 +4,6 @@ namespace Repositorio.Entidades.Funcoes
     {
         public string nomearquivo { get; set; }
         public string extensao { get; set; }
-        public string conteudoarquivo { get; set; }
+        public byte[] conteudoarquivo { get; set; }
     }
 }

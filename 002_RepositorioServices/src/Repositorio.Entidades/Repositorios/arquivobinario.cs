@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
@@ -25,8 +24,7 @@ namespace Repositorio.Entidades.Repositorios
         public string nomearquivo { get; set; }
         public string extensao { get; set; }
         public int? tamanho { get; set; }
-        [NotMapped]
-        public object conteudoarquivo { get; set; }
+        public byte[] conteudoarquivo { get; set; }
         public long idconfiguracaoarmazenamento { get; set; }
         public string caminhoarmazenamento { get; set; }
         public string processo { get; set; }

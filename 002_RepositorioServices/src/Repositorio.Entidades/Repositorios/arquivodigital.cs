@@ -15,8 +15,7 @@ namespace Repositorio.Entidades.Repositorios
         public int grupo { get; set; }
         public int empresa { get; set; }
         public string nomearquivo { get; set; }
-        [NotMapped]
-        public object arquivo { get; set; }
+        public byte[] arquivo { get; set; }
         public int tipoarquivodigital { get; set; }
         public DateTime dtarquivo { get; set; }
         public long idarquivobinario { get; set; }

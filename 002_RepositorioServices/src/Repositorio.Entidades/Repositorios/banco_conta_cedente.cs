@@ -5,13 +5,22 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class banco_conta_cedente
     {
-        [Key]
-        public string codigoconvenio { get; set; }
-        [NotMapped]
-        public object idcadastrointegracao { get; set; }
+        [Key, Column(Order = 0)]
+        public int grupo { get; set; }
+        [Key, Column(Order = 1)]
+        public int empresa { get; set; }
+        [Key, Column(Order = 2)]
+        public int banco { get; set; }
+        [Key, Column(Order = 3)]
         public string agencia { get; set; }
+        [Key, Column(Order = 4)]
+        public string conta { get; set; }
+        [Key, Column(Order = 5)]
         public string codigocedente { get; set; }
+        [Key, Column(Order = 6)]
         public string modalidadecobranca { get; set; }
+        public string codigoconvenio { get; set; }
+        public long idcadastrointegracao { get; set; }
         public string codigooperacao { get; set; }
         public string codigocarteira { get; set; }
         public string instrucaoprotesto { get; set; }

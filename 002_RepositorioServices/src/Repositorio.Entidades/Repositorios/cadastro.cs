@@ -15,12 +15,10 @@ namespace Repositorio.Entidades.Repositorios
         public string razaosocial { get; set; }
         public string codigointegracao { get; set; }
         public string codigosistemaexterno { get; set; }
-        [NotMapped]
-        public object tipo { get; set; }
+        public int tipo { get; set; }
         public string endereco { get; set; }
         public string complemento { get; set; }
-        [NotMapped]
-        public object cep { get; set; }
+        public long? cep { get; set; }
         public string cidade { get; set; }
         public string bairro { get; set; }
         public string fone { get; set; }

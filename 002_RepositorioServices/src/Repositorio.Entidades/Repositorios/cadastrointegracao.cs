@@ -10,8 +10,7 @@ namespace Repositorio.Entidades.Repositorios
         public long id { get; set; }
         public string cnpj { get; set; }
         public int processo { get; set; }
-        [NotMapped]
-        public object ambiente { get; set; }
+        public int ambiente { get; set; }
         public int tipointegracao { get; set; }
         public string usuario { get; set; }
         public string senha { get; set; }

@@ -26,5 +26,10 @@ namespace Repositorio.Entidades.Repositorios
         public DateTime? dtemissao { get; set; }
         public DateTime? dtbloqueadoservico { get; set; }
         public DateTime dtinc { get; set; }
+        public string veiculo { get; set; }
+        public string carreta1 { get; set; }
+        public string carreta2 { get; set; }
+        public string carreta3 { get; set; }
+        public string motorista { get; set; }
     }
 }

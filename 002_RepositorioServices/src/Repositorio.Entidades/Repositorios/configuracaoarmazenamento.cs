@@ -6,12 +6,12 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public long id { get; set; }
-        public int? tipoarmazenamento { get; set; }
+        public int tipoarmazenamento { get; set; }
         public string emailcontaservico { get; set; }
         public string emailcontaprincipal { get; set; }
-        public string contagoogleworkspace { get; set; }
+        public int contagoogleworkspace { get; set; }
         public string senhacertificadodigital { get; set; }
-        public string certificadodigital { get; set; }
+        public byte[] certificadodigital { get; set; }
         public string diretorioprincipal { get; set; }
         public int configuracaovalidada { get; set; }
         public string iddiretorioprincipal { get; set; }

@@ -30,5 +30,6 @@ namespace Repositorio.Entidades.Repositorios
         public int? usuarioemissor { get; set; }
         public int? tipodocumento { get; set; }
         public DateTime? dtcancelamento { get; set; }
+        public DateTime? dtemissao { get; set; }
     }
 }

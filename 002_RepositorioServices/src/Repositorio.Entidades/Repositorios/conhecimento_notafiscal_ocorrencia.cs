@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 
 namespace Repositorio.Entidades.Repositorios
@@ -18,5 +19,9 @@ namespace Repositorio.Entidades.Repositorios
         public long numeronotafiscal { get; set; }
         public string filialdigitado { get; set; }
         public string unidadedigitado { get; set; }
+        public int codigomotivo { get; set; }
+        public string recebedor { get; set; }
+        public DateTime? dtocorrencia { get; set; }
+        public string observacao { get; set; }
     }
 }

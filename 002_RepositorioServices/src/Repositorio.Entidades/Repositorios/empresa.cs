@@ -13,5 +13,7 @@ namespace Repositorio.Entidades.Repositorios
         [Key, Column(Order = 1)]
         public int codigo { get; set; }
         public string nome { get; set; }
+        public string cnpj { get; set; }
+        public int ativoinativo { get; set; }
     }
 }

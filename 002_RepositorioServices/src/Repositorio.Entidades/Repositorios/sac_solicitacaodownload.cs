@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
@@ -10,7 +9,6 @@ namespace Repositorio.Entidades.Repositorios
         public long id { get; set; }
         public DateTime dtexpira { get; set; }
         public int situacao { get; set; }
-        [NotMapped]
-        public object conteudoarquivodownload { get; set; }
+        public byte[] conteudoarquivodownload { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
@@ -27,16 +26,14 @@ namespace Repositorio.Entidades.Repositorios
         public string conteudoarquivoxmlcancelamento { get; set; }
         public string cnpjcpfcodigoemissor { get; set; }
         public string nomearquivopdfdocumento { get; set; }
-        [NotMapped]
-        public object conteudoarquivopdfdocumento { get; set; }
+        public byte[] conteudoarquivopdfdocumento { get; set; }
         public int? sequenciafatura { get; set; }
         public int filialfatura { get; set; }
         public int unidadefatura { get; set; }
         public string diferenciadornumerofatura { get; set; }
-        public long numerofatura { get; set; }
+        public long? numerofatura { get; set; }
         public string nomearquivopdffatura { get; set; }
-        [NotMapped]
-        public object conteudoarquivopdffatura { get; set; }
+        public byte[] conteudoarquivopdffatura { get; set; }
         public string cnpjcpfcodigopagadorfrete { get; set; }
 
         public enum Situacaoxml

@@ -1,15 +1,15 @@
+using System;
+
 namespace Repositorio.Util.Excecao
 {
-    public class ProcessaFncIntegracaoEvneRaException
+    /// <summary>
+    /// Recusa devolvida por uma função de integração do EvneRa (fnc_evnera_*), com a mensagem da função.
+    /// </summary>
+    public class ProcessaFncIntegracaoEvneRaException : Exception
     {
-        public ProcessaFncIntegracaoEvneRaException()
+        public ProcessaFncIntegracaoEvneRaException(string pMensagem)
+            : base(pMensagem)
         {
         }
-
-        public ProcessaFncIntegracaoEvneRaException(object pMensagem)
-        {
-        }
-
-        public string Message { get; set; }
     }
 }

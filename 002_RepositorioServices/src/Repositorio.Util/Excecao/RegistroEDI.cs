@@ -9,7 +9,7 @@ namespace Repositorio.Util.Excecao
         {
         }
 
-        public RegistroEDI(string pPkRegistro, string pFkRegistro, object pTabelanome, object pOrdem, bool pVisivel)
+        public RegistroEDI(string pPkRegistro, string pFkRegistro, object pTabelanome, int pOrdem, bool pVisivel)
         {
             pkRegistro = pPkRegistro;
             fkRegistro = pFkRegistro;

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Repositorio.Util;
 using System.Diagnostics;
 using Repositorio.Entidades.SolreZo.ApiFinanceiro;
+using DrateVio.Virtual.OpenAccess;
 using Contexto = Repositorio.DAL.Contexto;
 
 namespace Repositorio.Services.SolreZo.ApiFinanceiro

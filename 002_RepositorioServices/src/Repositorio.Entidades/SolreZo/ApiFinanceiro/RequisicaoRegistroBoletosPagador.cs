@@ -2,11 +2,11 @@ namespace Repositorio.Entidades.SolreZo.ApiFinanceiro
 {
     public class RequisicaoRegistroBoletosPagador
     {
-        public string tipoInscricao { get; set; }
+        public int tipoInscricao { get; set; }
         public long numeroInscricao { get; set; }
         public string nome { get; set; }
         public string endereco { get; set; }
-        public string cep { get; set; }
+        public long? cep { get; set; }
         public string cidade { get; set; }
         public string bairro { get; set; }
         public string uf { get; set; }

@@ -1,12 +1,44 @@
-using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Repositorio.DAL.Contexto;
+using Repositorio.DAL.Repositorios;
+using Repositorio.Entidades.Repositorios;
+using Repositorio.Entidades.SolreZo.ApiFinanceiro;
+using Repositorio.Entidades.Types.BancoBrasil;
+using Repositorio.Util;
 
 namespace Services.SolreZo.ApiFinanceiro
 {
+    /// <summary>
+    /// Trata a resposta da API de cobrança do Banco do Brasil.
+    /// </summary>
     public class RetornoBanco
     {
-        public System.Threading.Tasks.Task<Repositorio.Entidades.SolreZo.ApiFinanceiro.retornoWsFinanceiro> Processa(Repositorio.DAL.Contexto.Transacao pTransacao, Repositorio.Entidades.Repositorios.fatura pPfatura, Repositorio.Entidades.Types.BancoBrasil.Metodo pMetodo, Repositorio.Util.RestRetorno pRetorno)
+        /// <summary>
+        /// Aceita: a resposta do banco (JSON) vai na mensagem. Recusa: erro com as mensagens que o banco devolveu.
+        /// O resultado fica no histórico da fatura, quando houver.
+        /// </summary>
+        public retornoWsFinanceiro Processa(Transacao pTransacao, fatura pFatura, Metodo pMetodo, RestRetorno pRetorno)
         {
-            throw new NotImplementedException();
+            retornoWsFinanceiro retorno = new retornoWsFinanceiro();
+            if (pRetorno.situacao == SituacaoRetorno.Ok)
+            {
+                retorno.erro = false;
+                retorno.mensagem = pRetorno.responseValue;
+            }
+            else
+            {
+                var resposta = JToken.Parse(pRetorno.responseValue);
+                var mensagens = resposta.SelectTokens("$..mensagem").Concat(resposta.SelectTokens("$..message")).Select(x => (string)x).ToList();
+                retorno.erro = true;
+                retorno.mensagem = "Processo Abortado! O banco recusou: " + (mensagens.Any() ? string.Join("; ", mensagens) : pRetorno.responseValue);
+            }
+
+            if (pFatura != null)
+            {
+                new faturaRepositorio(pTransacao.getContext()).GravaHistorico(pFatura, pMetodo + ": " + retorno.mensagem);
+            }
+            return retorno;
         }
     }
 }

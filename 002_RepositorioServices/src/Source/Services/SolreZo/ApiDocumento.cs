@@ -3,6 +3,7 @@ using Repositorio.DAL.Funcoes;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.SolreZo.ApiDocumento;
 using Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta;
+using Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoOcorrencia;
 using Repositorio.Entidades.SolreZo.ApiDocumento.Cadastro;
 using Repositorio.Entidades.TelnetoIntegra.Licenca;
 using Repositorio.Entidades.Repositorios;
@@ -1843,7 +1844,7 @@ namespace Repositorio.Services.SolreZo {
             retorno.veiculo.emplacamento.cidade = pRetorno.cidadeemplacamento;
             retorno.veiculo.emplacamento.pais = pRetorno.paisemplacamento;
             retorno.veiculo.emplacamento.uf = pRetorno.ufemplacamento;
-            retorno.veiculo.valepedagio = new ValePedagio();
+            retorno.veiculo.valepedagio = new Repositorio.Entidades.SolreZo.ApiDocumento.Cadastro.ValePedagio();
             retorno.veiculo.valepedagio.cnpjcpfadministradora = pRetorno.cnpjcpfadministradora;
             retorno.veiculo.valepedagio.formapagamento = pRetorno.formapagamento;
             retorno.veiculo.valepedagio.tipofavorecido = pRetorno.tipofavorecido;

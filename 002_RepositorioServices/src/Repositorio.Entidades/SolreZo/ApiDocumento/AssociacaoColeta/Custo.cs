@@ -4,7 +4,7 @@ namespace Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta
 {
     public class Custo
     {
-        public DateTime? dtinc { get; set; }
+        public string dtinc { get; set; }
         public string tipocusto { get; set; }
         public string descricao { get; set; }
         public decimal valor { get; set; }

@@ -16,8 +16,8 @@ namespace Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta
         public long numero { get; set; }
         public string tipodocumento { get; set; }
         public string chaveacesso { get; set; }
-        public DateTime? dtemissao { get; set; }
-        public DateTime? dtentrada { get; set; }
+        public string dtemissao { get; set; }
+        public string dtentrada { get; set; }
         public string situacaodocumento { get; set; }
         public string dtcancelamento { get; set; }
         public int modelo { get; set; }

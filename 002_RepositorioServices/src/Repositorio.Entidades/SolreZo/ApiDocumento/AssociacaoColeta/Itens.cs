@@ -5,7 +5,7 @@ namespace Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta
     public class Itens
     {
         public int sequencia { get; set; }
-        public DateTime? dtinc { get; set; }
+        public string dtinc { get; set; }
         public string descricao { get; set; }
         public int quantidade { get; set; }
         public decimal valorunitario { get; set; }

@@ -63,7 +63,7 @@ namespace Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta
         public string veiculoescolta { get; set; }
         public string cnpjcpfempresaescolta { get; set; }
         public Emplacamento emplacamento { get; set; }
-        public Repositorio.Services.SolreZo.ValePedagio valepedagio { get; set; }
+        public Repositorio.Entidades.SolreZo.ApiDocumento.Cadastro.ValePedagio valepedagio { get; set; }
         public Rastreamento rastreamento { get; set; }
     }
 }

@@ -30,7 +30,7 @@ namespace Repositorio.Services.SolreZo.ApiFinanceiro
                 integracao = _repository.Find(pContaCedente.idcadastrointegracao);
 
             var validaToken = new ValidaTokenExterno();
-            validaToken.ValidarToken(pTransacao, integracao);
+            integracao.token = validaToken.ValidarToken(pTransacao, integracao);
             
             using (var _repository = new tipointegracaoRepositorio(pTransacao.getContext()))
                 tipointegracao = _repository.Find(integracao.tipointegracao);
@@ -133,7 +133,7 @@ namespace Repositorio.Services.SolreZo.ApiFinanceiro
                 integracao = _repository.Find(pContaCedente.idcadastrointegracao);
 
             var validaToken = new ValidaTokenExterno();
-            validaToken.ValidarToken(pTransacao, integracao);
+            integracao.token = validaToken.ValidarToken(pTransacao, integracao);
 
             using (var _repository = new tipointegracaoRepositorio(pTransacao.getContext()))
                 tipointegracao = _repository.Find(integracao.tipointegracao);

@@ -22,7 +22,7 @@ namespace Repositorio.Services.Helpers.Licenca
             ParametroSistema = pParametros;
         }
 
-        public retStatusTokenLicenca ValidaLicencaAPI(int pIDProd, string pCNPJ)
+        public retStatusTokenLicenca ValidaLicencaAPI(int pIDProd, string pCNPJ = null)
         {
             retStatusTokenLicenca ret = new retStatusTokenLicenca();
 

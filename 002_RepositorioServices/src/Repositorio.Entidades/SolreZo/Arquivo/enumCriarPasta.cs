@@ -1,4 +1,4 @@
-namespace Repositorio.Entidades.SolreZo.Arquivo.Armazenamento
+namespace Repositorio.Entidades.SolreZo.Arquivo
 {
     public enum enumCriarPasta
     {

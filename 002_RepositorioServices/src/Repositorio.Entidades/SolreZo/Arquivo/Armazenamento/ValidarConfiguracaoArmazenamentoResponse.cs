@@ -1,4 +1,4 @@
-namespace Repositorio.Entidades.SolreZo.Arquivo
+namespace Repositorio.Entidades.SolreZo.Arquivo.Armazenamento
 {
     public class ValidarConfiguracaoArmazenamentoResponse
     {

@@ -1,4 +1,4 @@
-namespace Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta
+namespace Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoOcorrencia
 {
     public class JsonAssociarOcorrencia
     {
@@ -8,7 +8,7 @@ namespace Repositorio.Entidades.SolreZo.ApiDocumento.AssociacaoColeta
         public string dataocorrencia { get; set; }
         public string nomearquivo { get; set; }
         public string conteudoarquivo { get; set; }
-        public long? codigomotivo { get; set; }
+        public int? codigomotivo { get; set; }
         public string recebedor { get; set; }
         public string observacao { get; set; }
     }

@@ -1,6 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.ApiFinanceiro
-{
-    public interface IApiFinanceiro
-    {
-    }
-}
