@@ -337,7 +337,7 @@ END $$;
 CREATE FUNCTION fnc_api_cadastrocartao_processar(p_acao text, p2 text, p3 text, p4 text, p5 text, p6 text, p_cnpjcpf text, p_json text)
 RETURNS TABLE (cartaopadrao text, ativoinativo boolean, cnpjcpfadministradora text, cnpjcpffavorecido text, numerocartao bigint, utilizacao text)
 LANGUAGE sql AS $$
-    SELECT CASE padrao WHEN 1 THEN 'S' ELSE 'N' END, ativoinativo = 1, administradora, cnpjcpfcodigo, numero, utilizacao::text
+    SELECT CASE padrao WHEN 1 THEN 'S' ELSE 'N' END, ativoinativo = 1, administradora::text, cnpjcpfcodigo, numero, utilizacao::text
     FROM cadastro_cartao WHERE cnpjcpfcodigo = p_cnpjcpf AND p_acao = 'C' ORDER BY numero;
 $$;
 

@@ -2,7 +2,7 @@ namespace Repositorio.Entidades.SolreZo.ApiFinanceiro
 {
     public class RequisicaoRegistroBoletosPagador
     {
-        public int tipoInscricao { get; set; }
+        public int? tipoInscricao { get; set; }
         public long numeroInscricao { get; set; }
         public string nome { get; set; }
         public string endereco { get; set; }
