@@ -220,7 +220,7 @@ BEGIN
         RETURN;
     END IF;
     IF v_acao = 'I' THEN
-        INSERT INTO cadastro (numero, codigo, tipo) VALUES ((SELECT coalesce(max(numero), 0) + 1 FROM cadastro), v_cnpjcpf, CASE length(v_cnpjcpf) WHEN 11 THEN 1 ELSE 2 END);
+        INSERT INTO cadastro (codigo, tipo) VALUES (v_cnpjcpf, CASE length(v_cnpjcpf) WHEN 11 THEN 1 ELSE 2 END);
     END IF;
     IF v_acao IN ('I', 'A') THEN
         UPDATE cadastro c SET
@@ -232,6 +232,7 @@ BEGIN
             cidade = coalesce(d->'endereco'->>'cidade', c.cidade),
             bairro = coalesce(d->'endereco'->>'bairro', c.bairro),
             endereco = coalesce(d->'endereco'->>'logradouro', c.endereco),
+            numero = coalesce(nullif(d->'endereco'->>'numeroendereco', '0')::bigint, c.numero),
             complemento = coalesce(d->'endereco'->>'complemento', c.complemento),
             fone = coalesce(d->'contato'->>'fone', c.fone),
             email = coalesce(d->'contato'->>'email', c.email),
