@@ -21,6 +21,7 @@ namespace SolreZo.Host
             foreach (var servico in typeof(Startup).Assembly.GetTypes().Where(x => x.IsSubclassOf(typeof(Startup))).OrderBy(x => x.Name))
             {
                 var host = new WebServiceHost(servico, new Uri(urlBase + servico.Name + ".svc"));
+                host.Description.Behaviors.Add(new OperacaoAssincrona());
                 host.Open();
                 hosts.Add(host);
                 Console.WriteLine(urlBase + servico.Name + ".svc");

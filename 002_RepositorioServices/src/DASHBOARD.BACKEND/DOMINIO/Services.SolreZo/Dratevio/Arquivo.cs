@@ -1017,6 +1017,7 @@ namespace Repositorio.Services.SolreZo
 
                     MemoryStream miniImagem = new MemoryStream();
                     image.Save(miniImagem, ImageFormat.Jpeg);
+                    miniImagem.Position = 0;
 
                     dadosRetorno = new RetArquivoBinarioStream();
                     dadosRetorno.arquivobinario = arquivoBinario;

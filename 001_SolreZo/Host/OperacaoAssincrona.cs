@@ -1,0 +1,64 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.Threading.Tasks;
+
+namespace SolreZo.Host
+{
+    /// <summary>
+    /// Operações que retornam Task&lt;T&gt; (ApiFinanceiro): o WCF do Mono não as conhece e serializaria a Task;
+    /// aqui a resposta passa a ser o T e a operação espera a Task terminar.
+    /// </summary>
+    public class OperacaoAssincrona : IServiceBehavior, IOperationBehavior, IOperationInvoker
+    {
+        private readonly IOperationInvoker original;
+
+        public OperacaoAssincrona()
+        {
+        }
+
+        private OperacaoAssincrona(IOperationInvoker pOriginal)
+        {
+            original = pOriginal;
+        }
+
+        public void ApplyDispatchBehavior(ServiceDescription pServico, ServiceHostBase pHost)
+        {
+            foreach (var operacao in pServico.Endpoints.SelectMany(x => x.Contract.Operations))
+            {
+                var retorno = operacao.Messages.Count > 1 ? operacao.Messages[1].Body.ReturnValue : null;
+                if (retorno != null && retorno.Type.IsGenericType && retorno.Type.GetGenericTypeDefinition() == typeof(Task<>) && !operacao.Behaviors.Contains(typeof(OperacaoAssincrona)))
+                {
+                    retorno.Type = retorno.Type.GetGenericArguments()[0];
+                    operacao.Behaviors.Add(this);
+                }
+            }
+        }
+
+        public void ApplyDispatchBehavior(OperationDescription pOperacao, DispatchOperation pDespacho)
+        {
+            pDespacho.Invoker = new OperacaoAssincrona(pDespacho.Invoker);
+        }
+
+        public object Invoke(object pInstancia, object[] pEntradas, out object[] pSaidas)
+        {
+            var tarefa = (Task)original.Invoke(pInstancia, pEntradas, out pSaidas);
+            return tarefa.GetType().GetProperty("Result").GetValue(tarefa);
+        }
+
+        public object[] AllocateInputs() => original.AllocateInputs();
+        public IAsyncResult InvokeBegin(object pInstancia, object[] pEntradas, AsyncCallback pRetorno, object pEstado) => throw new NotSupportedException();
+        public object InvokeEnd(object pInstancia, out object[] pSaidas, IAsyncResult pResultado) => throw new NotSupportedException();
+        public bool IsSynchronous => true;
+
+        public void AddBindingParameters(ServiceDescription pServico, ServiceHostBase pHost, Collection<ServiceEndpoint> pEndpoints, BindingParameterCollection pParametros) { }
+        public void Validate(ServiceDescription pServico, ServiceHostBase pHost) { }
+        public void AddBindingParameters(OperationDescription pOperacao, BindingParameterCollection pParametros) { }
+        public void ApplyClientBehavior(OperationDescription pOperacao, ClientOperation pCliente) { }
+        public void Validate(OperationDescription pOperacao) { }
+    }
+}
