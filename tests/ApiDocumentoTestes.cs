@@ -25,6 +25,7 @@ namespace Tests
         static ApiDocumentoTestes()
         {
             Banco.Executar($@"DELETE FROM conhecimento WHERE grupo = 13; DELETE FROM conhecimento_notafiscal WHERE grupo = 13; DELETE FROM conhecimento_custo WHERE grupo = 13;
+                INSERT INTO filial (grupo, empresa, codigo, cnpj) VALUES (13, 13, 1301, '11222333000181') ON CONFLICT DO NOTHING;
                 INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessocte, cnpjcpfcodigopagadorfrete, dtemissao)
                 VALUES (13, 13, 1301, 1, 0, 1, 1301, '{ChaveCTe}', '44555666000181', '2024-03-05');
                 INSERT INTO conhecimento_notafiscal (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessonfe, numeronotafiscal, sequencianotafiscal, valormercadoria)

@@ -72,8 +72,8 @@ namespace Substitutos
         {
             try
             {
-                string caminho = pContexto.Request.Url.AbsolutePath;
                 IServico servico;
+                string caminho = pContexto.Request.Url.AbsolutePath;
                 if (Servicos.TryGetValue(caminho, out servico)
                     || (servico = Servicos.Where(x => x.Key.EndsWith("/") && caminho.StartsWith(x.Key, StringComparison.OrdinalIgnoreCase))
                         .OrderByDescending(x => x.Key.Length).Select(x => x.Value).FirstOrDefault()) != null)

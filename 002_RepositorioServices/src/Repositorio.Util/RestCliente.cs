@@ -21,6 +21,11 @@ namespace Repositorio.Util
         private bool bParametrosNaUrl;
         private readonly bool bIgnorarCertificadoServidor;
 
+        public RestCliente(string pUrl, HttpVerb pVerbo)
+            : this(pUrl, pVerbo, null, (X509Certificate2)null, false)
+        {
+        }
+
         public RestCliente(string pUrl, HttpVerb pVerbo, string pContentType)
             : this(pUrl, pVerbo, pContentType, (X509Certificate2)null, false)
         {
@@ -87,8 +92,8 @@ namespace Repositorio.Util
         }
 
         /// <summary>
-        /// Envia a requisição. Sucesso (2xx): descricaoRetorno e responseValue com o corpo da resposta; senão situacao Erro,
-        /// descricaoRetorno com o código e a descrição do erro e responseValue com o corpo devolvido (quando houver).
+        /// Envia a requisição (um endereço de fora passa pelo EnderecoExterno). descricaoRetorno e responseValue trazem o corpo
+        /// da resposta; situacao Sucesso (2xx) ou Erro, quando descricaoRetorno traz a mensagem da falha se não houve resposta.
         /// </summary>
         /// <param name="pTipo">Todos os tipos de cliente são atendidos pela mesma requisição HTTP.</param>
         /// <param name="pDefinirProtocolo">Usa o protocolo de segurança pProtocolo nas conexões.</param>
@@ -107,8 +112,9 @@ namespace Repositorio.Util
                 cabecalhos.Clear();
             }
 
-            var requisicao = (HttpWebRequest)WebRequest.Create(url);
+            var requisicao = (HttpWebRequest)WebRequest.Create(EnderecoExterno.Url(url));
             requisicao.Method = verbo.ToString();
+            requisicao.Accept = cContentType;
             if (bIgnorarCertificadoServidor)
             {
                 requisicao.ServerCertificateValidationCallback = (remetente, certificadoServidor, cadeia, erros) => true;
@@ -161,8 +167,8 @@ namespace Repositorio.Util
                 {
                     using (var resposta = (HttpWebResponse)ex.Response)
                     {
-                        retorno.descricaoRetorno = (int)resposta.StatusCode + " " + resposta.StatusDescription;
                         retorno.responseValue = Ler(resposta);
+                        retorno.descricaoRetorno = retorno.responseValue;
                     }
                 }
             }
