@@ -101,7 +101,7 @@ namespace Repositorio.Util
         {
             if (pDefinirProtocolo)
             {
-                ServicePointManager.SecurityProtocol = pProtocolo;
+                ServicePointManager.SecurityProtocol |= pProtocolo;
             }
 
             var cabecalhos = parametros.Where(x => x.tipo == TipoParametro.Header || x.tipo == TipoParametro.HEADER).ToList();

@@ -26,7 +26,7 @@ namespace Repositorio.DAL.Funcoes
 
         public long Executar(string p1, object p2, object p3, object p4, object p5, object p6, object p7)
         {
-            return Contexto.Consultar<long>("SELECT * FROM fnc_sequence(@p0,@p1,@p2,@p3,@p4,@p5,@p6)", p1, p2, p3, p4, p5, p6, p7).FirstOrDefault();
+            return Contexto.Consultar<long>("SELECT * FROM fnc_sequence(@p0,@p1,@p2,@p3,@p4,@p5,@p6)", p1, p2?.ToString(), p3?.ToString(), p4?.ToString(), p5?.ToString(), p6?.ToString(), p7?.ToString()).FirstOrDefault();
         }
 
         public Repositorio.Entidades.Funcoes.fnc_sequence Executar(string p1, object pGrupo, object pEmpresa, object pCodigo)

@@ -1,5 +1,8 @@
-namespace Repositorio.Util.Helpers
+namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
 {
+    /// <summary>
+    /// Endereço (tipo TEndereco).
+    /// </summary>
     public class TEndereco
     {
         public string xLgr { get; set; }
@@ -9,8 +12,8 @@ namespace Repositorio.Util.Helpers
         public string cMun { get; set; }
         public string xMun { get; set; }
         public string CEP { get; set; }
+        public TUf UF { get; set; }
         public string cPais { get; set; }
         public string xPais { get; set; }
-        public string UF { get; set; }
     }
 }
