@@ -2253,6 +2253,8 @@ CREATE TABLE xmldocumentoeletronico (
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
     filial                        integer NOT NULL DEFAULT 0,
+    sequencia                     bigint NOT NULL DEFAULT 0,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     chaveacesso                   text,
     dtcancelamento                timestamp,
     dtalt                         timestamp NOT NULL DEFAULT now(),
@@ -2272,7 +2274,7 @@ CREATE TABLE xmldocumentoeletronico (
     protocoloaverbacaoseguradora  text,
     emissaoterceiro               integer NOT NULL DEFAULT 0,
     quantidadetentativaimportacao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, sequencia)
 );
 
 CREATE TABLE xmldocumentoeletronicocancelamento (
