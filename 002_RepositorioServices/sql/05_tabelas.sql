@@ -202,6 +202,11 @@ CREATE TABLE averbacaoseguro (
     xmlretorno                    text,
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
+    filialdocumento               integer,
+    unidadedocumento              integer,
+    diferenciadornumerodocumento  integer,
+    seriedocumento                integer,
+    numerodocumento               integer,
     evento                        integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao       integer NOT NULL DEFAULT 0,
     usuarioemissor                integer NOT NULL DEFAULT 0,
@@ -211,7 +216,7 @@ CREATE TABLE averbacaoseguro (
 
 CREATE TABLE averbacaoseguro_listaerro (
     servicoreprocessarerro   integer NOT NULL DEFAULT 0,
-    codigoerroadministradora bigint NOT NULL DEFAULT 0,
+    codigoerroadministradora text,
     PRIMARY KEY (servicoreprocessarerro)
 );
 
@@ -739,14 +744,14 @@ CREATE TABLE embarque_tabela (
     ordemexecucao            integer NOT NULL DEFAULT 0,
     tabela                   text,
     ultimasequenciaauditoria bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (ativo)
+    PRIMARY KEY (tabela)
 );
 
 CREATE TABLE empresa_configuracao (
     grupo                                    integer NOT NULL DEFAULT 0,
     empresa                                  integer NOT NULL DEFAULT 0,
     chaveacessowebservicedocumentoeletronico text,
-    importacaoxmlsefaz                       text,
+    importacaoxmlsefaz                       integer NOT NULL DEFAULT 2,
     numeroserialcertificadodigital           text,
     tokengerenciadoradocumentalveiculo       text,
     gerenciadoradocumentalveiculo            integer,
@@ -1033,6 +1038,9 @@ CREATE TABLE filaexecucaoscript_log (
 
 CREATE TABLE filaimportacaoxmlnfsemigrate (
     id       bigint NOT NULL DEFAULT 0,
+    grupo    integer NOT NULL DEFAULT 0,
+    empresa  integer NOT NULL DEFAULT 0,
+    filial   integer NOT NULL DEFAULT 0,
     situacao integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -1073,18 +1081,22 @@ CREATE TABLE filial (
 );
 
 CREATE TABLE filial_configuracao (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
     ultimonsucte            text,
     ultimonsu               text,
-    dtultimaconsultanfedfe4 timestamp NOT NULL DEFAULT now(),
+    dtultimaconsultanfedfe4 timestamp,
     mensagemretornonfedfe4  text,
-    PRIMARY KEY (ultimonsucte)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE filial_parametro (
     grupo                integer NOT NULL DEFAULT 0,
     empresa              integer NOT NULL DEFAULT 0,
+    filial               integer NOT NULL DEFAULT 0,
     chavecomunicacaonfse text,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE fiscal_data (
@@ -1691,11 +1703,11 @@ CREATE TABLE manifesto_composicao (
     empresa                      integer NOT NULL DEFAULT 0,
     numero                       bigint NOT NULL DEFAULT 0,
     tipodocumento                integer NOT NULL DEFAULT 0,
-    filialdocumento              text,
-    unidadedocumento             text,
-    diferenciadornumerodocumento text,
-    seriedocumento               text,
-    numerodocumento              text,
+    filialdocumento              integer,
+    unidadedocumento             integer,
+    diferenciadornumerodocumento integer,
+    seriedocumento               integer,
+    numerodocumento              integer,
     PRIMARY KEY (grupo, empresa, numero)
 );
 
@@ -2234,7 +2246,7 @@ CREATE TABLE xmldistribuicaodfe (
     nomeschema    text,
     versaolayout  text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (chaveacesso)
+    PRIMARY KEY (cnpjcpf, nsu)
 );
 
 CREATE TABLE xmldistribuicaodfe_retorno (
@@ -2246,7 +2258,7 @@ CREATE TABLE xmldistribuicaodfe_retorno (
     xmlenvio      text,
     xmlretorno    text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, dtinc)
 );
 
 CREATE TABLE xmldocumentoeletronico (

@@ -15,5 +15,13 @@ namespace Repositorio.Entidades.Repositorios
         public string nome { get; set; }
         public string cnpj { get; set; }
         public int ativoinativo { get; set; }
+
+        /// <summary>
+        /// Valores de ativoinativo.
+        /// </summary>
+        public static class enumAtivoInativo
+        {
+            public const int Ativo = 1;
+        }
     }
 }

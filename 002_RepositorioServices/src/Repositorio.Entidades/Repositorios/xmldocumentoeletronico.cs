@@ -34,8 +34,29 @@ namespace Repositorio.Entidades.Repositorios
         public string protocoloaverbacaoseguradora { get; set; }
         public int emissaoterceiro { get; set; }
         public int quantidadetentativaimportacao { get; set; }
-        public static string enumOperacao { get; set; }
-        public static string enumGeradoDocumentoIDEE { get; set; }
-        public static string enumCancelarDocumentoIDEE { get; set; }
+
+        /// <summary>
+        /// Valores de operacao.
+        /// </summary>
+        public enum enumOperacao
+        {
+            Entrada = 1
+        }
+
+        /// <summary>
+        /// Valores de geradodocumentoidee.
+        /// </summary>
+        public enum enumGeradoDocumentoIDEE
+        {
+            Nao = 2
+        }
+
+        /// <summary>
+        /// Valores de cancelardocumentoidee.
+        /// </summary>
+        public enum enumCancelarDocumentoIDEE
+        {
+            Nao = 2
+        }
     }
 }
