@@ -359,3 +359,8 @@ LANGUAGE sql AS $$
     FROM coleta WHERE veiculo = p_placa AND motorista IS NOT NULL AND p_acao = 'C'
     GROUP BY motorista;
 $$;
+
+-- Endereço da API da UpDocs (DocumentoEmitidoTerceiro): o substituto em 127.0.0.1 (stubs/Substitutos).
+INSERT INTO manutencao.gerenciamentoservico_parametro
+    (codigoservico, nomeparametro, descricaoparametro, formatoparametro, valorparametro, lista, visivel, agrupador, ordenacao, desabilitarautomaticamente, horasdesabilitarautomaticamente, dtinc)
+VALUES (33, 'urlUpDocs', 'Endereço da API da UpDocs.', 1, 'http://127.0.0.1:8091/backend/api', 2, 1, 'UpDocs', 0, 2, 0, now());
