@@ -107,7 +107,7 @@ namespace Repositorio.Util
         {
             if (pDefinirProtocolo)
             {
-                ServicePointManager.SecurityProtocol = pProtocolo;
+                ServicePointManager.SecurityProtocol |= pProtocolo;
             }
 
             var cabecalhos = parametros.Where(x => x.tipo == TipoParametro.Header || x.tipo == TipoParametro.HEADER).ToList();
