@@ -120,7 +120,6 @@ namespace Substitutos.WebRPT
                     ? Pdf(new[] { titulo }.Concat(linhas).ToList())
                     : Encoding.UTF8.GetBytes(string.Concat(linhas.Select(x => x + "\r\n")));
                 yield return new XElement(DrateVio + "RetImpItem",
-                    new XElement(DrateVio + "nomePDF", nome),
                     new XElement(DrateVio + "arquivoGerado", Convert.ToBase64String(arquivo)),
                     new XElement(DrateVio + "quantidadeRegistro", linhas.Count));
             }

@@ -5,7 +5,6 @@ namespace Repositorio.Services.WS.AvaWebRPT
     /// </summary>
     public class RetImpItem
     {
-        public string nomePDF { get; set; }
         public byte[] arquivoGerado { get; set; }
         public int quantidadeRegistro { get; set; }
     }
