@@ -134,14 +134,14 @@ CREATE TABLE arquivoedi_documento (
 );
 
 CREATE TABLE arquivoedi_importado (
-    id                   integer NOT NULL DEFAULT 0,
+    id                   bigint NOT NULL DEFAULT 0,
     identificadorarquivo text,
     dtinc                timestamp NOT NULL DEFAULT now(),
     situacaoimportado    integer NOT NULL DEFAULT 0,
     dtimportado          timestamp NOT NULL DEFAULT now(),
     excluido             integer NOT NULL DEFAULT 0,
     nomearquivo          text,
-    idimportacaoedi      text,
+    idimportacaoedi      bigint,
     usuariomarkimportar  integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -265,6 +265,10 @@ CREATE TABLE cadastro (
     fonesemddd                 text,
     dddfone                    text,
     ufexpedicaoidentidade      text,
+    cep                        bigint,
+    pais                       text,
+    latitude                   numeric,
+    longitude                  numeric,
     PRIMARY KEY (numero, codigo)
 );
 
@@ -333,6 +337,8 @@ CREATE TABLE cadastrointegracao (
     wstipoautenticacao       integer NOT NULL DEFAULT 0,
     wsoauth2granttype        integer NOT NULL DEFAULT 0,
     wsoauth2scope            text,
+    ambiente                 integer NOT NULL DEFAULT 0,
+    codigotransportadora     text,
     PRIMARY KEY (id)
 );
 
@@ -1187,12 +1193,14 @@ CREATE TABLE gerenciadoradocumentalveiculo_log (
     PRIMARY KEY (grupo, empresa, codigo)
 );
 
-CREATE TABLE gerenciadoraRisco_Configuracao (
-    id                      integer NOT NULL DEFAULT 0,
-    grupo                   integer NOT NULL DEFAULT 0,
-    empresa                 integer NOT NULL DEFAULT 0,
-    idgerenciadorarisco     integer NOT NULL DEFAULT 0,
-    importardadosauxiliares integer NOT NULL DEFAULT 0,
+CREATE TABLE gerenciadorarisco_configuracao (
+    id                       integer NOT NULL DEFAULT 0,
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    idgerenciadorarisco      integer NOT NULL DEFAULT 0,
+    importardadosauxiliares  integer NOT NULL DEFAULT 0,
+    usuariogerenciadorarisco bigint NOT NULL DEFAULT 0,
+    senhagerenciadorarisco   text,
     PRIMARY KEY (id)
 );
 
@@ -1499,7 +1507,7 @@ CREATE TABLE integracaoviagem (
     diferenciadornumero integer NOT NULL DEFAULT 0,
     numero              bigint NOT NULL DEFAULT 0,
     tipodocumento       text,
-    idviagemexterno     bigint NOT NULL DEFAULT 0,
+    idviagemexterno     text,
     PRIMARY KEY (grupo, empresa, diferenciadornumero, numero)
 );
 
@@ -2090,8 +2098,9 @@ CREATE TABLE unidade_sslprotocols (
 CREATE TABLE url (
     idcadastrointegracao bigint NOT NULL DEFAULT 0,
     tipo                 integer NOT NULL DEFAULT 0,
+    ambiente             integer NOT NULL DEFAULT 0,
     urlws                text,
-    PRIMARY KEY (idcadastrointegracao)
+    PRIMARY KEY (idcadastrointegracao, tipo, ambiente)
 );
 
 CREATE TABLE valepedagio (

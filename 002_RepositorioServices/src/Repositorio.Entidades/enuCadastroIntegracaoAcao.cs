@@ -2,7 +2,7 @@ namespace Repositorio.Entidades
 {
     public enum enuCadastroIntegracaoAcao
     {
-        Inserir = 0,
-        Alterar = 1
+        Inserir = 1,
+        Alterar = 2
     }
 }

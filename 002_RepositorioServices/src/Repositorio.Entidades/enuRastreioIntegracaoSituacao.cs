@@ -2,7 +2,7 @@ namespace Repositorio.Entidades
 {
     public enum enuRastreioIntegracaoSituacao
     {
-        ErroTransmissao = 0,
-        Finalizado = 1
+        Finalizado = 2,
+        ErroTransmissao = 3
     }
 }

@@ -2,6 +2,6 @@ namespace Repositorio.Entidades
 {
     public enum enumCadastroIntegracaoTipoCadastro
     {
-        Veiculo = 0
+        Veiculo = 1
     }
 }

@@ -2,8 +2,8 @@ namespace Repositorio.Entidades
 {
     public enum enumCadastroIntegracaoVinculo
     {
-        Motorista = 0,
-        Embarcador = 1,
-        Transportadora = 2
+        Motorista = 1,
+        Embarcador = 2,
+        Transportadora = 3
     }
 }

@@ -14,9 +14,9 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_importar_abastecimento_ticketlog Executar(string p1, string p2, object pCnpjEstabelecimento, DateTime p4, object pPlaca, object p6, string p7, object p8, object p9, int pQuilometragem, object pCodigoTransacao, DateTime pNow, object pValorLitro, object pLitros, object pValorTransacao, object p16)
+        public Repositorio.Entidades.Funcoes.fnc_importar_abastecimento_ticketlog Executar(string pCnpjCpfCodigoMotorista, string pNomeMotorista, string pCnpjEstabelecimento, DateTime pDataTransacao, string pPlaca, string pMatricula, string pNumeroCartao, string pHodometro, string pHorimetro, int pQuilometragem, long pCodigoTransacao, DateTime pDataImportacao, decimal pValorLitro, decimal pLitros, decimal pValorTransacao, string pDadosAdicionais)
         {
-            return ExecutarFuncao("fnc_importar_abastecimento_ticketlog", p1, p2, pCnpjEstabelecimento, p4, pPlaca, p6, p7, p8, p9, pQuilometragem, pCodigoTransacao, pNow, pValorLitro, pLitros, pValorTransacao, p16).FirstOrDefault();
+            return ExecutarFuncao("fnc_importar_abastecimento_ticketlog", pCnpjCpfCodigoMotorista, pNomeMotorista, pCnpjEstabelecimento, pDataTransacao, pPlaca, pMatricula, pNumeroCartao, pHodometro, pHorimetro, pQuilometragem, pCodigoTransacao, pDataImportacao, pValorLitro, pLitros, pValorTransacao, pDadosAdicionais).FirstOrDefault();
         }
     }
 }

@@ -1,5 +1,4 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +13,12 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public void atualizaProcessada(object pId, int p2)
+        /// <summary>
+        /// Grava a situação da importação do arquivo (1 importado, 2 processado).
+        /// </summary>
+        public void atualizaProcessada(long pId, int pSituacaoImportado)
         {
-            throw new NotImplementedException();
+            Contexto.Executar("UPDATE arquivoedi_importado SET situacaoimportado = @p0 WHERE id = @p1", pSituacaoImportado, pId);
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Repositorio.DAL.Repositorios
 {
-    public class gerenciadoraRisco_ConfiguracaoRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.gerenciadoraRisco_Configuracao>
+    public class gerenciadoraRisco_ConfiguracaoRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.GerenciadoraRisco_Configuracao>
     {
         public gerenciadoraRisco_ConfiguracaoRepositorio()
         {
@@ -20,7 +20,7 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public List<Repositorio.Entidades.Repositorios.gerenciadoraRisco_Configuracao> BuscarGerenciadorasAtualizar()
+        public List<Repositorio.Entidades.Repositorios.GerenciadoraRisco_Configuracao> BuscarGerenciadorasAtualizar()
         {
             throw new NotImplementedException();
         }

@@ -1,3 +1,5 @@
+using System;
+
 namespace Repositorio.Entidades.Funcoes
 {
     public class fnc_envioviagem_retornadados_documentos
@@ -11,7 +13,7 @@ namespace Repositorio.Entidades.Funcoes
         public string cnpjcpfcodigoemissordocumento { get; set; }
         public string cnpj_transportador { get; set; }
         public string identificador_documento { get; set; }
-        public int? conhecimento_dtemissao { get; set; }
+        public DateTime? conhecimento_dtemissao { get; set; }
         public string itens { get; set; }
     }
 }

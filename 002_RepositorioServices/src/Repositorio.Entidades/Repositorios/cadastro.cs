@@ -19,18 +19,14 @@ namespace Repositorio.Entidades.Repositorios
         public object tipo { get; set; }
         public string endereco { get; set; }
         public string complemento { get; set; }
-        [NotMapped]
-        public object cep { get; set; }
+        public long? cep { get; set; }
         public string cidade { get; set; }
         public string bairro { get; set; }
         public string fone { get; set; }
         public string email { get; set; }
-        [NotMapped]
-        public object pais { get; set; }
-        [NotMapped]
-        public object latitude { get; set; }
-        [NotMapped]
-        public object longitude { get; set; }
+        public string pais { get; set; }
+        public decimal? latitude { get; set; }
+        public decimal? longitude { get; set; }
         public string identidade { get; set; }
         public long? idOrgaoExpedidorIdentidade { get; set; }
         public int sexo { get; set; }

@@ -10,8 +10,7 @@ namespace Repositorio.Entidades.Repositorios
         public long id { get; set; }
         public string cnpj { get; set; }
         public int processo { get; set; }
-        [NotMapped]
-        public object ambiente { get; set; }
+        public int ambiente { get; set; }
         public int tipointegracao { get; set; }
         public string usuario { get; set; }
         public string senha { get; set; }
@@ -21,8 +20,7 @@ namespace Repositorio.Entidades.Repositorios
         public string wsoauth2clientid { get; set; }
         public string wsoauth2clientsecret { get; set; }
         public string abastecimentotipoproduto { get; set; }
-        [NotMapped]
-        public object codigotransportadora { get; set; }
+        public string codigotransportadora { get; set; }
         public int grupo { get; set; }
         public int empresa { get; set; }
         public string applicationkey { get; set; }

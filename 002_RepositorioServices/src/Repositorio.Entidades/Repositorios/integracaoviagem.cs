@@ -14,6 +14,6 @@ namespace Repositorio.Entidades.Repositorios
         [Key, Column(Order = 3)]
         public long numero { get; set; }
         public string tipodocumento { get; set; }
-        public long idviagemexterno { get; set; }
+        public string idviagemexterno { get; set; }
     }
 }

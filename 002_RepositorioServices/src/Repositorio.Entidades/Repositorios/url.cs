@@ -5,11 +5,12 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class url
     {
-        [Key]
+        [Key, Column(Order = 0)]
         public long idcadastrointegracao { get; set; }
+        [Key, Column(Order = 1)]
         public int tipo { get; set; }
-        [NotMapped]
-        public Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia.Plataforma.Ambiente ambiente { get; set; }
+        [Key, Column(Order = 2)]
+        public int ambiente { get; set; }
         public string urlws { get; set; }
     }
 }

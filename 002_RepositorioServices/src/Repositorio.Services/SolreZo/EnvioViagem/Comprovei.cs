@@ -6,7 +6,6 @@ using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.DAL.Repositorios;
 using System.Web.Script.Serialization;
-using Repositorio.DAL.Entidades;
 using System.Globalization;
 using Repositorio.DAL.Funcoes;
 using System.Linq;

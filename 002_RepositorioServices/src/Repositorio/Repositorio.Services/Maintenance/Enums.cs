@@ -86,5 +86,10 @@ namespace Repositorio.Services.Maintenance
             DateTime = 5,
             BigInt = 6
         }
+
+        public enum enumFormatoPermissaoUsuario
+        {
+            Administrador = 2
+        }
     }
 }

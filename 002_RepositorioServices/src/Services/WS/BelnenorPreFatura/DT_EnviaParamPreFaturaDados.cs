@@ -4,7 +4,7 @@ namespace Services.WS.BelnenorPreFatura
 {
     public class DT_EnviaParamPreFaturaDados
     {
-        public long codTranspMatriz { get; set; }
+        public string codTranspMatriz { get; set; }
         public DateTime dataDe { get; set; }
         public DateTime dataAte { get; set; }
     }

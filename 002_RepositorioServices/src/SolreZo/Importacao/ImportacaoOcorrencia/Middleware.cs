@@ -26,7 +26,7 @@ namespace Repositorio.Services.SolreZo.ImportacaoOcorrencia
         private string EventoWindowsLog = null;
         private string EventoWindowsFonte = null;
         private Maintenance.SolreZo ParametroSistema;
-        private TaltaRix ParametroTaltaRix;
+        private Maintenance.TaltaRix ParametroTaltaRix;
         private LogIncluir log;
 
         internal static string OcultarSegredos(string pJson)
@@ -204,7 +204,7 @@ namespace Repositorio.Services.SolreZo.ImportacaoOcorrencia
             else
                 this.ParametroSistema = pParametroSistema;
 
-            ParametroTaltaRix = new TaltaRix(EventoWindowsLog, EventoWindowsFonte);
+            ParametroTaltaRix = new Maintenance.TaltaRix(EventoWindowsLog, EventoWindowsFonte);
             log = new LogIncluir(enuCodigoServico.TaltaRix, EventoWindowsLog, EventoWindowsFonte, null, true, ParametroTaltaRix.logDebug, ParametroTaltaRix.logError, ParametroTaltaRix.logWarning, ParametroTaltaRix.logSQL);
         }
 

@@ -1,7 +1,8 @@
 namespace Repositorio.Entidades.SolreZo.Exportacao.EnvioViagem
 {
-    public class Ambiente
+    public enum Ambiente
     {
-        public static Ambiente PRODUCAO { get; set; }
+        PRODUCAO = 1,
+        HOMOLOGACAO = 2
     }
 }

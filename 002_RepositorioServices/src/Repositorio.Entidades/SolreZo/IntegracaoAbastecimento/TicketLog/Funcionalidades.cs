@@ -1,7 +1,7 @@
 namespace Repositorio.Entidades.SolreZo.IntegracaoAbastecimento.TicketLog
 {
-    public class Funcionalidades
+    public enum Funcionalidades
     {
-        public static string Abastecimento { get; set; }
+        Abastecimento = 35
     }
 }

@@ -5,6 +5,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoAbastecimento.TicketLog
     public class RetImportarAbastecimento
     {
         public bool sucesso { get; set; }
-        public List<object> transacoes { get; set; }
+        public List<TransacaoAbastecimento> transacoes { get; set; }
     }
 }

@@ -4,6 +4,6 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoEvneRa.Cadastro
 {
     public class JsonRetornoEmbarcador
     {
-        public List<object> erros { get; set; }
+        public List<TagErro> erros { get; set; }
     }
 }

@@ -14,7 +14,7 @@ namespace Repositorio.Services.SolreZo.EnviarFatura
 		private string EventoWindowsFonte;
 
 		private Maintenance.SolreZo ParametroSistema;
-		private TaltaRix ParametroTaltaRix;
+		private Maintenance.TaltaRix ParametroTaltaRix;
 
 		private LogIncluir log;
 		
@@ -28,7 +28,7 @@ namespace Repositorio.Services.SolreZo.EnviarFatura
 			else
 				ParametroSistema = pParametroSistema;
 
-			ParametroTaltaRix = new TaltaRix(EventoWindowsLog, EventoWindowsFonte, null);
+			ParametroTaltaRix = new Maintenance.TaltaRix(EventoWindowsLog, EventoWindowsFonte, null);
 
 			log = new LogIncluir(enuCodigoServico.TaltaRix, EventoWindowsLog, EventoWindowsFonte, null, true, ParametroTaltaRix.logDebug, ParametroTaltaRix.logError, ParametroTaltaRix.logWarning, ParametroTaltaRix.logSQL);
 		}

@@ -13,7 +13,7 @@ namespace Repositorio.Services.SolreZo.ImportacaoNotfisXML
         private string EventoWindowsLog;
         private string EventoWindowsFonte;
         private Repositorio.Services.Maintenance.SolreZo ParametroSistema;
-        private TaltaRix ParametroTaltaRix;
+        private Maintenance.TaltaRix ParametroTaltaRix;
         private LogIncluir log;
         public AvaImportacao(Repositorio.Services.Maintenance.SolreZo pParametroSistema, string pEventoWindowsLog, string pEventoWindowsFonte)
         {
@@ -27,7 +27,7 @@ namespace Repositorio.Services.SolreZo.ImportacaoNotfisXML
             {
                 ParametroSistema = pParametroSistema;
             }
-            ParametroTaltaRix = new TaltaRix(EventoWindowsLog, EventoWindowsFonte, null);
+            ParametroTaltaRix = new Maintenance.TaltaRix(EventoWindowsLog, EventoWindowsFonte, null);
             log = new LogIncluir(enuCodigoServico.TaltaRix, EventoWindowsLog, EventoWindowsFonte, null, true, ParametroTaltaRix.logDebug, ParametroTaltaRix.logError, ParametroTaltaRix.logWarning, ParametroTaltaRix.logSQL);
         }
         public Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoNotfisXML.RetornoWS ExecutarImportacaoNotfisXML(long idImportacao)

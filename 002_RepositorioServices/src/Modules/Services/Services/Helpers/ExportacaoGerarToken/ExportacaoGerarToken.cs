@@ -14,10 +14,10 @@ namespace Repositorio.Services.Helpers.ExportacaoGerarToken
     {
         private string EventoWindowsLog;
         private string EventoWindowsFonte;
-        private SolreZo ParametroSistema;
+        private Maintenance.SolreZo ParametroSistema;
         private LogIncluir log;
 
-        public ExportacaoGerarToken(LogIncluir plog, string pEventoWindowsLog, string pEventoWindowsFonte, SolreZo pParametros)
+        public ExportacaoGerarToken(LogIncluir plog, string pEventoWindowsLog, string pEventoWindowsFonte, Maintenance.SolreZo pParametros)
         {
             this.log = plog;
             this.EventoWindowsLog = pEventoWindowsLog;

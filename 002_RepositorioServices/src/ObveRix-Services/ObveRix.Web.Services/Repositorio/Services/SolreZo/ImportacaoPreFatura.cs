@@ -1,6 +1,5 @@
 using Repositorio.Entidades.SolreZo.AvaImportacao;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Services.Helpers.Licenca;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 using System;

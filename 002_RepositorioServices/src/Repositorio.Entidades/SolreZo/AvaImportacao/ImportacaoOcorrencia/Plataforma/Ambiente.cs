@@ -1,7 +1,8 @@
 namespace Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia.Plataforma
 {
-    public class Ambiente
+    public enum Ambiente
     {
-        public static Ambiente Producao { get; set; }
+        Producao = 1,
+        Homologacao = 2
     }
 }

@@ -4,7 +4,7 @@ namespace Repositorio.Entidades.SolreZo.Exportacao.EnvioViagem.Plataforma
 {
     public class EnvEnvioViagem
     {
-        public string solicitante_id { get; set; }
+        public long solicitante_id { get; set; }
         public string solicitante_token { get; set; }
         public int fornecedor_id { get; set; }
         public string cliente_documento { get; set; }

@@ -1,4 +1,4 @@
-namespace Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia.Plataforma
+namespace Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia
 {
     public class RetornoWS
     {

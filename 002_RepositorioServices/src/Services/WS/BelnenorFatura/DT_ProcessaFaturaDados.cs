@@ -1,6 +1,6 @@
 using System;
 
-namespace Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura
+namespace Services.WS.BelnenorFatura
 {
     public class DT_ProcessaFaturaDados
     {

@@ -1,8 +1,10 @@
 using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
-    public class gerenciadoraRisco_Configuracao
+    [Table("gerenciadorarisco_configuracao")]
+    public class GerenciadoraRisco_Configuracao
     {
         [Key]
         public int id { get; set; }
@@ -10,5 +12,7 @@ namespace Repositorio.Entidades.Repositorios
         public int empresa { get; set; }
         public int idgerenciadorarisco { get; set; }
         public int importardadosauxiliares { get; set; }
+        public long usuariogerenciadorarisco { get; set; }
+        public string senhagerenciadorarisco { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-namespace Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura
+namespace Services.WS.BelnenorFatura
 {
     public class DT_ProcessaFaturaDadosItensImpostos
     {

@@ -1,8 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia.Plataforma
-{
-    public class GerenciadoraRisco_Configuracao
-    {
-        public long usuariogerenciadorarisco { get; set; }
-        public string senhagerenciadorarisco { get; set; }
-    }
-}

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura
+{
+    public enum Ambiente
+    {
+        Producao = 1,
+        Homologacao = 2
+    }
+}

@@ -1,6 +1,0 @@
-namespace Services.WS.BelnenorFatura
-{
-    public class Ambiente
-    {
-    }
-}
