@@ -351,19 +351,29 @@ CREATE TABLE cidade_parametro (
 );
 
 CREATE TABLE coleta (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              integer NOT NULL DEFAULT 0,
-    situacao            integer NOT NULL DEFAULT 0,
-    semaforo            integer NOT NULL DEFAULT 0,
-    dtcancelamento      timestamp,
-    dtemissao           timestamp,
-    dtbloqueadoservico  timestamp,
-    dtinc               timestamp NOT NULL DEFAULT now(),
+    grupo                     integer NOT NULL DEFAULT 0,
+    empresa                   integer NOT NULL DEFAULT 0,
+    filial                    integer NOT NULL DEFAULT 0,
+    unidade                   integer NOT NULL DEFAULT 0,
+    diferenciadornumero       integer NOT NULL DEFAULT 0,
+    serie                     integer NOT NULL DEFAULT 0,
+    numero                    integer NOT NULL DEFAULT 0,
+    situacao                  integer NOT NULL DEFAULT 0,
+    semaforo                  integer NOT NULL DEFAULT 0,
+    dtcancelamento            timestamp,
+    dtemissao                 timestamp,
+    dtbloqueadoservico        timestamp,
+    dtinc                     timestamp NOT NULL DEFAULT now(),
+    cnpjcpfcodigoremetente    text,
+    cnpjcpfcodigodestinatario text,
+    cnpjcpfcodigomotorista    text,
+    placa                     text,
+    dtcoleta                  timestamp,
+    dtentregaprevista         timestamp,
+    especie                   text,
+    quantidade                integer NOT NULL DEFAULT 0,
+    peso                      numeric NOT NULL DEFAULT 0,
+    valormercadoria           numeric NOT NULL DEFAULT 0,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1353,12 +1363,19 @@ CREATE TABLE integracaocyvelor_retorno (
 );
 
 CREATE TABLE integracaoevnera_coleta (
-    id              bigint NOT NULL DEFAULT 0,
-    situacao        integer NOT NULL DEFAULT 0,
-    mensagemretorno text,
-    jsonenvio       text,
-    jsonretorno     text,
-    dtalt           timestamp NOT NULL DEFAULT now(),
+    id                  bigint NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    mensagemretorno     text,
+    jsonenvio           text,
+    jsonretorno         text,
+    dtalt               timestamp NOT NULL DEFAULT now(),
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1372,17 +1389,25 @@ CREATE TABLE integracaoevnera_motorista_cliente_fornecedor (
     jsonretorno             text,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtalt                   timestamp NOT NULL DEFAULT now(),
+    cnpjcpfcodigo           text,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoevnera_programacaoembarque (
-    id                      integer NOT NULL DEFAULT 0,
-    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
-    situacao                integer NOT NULL DEFAULT 0,
-    mensagemretorno         text,
-    jsonenvio               text,
-    jsonretorno             text,
-    dtalt                   timestamp NOT NULL DEFAULT now(),
+    id                               integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao          integer NOT NULL DEFAULT 0,
+    situacao                         integer NOT NULL DEFAULT 0,
+    mensagemretorno                  text,
+    jsonenvio                        text,
+    jsonretorno                      text,
+    dtalt                            timestamp NOT NULL DEFAULT now(),
+    grupo                            integer NOT NULL DEFAULT 0,
+    empresa                          integer NOT NULL DEFAULT 0,
+    diferenciadorprogramacaoembarque integer NOT NULL DEFAULT 0,
+    numeroprogramacaoembarque        bigint NOT NULL DEFAULT 0,
+    idintegracaoevneracoleta         bigint NOT NULL DEFAULT 0,
+    cnpjcpfcodigomotorista           text,
+    placa                            text,
     PRIMARY KEY (id)
 );
 
@@ -1395,6 +1420,7 @@ CREATE TABLE integracaoevnera_veiculo (
     jsonretorno             text,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtalt                   timestamp NOT NULL DEFAULT now(),
+    placa                   text,
     PRIMARY KEY (id)
 );
 
@@ -1502,13 +1528,15 @@ CREATE TABLE integracaovblog_retorno (
 );
 
 CREATE TABLE integracaoviagem (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    numero              bigint NOT NULL DEFAULT 0,
-    tipodocumento       text,
-    idviagemexterno     text,
-    PRIMARY KEY (grupo, empresa, diferenciadornumero, numero)
+    id                   bigint NOT NULL DEFAULT 0,
+    idcadastrointegracao bigint NOT NULL DEFAULT 0,
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    diferenciadornumero  integer NOT NULL DEFAULT 0,
+    numero               bigint NOT NULL DEFAULT 0,
+    tipodocumento        text,
+    idviagemexterno      text,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoxmlemitidoterceiro_documento (

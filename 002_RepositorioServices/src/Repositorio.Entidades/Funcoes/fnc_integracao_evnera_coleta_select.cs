@@ -27,7 +27,7 @@ namespace Repositorio.Entidades.Funcoes
         public string Trajeto { get; set; }
         public DateTime? DataHoraEntregaPrevista { get; set; }
         public string NaturezaMercadoria { get; set; }
-        public int? MetragemCubica { get; set; }
+        public decimal? MetragemCubica { get; set; }
         public decimal? Peso { get; set; }
         public decimal? PesoLiquido { get; set; }
         public decimal? PesoCubado { get; set; }

@@ -26,5 +26,15 @@ namespace Repositorio.Entidades.Repositorios
         public DateTime? dtemissao { get; set; }
         public DateTime? dtbloqueadoservico { get; set; }
         public DateTime dtinc { get; set; }
+        public string cnpjcpfcodigoremetente { get; set; }
+        public string cnpjcpfcodigodestinatario { get; set; }
+        public string cnpjcpfcodigomotorista { get; set; }
+        public string placa { get; set; }
+        public DateTime? dtcoleta { get; set; }
+        public DateTime? dtentregaprevista { get; set; }
+        public string especie { get; set; }
+        public int quantidade { get; set; }
+        public decimal peso { get; set; }
+        public decimal valormercadoria { get; set; }
     }
 }

@@ -12,5 +12,12 @@ namespace Repositorio.Entidades.Repositorios
         public string jsonenvio { get; set; }
         public string jsonretorno { get; set; }
         public DateTime dtalt { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int filial { get; set; }
+        public int unidade { get; set; }
+        public int diferenciadornumero { get; set; }
+        public int serie { get; set; }
+        public int numero { get; set; }
     }
 }

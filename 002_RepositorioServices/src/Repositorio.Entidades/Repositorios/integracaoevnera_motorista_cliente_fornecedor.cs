@@ -15,5 +15,6 @@ namespace Repositorio.Entidades.Repositorios
         public string jsonretorno { get; set; }
         public int qtdtentativatransmissao { get; set; }
         public DateTime dtalt { get; set; }
+        public string cnpjcpfcodigo { get; set; }
     }
 }

@@ -13,5 +13,12 @@ namespace Repositorio.Entidades.Repositorios
         public string jsonenvio { get; set; }
         public string jsonretorno { get; set; }
         public DateTime dtalt { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int diferenciadorprogramacaoembarque { get; set; }
+        public long numeroprogramacaoembarque { get; set; }
+        public long idintegracaoevneracoleta { get; set; }
+        public string cnpjcpfcodigomotorista { get; set; }
+        public string placa { get; set; }
     }
 }

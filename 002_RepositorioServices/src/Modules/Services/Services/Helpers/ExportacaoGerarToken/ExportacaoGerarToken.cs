@@ -6,7 +6,6 @@ using static Repositorio.Services.Maintenance.Enums;
 using System.Security.Cryptography.X509Certificates;
 using Repositorio.Entidades.SolreZo.Exportacao;
 using System.Web.Script.Serialization;
-using Repositorio.Entidades.Helpers.ExportacaoGerarToken;
 
 namespace Repositorio.Services.Helpers.ExportacaoGerarToken
 {

@@ -1,6 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.Exportacao.AconKN
-{
-    public class retExportarDocumentoGerarToken
-    {
-    }
-}
