@@ -19,6 +19,11 @@ namespace Substitutos
         public XNamespace Namespace { get; private set; }
         public Dictionary<string, string> Parametros { get; private set; }
 
+        /// <summary>
+        /// O elemento da operação, para parâmetros com estrutura.
+        /// </summary>
+        public XElement Corpo { get; private set; }
+
         public static Soap Ler(HttpListenerRequest pRequisicao)
         {
             using (var leitor = new StreamReader(pRequisicao.InputStream))
@@ -28,6 +33,7 @@ namespace Substitutos
                 {
                     Operacao = operacao.Name.LocalName,
                     Namespace = operacao.Name.Namespace,
+                    Corpo = operacao,
                     Parametros = operacao.Elements().ToDictionary(x => x.Name.LocalName, x => x.Value)
                 };
             }

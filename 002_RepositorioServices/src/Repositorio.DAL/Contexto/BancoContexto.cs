@@ -17,6 +17,13 @@ namespace Repositorio.DAL.Contexto
         /// </summary>
         public NpgsqlTransaction TransacaoAtual { get; set; }
 
+        /// <summary>
+        /// Entidades lidas neste contexto, pela chave (tipo e valores da chave primária), com os valores lidos: como no
+        /// EF, repositórios do mesmo contexto recebem a mesma instância e o SaveAll de qualquer um grava suas alterações.
+        /// </summary>
+        public readonly Dictionary<string, object> Rastreados = new Dictionary<string, object>();
+        public readonly Dictionary<object, object[]> Lidos = new Dictionary<object, object[]>();
+
         static BancoContexto()
         {
             Database.SetInitializer<BancoContexto>(null);

@@ -19,7 +19,6 @@ namespace Repositorio.DAL.Repositorios.Base
         protected readonly BancoContexto Contexto;
         private readonly bool bContextoProprio;
         private readonly List<Action> lstPendentes = new List<Action>();
-        private readonly Dictionary<T, object[]> lstLidos = new Dictionary<T, object[]>();
 
         private static readonly string cTabela;
         private static readonly PropertyInfo[] lstColunas;
@@ -113,7 +112,8 @@ namespace Repositorio.DAL.Repositorios.Base
             {
                 Contexto.Executar("DELETE FROM " + cTabela + " WHERE " + string.Join(" AND ", lstChaves.Select((x, i) => "\"" + x.Name + "\" = @p" + i)),
                     lstChaves.Select(x => Valor(x, pEntidade)).ToArray());
-                lstLidos.Remove(pEntidade);
+                Contexto.Lidos.Remove(pEntidade);
+                Contexto.Rastreados.Remove(Chave(pEntidade));
             });
         }
 
@@ -145,12 +145,12 @@ namespace Repositorio.DAL.Repositorios.Base
                 pendentes.ForEach(x => x());
 
                 // Propriedades alteradas nas entidades lidas, sem chamada de Atualizar
-                foreach (var lido in lstLidos.ToList())
+                foreach (var lido in Contexto.Lidos.Where(x => x.Key is T).ToList())
                 {
                     var alteradas = lstColunas.Where((x, i) => !Equals(x.GetValue(lido.Key), lido.Value[i])).ToList();
                     if (alteradas.Count > 0)
                     {
-                        AtualizarColunas(lido.Key, alteradas);
+                        AtualizarColunas((T)lido.Key, alteradas);
                     }
                 }
 
@@ -254,9 +254,31 @@ namespace Repositorio.DAL.Repositorios.Base
 
         private List<T> Ler(string pSql, params object[] pParametros)
         {
-            var lista = Contexto.Consultar<T>(pSql, pParametros);
-            lista.ForEach(Ler);
-            return lista;
+            return Contexto.Consultar<T>(pSql, pParametros).Select(Rastrear).ToList();
+        }
+
+        /// <summary>
+        /// A instância já lida neste contexto com a mesma chave, ou a nova, que passa a ser rastreada.
+        /// </summary>
+        private T Rastrear(T pEntidade)
+        {
+            object rastreada;
+            string chave = Chave(pEntidade);
+            if (lstChaves.Length > 0 && Contexto.Rastreados.TryGetValue(chave, out rastreada))
+            {
+                return (T)rastreada;
+            }
+            if (lstChaves.Length > 0)
+            {
+                Contexto.Rastreados[chave] = pEntidade;
+            }
+            Ler(pEntidade);
+            return pEntidade;
+        }
+
+        private static string Chave(T pEntidade)
+        {
+            return typeof(T).FullName + "|" + string.Join("|", lstChaves.Select(x => x.GetValue(pEntidade)));
         }
 
         /// <summary>
@@ -264,7 +286,7 @@ namespace Repositorio.DAL.Repositorios.Base
         /// </summary>
         private void Ler(T pEntidade)
         {
-            lstLidos[pEntidade] = lstColunas.Select(x => x.GetValue(pEntidade)).ToArray();
+            Contexto.Lidos[pEntidade] = lstColunas.Select(x => x.GetValue(pEntidade)).ToArray();
         }
 
         private void AtualizarColunas(T pEntidade, List<PropertyInfo> pColunas)
