@@ -6,17 +6,15 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class cadastro
     {
-        [Key, Column(Order = 0)]
         public long? numero { get; set; }
-        [Key, Column(Order = 1)]
+        [Key]
         public string codigo { get; set; }
         public string inscricaoestadual { get; set; }
         public string uf { get; set; }
         public string razaosocial { get; set; }
         public string codigointegracao { get; set; }
         public string codigosistemaexterno { get; set; }
-        [NotMapped]
-        public object tipo { get; set; }
+        public int? tipo { get; set; }
         public string endereco { get; set; }
         public string complemento { get; set; }
         public long? cep { get; set; }
