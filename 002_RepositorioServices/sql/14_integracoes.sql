@@ -435,3 +435,13 @@ VALUES (5, 'HabilitarIntegracaoEvneRa', 'Habilita a integração com a EvneRa.',
        (5, 'URLWSEvneRaColeta', 'Endereço da API de coletas da EvneRa.', 1, 'http://127.0.0.1:8091/EvneRa/coletas', 2, 1, 'EvneRa', 4, 2, 0, now()),
        (5, 'URLWSEvneRaProgramacaoEmbarque', 'Endereço da API de programação de embarque da EvneRa ({0} = chave da coleta).', 1, 'http://127.0.0.1:8091/EvneRa/programacaoembarque?coleta={0}', 2, 1, 'EvneRa', 5, 2, 0, now()),
        (5, 'URLWSEvneRaVeiculo', 'Endereço da API de veículos da EvneRa.', 1, 'http://127.0.0.1:8091/EvneRa/veiculos', 2, 1, 'EvneRa', 6, 2, 0, now());
+
+-- Parâmetros da TaltaRix (serviço 35), cujos log* as importações e exportações usam: o ShortCode da integração Globus é
+-- inteiro e o padrão do código é vazio, que não converte.
+INSERT INTO manutencao.gerenciamentoservico (codigoservico, nome, descricao) VALUES (35, 'TaltaRix', 'Serviço processamento de EDI de importação e exportação.')
+ON CONFLICT DO NOTHING;
+
+INSERT INTO manutencao.gerenciamentoservico_parametro
+    (codigoservico, nomeparametro, descricaoparametro, formatoparametro, valorparametro, lista, visivel, agrupador, ordenacao, desabilitarautomaticamente, horasdesabilitarautomaticamente, dtinc)
+VALUES (35, 'ProcessarIntegrarCadastroGlobus_ShortCode', 'ShortCode', 2, '0', 2, 1, 'Integração Globus', 0, 2, 0, now())
+ON CONFLICT DO NOTHING;
