@@ -353,7 +353,7 @@ BEGIN
     VALUES (v_id, p_identificador, 2, 2, p_identificador || '.xml', p_idimportacaoedi, 1);
     INSERT INTO arquivoedi_documento (id, idarquivoedi_importado, pk, valortotal, cnpjcpfcodigoremetente, cnpjcpfcodigodestinatario, tipocadastro)
     SELECT fnc_sequence('public.arquivoedi_documento', NULL, NULL, NULL, NULL, NULL, NULL), v_id,
-           (xpath('@chave', n))[1]::text, (xpath('@valor', n))[1]::text::numeric,
+           (xpath('/nota/@chave', n))[1]::text, (xpath('/nota/@valor', n))[1]::text::numeric,
            (xpath('/notfis/remetente/@cnpj', v_xml))[1]::text, (xpath('/notfis/destinatario/@cnpj', v_xml))[1]::text, 1
     FROM unnest(xpath('/notfis/nota', v_xml)) n;
     RETURN QUERY SELECT false, format('NOTFIS %s importado.', p_identificador);

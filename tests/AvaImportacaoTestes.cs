@@ -1,0 +1,117 @@
+using System;
+using System.Linq;
+using System.Net;
+using Repositorio.DAL.Contexto;
+using Repositorio.DAL.Repositorios;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// AvaImportacao.svc: ocorrências da Comprovei, NOTFIS em XML da NeoGrid e pré-faturas da Belnenor (substitutos de
+    /// stubs/Substitutos, neste processo). A pré-fatura fica atrás da licença (LicencaAPI): o teste chama a Belnenor.
+    /// </summary>
+    public class AvaImportacaoTestes : TestesIntegracoes
+    {
+        private static readonly Repositorio.Services.Maintenance.SolreZo Parametros = new Repositorio.Services.Maintenance.SolreZo("SolreZo", "AvaImportacaoTestes");
+
+        public AvaImportacaoTestes()
+        {
+            Banco.Executar(@"DELETE FROM cadastrointegracao WHERE id BETWEEN 914300 AND 914399; DELETE FROM url WHERE idcadastrointegracao BETWEEN 914300 AND 914399;
+                DELETE FROM ediimportacao WHERE id BETWEEN 914300 AND 914399; DELETE FROM integracaoviagem WHERE id BETWEEN 914300 AND 914399;
+                DELETE FROM viagem WHERE grupo = 15; DELETE FROM viagem_documento WHERE grupo = 15; DELETE FROM conhecimento WHERE grupo = 15; DELETE FROM fatura WHERE grupo = 15;
+                DELETE FROM ocorrencia_integracaoplataforma WHERE grupo = 15; DELETE FROM cadastro WHERE numero BETWEEN 914300 AND 914399;
+                DELETE FROM arquivoedi_documento d USING arquivoedi_importado a WHERE d.idarquivoedi_importado = a.id AND a.idimportacaoedi BETWEEN 914300 AND 914399;
+                DELETE FROM arquivoedi_importado WHERE idimportacaoedi BETWEEN 914300 AND 914399; DELETE FROM filial WHERE codigo = 930;
+                INSERT INTO filial (codigo, cnpj) VALUES (930, '" + Cnpj(1430) + @"');
+                INSERT INTO gerenciadorarisco_configuracao (id, grupo, empresa, idgerenciadorarisco, usuariogerenciadorarisco, senhagerenciadorarisco) VALUES (914200, 1, 1, 12, 4242, 'grs')
+                ON CONFLICT DO NOTHING;");
+        }
+
+        [Fact]
+        public void ExecutarImportacaoOcorrenciaGravaOsEventosDaViagemEnviada()
+        {
+            Integracao(914301, 39, "Comprovei");
+            Banco.Executar($@"INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, destinatario, chaveacessocte)
+                    VALUES (15, 15, 930, 1, 0, 1, 914301, '{Cnpj(2431)}', '{Chave(Cnpj(1430), 57, 914301)}');
+                INSERT INTO cadastro (numero, codigo, razaosocial) VALUES (914301, '{Cpf(1431)}', 'MOTORISTA OCORRENCIA');
+                INSERT INTO viagem VALUES (15, 15, 0, 914301, 930, NULL, '2026-01-12 08:00', '2026-01-13 18:00', '{Cpf(1431)}', 'OCR1A31');
+                INSERT INTO viagem_documento VALUES (15, 15, 0, 914301, 930, 1, 0, 1, 914301);
+                INSERT INTO integracaoviagem (id, idcadastrointegracao, grupo, empresa, diferenciadornumero, numero, tipodocumento) VALUES (914301, 914301, 15, 15, 0, 914301, 'MDFE')");
+            Assert.False(new Repositorio.Services.SolreZo.EnvioViagem.Exportacao(Parametros, "SolreZo", "AvaImportacaoTestes").ExecutarEnvioViagem(914301).erro);
+
+            var retorno = new Repositorio.Services.SolreZo.ImportacaoOcorrencia.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").ExecutarImportacaoOcorrencia(914301);
+
+            Assert.False(retorno.erro, retorno.mensagem);
+            Assert.Equal(1, Banco.Coluna("SELECT idtipo FROM ocorrencia_integracaoplataforma WHERE grupo = 15 AND numero = 914301")[0]);
+        }
+
+        [Fact]
+        public void ImportacaoSemIntegracaoVinculadaVoltaComoErro()
+        {
+            Banco.Executar("INSERT INTO ediimportacao (id) VALUES (914302)");
+
+            var retorno = new Repositorio.Services.SolreZo.ImportacaoOcorrencia.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").ExecutarImportacaoOcorrencia(914302);
+
+            Assert.True(retorno.erro);
+            Assert.StartsWith("Message: A importação 914302 não possui nenhuma integração vinculada.;", retorno.mensagem);
+        }
+
+        [Fact]
+        public void ExecutarImportacaoNotfisXMLGravaOsDocumentosDaNeoGrid()
+        {
+            Integracao(914303, 42, "NeoGrid");
+            string xml = $"<notfis><remetente cnpj='{Cnpj(2433)}'/><destinatario cnpj='{Cnpj(3433)}'/><nota serie='1' numero='914303' chave='{Chave(Cnpj(2433), 55, 914303)}' valor='870.25' peso='12'/></notfis>";
+            using (var cliente = new WebClient())
+            {
+                cliente.UploadString(Substitutos + "NeoGrid/notfis", Rest(new { cnpj = Cnpj(1433), id = "NF914303", xml }));
+            }
+
+            var retorno = new Repositorio.Services.SolreZo.ImportacaoNotfisXML.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").ExecutarImportacaoNotfisXML(914303);
+
+            Assert.False(retorno.erro, retorno.mensagem);
+            Assert.Equal("1 NOTFIS importado(s).", retorno.mensagem);
+            Assert.Equal(870.25m, Banco.Coluna("SELECT d.valortotal FROM arquivoedi_documento d JOIN arquivoedi_importado a ON a.id = d.idarquivoedi_importado WHERE a.idimportacaoedi = 914303")[0]);
+        }
+
+        [Fact]
+        public void ImportarPreFaturaDaBelnenorGeraAFaturaDoCTe()
+        {
+            Integracao(914304, 41, "Belnenor/SI_ProcessaPreFaturaSync_OB");
+            string chave = Chave(Cnpj(1430), 57, 914304);
+            Banco.Executar($@"INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessocte) VALUES (15, 15, 930, 1, 0, 1, 914304, '{chave}')");
+            using (var cliente = new WebClient())
+            {
+                cliente.UploadString(Substitutos + "Belnenor/prefatura", Rest(new
+                {
+                    codTranspMatriz = "914304",
+                    dataPreFatura = "2026-01-20T00:00:00",
+                    itens = new[] { new { serieDocFiscal = "1", numeroDocFiscal = "914304", dataDocFiscal = "2026-01-10T00:00:00", chaveCTe = chave, valorFrete = 1234.5m,
+                        docFiscalRef = new[] { new { serie = "1", numero = "55001", dataEmissao = "2026-01-09T00:00:00", chaveNFeCTe = Chave(Cnpj(2434), 55, 55001) } } } }
+                }));
+            }
+
+            using (var transacao = new Transacao())
+            {
+                var integracao = new cadastrointegracaoRepositorio(transacao.getContext()).Get(x => x.id == 914304).First();
+                new Repositorio.Services.SolreZo.Belnenor(new Repositorio.Services.Maintenance.LogIncluir(Repositorio.Services.Maintenance.Enums.enuCodigoServico.TaltaRix, "SolreZo", "AvaImportacaoTestes"), "SolreZo", "AvaImportacaoTestes")
+                    .ImportarPreFatura(transacao, integracao, Substitutos + "Belnenor/SI_ProcessaPreFaturaSync_OB", new DateTime(2026, 1, 19), new DateTime(2026, 1, 21), Cnpj(4434));
+            }
+
+            Assert.Equal(1234.5m, Banco.Coluna($"SELECT valorimpressao FROM fatura WHERE grupo = 15 AND cliente = '{Cnpj(4434)}' AND numerosequenciadocumentoorigem = '914304'")[0]);
+        }
+
+        private static void Integracao(long pId, int pTipo, string pCaminho)
+        {
+            Banco.Executar($@"INSERT INTO cadastrointegracao (id, tipointegracao, ambiente, usuario, senha, cnpj, codigotransportadora, grupo, empresa, filial, unidade)
+                    VALUES ({pId}, {pTipo}, 1, 'cliente', 'segredo', '{Cnpj(1433)}', '{pId}', 15, 15, 930, 1);
+                INSERT INTO url (idcadastrointegracao, tipo, ambiente, urlws) VALUES ({pId}, 1, 1, '{Substitutos}{pCaminho}');
+                INSERT INTO ediimportacao (id, idcadastrointegracao) VALUES ({pId}, {pId})");
+        }
+
+        private static string Rest(object pCorpo)
+        {
+            return new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(pCorpo);
+        }
+    }
+}
