@@ -5,7 +5,8 @@ namespace Tests
 {
     /// <summary>
     /// Exportacao.svc: viagem enviada à Comprovei, fatura enviada à Belnenor (substitutos de stubs/Substitutos, neste
-    /// processo), o XML AconKN de um CT-e e o arquivo EDI de um menu de exportação.
+    /// processo), o XML AconKN de um CT-e e o arquivo EDI de um menu de exportação (pela classe de 002: a da API escreve
+    /// o nome do arquivo no cabeçalho da resposta HTTP).
     /// </summary>
     public class ExportacaoTestes : TestesIntegracoes
     {
@@ -36,7 +37,7 @@ namespace Tests
                 INSERT INTO viagem_documento VALUES (14, 14, 0, 914201, 920, 1, 0, 1, 914201);
                 INSERT INTO integracaoviagem (id, idcadastrointegracao, grupo, empresa, diferenciadornumero, numero, tipodocumento) VALUES (914201, 914201, 14, 14, 0, 914201, 'MDFE')");
 
-            var retorno = new Repositorio.Services.SolreZo.EnvioViagem.Exportacao(Parametros, "SolreZo", "ExportacaoTestes").ExecutarEnvioViagem(914201);
+            var retorno = new SolreZo.Exportacao().ExecutarEnvioViagem("914201");
 
             Assert.False(retorno.erro, retorno.mensagem);
             Assert.Equal($"{Cnpj(1421)}-914201-1", Banco.Coluna("SELECT idviagemexterno FROM integracaoviagem WHERE id = 914201")[0]);
@@ -70,8 +71,7 @@ namespace Tests
         {
             Conhecimento(914204, 2424);
 
-            var retorno = new Repositorio.Services.SolreZo.Exportacao(Parametros, "SolreZo", "ExportacaoTestes").XmlAconKN(
-                new Repositorio.Entidades.SolreZo.Exportacao.EnvioViagem.RequestJson { grupo = 14, empresa = 14, chaveacesso = Chave(Cnpj(1420), 57, 914204) });
+            var retorno = new SolreZo.Exportacao().XmlAconKN(new Repositorio.Entidades.SolreZo.Exportacao.EnvioViagem.RequestJson { grupo = 14, empresa = 14, chaveacesso = Chave(Cnpj(1420), 57, 914204) });
 
             Assert.False(retorno.erro, retorno.mensagem);
             Assert.StartsWith($"<AconKN><CTe chave=\"{Chave(Cnpj(1420), 57, 914204)}\" serie=\"1\" numero=\"914204\"><Remetente>{Cnpj(3424)}</Remetente>", retorno.xml);
@@ -94,7 +94,7 @@ namespace Tests
 
         private static Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura.RetornoWS EnviarFatura(int pSequencia)
         {
-            return new Repositorio.Services.SolreZo.EnviarFatura.Exportacao(Parametros, "SolreZo", "ExportacaoTestes").ExecutarEnviarFatura(14, 14, 920, 1, pSequencia);
+            return new SolreZo.Exportacao().ExecutarEnviarFatura("14", "14", "920", "1", pSequencia.ToString());
         }
 
         /// <summary>
