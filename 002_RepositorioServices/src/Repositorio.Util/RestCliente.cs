@@ -76,7 +76,8 @@ namespace Repositorio.Util
                 }
                 using (var resposta = requisicao.GetResponse())
                 {
-                    return new RestRetorno { situacao = SituacaoRetorno.Sucesso, descricaoRetorno = Ler(resposta) };
+                    string conteudo = Ler(resposta);
+                    return new RestRetorno { situacao = SituacaoRetorno.Sucesso, descricaoRetorno = conteudo, responseValue = conteudo };
                 }
             }
             catch (WebException ex)

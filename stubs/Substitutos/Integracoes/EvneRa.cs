@@ -39,14 +39,14 @@ namespace Substitutos.Integracoes
                 switch (recurso)
                 {
                     case "motoristas":
-                        mensagem = Cadastrar(corpo.Lista("motoristas"), "motoristas", incluir, "cpfMotorista", "nomeMotorista", Documentos.CpfValido, null, erro);
+                        mensagem = Cadastrar(corpo.Lista("motoristas"), "motoristas", incluir, "cpfMotorista", "nomeMotorista", EDIWS.SimConsulta.CpfValido, null, erro);
                         break;
                     case "embarcadores":
-                        mensagem = Cadastrar(corpo.Lista("embarcadores"), "embarcadores", incluir, "cnpjEmbarcador", "razaoSocialEmbarcador", Documentos.CnpjValido,
+                        mensagem = Cadastrar(corpo.Lista("embarcadores"), "embarcadores", incluir, "cnpjEmbarcador", "razaoSocialEmbarcador", EDIWS.SimConsulta.CnpjValido,
                             x => Ufs.Contains(x.Texto("estadoEmbarcador") ?? "") ? null : "UF do embarcador inválida: " + x.Texto("estadoEmbarcador"), erro);
                         break;
                     case "transportadoras":
-                        mensagem = Cadastrar(corpo.Lista("transportadoras"), "transportadoras", incluir, "cnpjTransportadora", "razaoSocialTransportadora", Documentos.CnpjValido, null, erro);
+                        mensagem = Cadastrar(corpo.Lista("transportadoras"), "transportadoras", incluir, "cnpjTransportadora", "razaoSocialTransportadora", EDIWS.SimConsulta.CnpjValido, null, erro);
                         break;
                     case "veiculos":
                         mensagem = Veiculos(corpo.Lista("veiculos"), incluir, erro);
@@ -119,7 +119,7 @@ namespace Substitutos.Integracoes
             DateTime data;
             string problema = string.IsNullOrEmpty(chave) ? "Chave da coleta não informada."
                 : coletas.Contains(chave) ? "Coleta " + chave + " já recebida."
-                : !Documentos.CnpjValido(pColeta.Texto("cnpjRemetente")) ? "CNPJ do remetente inválido: " + pColeta.Texto("cnpjRemetente")
+                : !EDIWS.SimConsulta.CnpjValido(pColeta.Texto("cnpjRemetente")) ? "CNPJ do remetente inválido: " + pColeta.Texto("cnpjRemetente")
                 : !cadastros["transportadoras"].Contains(pColeta.Texto("cnpjTransportadora") ?? "") ? "Transportadora " + pColeta.Texto("cnpjTransportadora") + " não cadastrada."
                 : !cadastros["motoristas"].Contains(pColeta.Texto("cpfMotorista") ?? "") ? "Motorista " + pColeta.Texto("cpfMotorista") + " não cadastrado."
                 : !DateTime.TryParseExact(pColeta.Texto("dataColeta"), "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out data) ? "Data da coleta inválida: " + pColeta.Texto("dataColeta")
@@ -143,7 +143,7 @@ namespace Substitutos.Integracoes
                 : !cadastros["motoristas"].Contains(pProgramacao.Texto("cpfMotorista") ?? "") ? "Motorista " + pProgramacao.Texto("cpfMotorista") + " não cadastrado."
                 : !veiculos.ContainsKey(pProgramacao.Texto("placaVeiculo") ?? "") ? "Veículo " + pProgramacao.Texto("placaVeiculo") + " não cadastrado."
                 : ctes.Count == 0 ? "Programação de embarque sem CT-e nos locais de entrega."
-                : ctes.Select(x => Documentos.ConferirChave(x.Texto("chaveCte"))).FirstOrDefault(x => x != null);
+                : ctes.Select(x => EDIWS.SimConsulta.ConferirChave(x.Texto("chaveCte"))).FirstOrDefault(x => x != null);
             if (problema != null)
             {
                 pErro("422", problema);
