@@ -219,7 +219,7 @@ RETURNS TABLE (cnpjcpfcodigoclientecoletaentrega text, conhecimento_chaveacesso 
                cnpj_transportador text, identificador_documento text, conhecimento_dtemissao timestamp, itens text)
 LANGUAGE sql AS $$
     SELECT c.destinatario, c.chaveacessocte, 'CTE', c.serie::text, c.numero::text, c.destinatario, f.cnpj, f.cnpj,
-           fnc_chavedocumento(c.grupo, c.empresa, c.filial, c.unidade, c.diferenciadornumero, c.serie, c.numero), NULL::timestamp, NULL::text
+           fnc_chavedocumento(c.grupo, c.empresa, c.filial, c.unidade, c.diferenciadornumero, c.serie, c.numero), c.dtemissao, NULL::text
     FROM viagem_documento d
     JOIN conhecimento c ON c.grupo = d.grupo AND c.empresa = d.empresa AND c.filial = d.filialdocumento AND c.unidade = d.unidadedocumento
                        AND c.diferenciadornumero = d.diferenciadordocumento AND c.serie = d.seriedocumento AND c.numero = d.numerodocumento
@@ -237,7 +237,7 @@ RETURNS TABLE (numeroprefatura bigint, dataprefatura timestamp, numerofatura big
                aliquotacofins numeric, basecofins text, valorcofins numeric, aliquotaiss numeric, baseiss text, valoriss numeric)
 LANGUAGE sql AS $$
     SELECT fa.numero, fa.dtemissao, fa.numero, fa.dtvencimento, fa.dtemissao, ci.codigotransportadora, ci.codigotransportadora, '57',
-           c.numero::bigint, c.serie::text, fa.dtemissao, c.chaveacessocte, c.numero::text, '0', coalesce(fa.valorimpressao, 0),
+           c.numero::bigint, c.serie::text, c.dtemissao, c.chaveacessocte, c.numero::text, '0', coalesce(fa.valorimpressao, 0),
            0::numeric, coalesce(n.base, 0)::text, coalesce(n.icms, 0), 0::numeric, '0', '0', 0::numeric, 0::numeric, '0', 0::numeric,
            0::numeric, '0', 0::numeric, 0::numeric, '0', 0::numeric
     FROM fatura fa
@@ -255,7 +255,7 @@ $$;
 CREATE FUNCTION fnc_enviarfatura_retornadados_documentos(p_grupo text, p_empresa text, p_filial text, p_unidade text, p_diferenciadornumero text, p_serie text, p_numero text)
 RETURNS TABLE (modelo integer, numero bigint, serie integer, dataemissao timestamp, chavenfecte text)
 LANGUAGE sql AS $$
-    SELECT coalesce(cn.modelo, '55')::integer, cn.numeronotafiscal, cn.serienotafiscal, cn.dtemissao, cn.chaveacessonfe
+    SELECT coalesce(cn.modelo, '55')::integer, cn.numeronotafiscal, cn.serienotafiscal::integer, cn.dtemissao, cn.chaveacessonfe
     FROM conhecimento_notafiscal cn
     WHERE cn.grupo::text = p_grupo AND cn.empresa::text = p_empresa AND cn.filial::text = p_filial AND cn.unidade::text = p_unidade
       AND cn.diferenciadornumero::text = p_diferenciadornumero AND cn.serie::text = p_serie AND cn.numero::text = p_numero
