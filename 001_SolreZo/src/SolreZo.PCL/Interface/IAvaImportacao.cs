@@ -1,5 +1,6 @@
 using Repositorio.Entidades.SolreZo.AvaImportacao;
 using Repositorio.Entidades.SolreZo.AvaImportacao.IntegracaoMercadoLivre;
+using Repositorio.Entidades.Helpers.ImportacaoEDI;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using RetornoWSNotfisXML = Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoNotfisXML.RetornoWS;

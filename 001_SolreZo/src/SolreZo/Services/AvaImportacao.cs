@@ -1,4 +1,5 @@
 using Repositorio.Entidades.SolreZo.AvaImportacao;
+using Repositorio.Entidades.Helpers.ImportacaoEDI;
 using Repositorio.Services.SolreZo;
 using System.ServiceModel.Web;
 using Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia;
@@ -16,6 +17,7 @@ namespace SolreZo
                 long.Parse(idImportacaoEdi)
                 , long.Parse(idArquivoBinario)
                 , int.Parse(codigoUsuario)
+                , null
             );
         }
 

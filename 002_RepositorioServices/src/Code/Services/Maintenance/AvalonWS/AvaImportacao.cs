@@ -8,7 +8,7 @@ using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Entidades;
 using Repositorio.Entidades.SolreZo.AvaImportacao;
 using Repositorio.Entidades.SolreZo.AvaImportacao.IntegracaoMercadoLivre;
-using Repositorio.Entidades.Enumeracoes;
+using IntegracaoMercadoLivre = Repositorio.Entidades.SolreZo.AvaImportacao.IntegracaoMercadoLivre;
 using Repositorio.Entidades.Helpers;
 using Repositorio.Entidades.Helpers.Enums;
 using Repositorio.Entidades.Helpers.Enums.EdiImportacao;

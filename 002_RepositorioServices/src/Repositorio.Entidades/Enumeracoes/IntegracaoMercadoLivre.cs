@@ -1,6 +1,0 @@
-namespace Repositorio.Entidades.Enumeracoes
-{
-    public class IntegracaoMercadoLivre
-    {
-    }
-}

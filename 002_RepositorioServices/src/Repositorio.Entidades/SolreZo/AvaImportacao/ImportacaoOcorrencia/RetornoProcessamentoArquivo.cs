@@ -1,6 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia
-{
-    public class RetornoProcessamentoArquivo
-    {
-    }
-}
