@@ -95,6 +95,7 @@ CREATE TABLE arquivobinario (
     nomearquivo                 text,
     extensao                    text,
     tamanho                     integer,
+    conteudoarquivo             bytea,
     idconfiguracaoarmazenamento bigint NOT NULL DEFAULT 0,
     caminhoarmazenamento        text,
     processo                    text,
@@ -113,6 +114,7 @@ CREATE TABLE arquivodigital (
     grupo              integer NOT NULL DEFAULT 0,
     empresa            integer NOT NULL DEFAULT 0,
     nomearquivo        text,
+    arquivo            bytea,
     tipoarquivodigital integer NOT NULL DEFAULT 0,
     dtarquivo          timestamp NOT NULL DEFAULT now(),
     idarquivobinario   bigint NOT NULL DEFAULT 0,
@@ -200,6 +202,11 @@ CREATE TABLE averbacaoseguro (
     xmlretorno                    text,
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
+    filialdocumento               integer,
+    unidadedocumento              integer,
+    diferenciadornumerodocumento  integer,
+    seriedocumento                integer,
+    numerodocumento               integer,
     evento                        integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao       integer NOT NULL DEFAULT 0,
     usuarioemissor                integer NOT NULL DEFAULT 0,
@@ -209,15 +216,20 @@ CREATE TABLE averbacaoseguro (
 
 CREATE TABLE averbacaoseguro_listaerro (
     servicoreprocessarerro   integer NOT NULL DEFAULT 0,
-    codigoerroadministradora bigint NOT NULL DEFAULT 0,
+    codigoerroadministradora text,
     PRIMARY KEY (servicoreprocessarerro)
 );
 
 CREATE TABLE banco_conta_cedente (
+    grupo                       integer NOT NULL DEFAULT 0,
+    empresa                     integer NOT NULL DEFAULT 0,
+    banco                       integer NOT NULL DEFAULT 0,
+    agencia                     text NOT NULL,
+    conta                       text NOT NULL,
+    codigocedente               text NOT NULL,
+    modalidadecobranca          text NOT NULL,
     codigoconvenio              text,
-    agencia                     text,
-    codigocedente               text,
-    modalidadecobranca          text,
+    idcadastrointegracao        bigint NOT NULL DEFAULT 0,
     codigooperacao              text,
     codigocarteira              text,
     instrucaoprotesto           text,
@@ -226,7 +238,7 @@ CREATE TABLE banco_conta_cedente (
     codigodesconto              text,
     percentualvalordesconto     numeric,
     codigojurosmora             text,
-    PRIMARY KEY (codigoconvenio)
+    PRIMARY KEY (grupo, empresa, banco, agencia, conta, codigocedente, modalidadecobranca)
 );
 
 CREATE TABLE blob_empresa (
@@ -322,6 +334,7 @@ CREATE TABLE cadastrointegracao (
     id                       bigint NOT NULL DEFAULT 0,
     cnpj                     text,
     processo                 integer NOT NULL DEFAULT 0,
+    ambiente                 integer NOT NULL DEFAULT 0,
     tipointegracao           integer NOT NULL DEFAULT 0,
     usuario                  text,
     senha                    text,
@@ -367,10 +380,13 @@ CREATE TABLE coleta (
     dtemissao                 timestamp,
     dtbloqueadoservico        timestamp,
     dtinc                     timestamp NOT NULL DEFAULT now(),
+    veiculo                   text,
+    carreta1                  text,
+    carreta2                  text,
+    carreta3                  text,
+    motorista                 text,
     cnpjcpfcodigoremetente    text,
     cnpjcpfcodigodestinatario text,
-    cnpjcpfcodigomotorista    text,
-    placa                     text,
     dtcoleta                  timestamp,
     dtentregaprevista         timestamp,
     especie                   text,
@@ -382,12 +398,12 @@ CREATE TABLE coleta (
 
 CREATE TABLE configuracaoarmazenamento (
     id                      bigint NOT NULL DEFAULT 0,
-    tipoarmazenamento       integer,
+    tipoarmazenamento       integer NOT NULL DEFAULT 0,
     emailcontaservico       text,
     emailcontaprincipal     text,
-    contagoogleworkspace    text,
+    contagoogleworkspace    integer NOT NULL DEFAULT 2,
     senhacertificadodigital text,
-    certificadodigital      text,
+    certificadodigital      bytea,
     diretorioprincipal      text,
     configuracaovalidada    integer NOT NULL DEFAULT 0,
     iddiretorioprincipal    text,
@@ -488,6 +504,10 @@ CREATE TABLE conhecimento_notafiscal_ocorrencia (
     numeronotafiscal    bigint NOT NULL DEFAULT 0,
     filialdigitado      text,
     unidadedigitado     text,
+    codigomotivo        integer NOT NULL DEFAULT 0,
+    recebedor           text,
+    dtocorrencia        timestamp,
+    observacao          text,
     PRIMARY KEY (sequencia)
 );
 
@@ -734,14 +754,14 @@ CREATE TABLE embarque_tabela (
     ordemexecucao            integer NOT NULL DEFAULT 0,
     tabela                   text,
     ultimasequenciaauditoria bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (ativo)
+    PRIMARY KEY (tabela)
 );
 
 CREATE TABLE empresa_configuracao (
     grupo                                    integer NOT NULL DEFAULT 0,
     empresa                                  integer NOT NULL DEFAULT 0,
     chaveacessowebservicedocumentoeletronico text,
-    importacaoxmlsefaz                       text,
+    importacaoxmlsefaz                       integer NOT NULL DEFAULT 2,
     numeroserialcertificadodigital           text,
     tokengerenciadoradocumentalveiculo       text,
     gerenciadoradocumentalveiculo            integer,
@@ -952,27 +972,27 @@ CREATE TABLE fatura (
     composicao                         integer NOT NULL DEFAULT 0,
     dtcancelamento                     timestamp,
     codigousuario                      bigint NOT NULL DEFAULT 0,
-    nossonumero                        bigint NOT NULL DEFAULT 0,
+    nossonumero                        text,
     banco                              integer,
     tipodocumentofaturado              integer,
     diferenciadornumero                integer,
     dtemissao                          timestamp,
-    posicaocnab                        text,
+    posicaocnab                        integer NOT NULL DEFAULT 0,
     numero                             bigint NOT NULL DEFAULT 0,
     agencia                            text,
     conta                              text,
-    codigocedente                      bigint NOT NULL DEFAULT 0,
+    codigocedente                      text,
     modalidadecobranca                 text,
     dtvencimento                       timestamp,
     valorimpressao                     numeric,
-    diasprotesto                       integer NOT NULL DEFAULT 0,
-    valordescontosconcedidos           integer NOT NULL DEFAULT 0,
-    valordiarioatraso                  integer NOT NULL DEFAULT 0,
-    percentualmulta                    integer NOT NULL DEFAULT 0,
-    valorportebancario                 integer NOT NULL DEFAULT 0,
+    diasprotesto                       integer,
+    valordescontosconcedidos           numeric,
+    valordiarioatraso                  numeric,
+    percentualmulta                    numeric,
+    valorportebancario                 numeric,
     dtdesconto                         timestamp,
     percentualjuros                    numeric,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, filial, unidade, sequencia)
 );
 
 CREATE TABLE fatura_baixalote (
@@ -1028,6 +1048,9 @@ CREATE TABLE filaexecucaoscript_log (
 
 CREATE TABLE filaimportacaoxmlnfsemigrate (
     id       bigint NOT NULL DEFAULT 0,
+    grupo    integer NOT NULL DEFAULT 0,
+    empresa  integer NOT NULL DEFAULT 0,
+    filial   integer NOT NULL DEFAULT 0,
     situacao integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -1068,18 +1091,22 @@ CREATE TABLE filial (
 );
 
 CREATE TABLE filial_configuracao (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
     ultimonsucte            text,
     ultimonsu               text,
-    dtultimaconsultanfedfe4 timestamp NOT NULL DEFAULT now(),
+    dtultimaconsultanfedfe4 timestamp,
     mensagemretornonfedfe4  text,
-    PRIMARY KEY (ultimonsucte)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE filial_parametro (
     grupo                integer NOT NULL DEFAULT 0,
     empresa              integer NOT NULL DEFAULT 0,
+    filial               integer NOT NULL DEFAULT 0,
     chavecomunicacaonfse text,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE fiscal_data (
@@ -1706,11 +1733,11 @@ CREATE TABLE manifesto_composicao (
     empresa                      integer NOT NULL DEFAULT 0,
     numero                       bigint NOT NULL DEFAULT 0,
     tipodocumento                integer NOT NULL DEFAULT 0,
-    filialdocumento              text,
-    unidadedocumento             text,
-    diferenciadornumerodocumento text,
-    seriedocumento               text,
-    numerodocumento              text,
+    filialdocumento              integer,
+    unidadedocumento             integer,
+    diferenciadornumerodocumento integer,
+    seriedocumento               integer,
+    numerodocumento              integer,
     PRIMARY KEY (grupo, empresa, numero)
 );
 
@@ -2068,6 +2095,7 @@ CREATE TABLE sac_solicitacaodownload (
     id       bigint NOT NULL DEFAULT 0,
     dtexpira timestamp NOT NULL DEFAULT now(),
     situacao integer NOT NULL DEFAULT 0,
+    conteudoarquivodownload bytea,
     PRIMARY KEY (id)
 );
 
@@ -2093,12 +2121,14 @@ CREATE TABLE sac_solicitacaodownloaddocumento (
     conteudoarquivoxmlcancelamento text,
     cnpjcpfcodigoemissor           text,
     nomearquivopdfdocumento        text,
+    conteudoarquivopdfdocumento    bytea,
     sequenciafatura                integer,
     filialfatura                   integer NOT NULL DEFAULT 0,
     unidadefatura                  integer NOT NULL DEFAULT 0,
     diferenciadornumerofatura      text,
-    numerofatura                   bigint NOT NULL DEFAULT 0,
+    numerofatura                   bigint,
     nomearquivopdffatura           text,
+    conteudoarquivopdffatura       bytea,
     cnpjcpfcodigopagadorfrete      text,
     PRIMARY KEY (id)
 );
@@ -2130,9 +2160,10 @@ CREATE TABLE tipodocumento (
 );
 
 CREATE TABLE tipointegracao (
+    id                       integer NOT NULL DEFAULT 0,
     urlwebserviceproducao    text,
     urlwebservicehomologacao text,
-    PRIMARY KEY (urlwebserviceproducao)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE tipoveiculo (
@@ -2246,7 +2277,7 @@ CREATE TABLE xmldistribuicaodfe (
     nomeschema    text,
     versaolayout  text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (chaveacesso)
+    PRIMARY KEY (cnpjcpf, nsu)
 );
 
 CREATE TABLE xmldistribuicaodfe_retorno (
@@ -2258,13 +2289,15 @@ CREATE TABLE xmldistribuicaodfe_retorno (
     xmlenvio      text,
     xmlretorno    text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, dtinc)
 );
 
 CREATE TABLE xmldocumentoeletronico (
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
     filial                        integer NOT NULL DEFAULT 0,
+    sequencia                     bigint NOT NULL DEFAULT 0,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     chaveacesso                   text,
     dtcancelamento                timestamp,
     dtalt                         timestamp NOT NULL DEFAULT now(),
@@ -2284,7 +2317,7 @@ CREATE TABLE xmldocumentoeletronico (
     protocoloaverbacaoseguradora  text,
     emissaoterceiro               integer NOT NULL DEFAULT 0,
     quantidadetentativaimportacao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, sequencia)
 );
 
 CREATE TABLE xmldocumentoeletronicocancelamento (

@@ -158,10 +158,10 @@ BEGIN
     RETURN QUERY
     SELECT false, NULL::text,
            fnc_chavedocumento(v_coleta.grupo, v_coleta.empresa, v_coleta.filial, v_coleta.unidade, v_coleta.diferenciadornumero, v_coleta.serie, v_coleta.numero),
-           v_coleta.cnpjcpfcodigoremetente, f.cnpj, v_coleta.cnpjcpfcodigomotorista, v_coleta.numero::bigint, v_coleta.serie::text, v_coleta.dtcoleta,
+           v_coleta.cnpjcpfcodigoremetente, f.cnpj, v_coleta.motorista, v_coleta.numero::bigint, v_coleta.serie::text, v_coleta.dtcoleta,
            NULL::text, NULL::text, v_coleta.especie, v_coleta.quantidade, d.razaosocial, d.endereco, NULL::text, d.complemento, d.cidade, d.uf, d.bairro,
            NULL::text, v_coleta.dtentregaprevista, NULL::text, 0::numeric, v_coleta.peso, v_coleta.peso, v_coleta.peso, v_coleta.valormercadoria, 0, 0,
-           r.razaosocial, v_coleta.placa, v_coleta.cnpjcpfcodigoremetente
+           r.razaosocial, v_coleta.veiculo, v_coleta.cnpjcpfcodigoremetente
     FROM (SELECT 1) x
     LEFT JOIN filial f ON f.codigo = v_coleta.filial
     LEFT JOIN LATERAL (SELECT * FROM cadastro WHERE codigo = v_coleta.cnpjcpfcodigodestinatario LIMIT 1) d ON true

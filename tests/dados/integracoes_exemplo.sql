@@ -45,7 +45,7 @@ INSERT INTO conhecimento_notafiscal (grupo, empresa, filial, unidade, diferencia
 INSERT INTO integracaoevnera_motorista_cliente_fornecedor (id, acao, vinculo, situacao, cnpjcpfcodigo)
      VALUES (140001, 1, 3, 1, '14014014000179'), (140002, 1, 2, 1, '14014015000113'), (140003, 1, 1, 1, '14014014061');
 INSERT INTO integracaoevnera_veiculo (id, acao, situacao, placa) VALUES (140001, 1, 1, 'EVN1A40');
-INSERT INTO coleta (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, cnpjcpfcodigoremetente, cnpjcpfcodigodestinatario, cnpjcpfcodigomotorista, placa, dtcoleta, dtentregaprevista, especie, quantidade, peso, valormercadoria)
+INSERT INTO coleta (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, cnpjcpfcodigoremetente, cnpjcpfcodigodestinatario, motorista, veiculo, dtcoleta, dtentregaprevista, especie, quantidade, peso, valormercadoria)
      VALUES (140, 140, 1400, 1, 0, 1, 140001, '14014015000113', '14014016000168', '14014014061', 'EVN1A40', '2026-01-09 14:00', '2026-01-10 13:00', 'VOLS', 50, 660.5, 3000);
 INSERT INTO integracaoevnera_coleta (id, situacao, grupo, empresa, filial, unidade, diferenciadornumero, serie, numero) VALUES (140001, 1, 140, 140, 1400, 1, 0, 1, 140001);
 INSERT INTO integracaoevnera_programacaoembarque (id, situacao, grupo, empresa, diferenciadorprogramacaoembarque, numeroprogramacaoembarque, idintegracaoevneracoleta, cnpjcpfcodigomotorista, placa)
