@@ -353,7 +353,6 @@ CREATE TABLE cadastrointegracao (
     wstipoautenticacao       integer NOT NULL DEFAULT 0,
     wsoauth2granttype        integer NOT NULL DEFAULT 0,
     wsoauth2scope            text,
-    ambiente                 integer NOT NULL DEFAULT 0,
     codigotransportadora     text,
     PRIMARY KEY (id)
 );
