@@ -101,6 +101,18 @@ namespace Tests
             Assert.Equal(1234.5m, Banco.Coluna($"SELECT valorimpressao FROM fatura WHERE grupo = 15 AND cliente = '{Cnpj(4434)}' AND numerosequenciadocumentoorigem = '914304'")[0]);
         }
 
+        [Fact]
+        public void ImportacaoPreFaturaSemLicencaERecusada()
+        {
+            Integracao(914305, 41, "Belnenor/SI_ProcessaPreFaturaSync_OB");
+
+            var retorno = new Repositorio.Services.SolreZo.ImportacaoPreFatura(Parametros, "SolreZo", "AvaImportacaoTestes")
+                .ExecutarImportacao("{\"idcadastrointegracao\":914305,\"datainicial\":\"2026-01-19\",\"datafinal\":\"2026-01-21\",\"cnpjcpfcliente\":\"" + Cnpj(4435) + "\"}");
+
+            Assert.True(retorno.erro);
+            Assert.Equal(0L, Banco.Coluna($"SELECT count(*) FROM fatura WHERE grupo = 15 AND cliente = '{Cnpj(4435)}'")[0]);
+        }
+
         private static void Integracao(long pId, int pTipo, string pCaminho)
         {
             Banco.Executar($@"INSERT INTO cadastrointegracao (id, tipointegracao, ambiente, usuario, senha, cnpj, codigotransportadora, grupo, empresa, filial, unidade)

@@ -92,6 +92,17 @@ namespace Tests
             Assert.Equal($"CTE000914205{Chave(Cnpj(1420), 57, 914205)}\r\nCTE000914206{Chave(Cnpj(1420), 57, 914206)}\r\n", Encoding.UTF8.GetString(arquivo.conteudo));
         }
 
+        [Fact]
+        public void ExportarDocumentoGerarTokenPedeOTokenOAuth2()
+        {
+            var retorno = new SolreZo.Exportacao().ExportarDocumentoGerarToken(new Repositorio.Entidades.SolreZo.Exportacao.envExportarDocumentoGerarToken
+                { tipo = 3, access_token_url = Substitutos + "OAuth2/token", grant_type = 1, client_id = "cliente14", cliente_secret = "segredo", scope = "documentos" });
+
+            Assert.False(retorno.erro, retorno.mensagem);
+            Assert.Equal("Bearer", retorno.tipo);
+            Assert.StartsWith(System.Convert.ToBase64String(Encoding.UTF8.GetBytes("cliente14:documentos:")).Substring(0, 24), retorno.token);
+        }
+
         private static Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura.RetornoWS EnviarFatura(int pSequencia)
         {
             return new SolreZo.Exportacao().ExecutarEnviarFatura("14", "14", "920", "1", pSequencia.ToString());
