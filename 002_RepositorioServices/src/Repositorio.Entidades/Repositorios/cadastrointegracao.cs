@@ -20,8 +20,7 @@ namespace Repositorio.Entidades.Repositorios
         public string wsoauth2clientid { get; set; }
         public string wsoauth2clientsecret { get; set; }
         public string abastecimentotipoproduto { get; set; }
-        [NotMapped]
-        public object codigotransportadora { get; set; }
+        public string codigotransportadora { get; set; }
         public int grupo { get; set; }
         public int empresa { get; set; }
         public string applicationkey { get; set; }

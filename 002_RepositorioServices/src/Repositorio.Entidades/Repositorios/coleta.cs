@@ -31,5 +31,13 @@ namespace Repositorio.Entidades.Repositorios
         public string carreta2 { get; set; }
         public string carreta3 { get; set; }
         public string motorista { get; set; }
+        public string cnpjcpfcodigoremetente { get; set; }
+        public string cnpjcpfcodigodestinatario { get; set; }
+        public DateTime? dtcoleta { get; set; }
+        public DateTime? dtentregaprevista { get; set; }
+        public string especie { get; set; }
+        public int quantidade { get; set; }
+        public decimal peso { get; set; }
+        public decimal valormercadoria { get; set; }
     }
 }

@@ -6,7 +6,6 @@ using static Repositorio.Services.Maintenance.Enums;
 using System.Security.Cryptography.X509Certificates;
 using Repositorio.Entidades.SolreZo.Exportacao;
 using System.Web.Script.Serialization;
-using Repositorio.Entidades.Helpers.ExportacaoGerarToken;
 
 namespace Repositorio.Services.Helpers.ExportacaoGerarToken
 {
@@ -14,10 +13,10 @@ namespace Repositorio.Services.Helpers.ExportacaoGerarToken
     {
         private string EventoWindowsLog;
         private string EventoWindowsFonte;
-        private SolreZo ParametroSistema;
+        private Maintenance.SolreZo ParametroSistema;
         private LogIncluir log;
 
-        public ExportacaoGerarToken(LogIncluir plog, string pEventoWindowsLog, string pEventoWindowsFonte, SolreZo pParametros)
+        public ExportacaoGerarToken(LogIncluir plog, string pEventoWindowsLog, string pEventoWindowsFonte, Maintenance.SolreZo pParametros)
         {
             this.log = plog;
             this.EventoWindowsLog = pEventoWindowsLog;
