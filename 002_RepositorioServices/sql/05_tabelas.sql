@@ -136,14 +136,14 @@ CREATE TABLE arquivoedi_documento (
 );
 
 CREATE TABLE arquivoedi_importado (
-    id                   integer NOT NULL DEFAULT 0,
+    id                   bigint NOT NULL DEFAULT 0,
     identificadorarquivo text,
     dtinc                timestamp NOT NULL DEFAULT now(),
     situacaoimportado    integer NOT NULL DEFAULT 0,
     dtimportado          timestamp NOT NULL DEFAULT now(),
     excluido             integer NOT NULL DEFAULT 0,
     nomearquivo          text,
-    idimportacaoedi      text,
+    idimportacaoedi      bigint,
     usuariomarkimportar  integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -353,6 +353,7 @@ CREATE TABLE cadastrointegracao (
     wstipoautenticacao       integer NOT NULL DEFAULT 0,
     wsoauth2granttype        integer NOT NULL DEFAULT 0,
     wsoauth2scope            text,
+    codigotransportadora     text,
     PRIMARY KEY (id)
 );
 
@@ -365,24 +366,32 @@ CREATE TABLE cidade_parametro (
 );
 
 CREATE TABLE coleta (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              integer NOT NULL DEFAULT 0,
-    situacao            integer NOT NULL DEFAULT 0,
-    semaforo            integer NOT NULL DEFAULT 0,
-    dtcancelamento      timestamp,
-    dtemissao           timestamp,
-    dtbloqueadoservico  timestamp,
-    dtinc               timestamp NOT NULL DEFAULT now(),
-    veiculo             text,
-    carreta1            text,
-    carreta2            text,
-    carreta3            text,
-    motorista           text,
+    grupo                     integer NOT NULL DEFAULT 0,
+    empresa                   integer NOT NULL DEFAULT 0,
+    filial                    integer NOT NULL DEFAULT 0,
+    unidade                   integer NOT NULL DEFAULT 0,
+    diferenciadornumero       integer NOT NULL DEFAULT 0,
+    serie                     integer NOT NULL DEFAULT 0,
+    numero                    integer NOT NULL DEFAULT 0,
+    situacao                  integer NOT NULL DEFAULT 0,
+    semaforo                  integer NOT NULL DEFAULT 0,
+    dtcancelamento            timestamp,
+    dtemissao                 timestamp,
+    dtbloqueadoservico        timestamp,
+    dtinc                     timestamp NOT NULL DEFAULT now(),
+    veiculo                   text,
+    carreta1                  text,
+    carreta2                  text,
+    carreta3                  text,
+    motorista                 text,
+    cnpjcpfcodigoremetente    text,
+    cnpjcpfcodigodestinatario text,
+    dtcoleta                  timestamp,
+    dtentregaprevista         timestamp,
+    especie                   text,
+    quantidade                integer NOT NULL DEFAULT 0,
+    peso                      numeric NOT NULL DEFAULT 0,
+    valormercadoria           numeric NOT NULL DEFAULT 0,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1314,12 +1323,14 @@ CREATE TABLE gerenciadoradocumentalveiculo_log (
     PRIMARY KEY (grupo, empresa, codigo)
 );
 
-CREATE TABLE gerenciadoraRisco_Configuracao (
-    id                      integer NOT NULL DEFAULT 0,
-    grupo                   integer NOT NULL DEFAULT 0,
-    empresa                 integer NOT NULL DEFAULT 0,
-    idgerenciadorarisco     integer NOT NULL DEFAULT 0,
-    importardadosauxiliares integer NOT NULL DEFAULT 0,
+CREATE TABLE gerenciadorarisco_configuracao (
+    id                       integer NOT NULL DEFAULT 0,
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    idgerenciadorarisco      integer NOT NULL DEFAULT 0,
+    importardadosauxiliares  integer NOT NULL DEFAULT 0,
+    usuariogerenciadorarisco bigint NOT NULL DEFAULT 0,
+    senhagerenciadorarisco   text,
     PRIMARY KEY (id)
 );
 
@@ -1475,12 +1486,19 @@ CREATE TABLE integracaocyvelor_retorno (
 );
 
 CREATE TABLE integracaoevnera_coleta (
-    id              bigint NOT NULL DEFAULT 0,
-    situacao        integer NOT NULL DEFAULT 0,
-    mensagemretorno text,
-    jsonenvio       text,
-    jsonretorno     text,
-    dtalt           timestamp NOT NULL DEFAULT now(),
+    id                  bigint NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    mensagemretorno     text,
+    jsonenvio           text,
+    jsonretorno         text,
+    dtalt               timestamp NOT NULL DEFAULT now(),
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1494,17 +1512,25 @@ CREATE TABLE integracaoevnera_motorista_cliente_fornecedor (
     jsonretorno             text,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtalt                   timestamp NOT NULL DEFAULT now(),
+    cnpjcpfcodigo           text,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoevnera_programacaoembarque (
-    id                      integer NOT NULL DEFAULT 0,
-    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
-    situacao                integer NOT NULL DEFAULT 0,
-    mensagemretorno         text,
-    jsonenvio               text,
-    jsonretorno             text,
-    dtalt                   timestamp NOT NULL DEFAULT now(),
+    id                               integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao          integer NOT NULL DEFAULT 0,
+    situacao                         integer NOT NULL DEFAULT 0,
+    mensagemretorno                  text,
+    jsonenvio                        text,
+    jsonretorno                      text,
+    dtalt                            timestamp NOT NULL DEFAULT now(),
+    grupo                            integer NOT NULL DEFAULT 0,
+    empresa                          integer NOT NULL DEFAULT 0,
+    diferenciadorprogramacaoembarque integer NOT NULL DEFAULT 0,
+    numeroprogramacaoembarque        bigint NOT NULL DEFAULT 0,
+    idintegracaoevneracoleta         bigint NOT NULL DEFAULT 0,
+    cnpjcpfcodigomotorista           text,
+    placa                            text,
     PRIMARY KEY (id)
 );
 
@@ -1517,6 +1543,7 @@ CREATE TABLE integracaoevnera_veiculo (
     jsonretorno             text,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtalt                   timestamp NOT NULL DEFAULT now(),
+    placa                   text,
     PRIMARY KEY (id)
 );
 
@@ -1626,13 +1653,15 @@ CREATE TABLE integracaovblog_retorno (
 );
 
 CREATE TABLE integracaoviagem (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    numero              bigint NOT NULL DEFAULT 0,
-    tipodocumento       text,
-    idviagemexterno     bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, diferenciadornumero, numero)
+    id                   bigint NOT NULL DEFAULT 0,
+    idcadastrointegracao bigint NOT NULL DEFAULT 0,
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    diferenciadornumero  integer NOT NULL DEFAULT 0,
+    numero               bigint NOT NULL DEFAULT 0,
+    tipodocumento        text,
+    idviagemexterno      text,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoxmlemitidoterceiro_documento (
@@ -2244,8 +2273,9 @@ CREATE TABLE unidade_sslprotocols (
 CREATE TABLE url (
     idcadastrointegracao bigint NOT NULL DEFAULT 0,
     tipo                 integer NOT NULL DEFAULT 0,
+    ambiente             integer NOT NULL DEFAULT 0,
     urlws                text,
-    PRIMARY KEY (idcadastrointegracao)
+    PRIMARY KEY (idcadastrointegracao, tipo, ambiente)
 );
 
 CREATE TABLE valepedagio (

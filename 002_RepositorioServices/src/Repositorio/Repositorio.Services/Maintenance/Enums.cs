@@ -87,9 +87,6 @@ namespace Repositorio.Services.Maintenance
             BigInt = 6
         }
 
-        /// <summary>
-        /// Permissão do usuário do backoffice para alterar o parâmetro (ocupa, nas chamadas de RetornaValor, a posição de DesabilitarAutomaticamente: 2 = não).
-        /// </summary>
         public enum enumFormatoPermissaoUsuario
         {
             Administrador = 2
