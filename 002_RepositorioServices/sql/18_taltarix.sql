@@ -170,13 +170,10 @@ RETURNS TABLE (erro boolean, mensagem text, exceptioncontext text) LANGUAGE sql 
     SELECT false, NULL::text, NULL::text
 $$;
 
--- Parâmetros iniciais do TaltaRix (serviço 35): o WebRPT e o EDIWS são os substitutos em 127.0.0.1 (stubs/Substitutos);
--- o código curto do Globus começa em 0 (sem valor, a leitura do parâmetro inteiro falha). Os demais parâmetros são
--- criados com o valor padrão na primeira execução.
-INSERT INTO manutencao.gerenciamentoservico (codigoservico, nome, descricao) VALUES (35, 'TaltaRix', 'Serviço processamento de EDI de importação e exportação.');
-
+-- Parâmetros iniciais do TaltaRix (serviço 35, cadastrado em 14_integracoes.sql): o WebRPT e o EDIWS são os substitutos
+-- em 127.0.0.1 (stubs/Substitutos). Os demais parâmetros são criados com o valor padrão na primeira execução.
 INSERT INTO manutencao.gerenciamentoservico_parametro
     (codigoservico, nomeparametro, descricaoparametro, formatoparametro, valorparametro, lista, visivel, agrupador, ordenacao, desabilitarautomaticamente, horasdesabilitarautomaticamente, dtinc)
 VALUES (35, 'AvaWebRPT_Url', 'Url do WS AvaWebRPT.', 1, 'http://127.0.0.1:8091/dratevio/ediws/WebRPT.asmx', 2, 1, 'Exportação Documento', 0, 2, 0, now()),
-       (35, 'EDIWS_RaizUrl', 'Endereço onde está instalado o EDIWS.', 1, 'http://127.0.0.1:8091/', 2, 1, 'Exportação Documento', 0, 2, 0, now()),
-       (35, 'ProcessarIntegrarCadastroGlobus_ShortCode', 'ShortCode', 2, '0', 2, 1, 'Integração Globus', 0, 2, 0, now());
+       (35, 'EDIWS_RaizUrl', 'Endereço onde está instalado o EDIWS.', 1, 'http://127.0.0.1:8091/', 2, 1, 'Exportação Documento', 0, 2, 0, now())
+ON CONFLICT DO NOTHING;
