@@ -31,6 +31,12 @@ namespace Repositorio.Util
         {
         }
 
+        /// <param name="pRecurso">Recurso do serviço, acrescentado ao endereço (por exemplo "EncryptUrl").</param>
+        public RestCliente(string pUrl, HttpVerb pVerbo, string pContentType, string pRecurso)
+            : this(pUrl + pRecurso, pVerbo, pContentType, (X509Certificate2)null, false)
+        {
+        }
+
         public RestCliente(string pUrl, HttpVerb pVerbo, string pContentType, X509Certificate2 pCertificado, bool pIgnorarCertificadoServidor)
         {
             cUrl = pUrl;

@@ -5,13 +5,13 @@ namespace Repositorio.Util
     /// </summary>
     public class envPDF
     {
-        public envPDF(int pSequencia, byte[] pConteudo)
+        public envPDF(long pSequencia, byte[] pConteudo)
         {
             sequencia = pSequencia;
             conteudo = pConteudo;
         }
 
-        public int sequencia { get; set; }
+        public long sequencia { get; set; }
         public byte[] conteudo { get; set; }
     }
 }
