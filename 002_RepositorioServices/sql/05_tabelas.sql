@@ -98,6 +98,7 @@ CREATE TABLE arquivobinario (
     nomearquivo                 text,
     extensao                    text,
     tamanho                     integer,
+    conteudoarquivo             bytea,
     idconfiguracaoarmazenamento bigint NOT NULL DEFAULT 0,
     caminhoarmazenamento        text,
     processo                    text,
@@ -116,6 +117,7 @@ CREATE TABLE arquivodigital (
     grupo              integer NOT NULL DEFAULT 0,
     empresa            integer NOT NULL DEFAULT 0,
     nomearquivo        text,
+    arquivo            bytea,
     tipoarquivodigital integer NOT NULL DEFAULT 0,
     dtarquivo          timestamp NOT NULL DEFAULT now(),
     idarquivobinario   bigint NOT NULL DEFAULT 0,
@@ -137,14 +139,14 @@ CREATE TABLE arquivoedi_documento (
 );
 
 CREATE TABLE arquivoedi_importado (
-    id                   integer NOT NULL DEFAULT 0,
+    id                   bigint NOT NULL DEFAULT 0,
     identificadorarquivo text,
     dtinc                timestamp NOT NULL DEFAULT now(),
     situacaoimportado    integer NOT NULL DEFAULT 0,
     dtimportado          timestamp NOT NULL DEFAULT now(),
     excluido             integer NOT NULL DEFAULT 0,
     nomearquivo          text,
-    idimportacaoedi      text,
+    idimportacaoedi      bigint,
     usuariomarkimportar  integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -222,10 +224,15 @@ CREATE TABLE averbacaoseguro_listaerro (
 );
 
 CREATE TABLE banco_conta_cedente (
+    grupo                       integer NOT NULL DEFAULT 0,
+    empresa                     integer NOT NULL DEFAULT 0,
+    banco                       integer NOT NULL DEFAULT 0,
+    agencia                     text NOT NULL,
+    conta                       text NOT NULL,
+    codigocedente               text NOT NULL,
+    modalidadecobranca          text NOT NULL,
     codigoconvenio              text,
-    agencia                     text,
-    codigocedente               text,
-    modalidadecobranca          text,
+    idcadastrointegracao        bigint NOT NULL DEFAULT 0,
     codigooperacao              text,
     codigocarteira              text,
     instrucaoprotesto           text,
@@ -234,13 +241,13 @@ CREATE TABLE banco_conta_cedente (
     codigodesconto              text,
     percentualvalordesconto     numeric,
     codigojurosmora             text,
-    PRIMARY KEY (codigoconvenio)
+    PRIMARY KEY (grupo, empresa, banco, agencia, conta, codigocedente, modalidadecobranca)
 );
 
 CREATE TABLE blob_empresa (
     grupo   integer NOT NULL DEFAULT 0,
     codigo  bigint NOT NULL DEFAULT 0,
-    arquivo text,
+    arquivo bytea,
     PRIMARY KEY (grupo, codigo)
 );
 
@@ -330,6 +337,7 @@ CREATE TABLE cadastrointegracao (
     id                       bigint NOT NULL DEFAULT 0,
     cnpj                     text,
     processo                 integer NOT NULL DEFAULT 0,
+    ambiente                 integer NOT NULL DEFAULT 0,
     tipointegracao           integer NOT NULL DEFAULT 0,
     usuario                  text,
     senha                    text,
@@ -348,6 +356,7 @@ CREATE TABLE cadastrointegracao (
     wstipoautenticacao       integer NOT NULL DEFAULT 0,
     wsoauth2granttype        integer NOT NULL DEFAULT 0,
     wsoauth2scope            text,
+    codigotransportadora     text,
     PRIMARY KEY (id)
 );
 
@@ -360,30 +369,43 @@ CREATE TABLE cidade_parametro (
 );
 
 CREATE TABLE coleta (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              integer NOT NULL DEFAULT 0,
-    situacao            integer NOT NULL DEFAULT 0,
-    semaforo            integer NOT NULL DEFAULT 0,
-    dtcancelamento      timestamp,
-    dtemissao           timestamp,
-    dtbloqueadoservico  timestamp,
-    dtinc               timestamp NOT NULL DEFAULT now(),
+    grupo                     integer NOT NULL DEFAULT 0,
+    empresa                   integer NOT NULL DEFAULT 0,
+    filial                    integer NOT NULL DEFAULT 0,
+    unidade                   integer NOT NULL DEFAULT 0,
+    diferenciadornumero       integer NOT NULL DEFAULT 0,
+    serie                     integer NOT NULL DEFAULT 0,
+    numero                    integer NOT NULL DEFAULT 0,
+    situacao                  integer NOT NULL DEFAULT 0,
+    semaforo                  integer NOT NULL DEFAULT 0,
+    dtcancelamento            timestamp,
+    dtemissao                 timestamp,
+    dtbloqueadoservico        timestamp,
+    dtinc                     timestamp NOT NULL DEFAULT now(),
+    veiculo                   text,
+    carreta1                  text,
+    carreta2                  text,
+    carreta3                  text,
+    motorista                 text,
+    cnpjcpfcodigoremetente    text,
+    cnpjcpfcodigodestinatario text,
+    dtcoleta                  timestamp,
+    dtentregaprevista         timestamp,
+    especie                   text,
+    quantidade                integer NOT NULL DEFAULT 0,
+    peso                      numeric NOT NULL DEFAULT 0,
+    valormercadoria           numeric NOT NULL DEFAULT 0,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE configuracaoarmazenamento (
     id                      bigint NOT NULL DEFAULT 0,
-    tipoarmazenamento       integer,
+    tipoarmazenamento       integer NOT NULL DEFAULT 0,
     emailcontaservico       text,
     emailcontaprincipal     text,
-    contagoogleworkspace    text,
+    contagoogleworkspace    integer NOT NULL DEFAULT 2,
     senhacertificadodigital text,
-    certificadodigital      text,
+    certificadodigital      bytea,
     diretorioprincipal      text,
     configuracaovalidada    integer NOT NULL DEFAULT 0,
     iddiretorioprincipal    text,
@@ -484,6 +506,10 @@ CREATE TABLE conhecimento_notafiscal_ocorrencia (
     numeronotafiscal    bigint NOT NULL DEFAULT 0,
     filialdigitado      text,
     unidadedigitado     text,
+    codigomotivo        integer NOT NULL DEFAULT 0,
+    recebedor           text,
+    dtocorrencia        timestamp,
+    observacao          text,
     PRIMARY KEY (sequencia)
 );
 
@@ -776,19 +802,19 @@ CREATE TABLE estado_parametrodocumentoeletronico (
 );
 
 CREATE TABLE exportacaoarquivo (
-    grupo                            integer NOT NULL DEFAULT 0,
-    empresa                          integer NOT NULL DEFAULT 0,
-    filial                           integer NOT NULL DEFAULT 0,
-    unidade                          integer NOT NULL DEFAULT 0,
+    grupo                            integer,
+    empresa                          integer,
+    filial                           integer,
+    unidade                          integer,
     diferenciadornumero              integer NOT NULL DEFAULT 0,
     serie                            integer NOT NULL DEFAULT 0,
-    situacao                         integer NOT NULL DEFAULT 0,
+    situacao                         integer,
     emailidmensagem                  text,
     dtenvio                          timestamp,
     numerotentativaenvio             bigint,
     tipoenvio                        integer NOT NULL DEFAULT 0,
-    usuarioinclusao                  integer NOT NULL DEFAULT 0,
-    tipodocumento                    text,
+    usuarioinclusao                  integer,
+    tipodocumento                    integer,
     dtemissao                        timestamp,
     numerosequencia                  bigint,
     descricao                        text,
@@ -814,19 +840,21 @@ CREATE TABLE exportacaoarquivo (
     ftpsenha                         text,
     idcadastrointegracao             bigint,
     wssenha                          text,
-    ftphabilitarssl                  text,
+    ftphabilitarssl                  integer,
     ftpmodocriptografia              text,
     wsurlenvio                       text,
     wsresourseenvio                  text,
     wsusuario                        text,
-    wsidarquivobinariocertificado    text,
+    wsidarquivobinariocertificado    bigint,
     wssenhacertificado               text,
     wscodigoidentificadorcertificado text,
-    wsmetodoenvio                    text,
-    wstipoconteudo                   text,
-    wstipoconteudoretorno            text,
+    wsmetodoenvio                    integer,
+    wstipoconteudo                   integer,
+    wstipoconteudoretorno            integer,
     wstipoautenticacao               integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie)
+    id                               bigint NOT NULL DEFAULT 0,
+    emailenviaurlanexo               integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaoarquivo_arquivobinario (
@@ -840,33 +868,54 @@ CREATE TABLE exportacaoarquivo_arquivobinario (
     extensao            text,
     tamanho             integer,
     dtinc               timestamp NOT NULL DEFAULT now(),
+    idarquivobinario    bigint,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaoarquivo_log (
     idexportacaoarquivo bigint NOT NULL DEFAULT 0,
     mensagem            text,
-    dtinc               timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (idexportacaoarquivo)
+    dtinc               timestamp NOT NULL DEFAULT now()
 );
 
 CREATE TABLE exportacaoarquivo_parametro (
     id                  bigint NOT NULL DEFAULT 0,
     nome                text,
     valor               text,
-    idexportacaoarquivo text,
+    idexportacaoarquivo bigint NOT NULL DEFAULT 0,
     dtinc               timestamp NOT NULL DEFAULT now(),
     PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaoarquivo_sslprotocols (
-    idexportacaoarquivo text,
-    PRIMARY KEY (idexportacaoarquivo)
+    idexportacaoarquivo bigint NOT NULL DEFAULT 0,
+    idsslprotocols      integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (idexportacaoarquivo, idsslprotocols)
 );
 
 CREATE TABLE exportacaodocumento (
     id               bigint NOT NULL DEFAULT 0,
     sequenciaarquivo integer NOT NULL DEFAULT 0,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    filial           integer NOT NULL DEFAULT 0,
+    unidade          integer NOT NULL DEFAULT 0,
+    descricao        text,
+    nomearquivo      text,
+    idrelatorio      bigint NOT NULL DEFAULT 0,
+    tipoexportacao   integer NOT NULL DEFAULT 0,
+    geraedi          integer NOT NULL DEFAULT 0,
+    tipoarquivo      text,
+    sequenciacliente integer,
+    sequenciainicialcliente integer,
+    cnpjcpfcodigo    text,
+    usuarioinclusao  integer,
+    odbcalternativonome text,
+    odbcalternativoporta text,
+    odbcalternativonomedatabase text,
+    odbcalternativousuario text,
+    odbcalternativosenha text,
+    ativoinativo     integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -879,11 +928,39 @@ CREATE TABLE exportacaodocumento_destino (
     wsoauth2clientsecret   text,
     wsoauth2scope          text,
     wssenha                text,
-    PRIMARY KEY (wstipoautenticacao)
+    id                     bigint NOT NULL DEFAULT 0,
+    idexportacaodocumento  bigint NOT NULL DEFAULT 0,
+    tipodestino            integer NOT NULL DEFAULT 0,
+    emailassunto           text,
+    emailtexto             text,
+    emailmodoenvioanexo    integer NOT NULL DEFAULT 0,
+    emaildestinatario      text,
+    emailretorno           text,
+    diretoriodestino       text,
+    ftpservidor            text,
+    ftpcaminhopasta        text,
+    ftpporta               text,
+    ftptipoconexao         integer NOT NULL DEFAULT 0,
+    ftpusuario             text,
+    ftpsenha               text,
+    ftphabilitarssl        integer,
+    ftpmodocriptografia    text,
+    wsurlenvio             text,
+    wsresourseenvio        text,
+    wsusuario              text,
+    wsidarquivobinariocertificado bigint,
+    wssenhacertificado     text,
+    wscodigoidentificadorcertificado text,
+    wsmetodoenvio          integer,
+    wstipoconteudo         integer,
+    wstipoconteudoretorno  integer,
+    wstipoclient           integer,
+    ativoinativo           integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaodocumento_destino_horario_status (
-    idexportacaoarquivo          text,
+    idexportacaoarquivo          bigint,
     nomearquivo                  text,
     idrelatorio                  bigint NOT NULL DEFAULT 0,
     idrelatorioupload            bigint NOT NULL DEFAULT 0,
@@ -901,19 +978,20 @@ CREATE TABLE exportacaodocumento_destino_horario_status (
     idexportacaodocumentohorario bigint NOT NULL DEFAULT 0,
     dthoraexecucao               timestamp,
     dtinc                        timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (idexportacaoarquivo)
+    id                           bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE exportacaodocumento_destino_horario_status_parametro (
-    idexportdocdesthorstat text,
+    idexportdocdesthorstat bigint NOT NULL DEFAULT 0,
     nome                   text,
     valor                  text,
-    PRIMARY KEY (idexportdocdesthorstat)
+    PRIMARY KEY (idexportdocdesthorstat, nome)
 );
 
 CREATE TABLE exportacaodocumento_destino_parametro (
     id                           bigint NOT NULL DEFAULT 0,
-    idexportacaodocumentodestino text,
+    idexportacaodocumentodestino bigint NOT NULL DEFAULT 0,
     nomeparametro                text,
     valorparametro               text,
     tipoparametro                integer,
@@ -924,14 +1002,14 @@ CREATE TABLE exportacaodocumento_destino_parametro (
 );
 
 CREATE TABLE exportacaodocumento_horario_parametro (
-    idexportacaodocumentohorario text,
+    idexportacaodocumentohorario bigint NOT NULL DEFAULT 0,
     nomeparametro                text,
     valorparametro               text,
     tipoparametro                integer,
     tipodata                     integer,
     quantidadedias               integer,
     mascaradata                  text,
-    PRIMARY KEY (idexportacaodocumentohorario)
+    PRIMARY KEY (idexportacaodocumentohorario, nomeparametro)
 );
 
 CREATE TABLE fatura (
@@ -951,27 +1029,27 @@ CREATE TABLE fatura (
     composicao                         integer NOT NULL DEFAULT 0,
     dtcancelamento                     timestamp,
     codigousuario                      bigint NOT NULL DEFAULT 0,
-    nossonumero                        bigint NOT NULL DEFAULT 0,
+    nossonumero                        text,
     banco                              integer,
     tipodocumentofaturado              integer,
     diferenciadornumero                integer,
     dtemissao                          timestamp,
-    posicaocnab                        text,
+    posicaocnab                        integer NOT NULL DEFAULT 0,
     numero                             bigint NOT NULL DEFAULT 0,
     agencia                            text,
     conta                              text,
-    codigocedente                      bigint NOT NULL DEFAULT 0,
+    codigocedente                      text,
     modalidadecobranca                 text,
     dtvencimento                       timestamp,
     valorimpressao                     numeric,
-    diasprotesto                       integer NOT NULL DEFAULT 0,
-    valordescontosconcedidos           integer NOT NULL DEFAULT 0,
-    valordiarioatraso                  integer NOT NULL DEFAULT 0,
-    percentualmulta                    integer NOT NULL DEFAULT 0,
-    valorportebancario                 integer NOT NULL DEFAULT 0,
+    diasprotesto                       integer,
+    valordescontosconcedidos           numeric,
+    valordiarioatraso                  numeric,
+    percentualmulta                    numeric,
+    valorportebancario                 numeric,
     dtdesconto                         timestamp,
     percentualjuros                    numeric,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, filial, unidade, sequencia)
 );
 
 CREATE TABLE fatura_baixalote (
@@ -1265,12 +1343,14 @@ CREATE TABLE gerenciadoradocumentalveiculo_log (
     PRIMARY KEY (grupo, empresa, codigo)
 );
 
-CREATE TABLE gerenciadoraRisco_Configuracao (
-    id                      integer NOT NULL DEFAULT 0,
-    grupo                   integer NOT NULL DEFAULT 0,
-    empresa                 integer NOT NULL DEFAULT 0,
-    idgerenciadorarisco     integer NOT NULL DEFAULT 0,
-    importardadosauxiliares integer NOT NULL DEFAULT 0,
+CREATE TABLE gerenciadorarisco_configuracao (
+    id                       integer NOT NULL DEFAULT 0,
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    idgerenciadorarisco      integer NOT NULL DEFAULT 0,
+    importardadosauxiliares  integer NOT NULL DEFAULT 0,
+    usuariogerenciadorarisco bigint NOT NULL DEFAULT 0,
+    senhagerenciadorarisco   text,
     PRIMARY KEY (id)
 );
 
@@ -1426,12 +1506,19 @@ CREATE TABLE integracaocyvelor_retorno (
 );
 
 CREATE TABLE integracaoevnera_coleta (
-    id              bigint NOT NULL DEFAULT 0,
-    situacao        integer NOT NULL DEFAULT 0,
-    mensagemretorno text,
-    jsonenvio       text,
-    jsonretorno     text,
-    dtalt           timestamp NOT NULL DEFAULT now(),
+    id                  bigint NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    mensagemretorno     text,
+    jsonenvio           text,
+    jsonretorno         text,
+    dtalt               timestamp NOT NULL DEFAULT now(),
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1445,17 +1532,25 @@ CREATE TABLE integracaoevnera_motorista_cliente_fornecedor (
     jsonretorno             text,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtalt                   timestamp NOT NULL DEFAULT now(),
+    cnpjcpfcodigo           text,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoevnera_programacaoembarque (
-    id                      integer NOT NULL DEFAULT 0,
-    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
-    situacao                integer NOT NULL DEFAULT 0,
-    mensagemretorno         text,
-    jsonenvio               text,
-    jsonretorno             text,
-    dtalt                   timestamp NOT NULL DEFAULT now(),
+    id                               integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao          integer NOT NULL DEFAULT 0,
+    situacao                         integer NOT NULL DEFAULT 0,
+    mensagemretorno                  text,
+    jsonenvio                        text,
+    jsonretorno                      text,
+    dtalt                            timestamp NOT NULL DEFAULT now(),
+    grupo                            integer NOT NULL DEFAULT 0,
+    empresa                          integer NOT NULL DEFAULT 0,
+    diferenciadorprogramacaoembarque integer NOT NULL DEFAULT 0,
+    numeroprogramacaoembarque        bigint NOT NULL DEFAULT 0,
+    idintegracaoevneracoleta         bigint NOT NULL DEFAULT 0,
+    cnpjcpfcodigomotorista           text,
+    placa                            text,
     PRIMARY KEY (id)
 );
 
@@ -1468,6 +1563,7 @@ CREATE TABLE integracaoevnera_veiculo (
     jsonretorno             text,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtalt                   timestamp NOT NULL DEFAULT now(),
+    placa                   text,
     PRIMARY KEY (id)
 );
 
@@ -1577,13 +1673,15 @@ CREATE TABLE integracaovblog_retorno (
 );
 
 CREATE TABLE integracaoviagem (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    numero              bigint NOT NULL DEFAULT 0,
-    tipodocumento       text,
-    idviagemexterno     bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, diferenciadornumero, numero)
+    id                   bigint NOT NULL DEFAULT 0,
+    idcadastrointegracao bigint NOT NULL DEFAULT 0,
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    diferenciadornumero  integer NOT NULL DEFAULT 0,
+    numero               bigint NOT NULL DEFAULT 0,
+    tipodocumento        text,
+    idviagemexterno      text,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoxmlemitidoterceiro_documento (
@@ -1656,7 +1754,7 @@ CREATE TABLE loteexportacaoedi (
     sequenciaediautomaticolog text,
     filial                    integer NOT NULL DEFAULT 0,
     unidade                   integer NOT NULL DEFAULT 0,
-    usuarioinclusao           text,
+    usuarioinclusao           integer NOT NULL DEFAULT 0,
     nomearquivo               text,
     origem                    smallint NOT NULL DEFAULT 0,
     tipoarquivo               text,
@@ -1796,7 +1894,7 @@ CREATE TABLE ocorrencia_filaemail (
     id                                  bigint NOT NULL DEFAULT 0,
     situacaoemail                       integer NOT NULL DEFAULT 0,
     dtinc                               timestamp NOT NULL DEFAULT now(),
-    tipodocumentoorigem                 text,
+    tipodocumentoorigem                 integer NOT NULL DEFAULT 0,
     emailconteudo                       text,
     emailassunto                        text,
     filialdocumentoorigem               integer NOT NULL DEFAULT 0,
@@ -1814,23 +1912,30 @@ CREATE TABLE ocorrencia_filaemail (
     idexportacaoarquivo                 bigint,
     logenvio                            text,
     cnpjcpfcodigoemissordocumentoorigem text,
-    filialdigitadodocumentoorigem       text,
-    unidadedigitadodocumentoorigem      text,
-    sequenciadocumentoorigem            text,
-    grupomanifesto                      text,
-    empresamanifesto                    text,
-    filialmanifesto                     text,
-    unidademanifesto                    text,
-    diferenciadornumeromanifesto        text,
-    seriemanifesto                      text,
+    filialdigitadodocumentoorigem       integer,
+    unidadedigitadodocumentoorigem      integer,
+    sequenciadocumentoorigem            integer,
+    grupomanifesto                      integer,
+    empresamanifesto                    integer,
+    filialmanifesto                     integer,
+    unidademanifesto                    integer,
+    diferenciadornumeromanifesto        integer,
+    seriemanifesto                      integer,
     numerosequenciamanifesto            bigint,
-    dtocorrencia                        integer,
+    dtocorrencia                        timestamp,
+    grupo                               integer NOT NULL DEFAULT 0,
+    empresa                             integer NOT NULL DEFAULT 0,
+    ocorrencia                          integer NOT NULL DEFAULT 0,
+    grupodocumentoorigem                integer NOT NULL DEFAULT 0,
+    empresadocumentoorigem              integer NOT NULL DEFAULT 0,
+    numeronotafiscaldocumentoorigem     bigint,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE ocorrencia_filaemail_arquivobinario (
     idocorrencia_filaemail bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (idocorrencia_filaemail)
+    idarquivobinario       bigint NOT NULL DEFAULT 0,
+    PRIMARY KEY (idocorrencia_filaemail, idarquivobinario)
 );
 
 CREATE TABLE orgaoexpedidoridentidade (
@@ -1945,6 +2050,8 @@ CREATE TABLE preexportacaoarquivo (
     identificadordownload text,
     idexportacaoarquivo   bigint,
     dtalt                 timestamp NOT NULL DEFAULT now(),
+    tipodocumento         integer NOT NULL DEFAULT 0,
+    enviarurl             integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1999,10 +2106,11 @@ CREATE TABLE processarconhecimento (
 );
 
 CREATE TABLE produtodistribuicao (
-    id    integer NOT NULL DEFAULT 0,
-    nome  text,
-    ativo integer NOT NULL DEFAULT 0,
-    dtinc timestamp NOT NULL DEFAULT now(),
+    id          integer NOT NULL DEFAULT 0,
+    nome        text,
+    ativo       integer NOT NULL DEFAULT 0,
+    dtinc       timestamp NOT NULL DEFAULT now(),
+    tipolicenca integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -2084,6 +2192,7 @@ CREATE TABLE sac_solicitacaodownload (
     id       bigint NOT NULL DEFAULT 0,
     dtexpira timestamp NOT NULL DEFAULT now(),
     situacao integer NOT NULL DEFAULT 0,
+    conteudoarquivodownload bytea,
     PRIMARY KEY (id)
 );
 
@@ -2109,12 +2218,14 @@ CREATE TABLE sac_solicitacaodownloaddocumento (
     conteudoarquivoxmlcancelamento text,
     cnpjcpfcodigoemissor           text,
     nomearquivopdfdocumento        text,
+    conteudoarquivopdfdocumento    bytea,
     sequenciafatura                integer,
     filialfatura                   integer NOT NULL DEFAULT 0,
     unidadefatura                  integer NOT NULL DEFAULT 0,
     diferenciadornumerofatura      text,
-    numerofatura                   bigint NOT NULL DEFAULT 0,
+    numerofatura                   bigint,
     nomearquivopdffatura           text,
+    conteudoarquivopdffatura       bytea,
     cnpjcpfcodigopagadorfrete      text,
     PRIMARY KEY (id)
 );
@@ -2146,9 +2257,10 @@ CREATE TABLE tipodocumento (
 );
 
 CREATE TABLE tipointegracao (
+    id                       integer NOT NULL DEFAULT 0,
     urlwebserviceproducao    text,
     urlwebservicehomologacao text,
-    PRIMARY KEY (urlwebserviceproducao)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE tipoveiculo (
@@ -2191,18 +2303,20 @@ CREATE TABLE unidade_parametro (
 );
 
 CREATE TABLE unidade_sslprotocols (
-    grupo   integer NOT NULL DEFAULT 0,
-    empresa integer NOT NULL DEFAULT 0,
-    filial  integer NOT NULL DEFAULT 0,
-    unidade integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade)
+    grupo          integer NOT NULL DEFAULT 0,
+    empresa        integer NOT NULL DEFAULT 0,
+    filial         integer NOT NULL DEFAULT 0,
+    unidade        integer NOT NULL DEFAULT 0,
+    idsslprotocols integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, unidade, idsslprotocols)
 );
 
 CREATE TABLE url (
     idcadastrointegracao bigint NOT NULL DEFAULT 0,
     tipo                 integer NOT NULL DEFAULT 0,
+    ambiente             integer NOT NULL DEFAULT 0,
     urlws                text,
-    PRIMARY KEY (idcadastrointegracao)
+    PRIMARY KEY (idcadastrointegracao, tipo, ambiente)
 );
 
 CREATE TABLE valepedagio (

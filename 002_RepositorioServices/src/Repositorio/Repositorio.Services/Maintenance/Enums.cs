@@ -125,5 +125,10 @@ namespace Repositorio.Services.Maintenance
         {
             Afretamento = 24
         }
+
+        public enum enumFormatoPermissaoUsuario
+        {
+            Administrador = 2
+        }
     }
 }

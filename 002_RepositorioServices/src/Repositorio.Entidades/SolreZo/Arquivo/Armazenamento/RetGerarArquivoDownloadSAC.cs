@@ -1,8 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.Arquivo.Armazenamento
-{
-    public class RetGerarArquivoDownloadSAC
-    {
-        public bool erro { get; set; }
-        public string mensagem { get; set; }
-    }
-}

@@ -1,8 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.AvaImportacao.ImportacaoOcorrencia.Plataforma
-{
-    public class RetornoWS
-    {
-        public bool erro { get; set; }
-        public string mensagem { get; set; }
-    }
-}

@@ -1,7 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura
-{
-    public class DT_ProcessaFatura
-    {
-        public DT_ProcessaFaturaDados dados { get; set; }
-    }
-}

@@ -1,8 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura
-{
-    public class DT_ProcessaFaturaResponseDados
-    {
-        public string number { get; set; }
-        public string message { get; set; }
-    }
-}

@@ -1,0 +1,11 @@
+namespace Repositorio.Services.WS.AvaWebRPT
+{
+    /// <summary>
+    /// Arquivo gerado para um item de impressão (ImpItem) e a quantidade de registros que o relatório leu.
+    /// </summary>
+    public class RetImpItem
+    {
+        public byte[] arquivoGerado { get; set; }
+        public int quantidadeRegistro { get; set; }
+    }
+}

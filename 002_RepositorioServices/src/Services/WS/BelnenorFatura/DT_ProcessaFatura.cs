@@ -1,0 +1,7 @@
+namespace Services.WS.BelnenorFatura
+{
+    public class DT_ProcessaFatura
+    {
+        public DT_ProcessaFaturaDados dados { get; set; }
+    }
+}
