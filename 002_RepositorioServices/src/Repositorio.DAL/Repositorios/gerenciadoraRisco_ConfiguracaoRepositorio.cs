@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -22,7 +23,7 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.GerenciadoraRisco_Configuracao> BuscarGerenciadorasAtualizar()
         {
-            throw new NotImplementedException();
+            return Get(x => x.importardadosauxiliares == 1).ToList();
         }
     }
 }

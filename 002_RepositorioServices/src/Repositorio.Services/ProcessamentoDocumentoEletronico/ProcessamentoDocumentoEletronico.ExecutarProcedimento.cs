@@ -46,7 +46,6 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                     Iniciar(p.DownloadXMLChaveAcesso, "DOWNLOADXML", ThreadDownloadXML, log);
                     Iniciar(p.processarDadosAuxiliaresGerenciadoraRisco, "DADOSAUXILIARES", ExecutarProcedimentoDadosAuxiliares, log);
 
-                    Iniciar(p.processarGerenciamentoRisco, "GERENCIAMENTORISCO", ExecutarProcedimentoGerenciamentoRisco, log);
                     Iniciar(p.processarEncerramentoAutomaticoGerenciamentoRisco, "GERENCIAMENTORISCOENCERRAMENTO", ThreadProcessarGerenciamentoRiscoEncerramento, log);
                     Iniciar(p.processarGerenciamentoTemperatura, "GERENCIAMENTOTEMPERATURA", ExecutarProcedimentoGerenciamentoTemperatura, log);
                     Iniciar(p.processarGerenciamentoTemperatura, "GERENCIAMENTOTEMPERATURAENCERRAMENTO", ExecutarProcedimentoGerenciamentoTemperaturaEncerramento, log);
@@ -54,8 +53,6 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                     Iniciar(p.processarEncerramentoAutomaticoPEF, "PEFENCERRAMENTO", ExecutarProcedimentoPEFEncerramento, log);
                     Iniciar(p.processarValePedagio, "VALEPEDAGIO", ExecutarProcedimentoValePedagio, log);
                     Iniciar(p.processarSemParar, "SEMPARAR", ThreadSemParar, log);
-                    Iniciar(p.processarAverbacaoCTe || p.processarAverbacaoNFS || p.processarAverbacaoMDFe || p.processarAverbacaoColeta
-                        || p.processarAverbacaoCRT || p.processarAverbacaoRecibo || p.processarAverbacaoMIC, "AVERBACAO", ExecutarProcedimentoAverbacao, log);
                     Iniciar(p.processarREINF, "REINF", ThreadREINF, log);
                     Iniciar(p.processarGNRE, "GNRE", ExecutarProcedimentoGNRE, log);
                     Iniciar(p.processar99Kote, "99KOTE", ThreadNNKote, log);
