@@ -200,6 +200,11 @@ CREATE TABLE averbacaoseguro (
     xmlretorno                    text,
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
+    filialdocumento               integer,
+    unidadedocumento              integer,
+    diferenciadornumerodocumento  integer,
+    seriedocumento                integer,
+    numerodocumento               integer,
     evento                        integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao       integer NOT NULL DEFAULT 0,
     usuarioemissor                integer NOT NULL DEFAULT 0,
@@ -209,7 +214,7 @@ CREATE TABLE averbacaoseguro (
 
 CREATE TABLE averbacaoseguro_listaerro (
     servicoreprocessarerro   integer NOT NULL DEFAULT 0,
-    codigoerroadministradora bigint NOT NULL DEFAULT 0,
+    codigoerroadministradora text,
     PRIMARY KEY (servicoreprocessarerro)
 );
 
@@ -265,7 +270,7 @@ CREATE TABLE cadastro (
     fonesemddd                 text,
     dddfone                    text,
     ufexpedicaoidentidade      text,
-    PRIMARY KEY (numero, codigo)
+    PRIMARY KEY (codigo)
 );
 
 CREATE TABLE cadastro_cartao (
@@ -1000,13 +1005,15 @@ CREATE TABLE filaxmldistribuicao (
 );
 
 CREATE TABLE filial (
+    grupo        integer NOT NULL DEFAULT 0,
+    empresa      integer NOT NULL DEFAULT 0,
     codigo       integer NOT NULL DEFAULT 0,
     cnpj         text,
     ativoinativo integer NOT NULL DEFAULT 0,
     pais         text,
     uf           text,
     matriz       integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (grupo, empresa, codigo)
 );
 
 CREATE TABLE filial_configuracao (
@@ -1028,11 +1035,6 @@ CREATE TABLE fiscal_data (
     tax     text,
     invoice text,
     PRIMARY KEY (tax)
-);
-
-CREATE TABLE g5seniorservices (
-    Url text,
-    PRIMARY KEY (Url)
 );
 
 CREATE TABLE gerarcoletaautomatico (
@@ -1316,26 +1318,26 @@ CREATE TABLE importacaoedi_quebra (
 );
 
 CREATE TABLE integracaocyvelor (
-    id                  text,
-    num_pedido          text,
+    id                  bigserial,
+    num_pedido          bigint NOT NULL,
     remetente           text,
     destinatario        text,
-    dtentrega           timestamp NOT NULL DEFAULT now(),
+    dtentrega           timestamp,
     dtinc               timestamp NOT NULL DEFAULT now(),
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              bigint NOT NULL DEFAULT 0,
+    grupo               integer,
+    empresa             integer,
+    filial              integer,
+    unidade             integer,
+    diferenciadornumero integer,
+    serie               integer,
+    numero              integer,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaocyvelor_retorno (
-    id                 bigint NOT NULL DEFAULT 0,
+    id                 bigserial,
+    idintegsilv        bigint NOT NULL,
     acao               text,
-    idintegsilv        text,
     fl_proc_id         bigint NOT NULL DEFAULT 0,
     situacao           integer NOT NULL DEFAULT 0,
     dtinc              timestamp NOT NULL DEFAULT now(),
@@ -1466,16 +1468,18 @@ CREATE TABLE integracaomercadolivre_detalhedocumento (
 );
 
 CREATE TABLE integracaomotoristamedsegsenior (
-    situacaoenvio   integer NOT NULL DEFAULT 0,
-    dtinc           timestamp NOT NULL DEFAULT now(),
-    dtliberacao     timestamp,
+    id              bigserial,
+    cnpjcpfcodigo   text,
     tipochecagem    integer NOT NULL DEFAULT 0,
+    dtliberacao     timestamp NOT NULL DEFAULT now(),
+    situacaoenvio   integer NOT NULL DEFAULT 1,
     mensagemretorno text,
-    dtenvio         timestamp NOT NULL DEFAULT now(),
+    dtenvio         timestamp,
+    dtinc           timestamp NOT NULL DEFAULT now(),
     dtalt           timestamp NOT NULL DEFAULT now(),
     xmlenvio        text,
     xmlretorno      text,
-    PRIMARY KEY (situacaoenvio)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaopneu_configuracao (
@@ -1485,12 +1489,13 @@ CREATE TABLE integracaopneu_configuracao (
 );
 
 CREATE TABLE integracaovblog_retorno (
+    id           bigserial,
     tipoconsulta integer NOT NULL DEFAULT 0,
     nsuconsulta  text,
     xmlenvio     text,
     xmlretorno   text,
     dtinc        timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (tipoconsulta)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoviagem (
@@ -1504,13 +1509,13 @@ CREATE TABLE integracaoviagem (
 );
 
 CREATE TABLE integracaoxmlemitidoterceiro_documento (
-    id             bigint NOT NULL DEFAULT 0,
-    grupo          integer NOT NULL DEFAULT 0,
-    empresa        integer NOT NULL DEFAULT 0,
-    filial         integer NOT NULL DEFAULT 0,
-    unidade        integer NOT NULL DEFAULT 0,
-    usuarioemissor text,
-    tipodocumento  text,
+    id                     integer NOT NULL,
+    tipodocumento          integer NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    usuarioemissor         integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1623,11 +1628,11 @@ CREATE TABLE manifesto_composicao (
     empresa                      integer NOT NULL DEFAULT 0,
     numero                       bigint NOT NULL DEFAULT 0,
     tipodocumento                integer NOT NULL DEFAULT 0,
-    filialdocumento              text,
-    unidadedocumento             text,
-    diferenciadornumerodocumento text,
-    seriedocumento               text,
-    numerodocumento              text,
+    filialdocumento              integer,
+    unidadedocumento             integer,
+    diferenciadornumerodocumento integer,
+    seriedocumento               integer,
+    numerodocumento              integer,
     PRIMARY KEY (grupo, empresa, numero)
 );
 
@@ -1796,17 +1801,6 @@ CREATE TABLE pais (
     codigo bigint NOT NULL DEFAULT 0,
     nome   text,
     PRIMARY KEY (codigo)
-);
-
-CREATE TABLE pedido (
-    num_pedido   text,
-    remetente    text,
-    destinatario text,
-    dt_entrega   text,
-    acao         text,
-    fl_proc_id   bigint NOT NULL DEFAULT 0,
-    dt_hr_coleta text,
-    PRIMARY KEY (num_pedido)
 );
 
 CREATE TABLE preexportacaoarquivo (
@@ -2035,8 +2029,9 @@ CREATE TABLE servicovirtualcontingencia_servico (
 );
 
 CREATE TABLE tipodocumento (
+    codigo    integer NOT NULL,
     descricao text,
-    PRIMARY KEY (descricao)
+    PRIMARY KEY (codigo)
 );
 
 CREATE TABLE tipointegracao (
@@ -2170,6 +2165,8 @@ CREATE TABLE xmldocumentoeletronico (
     grupo                         integer NOT NULL DEFAULT 0,
     empresa                       integer NOT NULL DEFAULT 0,
     filial                        integer NOT NULL DEFAULT 0,
+    sequencia                     bigint NOT NULL DEFAULT 0,
+    tipodocumento                 integer NOT NULL DEFAULT 0,
     chaveacesso                   text,
     dtcancelamento                timestamp,
     dtalt                         timestamp NOT NULL DEFAULT now(),
@@ -2189,7 +2186,7 @@ CREATE TABLE xmldocumentoeletronico (
     protocoloaverbacaoseguradora  text,
     emissaoterceiro               integer NOT NULL DEFAULT 0,
     quantidadetentativaimportacao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, sequencia)
 );
 
 CREATE TABLE xmldocumentoeletronicocancelamento (
@@ -2264,11 +2261,12 @@ CREATE TABLE xmlemissaonotafiscalentrada (
 );
 
 CREATE TABLE xmlintegracaovblog (
-    downloadxmlnfe          integer NOT NULL DEFAULT 0,
+    id                      bigserial,
     chaveacessocte          text,
+    downloadxmlnfe          integer NOT NULL DEFAULT 0,
     enviarctesubcontratacao integer NOT NULL DEFAULT 0,
     dtinc                   timestamp NOT NULL DEFAULT now(),
-    dtalt                   timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (downloadxmlnfe)
+    dtalt                   timestamp,
+    PRIMARY KEY (id)
 );
 

@@ -59,5 +59,34 @@ namespace Repositorio.Util
                 Directory.Delete(pCaminho, true);
             }
         }
+
+        /// <summary>
+        /// Exclui o arquivo quando existir.
+        /// </summary>
+        public static void ExcluirArquivo(string pArquivo)
+        {
+            if (File.Exists(pArquivo))
+            {
+                File.Delete(pArquivo);
+            }
+        }
+
+        /// <summary>
+        /// Extrai o conteúdo do arquivo zip na pasta de destino.
+        /// </summary>
+        public static void DescompactarZip(string pArquivoZip, string pDestino)
+        {
+            using (var zip = new System.IO.Compression.ZipArchive(File.OpenRead(pArquivoZip)))
+            {
+                foreach (var entrada in zip.Entries)
+                {
+                    using (var origem = entrada.Open())
+                    using (var destino = File.Create(Path.Combine(pDestino, entrada.Name)))
+                    {
+                        origem.CopyTo(destino);
+                    }
+                }
+            }
+        }
     }
 }

@@ -2,6 +2,6 @@ namespace Repositorio.Util
 {
     public enum EnumGerServicoServico
     {
-        ImportacaoNFe = 0
+        ImportacaoNFe = 5
     }
 }

@@ -1,8 +1,8 @@
 namespace Repositorio.Util
 {
-    public class SimNao
+    public enum SimNao
     {
-        public static int Nao { get; set; }
-        public static int Sim { get; set; }
+        Sim = 1,
+        Nao = 2
     }
 }

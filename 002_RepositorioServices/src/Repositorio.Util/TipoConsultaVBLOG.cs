@@ -2,9 +2,9 @@ namespace Repositorio.Util
 {
     public enum TipoConsultaVBLOG
     {
-        ConsultaNFe = 0,
-        UploadCTe = 1,
-        Consulta = 2,
-        ConsultaCTeCancelado = 3
+        Consulta = 1,
+        ConsultaCTeCancelado = 2,
+        ConsultaNFe = 3,
+        UploadCTe = 4
     }
 }

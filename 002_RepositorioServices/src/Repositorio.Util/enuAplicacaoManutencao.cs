@@ -2,6 +2,6 @@ namespace Repositorio.Util
 {
     public enum enuAplicacaoManutencao
     {
-        ServicoIDEEService = 0
+        ServicoIDEEService = 5
     }
 }

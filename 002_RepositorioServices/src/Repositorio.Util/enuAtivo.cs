@@ -2,6 +2,6 @@ namespace Repositorio.Util
 {
     public enum enuAtivo
     {
-        ativo = 0
+        ativo = 1
     }
 }

@@ -2,7 +2,7 @@ namespace Repositorio.Util
 {
     public enum enuSimNao
     {
-        Nao = 0,
+        Nao = 2,
         Sim = 1
     }
 }

@@ -2,7 +2,7 @@ namespace Repositorio.Util
 {
     public enum enumStatusEnm
     {
-        Iniciado = 0,
-        Concluido = 1
+        Iniciado = 1,
+        Concluido = 2
     }
 }

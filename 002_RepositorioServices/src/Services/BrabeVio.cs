@@ -13,7 +13,6 @@ using Repositorio.DAL.Contexto;
 using System.Windows.Forms;
 using System.Net;
 using System.Net.NetworkInformation;
-using Repositorio.Entidades.BrabeVio.DTO;
 using Repositorio.Services;
 using DrateVio.Helpers;
 using System.Data.SqlClient;

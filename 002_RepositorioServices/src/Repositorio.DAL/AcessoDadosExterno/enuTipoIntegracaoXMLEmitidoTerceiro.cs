@@ -2,6 +2,7 @@ namespace Repositorio.DAL.AcessoDadosExterno
 {
     public enum enuTipoIntegracaoXMLEmitidoTerceiro
     {
-        HB_BHS = 0
+        HB_BHS = 1,
+        MULTICTE = 2
     }
 }

@@ -19,9 +19,9 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_sequence Executar(string p1, int pGrupo, int pEmpresa, int pFilial, object p5, object p6)
+        public long Executar(string p1, int pGrupo, int pEmpresa, int pFilial, object p5, object p6)
         {
-            return ExecutarFuncao("fnc_sequence", p1, pGrupo, pEmpresa, pFilial, p5, p6).FirstOrDefault();
+            return Contexto.Consultar<long>("SELECT fnc_sequence(@p0, @p1::text, @p2::text, @p3::text, @p4, @p5, NULL)", p1, pGrupo, pEmpresa, pFilial, p5, p6).FirstOrDefault();
         }
 
         public long Executar(string p1, object p2, object p3, object p4, object p5, object p6, object p7)

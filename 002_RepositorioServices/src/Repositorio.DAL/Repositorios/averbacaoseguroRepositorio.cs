@@ -10,8 +10,13 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public averbacaoseguroRepositorio(object pContexto)
+        public averbacaoseguroRepositorio(System.Data.Entity.DbContext pContexto)
             : base(pContexto)
+        {
+        }
+
+        public averbacaoseguroRepositorio(Action<string> pProcedureLog)
+            : base(pProcedureLog)
         {
         }
 

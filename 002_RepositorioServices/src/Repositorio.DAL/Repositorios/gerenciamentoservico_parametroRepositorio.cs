@@ -1,3 +1,4 @@
+using System;
 using System.Data.Entity;
 using Repositorio.DAL.Repositorios.Base;
 using Repositorio.Entidades.Repositorios;
@@ -12,6 +13,11 @@ namespace Repositorio.DAL.Repositorios
 
         public gerenciamentoservico_parametroRepositorio(DbContext pContexto)
             : base(pContexto)
+        {
+        }
+
+        public gerenciamentoservico_parametroRepositorio(Action<string> pProcedureLog)
+            : base(pProcedureLog)
         {
         }
     }

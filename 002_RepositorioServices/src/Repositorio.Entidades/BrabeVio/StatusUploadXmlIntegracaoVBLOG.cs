@@ -2,6 +2,6 @@ namespace Repositorio.Entidades.BrabeVio
 {
     public enum StatusUploadXmlIntegracaoVBLOG
     {
-        Aguardando_Envio = 0
+        Aguardando_Envio = 1
     }
 }

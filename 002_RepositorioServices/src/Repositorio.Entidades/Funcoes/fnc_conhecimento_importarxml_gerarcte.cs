@@ -3,13 +3,13 @@ namespace Repositorio.Entidades.Funcoes
     public class fnc_conhecimento_importarxml_gerarcte
     {
         public bool erro { get; set; }
-        public object grupo { get; set; }
-        public object empresa { get; set; }
-        public object filial { get; set; }
-        public object unidade { get; set; }
-        public object diferenciadornumero { get; set; }
-        public object serie { get; set; }
-        public object numero { get; set; }
+        public int? grupo { get; set; }
+        public int? empresa { get; set; }
+        public int? filial { get; set; }
+        public int? unidade { get; set; }
+        public int? diferenciadornumero { get; set; }
+        public int? serie { get; set; }
+        public int? numero { get; set; }
         public string mensagem { get; set; }
     }
 }

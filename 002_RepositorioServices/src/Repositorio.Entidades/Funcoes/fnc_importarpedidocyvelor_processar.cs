@@ -10,6 +10,6 @@ namespace Repositorio.Entidades.Funcoes
         public int unidade { get; set; }
         public int diferenciadornumero { get; set; }
         public int serie { get; set; }
-        public long numero { get; set; }
+        public int numero { get; set; }
     }
 }

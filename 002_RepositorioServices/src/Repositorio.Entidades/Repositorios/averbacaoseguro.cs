@@ -15,16 +15,11 @@ namespace Repositorio.Entidades.Repositorios
         public string xmlretorno { get; set; }
         public int grupo { get; set; }
         public int empresa { get; set; }
-        [NotMapped]
-        public object filialdocumento { get; set; }
-        [NotMapped]
-        public object unidadedocumento { get; set; }
-        [NotMapped]
-        public object diferenciadornumerodocumento { get; set; }
-        [NotMapped]
-        public object seriedocumento { get; set; }
-        [NotMapped]
-        public object numerodocumento { get; set; }
+        public int? filialdocumento { get; set; }
+        public int? unidadedocumento { get; set; }
+        public int? diferenciadornumerodocumento { get; set; }
+        public int? seriedocumento { get; set; }
+        public int? numerodocumento { get; set; }
         public int evento { get; set; }
         public int qtdtentativatransmissao { get; set; }
         public int usuarioemissor { get; set; }

@@ -6,6 +6,6 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public int servicoreprocessarerro { get; set; }
-        public long codigoerroadministradora { get; set; }
+        public string codigoerroadministradora { get; set; }
     }
 }

@@ -6,9 +6,8 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class cadastro
     {
-        [Key, Column(Order = 0)]
         public long? numero { get; set; }
-        [Key, Column(Order = 1)]
+        [Key]
         public string codigo { get; set; }
         public string inscricaoestadual { get; set; }
         public string uf { get; set; }

@@ -5,13 +5,13 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class filial
     {
-        [Key]
+        [Key, Column(Order = 2)]
         public int codigo { get; set; }
         public string cnpj { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
+        [Key, Column(Order = 0)]
+        public int grupo { get; set; }
+        [Key, Column(Order = 1)]
+        public int empresa { get; set; }
         public int ativoinativo { get; set; }
         public static string enumAtivoInativo { get; set; }
         public string pais { get; set; }

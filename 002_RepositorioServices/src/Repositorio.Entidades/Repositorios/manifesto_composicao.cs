@@ -12,10 +12,10 @@ namespace Repositorio.Entidades.Repositorios
         [Key, Column(Order = 2)]
         public long numero { get; set; }
         public int tipodocumento { get; set; }
-        public string filialdocumento { get; set; }
-        public string unidadedocumento { get; set; }
-        public string diferenciadornumerodocumento { get; set; }
-        public string seriedocumento { get; set; }
-        public string numerodocumento { get; set; }
+        public int? filialdocumento { get; set; }
+        public int? unidadedocumento { get; set; }
+        public int? diferenciadornumerodocumento { get; set; }
+        public int? seriedocumento { get; set; }
+        public int? numerodocumento { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace Repositorio.Entidades.Repositorios
     public class tipodocumento
     {
         [Key]
+        public int codigo { get; set; }
         public string descricao { get; set; }
     }
 }

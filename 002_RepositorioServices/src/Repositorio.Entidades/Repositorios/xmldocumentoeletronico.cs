@@ -18,10 +18,9 @@ namespace Repositorio.Entidades.Repositorios
         public long? numeroprotocolocancelamento { get; set; }
         public string motivocancelamento { get; set; }
         public int cancelardocumentoidee { get; set; }
-        [NotMapped]
-        public object tipodocumento { get; set; }
-        [NotMapped]
-        public object sequencia { get; set; }
+        public int tipodocumento { get; set; }
+        [Key, Column(Order = 3)]
+        public long sequencia { get; set; }
         public DateTime dtinc { get; set; }
         public string cnpjcpfcodigoemissor { get; set; }
         public string versaolayout { get; set; }

@@ -280,7 +280,7 @@ namespace Repositorio.Services.BrabeVio
                                     vMensagemRetornoLog = String.Format("Data específica desmarcada.");
                                     plog.GravarLog(enuTipoLog.Info, (this.ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLMDFe_Versao2"), vMensagemRetornoLog, null, null, item.grupo, item.empresa, item.filial, null, null, null, null, null, null, null, item.id);
 
-                                    item.consultardataespecifica = (int)enuSimNao.Nao;
+                                    item.consultardataespecifica = (int)Repositorio.Util.enuSimNao.Nao;
                                     item.dtdataespecifica = null;
                                 }
 

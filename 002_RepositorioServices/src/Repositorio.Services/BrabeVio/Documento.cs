@@ -1,9 +1,12 @@
 namespace Repositorio.Services.BrabeVio
 {
-    public class Documento
+    /// <summary>
+    /// Tipo do documento (tipodocumento de xmldocumentoeletronico e tipodocumento).
+    /// </summary>
+    public enum Documento
     {
-        public static int ConhecimentoEletronico { get; set; }
-        public static int NotaFiscalServico { get; set; }
-        public static int Pedagio { get; set; }
+        ConhecimentoEletronico = 6,
+        NotaFiscalServico = 12,
+        Pedagio = 142
     }
 }

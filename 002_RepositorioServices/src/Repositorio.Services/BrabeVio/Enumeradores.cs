@@ -1,14 +1,25 @@
 namespace Repositorio.Services.BrabeVio
 {
-    public enum Enumeradores
+    public class Enumeradores
     {
-        enuAEStatusRequisicaoConsulta = 0,
-        enuAEOrigem = 1,
-        Primeiro = 2,
-        Intermediario = 3,
-        Finalizado_Sucesso = 4,
-        Finalizado_Falha = 5,
-        Finalizado_Parcial = 6,
-        Embarcador = 7
+        /// <summary>
+        /// Situação da requisição de consulta da Unidocs (obterResultadoConsulta).
+        /// </summary>
+        public enum enuAEStatusRequisicaoConsulta
+        {
+            Primeiro = 1,
+            Intermediario = 2,
+            Finalizado_Sucesso = 3,
+            Finalizado_Falha = 4,
+            Finalizado_Parcial = 5
+        }
+
+        /// <summary>
+        /// Origem do xml incluído em xmldocumentoeletronico (tipoinclusao).
+        /// </summary>
+        public enum enuAEOrigem
+        {
+            Embarcador = 9
+        }
     }
 }

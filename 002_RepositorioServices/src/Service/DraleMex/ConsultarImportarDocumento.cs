@@ -14,14 +14,8 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
-using Repositorio.Services.Maintenance.Enums.NFe;
-using Repositorio.Services.Maintenance.Enums.Distribuicao;
 using System.Web.Services.Description;
-using Repositorio.Services.Maintenance.Enums.NFSE;
-using Repositorio.Services.Maintenance.Enums.CTe;
 using Repositorio.Util;
-using Repositorio.Services.Maintenance.Enums.CTeOS;
-using Repositorio.Services.Maintenance.Enums.Dip;
 using DrateVio.Helpers;
 using Repositorio.Entidades;
 using Repositorio.DAL.Repositorios.Base;
@@ -117,7 +111,7 @@ namespace Repositorio.Services.BrabeVio
                                 return;                           
                         }                            
                         
-                        ImportarDocumentoEletronicoEmitidoHBSIS_Embarcador_MDFe("", item, pIntegxmlemitxml, oFilialE, pTransacao, plog);                        
+                        ImportarDocumentoEletronicoEmitidoZALVETRA_Embarcador_MDFe("", item, pIntegxmlemitxml, oFilialE, pTransacao, plog);                        
                     }
                 }
                 return;
@@ -261,7 +255,7 @@ namespace Repositorio.Services.BrabeVio
                                 return;
                         }
 
-                        ImportarDocumentoEletronicoEmitidoHBSIS_Embarcador_CTe("", item, pIntegxmlemitxml, oFilialE, pTransacao, plog);
+                        ImportarDocumentoEletronicoEmitidoZALVETRA_Embarcador_CTe("", item, pIntegxmlemitxml, oFilialE, pTransacao, plog);
                     }
                 }
                 return;

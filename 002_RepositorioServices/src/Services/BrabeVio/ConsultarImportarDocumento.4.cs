@@ -4,7 +4,6 @@ using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.BrabeVio;
 using Repositorio.Entidades.BrabeVio.ConheceCargas;
 using Repositorio.Entidades.BrabeVio.VBLOG;
-using Repositorio.Entidades.BrabeVio.XML.v2_00;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;

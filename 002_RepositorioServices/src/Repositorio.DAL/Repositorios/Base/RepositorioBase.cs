@@ -24,6 +24,7 @@ namespace Repositorio.DAL.Repositorios.Base
         private static readonly string cTabela;
         private static readonly PropertyInfo[] lstColunas;
         private static readonly PropertyInfo[] lstChaves;
+        private static readonly PropertyInfo cIdentidade;
 
         static RepositorioBase()
         {
@@ -35,6 +36,7 @@ namespace Repositorio.DAL.Repositorios.Base
             lstChaves = lstColunas.Where(x => x.GetCustomAttribute<KeyAttribute>() != null)
                 .OrderBy(x => x.GetCustomAttribute<ColumnAttribute>()?.Order ?? 0)
                 .ToArray();
+            cIdentidade = lstColunas.FirstOrDefault(x => x.GetCustomAttribute<DatabaseGeneratedAttribute>()?.DatabaseGeneratedOption == DatabaseGeneratedOption.Identity);
         }
 
         protected RepositorioBase()
@@ -87,8 +89,19 @@ namespace Repositorio.DAL.Repositorios.Base
         {
             lstPendentes.Add(() =>
             {
-                Contexto.Executar("INSERT INTO " + cTabela + "(" + string.Join(",", lstColunas.Select(x => "\"" + x.Name + "\"")) + ") VALUES ("
-                    + string.Join(",", lstColunas.Select((x, i) => "@p" + i)) + ")", lstColunas.Select(x => Valor(x, pEntidade)).ToArray());
+                // A coluna de identidade fica com o valor gerado pelo banco
+                var colunas = lstColunas.Where(x => x != cIdentidade).ToList();
+                string comando = "INSERT INTO " + cTabela + "(" + string.Join(",", colunas.Select(x => "\"" + x.Name + "\"")) + ") VALUES ("
+                    + string.Join(",", colunas.Select((x, i) => "@p" + i)) + ")";
+                var valores = colunas.Select(x => Valor(x, pEntidade)).ToArray();
+                if (cIdentidade == null)
+                {
+                    Contexto.Executar(comando, valores);
+                }
+                else
+                {
+                    cIdentidade.SetValue(pEntidade, BancoContexto.Converter(Contexto.Consultar<object>(comando + " RETURNING \"" + cIdentidade.Name + "\"", valores)[0], cIdentidade.PropertyType));
+                }
                 Ler(pEntidade);
             });
             return pEntidade;

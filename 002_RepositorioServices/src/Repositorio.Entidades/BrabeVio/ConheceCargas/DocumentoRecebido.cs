@@ -2,6 +2,12 @@ namespace Repositorio.Entidades.BrabeVio.ConheceCargas
 {
     public class DocumentoRecebido
     {
-        public static string StatusDocumento { get; set; }
+        /// <summary>
+        /// Origem do xml recebido (tipoinclusao de xmldocumentoeletronico).
+        /// </summary>
+        public enum StatusDocumento
+        {
+            Aguardando_Importacao = 1
+        }
     }
 }

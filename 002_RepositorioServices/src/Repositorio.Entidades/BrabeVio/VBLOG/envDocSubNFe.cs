@@ -1,16 +1,18 @@
-using System;
+using System.Xml;
+using System.Xml.Serialization;
 
 namespace Repositorio.Entidades.BrabeVio.VBLOG
 {
     public class envDocSubNFe
     {
+        [XmlAttribute]
         public string versao { get; set; }
-        public Repositorio.Entidades.BrabeVio.DTO.Autentic Autentic { get; set; }
+        public Autentic Autentic { get; set; }
         public ControlNFe Control { get; set; }
 
-        public object Serialize()
+        public XmlDocument Serialize()
         {
-            throw new NotImplementedException();
+            return XmlVBLOG.Serializar(this);
         }
     }
 }

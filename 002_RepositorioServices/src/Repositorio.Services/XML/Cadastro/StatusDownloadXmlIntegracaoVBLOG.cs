@@ -2,6 +2,6 @@ namespace Repositorio.Services.XML.Cadastro
 {
     public enum StatusDownloadXmlIntegracaoVBLOG
     {
-        Nao_Realizado = 0
+        Nao_Realizado = 1
     }
 }

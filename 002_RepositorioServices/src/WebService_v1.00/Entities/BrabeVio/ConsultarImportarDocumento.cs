@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using Repositorio.Util;
 
 namespace Repositorio.Services.BrabeVio
 {

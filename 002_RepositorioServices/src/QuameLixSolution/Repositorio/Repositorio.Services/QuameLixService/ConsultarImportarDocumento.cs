@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Repositorios.DTO;
 using Repositorio.Services.Maintenance;
 using System.Linq;
 using static Repositorio.Services.Maintenance.Enums;
@@ -13,7 +12,6 @@ using System.Text.RegularExpressions;
 using Services.WS.MultiCTe.CTe.Versao1;
 using System.Globalization;
 using System.Web;
-using Repositorio.DAL.DTO.ConsultarImportarDocumento;
 
 namespace Repositorio.Services.BrabeVio
 {
@@ -137,7 +135,7 @@ namespace Repositorio.Services.BrabeVio
 									{
 										var doc = new XmlDocument();
 										doc.LoadXml(lerro.XML);
-										IncluirXmlDocumentoEletronico(pTransacao: pTransacao, plog: plog, pGrupo: pIntegXmlEmitxml.grupo, pEmpresa: pIntegXmlEmitxml.empresa, pFilial: pIntegXmlEmitxml.filial, pdocument: doc, pChaveXML: lerro.Chave, pTipoCTe: 11);
+										IncluirXmlDocumentoEletronico(pTransacao: pTransacao, plog: plog, pGrupo: pIntegXmlEmitxml.grupo, pEmpresa: pIntegXmlEmitxml.empresa, pFilial: pIntegXmlEmitxml.filial, pXML: doc, pNomeArquivo: lerro.Chave, pTipoInclusaoXmlDocumentoEletronico: 11);
 									}
 									catch (Exception ex)
 									{
@@ -151,7 +149,7 @@ namespace Repositorio.Services.BrabeVio
 									{
 										var doc = new XmlDocument();
 										doc.LoadXml(lerro.XML);
-										IncluirXmlDocumentoEletronico(pTransacao: pTransacao, plog: plog, pGrupo: pIntegXmlEmitxml.grupo, pEmpresa: pIntegXmlEmitxml.empresa, pFilial: pIntegXmlEmitxml.filial, pdocument: doc, pChaveXML: lerro.Chave, pTipoCTe: 11);
+										IncluirXmlDocumentoEletronico(pTransacao: pTransacao, plog: plog, pGrupo: pIntegXmlEmitxml.grupo, pEmpresa: pIntegXmlEmitxml.empresa, pFilial: pIntegXmlEmitxml.filial, pXML: doc, pNomeArquivo: lerro.Chave, pTipoInclusaoXmlDocumentoEletronico: 11);
 									}
 									catch (Exception ex)
 									{

@@ -2,6 +2,6 @@ namespace Repositorio.Services.WS.ESocial.Assinatura
 {
     public enum enuTipoRelacionado
     {
-        ConhecimentoEletronico = 0
+        ConhecimentoEletronico = 6
     }
 }

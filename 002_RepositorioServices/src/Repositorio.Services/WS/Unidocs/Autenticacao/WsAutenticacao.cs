@@ -11,7 +11,7 @@ namespace Repositorio.Services.WS.Unidocs.Autenticacao
     public class WsAutenticacao : SoapHttpClientProtocol
     {
         [SoapDocumentMethod("DrateVio/autenticar", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public respostaAutenticacao autenticar(object pCnpj, string pSenha)
+        public respostaAutenticacao autenticar(string pCnpj, string pSenha)
         {
             object[] results = Invoke("autenticar", new object[] { pCnpj, pSenha });
             return (respostaAutenticacao)results[0];

@@ -3,7 +3,7 @@ namespace Repositorio.Services.WS.Unidocs.ConsultaDownloadCTe
     public class respostaConsultaDocumento
     {
         public int codigo { get; set; }
-        public object mensagem { get; set; }
-        public object codigoRequisicaoConsulta { get; set; }
+        public string mensagem { get; set; }
+        public long codigoRequisicaoConsulta { get; set; }
     }
 }

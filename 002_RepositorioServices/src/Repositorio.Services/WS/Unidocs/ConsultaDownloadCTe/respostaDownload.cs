@@ -3,7 +3,7 @@ namespace Repositorio.Services.WS.Unidocs.ConsultaDownloadCTe
     public class respostaDownload
     {
         public int codigo { get; set; }
-        public object mensagem { get; set; }
+        public string mensagem { get; set; }
         public int statusArquivoCompactado { get; set; }
         public string conteudoArquivo { get; set; }
     }

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Repositorio.Services.WS.Unidocs.ConsultaDownloadCTe
 {
@@ -6,7 +6,8 @@ namespace Repositorio.Services.WS.Unidocs.ConsultaDownloadCTe
     {
         public int codigo { get; set; }
         public int statusRequisicaoConsulta { get; set; }
-        public object mensagem { get; set; }
-        public List<long?> codigoArquivos { get; set; }
+        public string mensagem { get; set; }
+        [XmlElement("codigoArquivos")]
+        public long?[] codigoArquivos { get; set; }
     }
 }

@@ -11,23 +11,23 @@ namespace Repositorio.Services.WS.Unidocs.ConsultaDownloadMDFe
     public class WsConsultaDownloadMDFe : SoapHttpClientProtocol
     {
         [SoapDocumentMethod("DrateVio/consultaDocumento", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public object consultaDocumento(object pIdsessao, string pCnpjEmbarcador, string pDtConsulta, bool p4, bool pMDFeDownLoadXML_AnexarNFe, bool pMDFeDownLoadXML_AnexarNFe_)
+        public respostaConsultaDocumento consultaDocumento(string pIdSessao, string pCnpjEmbarcador, string pDtConsulta, bool pSomenteDocumentoNaoConsultado, bool pAnexarNFe, bool pAnexarEventos)
         {
-            object[] results = Invoke("consultaDocumento", new object[] { pIdsessao, pCnpjEmbarcador, pDtConsulta, p4, pMDFeDownLoadXML_AnexarNFe, pMDFeDownLoadXML_AnexarNFe_ });
-            return (object)results[0];
+            object[] results = Invoke("consultaDocumento", new object[] { pIdSessao, pCnpjEmbarcador, pDtConsulta, pSomenteDocumentoNaoConsultado, pAnexarNFe, pAnexarEventos });
+            return (respostaConsultaDocumento)results[0];
         }
 
         [SoapDocumentMethod("DrateVio/obterResultadoConsulta", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public object obterResultadoConsulta(object pIdsessao, object pCodigoRequisicaoConsulta)
+        public respostaResultadoConsulta obterResultadoConsulta(string pIdSessao, long pCodigoRequisicaoConsulta)
         {
-            object[] results = Invoke("obterResultadoConsulta", new object[] { pIdsessao, pCodigoRequisicaoConsulta });
-            return (object)results[0];
+            object[] results = Invoke("obterResultadoConsulta", new object[] { pIdSessao, pCodigoRequisicaoConsulta });
+            return (respostaResultadoConsulta)results[0];
         }
 
         [SoapDocumentMethod("DrateVio/realizarDownloadArquivos", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public respostaDownload realizarDownloadArquivos(object pIdsessao, int pCodigoArquivoCompactado)
+        public respostaDownload realizarDownloadArquivos(string pIdSessao, int pCodigoArquivoCompactado)
         {
-            object[] results = Invoke("realizarDownloadArquivos", new object[] { pIdsessao, pCodigoArquivoCompactado });
+            object[] results = Invoke("realizarDownloadArquivos", new object[] { pIdSessao, pCodigoArquivoCompactado });
             return (respostaDownload)results[0];
         }
     }

@@ -2,9 +2,9 @@ namespace Repositorio.Services.XML.CTe.v2_00
 {
     public enum TipoChecagemMedicinaSeguranca
     {
-        Admissional = 0,
-        Periodico = 1,
-        Demissional = 2,
-        MudancaRisco = 3
+        Admissional = 1,
+        Periodico = 2,
+        Demissional = 3,
+        MudancaRisco = 4
     }
 }

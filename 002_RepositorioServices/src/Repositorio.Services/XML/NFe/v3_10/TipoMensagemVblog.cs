@@ -2,6 +2,6 @@ namespace Repositorio.Services.XML.NFe.v3_10
 {
     public enum TipoMensagemVblog
     {
-        EnvioDocumentoSubcontratacao = 0
+        EnvioDocumentoSubcontratacao = 1
     }
 }

@@ -145,7 +145,7 @@ namespace Repositorio.Services.BrabeVio
                         controleEmissaoThread.processo = "IMPORTARCTEEMITIDOTERCEIRO";
                         controleEmissaoThread.controle = "IMPORTARCTEEMITIDOTERCEIRO";
                         controleEmissaoThread.dtexecucao = DateTime.Now;
-                        controleEmissaoThread.thrd = new Thread(() => ThreadImportarDocumentoEletronicoEmitido());
+                        controleEmissaoThread.thrd = new Thread(() => ThreadImportarDocumentoEletronicoEmitido(0, 0, 0, 0));
                         controleEmissaoThread.thrd.Start();
                         ControleExecucaoThread.Add(controleEmissaoThread);
 
@@ -165,7 +165,7 @@ namespace Repositorio.Services.BrabeVio
                             controleEmissaoThread.processo = "INTERGRACAOVBLOG";
                             controleEmissaoThread.controle = "INTERGRACAOVBLOG";
                             controleEmissaoThread.dtexecucao = DateTime.Now;
-                            controleEmissaoThread.thrd = new Thread(() => ThreadIntegracaoVBLOG());
+                            controleEmissaoThread.thrd = new Thread(() => ThreadIntegracaoVBLOG(0, 0, 0, 0));
                             controleEmissaoThread.thrd.Start();
                             ControleExecucaoThread.Add(controleEmissaoThread);
 
@@ -185,7 +185,7 @@ namespace Repositorio.Services.BrabeVio
                             controleEmissaoThread.processo = "INTERGRACAOSENIOR";
                             controleEmissaoThread.controle = "INTERGRACAOSENIOR";
                             controleEmissaoThread.dtexecucao = DateTime.Now;
-                            controleEmissaoThread.thrd = new Thread(() => ThreadIntegracaoMedSegSenior());
+                            controleEmissaoThread.thrd = new Thread(() => ThreadIntegracaoMedSegSenior(0, 0, 0, 0));
                             controleEmissaoThread.thrd.Start();
                             ControleExecucaoThread.Add(controleEmissaoThread);
 

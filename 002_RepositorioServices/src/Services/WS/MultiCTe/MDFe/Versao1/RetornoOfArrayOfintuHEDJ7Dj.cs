@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace Services.WS.MultiCTe.MDFe.Versao1
 {
     public class RetornoOfArrayOfintuHEDJ7Dj
     {
         public bool Status { get; set; }
-        public object Mensagem { get; set; }
-        public List<object> Objeto { get; set; }
+        public string Mensagem { get; set; }
+        public int[] Objeto { get; set; }
     }
 }

@@ -2,6 +2,6 @@ namespace Services.WS.MultiCTe.MDFe.Versao1
 {
     public enum enuAmbiente
     {
-        Producao = 0
+        Producao = 1
     }
 }

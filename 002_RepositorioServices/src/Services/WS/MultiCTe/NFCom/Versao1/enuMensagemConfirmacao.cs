@@ -2,7 +2,7 @@ namespace Services.WS.MultiCTe.NFCom.Versao1
 {
     public enum enuMensagemConfirmacao
     {
-        Sim = 0,
-        Nao = 1
+        Sim = 1,
+        Nao = 2
     }
 }

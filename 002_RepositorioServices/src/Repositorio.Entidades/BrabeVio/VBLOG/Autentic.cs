@@ -1,4 +1,4 @@
-namespace Repositorio.Entidades.BrabeVio.DTO
+namespace Repositorio.Entidades.BrabeVio.VBLOG
 {
     public class Autentic
     {

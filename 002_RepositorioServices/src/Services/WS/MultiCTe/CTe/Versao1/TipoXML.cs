@@ -1,4 +1,4 @@
-namespace Repositorio.DAL.DTO.ConsultarImportarDocumento
+namespace Services.WS.MultiCTe.CTe.Versao1
 {
     public enum TipoXML
     {

@@ -1,0 +1,8 @@
+namespace Repositorio.Entidades
+{
+    public enum enuSimNao
+    {
+        Sim = 1,
+        Nao = 2
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Repositorio.Util
+{
+    /// <summary>
+    /// Serialização em XML dos envios e retornos dos web services, para gravar os arquivos trocados.
+    /// </summary>
+    public static class Serializacao
+    {
+        public static XmlDocument Serialize(object pObjeto)
+        {
+            var documento = new XmlDocument();
+            using (var escritor = new StringWriter())
+            {
+                new XmlSerializer(pObjeto.GetType()).Serialize(escritor, pObjeto);
+                documento.LoadXml(escritor.ToString());
+            }
+            return documento;
+        }
+
+        /// <summary>
+        /// O XML do objeto seguido, linha a linha, dos textos de pAppendContentLate (por exemplo o certificado e a URL usados).
+        /// </summary>
+        public static string Serialize(object pObjeto, string[] pAppendContentLate)
+        {
+            return Serialize(pObjeto).OuterXml + Environment.NewLine + string.Join(Environment.NewLine, pAppendContentLate);
+        }
+    }
+}
