@@ -1649,6 +1649,7 @@ CREATE TABLE manifestoeletronico (
     tipoinclusao        integer NOT NULL DEFAULT 0,
     usuarioemissor      integer,
     tipodocumento       integer,
+    dtcancelamento      timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1681,6 +1682,7 @@ CREATE TABLE notafiscalsaida (
     tipoinclusao         integer NOT NULL DEFAULT 0,
     usuarioemissor       integer,
     tipodocumento        integer,
+    dtcancelamento       timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero)
 );
 

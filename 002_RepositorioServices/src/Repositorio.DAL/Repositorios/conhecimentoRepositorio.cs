@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -15,9 +16,17 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public Repositorio.Entidades.Repositorios.conhecimento BuscarCTeSubContratacao(object pChaveacessocte)
+        /// <summary>
+        /// Conhecimento ativo que tem o CT-e informado como documento anterior (subcontratação).
+        /// </summary>
+        public Repositorio.Entidades.Repositorios.conhecimento BuscarCTeSubContratacao(string pChaveacessocte)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.conhecimento>(
+                @"SELECT c.* FROM conhecimento c
+                  JOIN conhecimento_documentoanterior d ON d.grupo = c.grupo AND d.empresa = c.empresa AND d.filial = c.filial AND d.unidade = c.unidade
+                   AND d.diferenciadornumero = c.diferenciadornumero AND d.serie = c.serie AND d.numero = c.numero
+                  WHERE d.chaveacesso = @p0 AND c.dtcancelamento IS NULL
+                  ORDER BY c.numero DESC LIMIT 1", pChaveacessocte).FirstOrDefault();
         }
 
         public List<Repositorio.Entidades.Repositorios.conhecimento> BuscarCTePorTipoInclusaoTrocarNumero(List<int> pTipoInclusaoCTe_TrocarNumero, DateTime pDataCTe)

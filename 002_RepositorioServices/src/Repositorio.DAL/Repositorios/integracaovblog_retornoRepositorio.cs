@@ -21,7 +21,8 @@ namespace Repositorio.DAL.Repositorios
 
         public void IncluirVBLOGRetorno(Repositorio.Entidades.Repositorios.integracaovblog_retorno pIntegracaovblog_retorno)
         {
-            throw new NotImplementedException();
+            Adicionar(pIntegracaovblog_retorno);
+            SaveAll();
         }
     }
 }

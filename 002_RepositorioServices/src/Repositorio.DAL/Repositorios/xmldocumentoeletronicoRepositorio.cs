@@ -1,5 +1,6 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -19,9 +20,18 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Inclui o xml; é emissão de terceiro (emissaoterceiro 1) o documento cujo emitente é uma filial ativa.
+        /// </summary>
         public void IncluirXmlDocumentoEletronico(Repositorio.Entidades.Repositorios.xmldocumentoeletronico pXmldocidee)
         {
-            throw new NotImplementedException();
+            using (var filialRepositorio = new filialRepositorio(Contexto))
+            {
+                pXmldocidee.emissaoterceiro = filialRepositorio.Get(x => x.cnpj == pXmldocidee.cnpjcpfcodigoemissor && x.ativoinativo == 1).Any() ? 1 : 2;
+            }
+            pXmldocidee.dtalt = pXmldocidee.dtinc;
+            Adicionar(pXmldocidee);
+            SaveAll();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -28,5 +29,6 @@ namespace Repositorio.Entidades.Repositorios
         public int tipoinclusao { get; set; }
         public int? usuarioemissor { get; set; }
         public int? tipodocumento { get; set; }
+        public DateTime? dtcancelamento { get; set; }
     }
 }

@@ -86,7 +86,7 @@ namespace Repositorio.Services.BrabeVio
                                                     plog.GravarLog(Repositorio.Services.Maintenance.Enums.enuTipoLog.Debug, this.ToString() + ".IncluirXmlDocumentoEletronico", mensagem);
 
                                                     System.Xml.XmlDocument xmldoc = new XmlDocument();
-                                                    xmldoc.Load(retJsonRequisicaoWSVblog.xmlRetorno);
+                                                    xmldoc.LoadXml(retJsonRequisicaoWSVblog.xmlRetorno);
 
                                                     XMLCancelamento.GravarXMLCancelamento(pTransacao, xmldoc, xmlCanc.CHV_CTE, plog);
                                                 }

@@ -22,7 +22,7 @@ namespace Repositorio.Services.BrabeVio
             if (arquivo.statusArquivoCompactado == 3 || arquivo.statusArquivoCompactado == 4)
             {
                 var nomearquivo = "Arquivo.zip";
-                var diretorio = AppDomain.CurrentDomain.BaseDirectory.ToString() + "TEMP\\" + pIntegxmlemitxml.id + "_" + DateTime.Now.ToString("yyyyMMddHHmmss", dataAtual);
+                var diretorio = AppDomain.CurrentDomain.BaseDirectory.ToString() + "TEMP/" + pIntegxmlemitxml.id + "_" + DateTime.Now.ToString("yyyyMMddHHmmss", dataAtual);
 
                 try
                 {

@@ -401,7 +401,7 @@ namespace Repositorio.Services.BrabeVio
             if (arquivo.statusArquivoCompactado == 3 || arquivo.statusArquivoCompactado == 4)
             {
                 string nomeArquivageZip = "Arquivo.zip";
-                string locTemp = AppDomain.CurrentDomain.BaseDirectory + @"TEMP\" + pIntegxmlemitxml.id
+                string locTemp = AppDomain.CurrentDomain.BaseDirectory + "TEMP/" + pIntegxmlemitxml.id
                                 + "_" + DateTime.Now.ToString("yyyyMMddHHmmss", culture);
                 try
                 {
