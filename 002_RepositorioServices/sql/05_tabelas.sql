@@ -23,7 +23,7 @@ CREATE TABLE administradorapef_configuracao (
     ambienteemissaopef                        integer NOT NULL DEFAULT 0,
     senhawebservice                           text,
     usuariowebservice                         text,
-    numeroserialcertificadodigitalvalepedagio bigint NOT NULL DEFAULT 0,
+    numeroserialcertificadodigitalvalepedagio text,
     dtultimaconsultatransacaofinanceira       timestamp,
     PRIMARY KEY (grupo, empresa, codigo)
 );
@@ -34,7 +34,7 @@ CREATE TABLE administradorapef_situacao (
     codigosituacao        text,
     versao                text,
     codigosituacaointerna bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (codigo, tipo, codigosituacao, versao)
 );
 
 CREATE TABLE administradorapef_urlwebservice (
@@ -42,7 +42,7 @@ CREATE TABLE administradorapef_urlwebservice (
     operacao                 integer NOT NULL DEFAULT 0,
     urlwebserviceproducao    text,
     urlwebservicehomologacao text,
-    PRIMARY KEY (codigo)
+    PRIMARY KEY (codigo, operacao)
 );
 
 CREATE TABLE afretamento (
@@ -244,6 +244,7 @@ CREATE TABLE blob_empresa (
 CREATE TABLE cadastro (
     numero                     bigint,
     codigo                     text,
+    tipo                       integer,
     inscricaoestadual          text,
     uf                         text,
     razaosocial                text,
@@ -270,13 +271,17 @@ CREATE TABLE cadastro (
     fonesemddd                 text,
     dddfone                    text,
     ufexpedicaoidentidade      text,
+    cep                        bigint,
+    pais                       text,
+    latitude                   numeric,
+    longitude                  numeric,
     PRIMARY KEY (codigo)
 );
 
 CREATE TABLE cadastro_cartao (
     numero         bigint NOT NULL DEFAULT 0,
     cnpjcpfcodigo  text,
-    administradora text,
+    administradora integer NOT NULL DEFAULT 0,
     padrao         integer NOT NULL DEFAULT 0,
     ativoinativo   integer NOT NULL DEFAULT 0,
     utilizacao     integer NOT NULL DEFAULT 0,
@@ -297,7 +302,7 @@ CREATE TABLE cadastro_vinculo (
     cnpjcpfcodigo text,
     vinculo       integer NOT NULL DEFAULT 0,
     funcionario   integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, cnpjcpfcodigo, vinculo)
 );
 
 CREATE TABLE cadastro_vinculo_wms_programacaoinventariorotativo_agendamento (
@@ -345,8 +350,8 @@ CREATE TABLE cidade_parametro (
     pais       text,
     uf         text,
     nome       text,
-    codigoibge text,
-    PRIMARY KEY (pais)
+    codigoibge integer,
+    PRIMARY KEY (pais, uf, nome)
 );
 
 CREATE TABLE coleta (
@@ -472,10 +477,12 @@ CREATE TABLE contaapagar (
     empresa             integer NOT NULL DEFAULT 0,
     filial              integer NOT NULL DEFAULT 0,
     unidade             integer NOT NULL DEFAULT 0,
+    sequencia           bigint NOT NULL DEFAULT 0,
     sequenciapef        bigint,
     idparcelapef        bigint NOT NULL DEFAULT 0,
     tipodocumentoorigem integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade)
+    usuariomark         integer,
+    PRIMARY KEY (grupo, empresa, filial, unidade, sequencia)
 );
 
 CREATE TABLE Conteudoemail_configuracao (
@@ -709,9 +716,10 @@ CREATE TABLE empresa_configuracao (
 );
 
 CREATE TABLE estado (
-    sigla text,
-    pais  text,
-    PRIMARY KEY (sigla)
+    sigla      text,
+    codigoibge integer,
+    pais       text,
+    PRIMARY KEY (pais, sigla)
 );
 
 CREATE TABLE estado_parametrodocumentoeletronico (
@@ -1230,15 +1238,18 @@ CREATE TABLE gerenciamentorisco (
 );
 
 CREATE TABLE gerenciamentotemperatura (
-    grupo                          text,
-    empresa                        text,
+    id                             bigint NOT NULL DEFAULT 0,
+    grupo                          integer NOT NULL DEFAULT 0,
+    empresa                        integer NOT NULL DEFAULT 0,
+    placa                          text,
     numerogerenciamentotemperatura text,
-    dtencerramentoviagem           timestamp NOT NULL DEFAULT now(),
-    dtalt                          timestamp NOT NULL DEFAULT now(),
-    dtautorizacao                  timestamp NOT NULL DEFAULT now(),
+    dtencerramentoviagem           timestamp,
+    situacao                       integer NOT NULL DEFAULT 0,
+    dtalt                          timestamp,
+    dtautorizacao                  timestamp,
     idgerenciadoratemperatura      integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao        integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE gerenciamentotemperatura_evento (
@@ -1259,9 +1270,9 @@ CREATE TABLE gerenciamentotemperatura_xml (
     jsonxmlenvio               text,
     jsonxmlretorno             text,
     mensagemretornodetalhada   text,
-    idcarga                    bigint NOT NULL DEFAULT 0,
+    idcarga                    text,
     dtinc                      timestamp NOT NULL DEFAULT now(),
-    dtalt                      timestamp NOT NULL DEFAULT now(),
+    dtalt                      timestamp,
     PRIMARY KEY (id)
 );
 
@@ -1485,6 +1496,8 @@ CREATE TABLE integracaomotoristamedsegsenior (
 CREATE TABLE integracaopneu_configuracao (
     id               bigint NOT NULL DEFAULT 0,
     idintegracaopneu integer NOT NULL DEFAULT 0,
+    urlwebservice    text,
+    token            text,
     PRIMARY KEY (id)
 );
 
@@ -1654,16 +1667,16 @@ CREATE TABLE manifestoeletronico (
 );
 
 CREATE TABLE marcaveiculo (
-    codigo    bigint NOT NULL DEFAULT 0,
+    codigo    text,
     descricao text,
     PRIMARY KEY (codigo)
 );
 
 CREATE TABLE marcaveiculo_modelo (
-    codigo       bigint NOT NULL DEFAULT 0,
+    codigo       text,
     marcaveiculo text,
-    descricao    integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (codigo)
+    descricao    text,
+    PRIMARY KEY (marcaveiculo, codigo)
 );
 
 CREATE TABLE notafiscalsaida (
@@ -1744,12 +1757,15 @@ CREATE TABLE ocorrencia_filaemail_arquivobinario (
 );
 
 CREATE TABLE orgaoexpedidoridentidade (
+    id        bigint NOT NULL DEFAULT 0,
     descricao text,
-    PRIMARY KEY (descricao)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE pagamentoeletronicofrete (
-    sequencia                text,
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    sequencia                bigint NOT NULL DEFAULT 0,
     administradorapef        integer,
     idviagemadministradora   text,
     filial                   integer NOT NULL DEFAULT 0,
@@ -1761,47 +1777,49 @@ CREATE TABLE pagamentoeletronicofrete (
     encerrarautomaticamente  integer NOT NULL DEFAULT 0,
     qtdtentativaencerramento integer NOT NULL DEFAULT 0,
     dtinc                    timestamp,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, sequencia)
 );
 
 CREATE TABLE pagamentoeletronicofrete_arquivo (
-    sequencia        integer NOT NULL DEFAULT 0,
-    sequenciaarquivo bigint NOT NULL DEFAULT 0,
     grupo            integer NOT NULL DEFAULT 0,
     empresa          integer NOT NULL DEFAULT 0,
+    sequencia        bigint NOT NULL DEFAULT 0,
+    sequenciaarquivo bigint NOT NULL DEFAULT 0,
     operacao         integer NOT NULL DEFAULT 0,
     arquivoenvio     text,
     arquivoretorno   text,
     tipoarquivo      integer NOT NULL DEFAULT 0,
     dtinc            timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, sequencia, sequenciaarquivo)
 );
 
 CREATE TABLE pagamentoeletronicofrete_parcela (
-    sequencia               integer NOT NULL DEFAULT 0,
     grupo                   integer NOT NULL DEFAULT 0,
     empresa                 integer NOT NULL DEFAULT 0,
-    numerodocumentoorigem   text,
+    sequencia               bigint NOT NULL DEFAULT 0,
+    numerodocumentoorigem   bigint NOT NULL DEFAULT 0,
     idparcelaadministradora text,
     protocolopagamento      text,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, sequencia, numerodocumentoorigem)
 );
 
 CREATE TABLE pagamentoeletronicofrete_retorno (
-    sequencia                   integer NOT NULL DEFAULT 0,
-    grupo                       integer NOT NULL DEFAULT 0,
-    empresa                     integer NOT NULL DEFAULT 0,
-    sequenciaretorno            bigint NOT NULL DEFAULT 0,
-    operacao                    integer NOT NULL DEFAULT 0,
-    codigoretornoadministradora bigint,
-    situacao                    integer NOT NULL DEFAULT 0,
-    dtinc                       timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (sequencia)
+    grupo                         integer NOT NULL DEFAULT 0,
+    empresa                       integer NOT NULL DEFAULT 0,
+    sequencia                     bigint NOT NULL DEFAULT 0,
+    sequenciaretorno              bigint NOT NULL DEFAULT 0,
+    operacao                      integer NOT NULL DEFAULT 0,
+    codigoretornoadministradora   bigint,
+    mensagemretornoadministradora text,
+    situacao                      integer NOT NULL DEFAULT 0,
+    dtinc                         timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (grupo, empresa, sequencia, sequenciaretorno)
 );
 
 CREATE TABLE pais (
-    codigo bigint NOT NULL DEFAULT 0,
-    nome   text,
+    codigo             text,
+    codigobancocentral bigint,
+    nome               text,
     PRIMARY KEY (codigo)
 );
 
@@ -1929,7 +1947,7 @@ CREATE TABLE rastreadora_configuracao (
 CREATE TABLE rastreadora_conta (
     id               bigint NOT NULL DEFAULT 0,
     idrastcfg        bigint NOT NULL DEFAULT 0,
-    codigoconta      bigint NOT NULL DEFAULT 0,
+    codigoconta      text,
     codigointegracao text,
     PRIMARY KEY (id)
 );
@@ -1943,9 +1961,9 @@ CREATE TABLE rastreadora_urlwebservice (
 CREATE TABLE rastreadora_veiculo (
     idrastcfg        bigint NOT NULL DEFAULT 0,
     idrastcta        bigint NOT NULL DEFAULT 0,
-    numeroantena     bigint NOT NULL DEFAULT 0,
+    numeroantena     text,
     codigointegracao text,
-    PRIMARY KEY (idrastcfg)
+    PRIMARY KEY (idrastcfg, idrastcta, numeroantena)
 );
 
 CREATE TABLE recibo (
@@ -2109,6 +2127,8 @@ CREATE TABLE valepedagio_parametro (
 
 CREATE TABLE veiculo (
     placa                   text,
+    codigocontarastreadora  text,
+    numeroantena            text,
     cnpjcpfcodigorastreador text,
     tipofrota               integer NOT NULL DEFAULT 0,
     ativoinativo            integer NOT NULL DEFAULT 0,
@@ -2117,6 +2137,8 @@ CREATE TABLE veiculo (
     numerochassi            text,
     anofabricacao           text,
     anomodelo               text,
+    marcaveiculo            text,
+    modeloveiculo           text,
     tipoveiculo             bigint NOT NULL DEFAULT 0,
     numerofrota             text,
     cidadeemplacamento      text,

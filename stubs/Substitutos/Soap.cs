@@ -78,5 +78,13 @@ namespace Substitutos
                 new XElement(Envelope + "Body", pCorpo)));
             Program.Escrever(pContexto, pStatus, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
         }
+
+        /// <summary>
+        /// Responde &lt;OperacaoResponse&gt; com os elementos direto nele, sem &lt;OperacaoResult&gt; (serviços JAX-WS: vários &lt;return&gt;).
+        /// </summary>
+        public void ResponderElementos(HttpListenerContext pContexto, params XElement[] pElementos)
+        {
+            Escrever(pContexto, 200, new XElement(Namespace + (Operacao + "Response"), pElementos));
+        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -22,11 +21,16 @@ namespace Repositorio.Util
         }
 
         /// <summary>
-        /// O XML do objeto seguido, linha a linha, dos textos de pAppendContentLate (por exemplo o certificado e a URL usados).
+        /// O XML do objeto com os textos de pAppendContentLate (por exemplo o certificado e a URL usados) em comentários no fim.
         /// </summary>
-        public static string Serialize(object pObjeto, string[] pAppendContentLate)
+        public static XmlDocument Serialize(object pObjeto, string[] pAppendContentLate)
         {
-            return Serialize(pObjeto).OuterXml + Environment.NewLine + string.Join(Environment.NewLine, pAppendContentLate);
+            var documento = Serialize(pObjeto);
+            foreach (string texto in pAppendContentLate)
+            {
+                documento.DocumentElement.AppendChild(documento.CreateComment(texto));
+            }
+            return documento;
         }
     }
 }

@@ -7,10 +7,8 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public string placa { get; set; }
-        [NotMapped]
-        public object codigocontarastreadora { get; set; }
-        [NotMapped]
-        public object numeroantena { get; set; }
+        public string codigocontarastreadora { get; set; }
+        public string numeroantena { get; set; }
         public string cnpjcpfcodigorastreador { get; set; }
         public int tipofrota { get; set; }
         public int ativoinativo { get; set; }
@@ -19,10 +17,8 @@ namespace Repositorio.Entidades.Repositorios
         public string numerochassi { get; set; }
         public string anofabricacao { get; set; }
         public string anomodelo { get; set; }
-        [NotMapped]
-        public object marcaveiculo { get; set; }
-        [NotMapped]
-        public object modeloveiculo { get; set; }
+        public string marcaveiculo { get; set; }
+        public string modeloveiculo { get; set; }
         public long tipoveiculo { get; set; }
         public string numerofrota { get; set; }
         public string cidadeemplacamento { get; set; }
