@@ -33,9 +33,6 @@ FROM (VALUES
     ('UrlCYVELORPostProcessarFila', 'Url do webservice de integração CYVELOR POST Processar Fila.', 'http://127.0.0.1:8091/api/order', 'CYVELOR')
 ) AS p (nome, descricao, valor, agrupador);
 
--- Endereço da API SolreZo (o IDEEService chama IntegracaoEvneRa.svc por ele)
-INSERT INTO aboutjetclass (urlwsimpressao) SELECT 'http://127.0.0.1:8080/SolreZo/' WHERE NOT EXISTS (SELECT 1 FROM aboutjetclass);
-
 -- Erros de importação dos documentos emitidos por terceiros
 CREATE TABLE integracaoxmlemitidoterceiro_log (
     id          bigserial PRIMARY KEY,
