@@ -7,7 +7,8 @@ INSERT INTO tipodocumento (codigo, descricao) VALUES
     (142, 'Manifesto Eletrônico de Documentos Fiscais');
 
 INSERT INTO manutencao.gerenciamentoservico (codigoservico, nome, descricao)
-VALUES (5, 'BrabeVio', 'Serviço para importa documento eletrônico no sistema Dratevio.');
+VALUES (5, 'BrabeVio', 'Serviço para importa documento eletrônico no sistema Dratevio.')
+ON CONFLICT DO NOTHING;
 
 INSERT INTO manutencao.gerenciamentoservico_parametro
     (codigoservico, nomeparametro, descricaoparametro, formatoparametro, valorparametro, lista, visivel, agrupador, ordenacao, desabilitarautomaticamente, horasdesabilitarautomaticamente, dtinc)
