@@ -95,6 +95,7 @@ CREATE TABLE arquivobinario (
     nomearquivo                 text,
     extensao                    text,
     tamanho                     integer,
+    conteudoarquivo             bytea,
     idconfiguracaoarmazenamento bigint NOT NULL DEFAULT 0,
     caminhoarmazenamento        text,
     processo                    text,
@@ -113,6 +114,7 @@ CREATE TABLE arquivodigital (
     grupo              integer NOT NULL DEFAULT 0,
     empresa            integer NOT NULL DEFAULT 0,
     nomearquivo        text,
+    arquivo            bytea,
     tipoarquivodigital integer NOT NULL DEFAULT 0,
     dtarquivo          timestamp NOT NULL DEFAULT now(),
     idarquivobinario   bigint NOT NULL DEFAULT 0,
@@ -134,14 +136,14 @@ CREATE TABLE arquivoedi_documento (
 );
 
 CREATE TABLE arquivoedi_importado (
-    id                   integer NOT NULL DEFAULT 0,
+    id                   bigint NOT NULL DEFAULT 0,
     identificadorarquivo text,
     dtinc                timestamp NOT NULL DEFAULT now(),
     situacaoimportado    integer NOT NULL DEFAULT 0,
     dtimportado          timestamp NOT NULL DEFAULT now(),
     excluido             integer NOT NULL DEFAULT 0,
     nomearquivo          text,
-    idimportacaoedi      text,
+    idimportacaoedi      bigint,
     usuariomarkimportar  integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -219,10 +221,15 @@ CREATE TABLE averbacaoseguro_listaerro (
 );
 
 CREATE TABLE banco_conta_cedente (
+    grupo                       integer NOT NULL DEFAULT 0,
+    empresa                     integer NOT NULL DEFAULT 0,
+    banco                       integer NOT NULL DEFAULT 0,
+    agencia                     text NOT NULL,
+    conta                       text NOT NULL,
+    codigocedente               text NOT NULL,
+    modalidadecobranca          text NOT NULL,
     codigoconvenio              text,
-    agencia                     text,
-    codigocedente               text,
-    modalidadecobranca          text,
+    idcadastrointegracao        bigint NOT NULL DEFAULT 0,
     codigooperacao              text,
     codigocarteira              text,
     instrucaoprotesto           text,
@@ -231,7 +238,7 @@ CREATE TABLE banco_conta_cedente (
     codigodesconto              text,
     percentualvalordesconto     numeric,
     codigojurosmora             text,
-    PRIMARY KEY (codigoconvenio)
+    PRIMARY KEY (grupo, empresa, banco, agencia, conta, codigocedente, modalidadecobranca)
 );
 
 CREATE TABLE blob_empresa (
@@ -327,6 +334,7 @@ CREATE TABLE cadastrointegracao (
     id                       bigint NOT NULL DEFAULT 0,
     cnpj                     text,
     processo                 integer NOT NULL DEFAULT 0,
+    ambiente                 integer NOT NULL DEFAULT 0,
     tipointegracao           integer NOT NULL DEFAULT 0,
     usuario                  text,
     senha                    text,
@@ -345,6 +353,7 @@ CREATE TABLE cadastrointegracao (
     wstipoautenticacao       integer NOT NULL DEFAULT 0,
     wsoauth2granttype        integer NOT NULL DEFAULT 0,
     wsoauth2scope            text,
+    codigotransportadora     text,
     PRIMARY KEY (id)
 );
 
@@ -357,30 +366,43 @@ CREATE TABLE cidade_parametro (
 );
 
 CREATE TABLE coleta (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              integer NOT NULL DEFAULT 0,
-    situacao            integer NOT NULL DEFAULT 0,
-    semaforo            integer NOT NULL DEFAULT 0,
-    dtcancelamento      timestamp,
-    dtemissao           timestamp,
-    dtbloqueadoservico  timestamp,
-    dtinc               timestamp NOT NULL DEFAULT now(),
+    grupo                     integer NOT NULL DEFAULT 0,
+    empresa                   integer NOT NULL DEFAULT 0,
+    filial                    integer NOT NULL DEFAULT 0,
+    unidade                   integer NOT NULL DEFAULT 0,
+    diferenciadornumero       integer NOT NULL DEFAULT 0,
+    serie                     integer NOT NULL DEFAULT 0,
+    numero                    integer NOT NULL DEFAULT 0,
+    situacao                  integer NOT NULL DEFAULT 0,
+    semaforo                  integer NOT NULL DEFAULT 0,
+    dtcancelamento            timestamp,
+    dtemissao                 timestamp,
+    dtbloqueadoservico        timestamp,
+    dtinc                     timestamp NOT NULL DEFAULT now(),
+    veiculo                   text,
+    carreta1                  text,
+    carreta2                  text,
+    carreta3                  text,
+    motorista                 text,
+    cnpjcpfcodigoremetente    text,
+    cnpjcpfcodigodestinatario text,
+    dtcoleta                  timestamp,
+    dtentregaprevista         timestamp,
+    especie                   text,
+    quantidade                integer NOT NULL DEFAULT 0,
+    peso                      numeric NOT NULL DEFAULT 0,
+    valormercadoria           numeric NOT NULL DEFAULT 0,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE configuracaoarmazenamento (
     id                      bigint NOT NULL DEFAULT 0,
-    tipoarmazenamento       integer,
+    tipoarmazenamento       integer NOT NULL DEFAULT 0,
     emailcontaservico       text,
     emailcontaprincipal     text,
-    contagoogleworkspace    text,
+    contagoogleworkspace    integer NOT NULL DEFAULT 2,
     senhacertificadodigital text,
-    certificadodigital      text,
+    certificadodigital      bytea,
     diretorioprincipal      text,
     configuracaovalidada    integer NOT NULL DEFAULT 0,
     iddiretorioprincipal    text,
@@ -481,6 +503,10 @@ CREATE TABLE conhecimento_notafiscal_ocorrencia (
     numeronotafiscal    bigint NOT NULL DEFAULT 0,
     filialdigitado      text,
     unidadedigitado     text,
+    codigomotivo        integer NOT NULL DEFAULT 0,
+    recebedor           text,
+    dtocorrencia        timestamp,
+    observacao          text,
     PRIMARY KEY (sequencia)
 );
 
@@ -727,14 +753,14 @@ CREATE TABLE embarque_tabela (
     ordemexecucao            integer NOT NULL DEFAULT 0,
     tabela                   text,
     ultimasequenciaauditoria bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (ativo)
+    PRIMARY KEY (tabela)
 );
 
 CREATE TABLE empresa_configuracao (
     grupo                                    integer NOT NULL DEFAULT 0,
     empresa                                  integer NOT NULL DEFAULT 0,
     chaveacessowebservicedocumentoeletronico text,
-    importacaoxmlsefaz                       text,
+    importacaoxmlsefaz                       integer NOT NULL DEFAULT 2,
     numeroserialcertificadodigital           text,
     tokengerenciadoradocumentalveiculo       text,
     gerenciadoradocumentalveiculo            integer,
@@ -945,27 +971,27 @@ CREATE TABLE fatura (
     composicao                         integer NOT NULL DEFAULT 0,
     dtcancelamento                     timestamp,
     codigousuario                      bigint NOT NULL DEFAULT 0,
-    nossonumero                        bigint NOT NULL DEFAULT 0,
+    nossonumero                        text,
     banco                              integer,
     tipodocumentofaturado              integer,
     diferenciadornumero                integer,
     dtemissao                          timestamp,
-    posicaocnab                        text,
+    posicaocnab                        integer NOT NULL DEFAULT 0,
     numero                             bigint NOT NULL DEFAULT 0,
     agencia                            text,
     conta                              text,
-    codigocedente                      bigint NOT NULL DEFAULT 0,
+    codigocedente                      text,
     modalidadecobranca                 text,
     dtvencimento                       timestamp,
     valorimpressao                     numeric,
-    diasprotesto                       integer NOT NULL DEFAULT 0,
-    valordescontosconcedidos           integer NOT NULL DEFAULT 0,
-    valordiarioatraso                  integer NOT NULL DEFAULT 0,
-    percentualmulta                    integer NOT NULL DEFAULT 0,
-    valorportebancario                 integer NOT NULL DEFAULT 0,
+    diasprotesto                       integer,
+    valordescontosconcedidos           numeric,
+    valordiarioatraso                  numeric,
+    percentualmulta                    numeric,
+    valorportebancario                 numeric,
     dtdesconto                         timestamp,
     percentualjuros                    numeric,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, filial, unidade, sequencia)
 );
 
 CREATE TABLE fatura_baixalote (
@@ -1021,6 +1047,9 @@ CREATE TABLE filaexecucaoscript_log (
 
 CREATE TABLE filaimportacaoxmlnfsemigrate (
     id       bigint NOT NULL DEFAULT 0,
+    grupo    integer NOT NULL DEFAULT 0,
+    empresa  integer NOT NULL DEFAULT 0,
+    filial   integer NOT NULL DEFAULT 0,
     situacao integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
@@ -1061,18 +1090,22 @@ CREATE TABLE filial (
 );
 
 CREATE TABLE filial_configuracao (
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
     ultimonsucte            text,
     ultimonsu               text,
-    dtultimaconsultanfedfe4 timestamp NOT NULL DEFAULT now(),
+    dtultimaconsultanfedfe4 timestamp,
     mensagemretornonfedfe4  text,
-    PRIMARY KEY (ultimonsucte)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE filial_parametro (
     grupo                integer NOT NULL DEFAULT 0,
     empresa              integer NOT NULL DEFAULT 0,
+    filial               integer NOT NULL DEFAULT 0,
     chavecomunicacaonfse text,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, filial)
 );
 
 CREATE TABLE fiscal_data (
@@ -1233,12 +1266,14 @@ CREATE TABLE gerenciadoradocumentalveiculo_log (
     PRIMARY KEY (grupo, empresa, codigo)
 );
 
-CREATE TABLE gerenciadoraRisco_Configuracao (
-    id                      integer NOT NULL DEFAULT 0,
-    grupo                   integer NOT NULL DEFAULT 0,
-    empresa                 integer NOT NULL DEFAULT 0,
-    idgerenciadorarisco     integer NOT NULL DEFAULT 0,
-    importardadosauxiliares integer NOT NULL DEFAULT 0,
+CREATE TABLE gerenciadorarisco_configuracao (
+    id                       integer NOT NULL DEFAULT 0,
+    grupo                    integer NOT NULL DEFAULT 0,
+    empresa                  integer NOT NULL DEFAULT 0,
+    idgerenciadorarisco      integer NOT NULL DEFAULT 0,
+    importardadosauxiliares  integer NOT NULL DEFAULT 0,
+    usuariogerenciadorarisco bigint NOT NULL DEFAULT 0,
+    senhagerenciadorarisco   text,
     PRIMARY KEY (id)
 );
 
@@ -1394,12 +1429,19 @@ CREATE TABLE integracaocyvelor_retorno (
 );
 
 CREATE TABLE integracaoevnera_coleta (
-    id              bigint NOT NULL DEFAULT 0,
-    situacao        integer NOT NULL DEFAULT 0,
-    mensagemretorno text,
-    jsonenvio       text,
-    jsonretorno     text,
-    dtalt           timestamp NOT NULL DEFAULT now(),
+    id                  bigint NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    mensagemretorno     text,
+    jsonenvio           text,
+    jsonretorno         text,
+    dtalt               timestamp NOT NULL DEFAULT now(),
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1413,17 +1455,25 @@ CREATE TABLE integracaoevnera_motorista_cliente_fornecedor (
     jsonretorno             text,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtalt                   timestamp NOT NULL DEFAULT now(),
+    cnpjcpfcodigo           text,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoevnera_programacaoembarque (
-    id                      integer NOT NULL DEFAULT 0,
-    qtdtentativatransmissao integer NOT NULL DEFAULT 0,
-    situacao                integer NOT NULL DEFAULT 0,
-    mensagemretorno         text,
-    jsonenvio               text,
-    jsonretorno             text,
-    dtalt                   timestamp NOT NULL DEFAULT now(),
+    id                               integer NOT NULL DEFAULT 0,
+    qtdtentativatransmissao          integer NOT NULL DEFAULT 0,
+    situacao                         integer NOT NULL DEFAULT 0,
+    mensagemretorno                  text,
+    jsonenvio                        text,
+    jsonretorno                      text,
+    dtalt                            timestamp NOT NULL DEFAULT now(),
+    grupo                            integer NOT NULL DEFAULT 0,
+    empresa                          integer NOT NULL DEFAULT 0,
+    diferenciadorprogramacaoembarque integer NOT NULL DEFAULT 0,
+    numeroprogramacaoembarque        bigint NOT NULL DEFAULT 0,
+    idintegracaoevneracoleta         bigint NOT NULL DEFAULT 0,
+    cnpjcpfcodigomotorista           text,
+    placa                            text,
     PRIMARY KEY (id)
 );
 
@@ -1436,6 +1486,7 @@ CREATE TABLE integracaoevnera_veiculo (
     jsonretorno             text,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     dtalt                   timestamp NOT NULL DEFAULT now(),
+    placa                   text,
     PRIMARY KEY (id)
 );
 
@@ -1548,13 +1599,15 @@ CREATE TABLE integracaovblog_retorno (
 );
 
 CREATE TABLE integracaoviagem (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    numero              bigint NOT NULL DEFAULT 0,
-    tipodocumento       text,
-    idviagemexterno     bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, diferenciadornumero, numero)
+    id                   bigint NOT NULL DEFAULT 0,
+    idcadastrointegracao bigint NOT NULL DEFAULT 0,
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    diferenciadornumero  integer NOT NULL DEFAULT 0,
+    numero               bigint NOT NULL DEFAULT 0,
+    tipodocumento        text,
+    idviagemexterno      text,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoxmlemitidoterceiro_documento (
@@ -2030,6 +2083,7 @@ CREATE TABLE sac_solicitacaodownload (
     id       bigint NOT NULL DEFAULT 0,
     dtexpira timestamp NOT NULL DEFAULT now(),
     situacao integer NOT NULL DEFAULT 0,
+    conteudoarquivodownload bytea,
     PRIMARY KEY (id)
 );
 
@@ -2055,12 +2109,14 @@ CREATE TABLE sac_solicitacaodownloaddocumento (
     conteudoarquivoxmlcancelamento text,
     cnpjcpfcodigoemissor           text,
     nomearquivopdfdocumento        text,
+    conteudoarquivopdfdocumento    bytea,
     sequenciafatura                integer,
     filialfatura                   integer NOT NULL DEFAULT 0,
     unidadefatura                  integer NOT NULL DEFAULT 0,
     diferenciadornumerofatura      text,
-    numerofatura                   bigint NOT NULL DEFAULT 0,
+    numerofatura                   bigint,
     nomearquivopdffatura           text,
+    conteudoarquivopdffatura       bytea,
     cnpjcpfcodigopagadorfrete      text,
     PRIMARY KEY (id)
 );
@@ -2093,9 +2149,10 @@ CREATE TABLE tipodocumento (
 );
 
 CREATE TABLE tipointegracao (
+    id                       integer NOT NULL DEFAULT 0,
     urlwebserviceproducao    text,
     urlwebservicehomologacao text,
-    PRIMARY KEY (urlwebserviceproducao)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE tipoveiculo (
@@ -2143,8 +2200,9 @@ CREATE TABLE unidade_sslprotocols (
 CREATE TABLE url (
     idcadastrointegracao bigint NOT NULL DEFAULT 0,
     tipo                 integer NOT NULL DEFAULT 0,
+    ambiente             integer NOT NULL DEFAULT 0,
     urlws                text,
-    PRIMARY KEY (idcadastrointegracao)
+    PRIMARY KEY (idcadastrointegracao, tipo, ambiente)
 );
 
 CREATE TABLE valepedagio (
@@ -2208,7 +2266,7 @@ CREATE TABLE xmldistribuicaodfe (
     nomeschema    text,
     versaolayout  text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (chaveacesso)
+    PRIMARY KEY (cnpjcpf, nsu)
 );
 
 CREATE TABLE xmldistribuicaodfe_retorno (
@@ -2220,7 +2278,7 @@ CREATE TABLE xmldistribuicaodfe_retorno (
     xmlenvio      text,
     xmlretorno    text,
     dtinc         timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (grupo, empresa, filial)
+    PRIMARY KEY (grupo, empresa, filial, dtinc)
 );
 
 CREATE TABLE xmldocumentoeletronico (

@@ -26,5 +26,18 @@ namespace Repositorio.Entidades.Repositorios
         public DateTime? dtemissao { get; set; }
         public DateTime? dtbloqueadoservico { get; set; }
         public DateTime dtinc { get; set; }
+        public string veiculo { get; set; }
+        public string carreta1 { get; set; }
+        public string carreta2 { get; set; }
+        public string carreta3 { get; set; }
+        public string motorista { get; set; }
+        public string cnpjcpfcodigoremetente { get; set; }
+        public string cnpjcpfcodigodestinatario { get; set; }
+        public DateTime? dtcoleta { get; set; }
+        public DateTime? dtentregaprevista { get; set; }
+        public string especie { get; set; }
+        public int quantidade { get; set; }
+        public decimal peso { get; set; }
+        public decimal valormercadoria { get; set; }
     }
 }

@@ -7,7 +7,6 @@ using Repositorio.Entidades.Funcoes;
 using Repositorio.Entidades.Proprios.CTe_RS;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
-using Repositorio.Util.Helpers;
 using Repositorio.Util.Structs;
 using System;
 using System.Collections.Generic;
