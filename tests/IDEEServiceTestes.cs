@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
+using System.ServiceModel.Web;
 using System.Threading;
 using System.Xml.Linq;
 using Repositorio.Services.BrabeVio;
@@ -18,12 +19,14 @@ namespace Tests
     public class IDEEServiceTestes : IDisposable
     {
         private const string Substitutos = "http://127.0.0.1:8192/";
+        private const string API = "http://127.0.0.1:8190/SolreZo/";
         private static readonly string CnpjFilial = DocumentoFiscal.Cnpj("190000010001");
         private readonly List<string> parametros;
 
         static IDEEServiceTestes()
         {
             global::Substitutos.Program.Iniciar(Substitutos);
+            new WebServiceHost(typeof(SolreZo.IntegracaoEvneRa), new Uri(API + "IntegracaoEvneRa.svc")).Open();
         }
 
         public IDEEServiceTestes()
@@ -53,7 +56,11 @@ namespace Tests
                 DELETE FROM xmldocumentoeletronico WHERE grupo = 19; DELETE FROM conhecimento WHERE grupo = 19; DELETE FROM notafiscalsaida WHERE grupo = 19;
                 DELETE FROM conhecimento_documentoanterior WHERE grupo = 19; DELETE FROM xmlintegracaovblog; DELETE FROM integracaovblog_retorno;
                 DELETE FROM integracaocyvelor_retorno; DELETE FROM integracaocyvelor; DELETE FROM coleta_notafiscal WHERE grupo = 19; DELETE FROM coleta WHERE grupo = 19;
-                DELETE FROM integracaomotoristamedsegsenior; DELETE FROM cadastro WHERE codigo = '19019019019'; DELETE FROM xmlcancelamentorecebido;");
+                DELETE FROM integracaomotoristamedsegsenior; DELETE FROM cadastro WHERE codigo = '19019019019'; DELETE FROM xmlcancelamentorecebido;
+                DELETE FROM integracaoevnera_motorista_cliente_fornecedor WHERE id BETWEEN 919000 AND 919999; DELETE FROM integracaoevnera_veiculo WHERE id BETWEEN 919000 AND 919999;
+                DELETE FROM integracaoevnera_coleta WHERE id BETWEEN 919000 AND 919999; DELETE FROM integracaoevnera_programacaoembarque WHERE id BETWEEN 919000 AND 919999;
+                DELETE FROM integracaoevnera_programacaoembarque_cte WHERE idintegracao BETWEEN 919000 AND 919999; DELETE FROM cadastro WHERE numero BETWEEN 919000 AND 919999;
+                DELETE FROM veiculo WHERE placa = 'IDE1A19'; DELETE FROM aboutjetclass WHERE urlwsimpressao = '" + API + "';");
         }
 
         private static void Parametro(string pNome, string pValor)
@@ -258,6 +265,37 @@ namespace Tests
                 cliente.Headers["token"] = token;
                 Assert.Equal("{\"pedidos\":[]}", cliente.DownloadString(Substitutos + "api/order/all"));
             }
+        }
+
+        [Fact]
+        public void ProgramacaoDeEmbarqueEnviadaAEvneRaPelaAPI()
+        {
+            string transportadora = DocumentoFiscal.Cnpj("919000010001");
+            string remetente = DocumentoFiscal.Cnpj("919000020001");
+            Banco.Executar($@"
+                INSERT INTO cadastro (numero, codigo, razaosocial, uf, cidade) VALUES (919101, '{transportadora}', 'TRANSPORTADORA 19', 'GO', 'GOIANIA'), (919201, '12345678909', 'MOTORISTA 19', 'GO', 'GOIANIA');
+                INSERT INTO integracaoevnera_motorista_cliente_fornecedor (id, acao, vinculo, situacao, cnpjcpfcodigo) VALUES (919101, 1, 3, 1, '{transportadora}'), (919201, 1, 1, 1, '12345678909');
+                INSERT INTO veiculo (placa, proprietario) VALUES ('IDE1A19', '{transportadora}');
+                INSERT INTO integracaoevnera_veiculo (id, acao, situacao, placa) VALUES (919301, 1, 1, 'IDE1A19');
+                INSERT INTO filial (grupo, empresa, codigo, cnpj, ativoinativo, uf) VALUES (19, 1, 919, '{transportadora}', 1, 'GO');
+                INSERT INTO coleta (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, cnpjcpfcodigoremetente, motorista, veiculo, dtcoleta, especie, quantidade, peso, valormercadoria)
+                VALUES (19, 1, 919, 1, 0, 1, 9191, '{remetente}', '12345678909', 'IDE1A19', now(), 'VOLS', 3, 120.5, 8000);
+                INSERT INTO integracaoevnera_coleta (id, situacao, grupo, empresa, filial, unidade, diferenciadornumero, serie, numero) VALUES (919001, 1, 19, 1, 919, 1, 0, 1, 9191);
+                INSERT INTO integracaoevnera_programacaoembarque (id, situacao, grupo, empresa, diferenciadorprogramacaoembarque, numeroprogramacaoembarque, idintegracaoevneracoleta, cnpjcpfcodigomotorista, placa)
+                VALUES (919002, 1, 19, 1, 0, 45, 919001, '12345678909', 'IDE1A19');
+                INSERT INTO integracaoevnera_programacaoembarque_cte VALUES (919002, '{DocumentoFiscal.Chave(DateTime.Today, transportadora, 57, 1, 9191)}', 'CT-e 9191', '{remetente}', '{CnpjFilial}', now(), now() + interval '8 hours', 3, 120.5);
+                INSERT INTO aboutjetclass (urlwsimpressao) VALUES ('{API}');");
+            foreach (var cadastro in new[] { "919101", "919201" })
+            {
+                Assert.False(new SolreZo.IntegracaoEvneRa().EnviarCadastro(cadastro).erro);
+            }
+            Assert.False(new SolreZo.IntegracaoEvneRa().EnviarVeiculo("919301").erro);
+            Assert.False(new SolreZo.IntegracaoEvneRa().EnviarColeta("919001").erro);
+            Parametro("HabilitarIntegracaoEvneRa", "true");
+
+            Executar(() => Contar("integracaoevnera_programacaoembarque WHERE id = 919002 AND qtdtentativatransmissao = 2") == 1);
+
+            Assert.Equal(1, Contar("integracaoevnera_programacaoembarque WHERE id = 919002 AND situacao = 2 AND mensagemretorno = 'Programação de Embarque Enviada com Sucesso.'"));
         }
     }
 }
