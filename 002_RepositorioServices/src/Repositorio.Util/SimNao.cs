@@ -1,8 +1,11 @@
 namespace Repositorio.Util
 {
-    public enum SimNao
+    /// <summary>
+    /// Valores das colunas sim/não.
+    /// </summary>
+    public static class SimNao
     {
-        Sim = 1,
-        Nao = 2
+        public const int Sim = 1;
+        public const int Nao = 2;
     }
 }
