@@ -1166,11 +1166,6 @@ CREATE TABLE fiscal_data (
     PRIMARY KEY (tax)
 );
 
-CREATE TABLE g5seniorservices (
-    Url text,
-    PRIMARY KEY (Url)
-);
-
 CREATE TABLE gerarcoletaautomatico (
     id                        bigint NOT NULL DEFAULT 0,
     situacao                  integer NOT NULL DEFAULT 0,
@@ -1457,26 +1452,26 @@ CREATE TABLE importacaoedi_quebra (
 );
 
 CREATE TABLE integracaocyvelor (
-    id                  text,
-    num_pedido          text,
+    id                  bigserial,
+    num_pedido          bigint NOT NULL,
     remetente           text,
     destinatario        text,
-    dtentrega           timestamp NOT NULL DEFAULT now(),
+    dtentrega           timestamp,
     dtinc               timestamp NOT NULL DEFAULT now(),
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              bigint NOT NULL DEFAULT 0,
+    grupo               integer,
+    empresa             integer,
+    filial              integer,
+    unidade             integer,
+    diferenciadornumero integer,
+    serie               integer,
+    numero              integer,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaocyvelor_retorno (
-    id                 bigint NOT NULL DEFAULT 0,
+    id                 bigserial,
+    idintegsilv        bigint NOT NULL,
     acao               text,
-    idintegsilv        text,
     fl_proc_id         bigint NOT NULL DEFAULT 0,
     situacao           integer NOT NULL DEFAULT 0,
     dtinc              timestamp NOT NULL DEFAULT now(),
@@ -1623,16 +1618,18 @@ CREATE TABLE integracaomercadolivre_detalhedocumento (
 );
 
 CREATE TABLE integracaomotoristamedsegsenior (
-    situacaoenvio   integer NOT NULL DEFAULT 0,
-    dtinc           timestamp NOT NULL DEFAULT now(),
-    dtliberacao     timestamp,
+    id              bigserial,
+    cnpjcpfcodigo   text,
     tipochecagem    integer NOT NULL DEFAULT 0,
+    dtliberacao     timestamp NOT NULL DEFAULT now(),
+    situacaoenvio   integer NOT NULL DEFAULT 1,
     mensagemretorno text,
-    dtenvio         timestamp NOT NULL DEFAULT now(),
+    dtenvio         timestamp,
+    dtinc           timestamp NOT NULL DEFAULT now(),
     dtalt           timestamp NOT NULL DEFAULT now(),
     xmlenvio        text,
     xmlretorno      text,
-    PRIMARY KEY (situacaoenvio)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaopneu_configuracao (
@@ -1644,12 +1641,13 @@ CREATE TABLE integracaopneu_configuracao (
 );
 
 CREATE TABLE integracaovblog_retorno (
+    id           bigserial,
     tipoconsulta integer NOT NULL DEFAULT 0,
     nsuconsulta  text,
     xmlenvio     text,
     xmlretorno   text,
     dtinc        timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (tipoconsulta)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoviagem (
@@ -1665,13 +1663,13 @@ CREATE TABLE integracaoviagem (
 );
 
 CREATE TABLE integracaoxmlemitidoterceiro_documento (
-    id             bigint NOT NULL DEFAULT 0,
-    grupo          integer NOT NULL DEFAULT 0,
-    empresa        integer NOT NULL DEFAULT 0,
-    filial         integer NOT NULL DEFAULT 0,
-    unidade        integer NOT NULL DEFAULT 0,
-    usuarioemissor text,
-    tipodocumento  text,
+    id                     integer NOT NULL,
+    tipodocumento          integer NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    usuarioemissor         integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1805,6 +1803,7 @@ CREATE TABLE manifestoeletronico (
     tipoinclusao        integer NOT NULL DEFAULT 0,
     usuarioemissor      integer,
     tipodocumento       integer,
+    dtcancelamento      timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1837,6 +1836,7 @@ CREATE TABLE notafiscalsaida (
     tipoinclusao         integer NOT NULL DEFAULT 0,
     usuarioemissor       integer,
     tipodocumento        integer,
+    dtcancelamento       timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero)
 );
 
@@ -1969,17 +1969,6 @@ CREATE TABLE pais (
     codigobancocentral bigint,
     nome               text,
     PRIMARY KEY (codigo)
-);
-
-CREATE TABLE pedido (
-    num_pedido   text,
-    remetente    text,
-    destinatario text,
-    dt_entrega   text,
-    acao         text,
-    fl_proc_id   bigint NOT NULL DEFAULT 0,
-    dt_hr_coleta text,
-    PRIMARY KEY (num_pedido)
 );
 
 CREATE TABLE preexportacaoarquivo (
@@ -2216,8 +2205,9 @@ CREATE TABLE servicovirtualcontingencia_servico (
 );
 
 CREATE TABLE tipodocumento (
+    codigo    integer NOT NULL,
     descricao text,
-    PRIMARY KEY (descricao)
+    PRIMARY KEY (codigo)
 );
 
 CREATE TABLE tipointegracao (
@@ -2454,11 +2444,12 @@ CREATE TABLE xmlemissaonotafiscalentrada (
 );
 
 CREATE TABLE xmlintegracaovblog (
-    downloadxmlnfe          integer NOT NULL DEFAULT 0,
+    id                      bigserial,
     chaveacessocte          text,
+    downloadxmlnfe          integer NOT NULL DEFAULT 0,
     enviarctesubcontratacao integer NOT NULL DEFAULT 0,
     dtinc                   timestamp NOT NULL DEFAULT now(),
-    dtalt                   timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (downloadxmlnfe)
+    dtalt                   timestamp,
+    PRIMARY KEY (id)
 );
 

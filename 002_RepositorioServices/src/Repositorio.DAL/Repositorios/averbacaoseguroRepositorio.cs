@@ -15,6 +15,11 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        public averbacaoseguroRepositorio(Action<string> pProcedureLog)
+            : base(pProcedureLog)
+        {
+        }
+
         public List<Repositorio.Entidades.Repositorios.averbacaoseguro> averbacaoSeguroPendenteErroManifesto(object pGrupo, object pEmpresa, object pFilial, object pUnidade, object pDiferenciadornumero, object pSerie, object pNumero)
         {
             throw new NotImplementedException();

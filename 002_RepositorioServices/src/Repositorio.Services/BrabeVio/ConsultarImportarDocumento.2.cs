@@ -7,7 +7,6 @@ using Repositorio.DAL;
 using System.Web;
 using Microsoft.IdentityModel.Tokens;
 using System.Security.Claims;
-using Repositorio.Services.BrabeVio.Util;
 using Repositorio.Entidades.BrabeVio.VBLOG;
 using Repositorio.Entidades.Util;
 using System.Xml.Serialization;
