@@ -1,9 +1,14 @@
 namespace Repositorio.Entidades
 {
-    public enum Enumeradores
+    public class Enumeradores
     {
-        enuTipoDocumento = 0,
-        Manifesto = 1,
-        TransporteSIGEFI = 2
+        /// <summary>
+        /// Tipo de documento (código do documento no sistema).
+        /// </summary>
+        public enum enuTipoDocumento
+        {
+            Manifesto = 23,
+            TransporteSIGEFI = 201
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace Repositorio.Util
         }
 
         public RestCliente(object p1, object pPOST, string p3)
+            : this(Convert.ToString(p1), (HttpVerb)pPOST, p3, null, false)
         {
         }
 
@@ -47,6 +48,11 @@ namespace Repositorio.Util
         public void login(object pBASIC, object pWsoauth2clientid, object pWsoauth2clientsecret)
         {
             throw new NotImplementedException();
+        }
+
+        public RestRetorno MakeRequest(TipoClient pTipoClient)
+        {
+            return MakeRequest(pTipoClient, false, SecurityProtocolType.Tls12);
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ namespace Repositorio.Util
         Client = 6,
         WebClient = 7,
         RestSharp = 8,
-        RestRequest = 9
+        RestRequest = 9,
+        WebService = 10
     }
 }

@@ -20,9 +20,12 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> ExecuteProc(string p1, object p2, object p3, object p4, object p5, object p6, object p7, object p8)
+        /// <summary>
+        /// Executa a função com os parâmetros já escritos em SQL ("NULL", "'texto'", "10", ...) e monta o retorno em T.
+        /// </summary>
+        public List<T> ExecuteProc<T>(string pFuncao, params string[] pParametros)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<T>("SELECT * FROM " + pFuncao + "(" + string.Join(",", pParametros) + ")");
         }
 
         public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerarProgramacaoEmbarque(DateTime pDtInclusaoFiltro)

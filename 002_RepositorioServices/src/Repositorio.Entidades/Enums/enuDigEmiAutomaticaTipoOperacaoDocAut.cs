@@ -1,8 +1,11 @@
 namespace Repositorio.Entidades.Enums
 {
+    /// <summary>
+    /// Registro do log da emissão automática: Incluir um erro, Alterar o documento com um aviso (gravados com o tipo de log de mesmo valor).
+    /// </summary>
     public enum enuDigEmiAutomaticaTipoOperacaoDocAut
     {
-        Incluir = 0,
-        Alterar = 1
+        Incluir = 2,
+        Alterar = 3
     }
 }

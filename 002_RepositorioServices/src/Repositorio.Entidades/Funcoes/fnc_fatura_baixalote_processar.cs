@@ -3,6 +3,6 @@ namespace Repositorio.Entidades.Funcoes
     public class fnc_fatura_baixalote_processar
     {
         public bool erro { get; set; }
-        public object mensagem { get; set; }
+        public string mensagem { get; set; }
     }
 }

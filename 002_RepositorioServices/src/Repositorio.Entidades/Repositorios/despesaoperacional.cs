@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
@@ -7,13 +6,9 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public long id { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
-        [NotMapped]
-        public object filialdocumento { get; set; }
-        [NotMapped]
-        public object unidadedocumento { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int filialdocumento { get; set; }
+        public int unidadedocumento { get; set; }
     }
 }

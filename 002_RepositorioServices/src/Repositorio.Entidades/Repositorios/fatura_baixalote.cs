@@ -6,12 +6,12 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public long id { get; set; }
-        public long? codigousuario { get; set; }
-        public string grupo { get; set; }
-        public bool? empresa { get; set; }
-        public string filialdocumento { get; set; }
-        public string unidadedocumento { get; set; }
-        public string filial { get; set; }
-        public string unidade { get; set; }
+        public int? codigousuario { get; set; }
+        public int grupo { get; set; }
+        public int empresa { get; set; }
+        public int filialdocumento { get; set; }
+        public int unidadedocumento { get; set; }
+        public int filial { get; set; }
+        public int unidade { get; set; }
     }
 }

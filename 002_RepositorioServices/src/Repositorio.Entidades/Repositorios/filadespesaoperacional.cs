@@ -6,6 +6,6 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public long iddespesaoperacional { get; set; }
-        public string usuariocodigo { get; set; }
+        public int usuariocodigo { get; set; }
     }
 }

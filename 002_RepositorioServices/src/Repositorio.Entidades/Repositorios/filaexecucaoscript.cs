@@ -11,7 +11,7 @@ namespace Repositorio.Entidades.Repositorios
         public DateTime dtprocessar { get; set; }
         public string identificadorthread { get; set; }
         public long idprocesso { get; set; }
-        public string ordemexecucao { get; set; }
+        public int ordemexecucao { get; set; }
         public int bloquearproximo { get; set; }
         public string sqlcommand { get; set; }
         public int tentativasrealizadas { get; set; }

@@ -15,7 +15,7 @@ namespace Repositorio.Entidades.Repositorios
         public int? unidade { get; set; }
         public int? diferenciadornumero { get; set; }
         public int? serie { get; set; }
-        public long? numero { get; set; }
+        public int? numero { get; set; }
         public int usuariocodigoemissor { get; set; }
         public int gerarconhecimento { get; set; }
         public int gerarnotafiscalservico { get; set; }

@@ -5,20 +5,21 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class gerardocumentoautomatico_manifesto
     {
-        [Key]
+        [Key, Column(Order = 0)]
         public int sequencia { get; set; }
+        [Key, Column(Order = 1)]
+        public int grupo { get; set; }
+        [Key, Column(Order = 2)]
+        public int empresa { get; set; }
+        [Key, Column(Order = 3)]
+        public int filial { get; set; }
+        [Key, Column(Order = 4)]
+        public int unidade { get; set; }
+        [Key, Column(Order = 5)]
+        public int diferenciadornumero { get; set; }
+        [Key, Column(Order = 6)]
+        public int serie { get; set; }
+        [Key, Column(Order = 7)]
         public int numero { get; set; }
-        [NotMapped]
-        public object grupo { get; set; }
-        [NotMapped]
-        public object empresa { get; set; }
-        [NotMapped]
-        public object filial { get; set; }
-        [NotMapped]
-        public object unidade { get; set; }
-        [NotMapped]
-        public object diferenciadornumero { get; set; }
-        [NotMapped]
-        public object serie { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
@@ -11,8 +10,7 @@ namespace Repositorio.Entidades.Repositorios
         public int empresa { get; set; }
         public int filial { get; set; }
         public string chaveacesso { get; set; }
-        [NotMapped]
-        public object unidade { get; set; }
+        public int? unidade { get; set; }
         public int efetuadordownloadxml { get; set; }
         public int qtdtentativadownloadxml { get; set; }
     }

@@ -2,14 +2,11 @@ using System;
 using System.Web.Script.Serialization;
 using Repositorio.Entidades;
 using Repositorio.Entidades.Funcoes;
-using Repositorio.Entidades.Relatorios;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Visoes;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Funcoes;
-using Repositorio.DAL.Relatorios;
 using Repositorio.DAL.Repositorios;
-using Repositorio.DAL.Visoes;
+using Repositorio.Util;
 using System.Data.Entity;
 using System.Security.Cryptography.X509Certificates;
 

@@ -19,7 +19,48 @@ namespace Repositorio.Services.Maintenance
             Transmitir = 13,
             GerarMic = 14,
             GerarRecibo = 15,
-            GerarGerenciamentoTemperatura = 16
+            GerarGerenciamentoTemperatura = 16,
+
+            // Outros nomes usados pelas rotinas do FensaBex para as mesmas rotinas
+            GerarCTe = GerarConhecimento, Processar = GerarConhecimento, DataHora = GerarConhecimento,
+            ExecutarGerarDocumentos = GerarProgramaCaoEmbarque, N_GerarDocumentoAutomatico = GerarTransporte,
+            F08_ProcessaAfretamento = GerarAfretamento, busca_pefAvaliar_rotina = GerarPagamentoEletronico,
+            Rot_GerarDoc = GerarManifestoEletronico, EmitirDocumentoAutomatica = GerarManifestoEletronico,
+            F14_ProcessaMic = GerarMic, F10_ProcessarMic_Erro = GerarMic
+        }
+
+        /// <summary>
+        /// Tipo da mensagem do log da emissão automática (os valores de enuTipoLog).
+        /// </summary>
+        public enum enuTipoLogDocumentoAutomatico
+        {
+            Sucesso = 1,
+            Erro = 2
+        }
+
+        /// <summary>
+        /// Tipo de documento do registro de geração automática.
+        /// </summary>
+        public enum enuTipoDocumentoGerarDoc
+        {
+            Carregamento = 23
+        }
+
+        /// <summary>
+        /// Tipo do gerenciamento de risco incluído.
+        /// </summary>
+        public enum enuGerenciamentoRiscoTipo
+        {
+            Consulta = 1
+        }
+
+        /// <summary>
+        /// Transação (tela ou rotina) de origem de um documento.
+        /// </summary>
+        public enum enuTransacao
+        {
+            GerarCTe = 6,
+            DocumentoAutomatico = 27
         }
 
         public enum enuTipoLog

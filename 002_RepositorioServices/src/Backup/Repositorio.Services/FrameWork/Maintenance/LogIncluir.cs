@@ -585,6 +585,26 @@ namespace Repositorio.Services.Maintenance
         }
 
         /// <summary>
+        /// Grava informações referente a emissão automática de documentos, com a mensagem ou a exceção e os dados do
+        /// documento informados em ordem (opcionais) ou pelo nome que as rotinas usam.
+        /// </summary>
+        /// <param name="pTipolog">Tipo do log (int) ou a operação (enuDigEmiAutomaticaTipoOperacaoDocAut)</param>
+        /// <param name="pMensagem">Mensagem (string) ou exceção ocorrida</param>
+        public void GravarLogDocumentoAutomatico(object pTipolog, int pCodigoServico, long pSequenciaAutomatica, enuRotinaEmissaoAutomatica pRotinaEmissaoAutomatica
+            , string pRotina, object pMensagem, int pUsuario, object pTipoDocumento = null, object pGrupo = null, object pEmpresa = null, object pFilial = null
+            , object pUnidade = null, object pDiferenciadorNumero = null, object pSerie = null, object pNumeroSequencia = null
+            , object tipodocumento = null, object pTipoRegistro = null, object grupo = null, object empresa = null, object filial = null, object unidade = null
+            , object diferenciadornumero = null, object pDiferencaNumero = null, object diferenciadorprogramacaoembarque = null, object serie = null
+            , object numero = null, object pNumero = null, object numeroprogramacaoembarque = null, object diferenciadorlog = null)
+        {
+            GravarLogDocumentoAutomatico(Convert.ToInt32(pTipolog), pCodigoServico, pSequenciaAutomatica, pRotinaEmissaoAutomatica, pRotina
+                , Complementar(pMensagem as string, "diferenciadorlog", diferenciadorlog), pMensagem as Exception, pUsuario
+                , ParaInt(pTipoDocumento ?? tipodocumento ?? pTipoRegistro), ParaInt(pGrupo ?? grupo), ParaInt(pEmpresa ?? empresa), ParaInt(pFilial ?? filial)
+                , ParaInt(pUnidade ?? unidade), ParaInt(pDiferenciadorNumero ?? diferenciadornumero ?? pDiferencaNumero ?? diferenciadorprogramacaoembarque)
+                , ParaInt(pSerie ?? serie), ParaLong(pNumeroSequencia ?? numero ?? pNumero ?? numeroprogramacaoembarque), null, null);
+        }
+
+        /// <summary>
         /// Grava informações referente a emissão automática de documentos
         /// </summary>
         /// <param name="pTipolog">Tipolog do log a gerar</param>

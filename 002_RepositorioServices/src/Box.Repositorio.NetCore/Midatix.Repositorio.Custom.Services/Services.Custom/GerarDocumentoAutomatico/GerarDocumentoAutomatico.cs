@@ -53,7 +53,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
             }
             catch (Exception e)
             {
-                plog.GravarLog(enuTipoLog.Error, ToString() + ".VerificarDataBloqueioColetaIndevida", null, null, null, null, null, null, null, null, null, null, null, null, e, EventoWindowsLog, EventoWindowsFonte);
+                plog.GravarLog(enuTipoLog.Error, ToString() + ".VerificarDataBloqueioColetaIndevida", null, null, null, null, null, null, null, null, null, null, null, null, null, null, e, EventoWindowsLog, EventoWindowsFonte);
             }
         }
 

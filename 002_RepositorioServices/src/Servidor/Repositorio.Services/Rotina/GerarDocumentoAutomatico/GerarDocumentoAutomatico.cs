@@ -171,7 +171,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                                 ce.processo = "NOTAFISCALENTRADA";
                                                 ce.controle = cGefu;
                                                 ce.dtexecucao = DateTime.Now;
-                                                ce.thrd = new Thread(() => ThreadNotaFiscalEntrada(ce.controle));
+                                                ce.thrd = new Thread(() => ThreadNotaFiscalEntrada(item.grupo, item.codigo));
                                                 ce.thrd.Start();
                                                 ControleExecucaoThread.Add(ce);
 
@@ -192,7 +192,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "NOTAFISCALWMS";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadNotaFiscalWMS(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadNFWMS(item.grupo, item.codigo));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -210,7 +210,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "FATURABAIXA";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadFaturaBaixa(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadFaturaBaixa(item.grupo, item.codigo));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -243,7 +243,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "CTENFSE";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadGerarCTeNFSe(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadConhecimento(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -272,7 +272,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "CARREGAMENTO";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadGerarCarregamento(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadCarregamento(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -300,7 +300,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "PROGRAMACAOEMBARQUE";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadProgramacaoEmbarque(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadProgramacaoEmbarque(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -329,7 +329,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "TRANSPORTE";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadTransporte(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadTransporte(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -358,7 +358,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "AFRETAMENTO";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadAfretamento(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadAfretamento(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -387,7 +387,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "REDESPACHO";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadRedespacho(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadRedespacho(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -416,7 +416,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "GERENCIAMENTORISCO";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadGerenciamentoRisco(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadGerenciamentoRisco(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -445,7 +445,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "PEF";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadPEF(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadPEF(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -474,7 +474,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "MDFE";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadMDFe(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadMDFe(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 
@@ -503,7 +503,7 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                                             ce.processo = "MIC";
                                             ce.controle = cGefu;
                                             ce.dtexecucao = DateTime.Now;
-                                            ce.thrd = new Thread(() => ThreadMIC(ce.controle));
+                                            ce.thrd = new Thread(() => ThreadMic(item.grupo.Value, item.empresa.Value, item.filial, item.unidade, item.item.ToList()));
                                             ce.thrd.Start();
                                             ControleExecucaoThread.Add(ce);
 

@@ -1,7 +1,0 @@
-namespace Repositorio.DAL.Relatorios
-{
-    public class HttpVerb
-    {
-        public static string POST { get; set; }
-    }
-}

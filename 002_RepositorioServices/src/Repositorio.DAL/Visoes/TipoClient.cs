@@ -1,7 +1,0 @@
-namespace Repositorio.DAL.Visoes
-{
-    public enum TipoClient
-    {
-        WebService = 0
-    }
-}

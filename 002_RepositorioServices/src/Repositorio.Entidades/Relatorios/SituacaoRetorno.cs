@@ -1,7 +1,0 @@
-namespace Repositorio.Entidades.Relatorios
-{
-    public enum SituacaoRetorno
-    {
-        Erro = 0
-    }
-}
