@@ -528,7 +528,11 @@ CREATE TABLE desacordoprestacaoservico (
 );
 
 CREATE TABLE despesaoperacional (
-    id bigint NOT NULL DEFAULT 0,
+    id               bigint NOT NULL DEFAULT 0,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    filialdocumento  integer NOT NULL DEFAULT 0,
+    unidadedocumento integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -970,13 +974,13 @@ CREATE TABLE fatura (
 
 CREATE TABLE fatura_baixalote (
     id               bigint NOT NULL DEFAULT 0,
-    codigousuario    bigint,
-    grupo            text,
-    empresa          boolean,
-    filialdocumento  text,
-    unidadedocumento text,
-    filial           text,
-    unidade          text,
+    codigousuario    integer,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    filialdocumento  integer NOT NULL DEFAULT 0,
+    unidadedocumento integer NOT NULL DEFAULT 0,
+    filial           integer NOT NULL DEFAULT 0,
+    unidade          integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -990,7 +994,7 @@ CREATE TABLE filacancelamento (
 
 CREATE TABLE filadespesaoperacional (
     iddespesaoperacional bigint NOT NULL DEFAULT 0,
-    usuariocodigo        text,
+    usuariocodigo        integer NOT NULL DEFAULT 0,
     PRIMARY KEY (iddespesaoperacional)
 );
 
@@ -1000,7 +1004,7 @@ CREATE TABLE filaexecucaoscript (
     dtprocessar          timestamp NOT NULL DEFAULT now(),
     identificadorthread  text,
     idprocesso           bigint NOT NULL DEFAULT 0,
-    ordemexecucao        text,
+    ordemexecucao        integer NOT NULL DEFAULT 0,
     bloquearproximo      integer NOT NULL DEFAULT 0,
     sqlcommand           text,
     tentativasrealizadas integer NOT NULL DEFAULT 0,
@@ -1126,7 +1130,7 @@ CREATE TABLE gerardocumentoautomatico (
     unidade                       integer,
     diferenciadornumero           integer,
     serie                         integer,
-    numero                        bigint,
+    numero                        integer,
     usuariocodigoemissor          integer NOT NULL DEFAULT 0,
     gerarconhecimento             integer NOT NULL DEFAULT 0,
     gerarnotafiscalservico        integer NOT NULL DEFAULT 0,
@@ -1160,10 +1164,22 @@ CREATE TABLE gerardocumentoautomatico_coleta (
     PRIMARY KEY (sequencia)
 );
 
+CREATE TABLE gerardocumentoautomatico_controleemissao (
+    sequencia     integer NOT NULL DEFAULT 0,
+    tipodocumento integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, tipodocumento)
+);
+
 CREATE TABLE gerardocumentoautomatico_manifesto (
-    sequencia integer NOT NULL DEFAULT 0,
-    numero    integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (sequencia)
+    sequencia           integer NOT NULL DEFAULT 0,
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE gerardocumentoautomatico_pef (
@@ -1652,6 +1668,7 @@ CREATE TABLE manifestacaodestinatario (
     empresa                 integer NOT NULL DEFAULT 0,
     filial                  integer NOT NULL DEFAULT 0,
     chaveacesso             text,
+    unidade                 integer,
     efetuadordownloadxml    integer NOT NULL DEFAULT 0,
     qtdtentativadownloadxml integer NOT NULL DEFAULT 0,
     PRIMARY KEY (sequencia)
@@ -1662,7 +1679,7 @@ CREATE TABLE manifestacaodestinatario_parametro (
     empresa                                   integer NOT NULL DEFAULT 0,
     filial                                    integer NOT NULL DEFAULT 0,
     unidadeimportacaonotafiscalentrada        integer,
-    notafiscalentradaautomaticousuarioemissor text,
+    notafiscalentradaautomaticousuarioemissor integer,
     notafiscalentradaautomatico               integer NOT NULL DEFAULT 0,
     PRIMARY KEY (grupo, empresa, filial)
 );

@@ -15,9 +15,13 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Despesas operacionais na fila de faturamento incluídas a partir da data.
+        /// </summary>
         public List<Repositorio.Entidades.Repositorios.despesaoperacional> BuscarFilaDespesaOperacional(DateTime pDataDespesaOperacional)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.despesaoperacional>(
+                "SELECT d.* FROM despesaoperacional d JOIN filadespesaoperacional f ON f.iddespesaoperacional = d.id WHERE d.dtinc >= @p0 ORDER BY d.id", pDataDespesaOperacional);
         }
     }
 }

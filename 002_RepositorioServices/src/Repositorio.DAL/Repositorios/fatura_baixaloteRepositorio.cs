@@ -15,9 +15,13 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Lotes de baixa de fatura da empresa pendentes de processamento (situação 1).
+        /// </summary>
         public List<Repositorio.Entidades.Repositorios.fatura_baixalote> BuscarFaturaBaixaLote(int pGrupo, int pEmpresa)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.fatura_baixalote>(
+                "SELECT * FROM fatura_baixalote WHERE grupo = @p0 AND empresa = @p1 AND situacao = 1 ORDER BY id", pGrupo, pEmpresa);
         }
     }
 }

@@ -14,9 +14,20 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Executa o comando do script; a falha volta com erro e a mensagem do banco.
+        /// </summary>
         public Repositorio.Entidades.FensaBex.FilaScripts.retExecutaScript ExecutarSQLCommand(object pSqlcommand)
         {
-            throw new NotImplementedException();
+            try
+            {
+                Contexto.Executar(Convert.ToString(pSqlcommand));
+                return new Repositorio.Entidades.FensaBex.FilaScripts.retExecutaScript();
+            }
+            catch (Exception ex)
+            {
+                return new Repositorio.Entidades.FensaBex.FilaScripts.retExecutaScript { erro = true, mensagem = ex.Message };
+            }
         }
     }
 }

@@ -28,39 +28,48 @@ namespace Repositorio.DAL.Repositorios
             return Contexto.Consultar<T>("SELECT * FROM " + pFuncao + "(" + string.Join(",", pParametros) + ")");
         }
 
+        /// <summary>
+        /// Registros incluídos a partir da data que pedem o documento (condição em SQL), em ordem de sequência.
+        /// </summary>
+        private List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerar(string pCondicao, DateTime pDtInclusaoFiltro)
+        {
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.gerardocumentoautomatico>(
+                "SELECT * FROM gerardocumentoautomatico WHERE " + pCondicao + " AND dtinc >= @p0 ORDER BY sequencia", pDtInclusaoFiltro);
+        }
+
         public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerarProgramacaoEmbarque(DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return BuscarDocGerar("gerarprogramacaoembarque = 1", pDtInclusaoFiltro);
         }
 
         public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerarTransporte(DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return BuscarDocGerar("gerartransporte = 1", pDtInclusaoFiltro);
         }
 
         public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerarAfretamento(DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return BuscarDocGerar("gerarafretamento = 1", pDtInclusaoFiltro);
         }
 
         public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerarGerenciamentoRisco(DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return BuscarDocGerar("gerargerenciamentorisco = 1", pDtInclusaoFiltro);
         }
 
         public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerarPEF(DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return BuscarDocGerar("gerarpef = 1", pDtInclusaoFiltro);
         }
 
         public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerarMDFe(DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return BuscarDocGerar("gerarmdfe = 1 AND (gerartransporte = 2 OR gerarmanifesto = 2)", pDtInclusaoFiltro);
         }
 
         public List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerarMIC(DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return BuscarDocGerar("gerarmic = 1 AND gerartransporte = 2", pDtInclusaoFiltro);
         }
     }
 }

@@ -15,9 +15,13 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Notas destinadas à empresa, incluídas a partir da data, ainda sem a nota fiscal de entrada gerada (situação 1).
+        /// </summary>
         public List<Repositorio.Entidades.Repositorios.manifestacaodestinatario> BuscarDocumentoGerar(int pGrupo, int pEmpresa, DateTime pDtInclusaoFiltro)
         {
-            throw new NotImplementedException();
+            return Contexto.Consultar<Repositorio.Entidades.Repositorios.manifestacaodestinatario>(
+                "SELECT * FROM manifestacaodestinatario WHERE grupo = @p0 AND empresa = @p1 AND situacaonotafiscalentrada = 1 AND dtinc >= @p2 ORDER BY sequencia", pGrupo, pEmpresa, pDtInclusaoFiltro);
         }
     }
 }

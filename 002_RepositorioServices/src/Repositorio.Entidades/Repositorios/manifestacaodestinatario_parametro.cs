@@ -12,7 +12,7 @@ namespace Repositorio.Entidades.Repositorios
         [Key, Column(Order = 2)]
         public int filial { get; set; }
         public int? unidadeimportacaonotafiscalentrada { get; set; }
-        public string notafiscalentradaautomaticousuarioemissor { get; set; }
+        public int? notafiscalentradaautomaticousuarioemissor { get; set; }
         public int notafiscalentradaautomatico { get; set; }
     }
 }
