@@ -728,6 +728,9 @@ BEGIN
     IF g.veiculo IS NULL OR g.cnpjcpfcodigomotorista IS NULL THEN
         RETURN QUERY SELECT true, format('Registro %s sem veículo ou motorista para o contrato de frete.', p_sequencia);
         RETURN;
+    ELSIF NOT EXISTS (SELECT 1 FROM gerardocumentoautomatico_documento d WHERE d.sequencia = p_sequencia AND d.tipodocumento = 6) THEN
+        RETURN QUERY SELECT true, format('Registro %s sem CT-e gerado para o contrato de frete.', p_sequencia);
+        RETURN;
     END IF;
     v_numero := fnc_sequence('public.pagamentoeletronicofrete', g.grupo::text, g.empresa::text, NULL, NULL, NULL, NULL);
     INSERT INTO pagamentoeletronicofrete (grupo, empresa, sequencia, filial, unidade, codigousuario, dratevioi, dtinc, veiculo, cnpjcpfcodigomotorista,
@@ -735,9 +738,9 @@ BEGIN
     SELECT g.grupo, g.empresa, v_numero, g.filial, g.unidade, p_usuario, g.dratevioi, now(), g.veiculo, g.cnpjcpfcodigomotorista,
            coalesce(sum(k.valortotalprestacao), 0), coalesce(sum(k.peso), 0)
       FROM gerardocumentoautomatico_documento d
-      LEFT JOIN conhecimento k ON (k.grupo, k.empresa, k.filial, k.unidade, k.diferenciadornumero, k.serie, k.numero)
-                                = (d.grupo, d.empresa, d.filial, d.unidade, d.diferenciadornumero, d.serie, d.numero) AND d.tipodocumento = 6
-     WHERE d.sequencia = p_sequencia;
+      JOIN conhecimento k ON (k.grupo, k.empresa, k.filial, k.unidade, k.diferenciadornumero, k.serie, k.numero)
+                           = (d.grupo, d.empresa, d.filial, d.unidade, d.diferenciadornumero, d.serie, d.numero)
+     WHERE d.sequencia = p_sequencia AND d.tipodocumento = 6;
     INSERT INTO gerardocumentoautomatico_documento (sequencia, tipodocumento, grupo, empresa, filial, unidade, numero)
     VALUES (p_sequencia, 133, g.grupo, g.empresa, g.filial, g.unidade, v_numero);
     UPDATE gerardocumentoautomatico x SET gerarpef = 2 WHERE x.sequencia = p_sequencia;
@@ -758,7 +761,8 @@ BEGIN
                FROM gerardocumentoautomatico_documento d
                JOIN conhecimento k ON (k.grupo, k.empresa, k.filial, k.unidade, k.diferenciadornumero, k.serie, k.numero)
                                     = (d.grupo, d.empresa, d.filial, d.unidade, d.diferenciadornumero, d.serie, d.numero)
-               JOIN conhecimento_notafiscal n USING (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+               JOIN conhecimento_notafiscal n ON (n.grupo, n.empresa, n.filial, n.unidade, n.diferenciadornumero, n.serie, n.numero)
+                                               = (k.grupo, k.empresa, k.filial, k.unidade, k.diferenciadornumero, k.serie, k.numero)
               WHERE d.sequencia = p_sequencia AND d.tipodocumento = 6 AND k.tipoinclusao = 1 AND k.dtcancelamento IS NULL LOOP
         SELECT * INTO r FROM fnc_gerardocumentoautomatico_gerarcte(c.grupo, c.empresa, c.filial, c.unidade, c.chaveacessonfe, p_usuario, p_sequencia, 3) x;
         v_erro := v_erro OR r.erro;
@@ -838,7 +842,6 @@ BEGIN
         RETURN QUERY SELECT true, format('Nota fiscal de entrada da NF-e %s não encontrada.', v_chave);
         RETURN;
     END IF;
-    UPDATE manifestacaodestinatario m SET situacaonotafiscalentrada = 1 WHERE m.chaveacesso = v_chave;
     UPDATE xmlemissaonotafiscalentrada x SET situacaoexcluir = 3, mensagem = format('Nota fiscal de entrada %s excluída pelo usuário %s.', v_numero, p_usuario)
      WHERE x.sequencia = p_sequencia;
     RETURN QUERY SELECT false, format('Nota fiscal de entrada %s excluída.', v_numero);
@@ -850,7 +853,7 @@ CREATE FUNCTION fnc_xmlimportacaoautomaticawms_verificapendencia(p_grupo integer
 RETURNS TABLE (id bigint, chaveacesso text) LANGUAGE sql AS $$
     SELECT x.id, x.chaveacesso FROM xmlimportacaoautomaticawms x
      WHERE x.grupo = p_grupo AND x.empresa = p_empresa AND x.situacao = 1 AND x.filial = coalesce(p_filial, x.filial)
-       AND x.unidade = coalesce(p_unidade, x.unidade) AND x.chaveacesso = coalesce(p_chaveacesso, x.chaveacesso)
+       AND x.unidade = coalesce(p_unidade, x.unidade) AND (p_chaveacesso IS NULL OR x.chaveacesso = p_chaveacesso)
      ORDER BY x.id;
 $$;
 

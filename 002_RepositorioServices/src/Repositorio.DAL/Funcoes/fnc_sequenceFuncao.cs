@@ -39,7 +39,7 @@ namespace Repositorio.DAL.Funcoes
 
         public long Executar(string p1)
         {
-            return Contexto.Consultar<long>("SELECT * FROM fnc_sequence(@p0)", p1).FirstOrDefault();
+            return Contexto.Consultar<long>("SELECT fnc_sequence(@p0, NULL, NULL, NULL, NULL, NULL, NULL)", p1).FirstOrDefault();
         }
     }
 }
