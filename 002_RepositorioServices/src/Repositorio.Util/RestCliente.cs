@@ -1,123 +1,197 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 
 namespace Repositorio.Util
 {
+    /// <summary>
+    /// Requisição REST: endereço, verbo, tipo de conteúdo, autenticação, parâmetros (cabeçalho ou corpo) e certificado do cliente.
+    /// </summary>
     public class RestCliente
     {
-        public RestCliente()
+        private readonly string cUrl;
+        private readonly HttpVerb verbo;
+        private readonly string cContentType;
+        private X509Certificate2 certificadoCliente;
+        private string cAutorizacao;
+        private bool bParametrosNaUrl;
+        private readonly bool bIgnorarCertificadoServidor;
+
+        public RestCliente(string pUrl, HttpVerb pVerbo)
+            : this(pUrl, pVerbo, null, (X509Certificate2)null, false)
         {
         }
 
-        public RestCliente(string pStrUrl, object pPOST)
+        public RestCliente(string pUrl, HttpVerb pVerbo, string pContentType)
+            : this(pUrl, pVerbo, pContentType, (X509Certificate2)null, false)
         {
         }
 
-        public RestCliente(object p1, object pPOST, string p3)
-            : this(Convert.ToString(p1), (HttpVerb)pPOST, p3, null, false)
+        /// <param name="pRecurso">Recurso do serviço, acrescentado ao endereço (por exemplo "EncryptUrl").</param>
+        public RestCliente(string pUrl, HttpVerb pVerbo, string pContentType, string pRecurso)
+            : this(pUrl + pRecurso, pVerbo, pContentType, (X509Certificate2)null, false)
         {
         }
 
-        public RestCliente(string pSUrl, object pPOST, string p3, string p4)
+        public RestCliente(string pUrl, HttpVerb pVerbo, string pContentType, X509Certificate2 pCertificado, bool pIgnorarCertificadoServidor)
         {
-        }
-
-        private string cUrl;
-        private HttpVerb verbo;
-        private string cContentType;
-
-        /// <param name="pContentType">Tipo do conteúdo enviado e aceito na resposta.</param>
-        /// <param name="pCertificado">Certificado do cliente, quando o serviço o exige.</param>
-        public RestCliente(string pCUrlWebService, HttpVerb pPOST, string pContentType, X509Certificate2 pCertificado, bool p5)
-        {
-            cUrl = pCUrlWebService;
-            verbo = pPOST;
+            cUrl = pUrl;
+            verbo = pVerbo;
             cContentType = pContentType;
-            certificado = pCertificado;
-        }
-
-        public string postDados { get; set; }
-        public List<object> parametros { get; set; }
-        public X509Certificate2 certificado { get; set; }
-        public string senhaCertificado { get; set; }
-
-        public void login(object pBASIC, object pWsoauth2clientid, object pWsoauth2clientsecret)
-        {
-            throw new NotImplementedException();
-        }
-
-        public RestRetorno MakeRequest(TipoClient pTipoClient)
-        {
-            return MakeRequest(pTipoClient, false, SecurityProtocolType.Tls12);
+            certificadoCliente = pCertificado;
+            bIgnorarCertificadoServidor = pIgnorarCertificadoServidor;
+            parametros = new List<RestParametro>();
         }
 
         /// <summary>
-        /// Faz a requisição (com postDados no corpo, em POST) e devolve o corpo da resposta em descricaoRetorno:
-        /// situacao Sucesso, ou Erro com a resposta de erro do servidor ou a mensagem da falha.
+        /// Corpo da requisição; quando vazio, os parâmetros RequestBody vão no corpo como formulário.
         /// </summary>
-        public RestRetorno MakeRequest(TipoClient pHttp, bool p2, SecurityProtocolType pTls12)
+        public string postDados { get; set; }
+        public List<RestParametro> parametros { get; set; }
+        /// <summary>
+        /// Certificado do cliente (PKCS #12) e a sua senha.
+        /// </summary>
+        public byte[] certificado { get; set; }
+        public string senhaCertificado { get; set; }
+
+        public void login(TipoAutenticacao pTipo, string pUsuario, string pSenha)
         {
-            ServicePointManager.SecurityProtocol |= pTls12;
-            var requisicao = (HttpWebRequest)WebRequest.Create(EnderecoExterno.Url(cUrl));
+            login(pTipo, pUsuario, pSenha, true, false);
+        }
+
+        /// <param name="pIncluirTipo">Inclui o tipo (Basic/Bearer) antes das credenciais no cabeçalho Authorization.</param>
+        /// <param name="pParametrosNaUrl">Os parâmetros de cabeçalho vão na URL (query string).</param>
+        public void login(TipoAutenticacao pTipo, string pUsuario, string pSenhaToken, bool pIncluirTipo, bool pParametrosNaUrl)
+        {
+            bParametrosNaUrl = pParametrosNaUrl;
+            switch (pTipo)
+            {
+                case TipoAutenticacao.BASIC:
+                    cAutorizacao = (pIncluirTipo ? "Basic " : "") + Convert.ToBase64String(Encoding.UTF8.GetBytes(pUsuario + ":" + pSenhaToken));
+                    break;
+                case TipoAutenticacao.BearerToken:
+                    cAutorizacao = (pIncluirTipo ? "Bearer " : "") + pSenhaToken;
+                    break;
+                default:
+                    cAutorizacao = null;
+                    break;
+            }
+        }
+
+        public void adicionaParametro(string pNome, string pValor, TipoParametro pTipo)
+        {
+            adicionaParametro(new RestParametro { nome = pNome, valor = pValor, tipo = pTipo });
+        }
+
+        public void adicionaParametro(RestParametro pParametro)
+        {
+            parametros.Add(pParametro);
+        }
+
+        public RestRetorno MakeRequest(bool pDefinirProtocolo)
+        {
+            return MakeRequest(TipoClient.HttpWebRequest, pDefinirProtocolo, SecurityProtocolType.Tls12);
+        }
+
+        public RestRetorno MakeRequest(TipoClient pTipo)
+        {
+            return MakeRequest(pTipo, false, SecurityProtocolType.Tls12);
+        }
+
+        /// <summary>
+        /// Envia a requisição (um endereço de fora passa pelo EnderecoExterno). descricaoRetorno e responseValue trazem o corpo
+        /// da resposta; situacao Sucesso (2xx) ou Erro, quando descricaoRetorno traz a mensagem da falha se não houve resposta.
+        /// </summary>
+        /// <param name="pTipo">Todos os tipos de cliente são atendidos pela mesma requisição HTTP.</param>
+        /// <param name="pDefinirProtocolo">Usa o protocolo de segurança pProtocolo nas conexões.</param>
+        public RestRetorno MakeRequest(TipoClient pTipo, bool pDefinirProtocolo, SecurityProtocolType pProtocolo)
+        {
+            if (pDefinirProtocolo)
+            {
+                ServicePointManager.SecurityProtocol |= pProtocolo;
+            }
+
+            var cabecalhos = parametros.Where(x => x.tipo == TipoParametro.Header || x.tipo == TipoParametro.HEADER).ToList();
+            string url = cUrl;
+            if (bParametrosNaUrl && cabecalhos.Any())
+            {
+                url += (url.Contains("?") ? "&" : "?") + string.Join("&", cabecalhos.Select(x => Uri.EscapeDataString(x.nome) + "=" + Uri.EscapeDataString(x.valor ?? "")));
+                cabecalhos.Clear();
+            }
+
+            var requisicao = (HttpWebRequest)WebRequest.Create(EnderecoExterno.Url(url));
             requisicao.Method = verbo.ToString();
             requisicao.Accept = cContentType;
+            if (bIgnorarCertificadoServidor)
+            {
+                requisicao.ServerCertificateValidationCallback = (remetente, certificadoServidor, cadeia, erros) => true;
+            }
+            if (cAutorizacao != null)
+            {
+                requisicao.Headers[HttpRequestHeader.Authorization] = cAutorizacao;
+            }
+            cabecalhos.ForEach(x => requisicao.Headers[x.nome] = x.valor);
             if (certificado != null)
             {
-                requisicao.ClientCertificates.Add(certificado);
+                certificadoCliente = new X509Certificate2(certificado, senhaCertificado);
             }
+            if (certificadoCliente != null)
+            {
+                requisicao.ClientCertificates.Add(certificadoCliente);
+            }
+
+            string corpo = postDados;
+            var formulario = parametros.Where(x => x.tipo == TipoParametro.RequestBody).ToList();
+            if (string.IsNullOrEmpty(corpo) && formulario.Any())
+            {
+                corpo = string.Join("&", formulario.Select(x => Uri.EscapeDataString(x.nome) + "=" + Uri.EscapeDataString(x.valor ?? "")));
+            }
+            if (verbo != HttpVerb.GET && corpo != null)
+            {
+                requisicao.ContentType = cContentType;
+                byte[] dados = Encoding.UTF8.GetBytes(corpo);
+                using (var envio = requisicao.GetRequestStream())
+                {
+                    envio.Write(dados, 0, dados.Length);
+                }
+            }
+
+            var retorno = new RestRetorno();
             try
             {
-                if (verbo == HttpVerb.POST)
+                using (var resposta = (HttpWebResponse)requisicao.GetResponse())
                 {
-                    requisicao.ContentType = cContentType;
-                    byte[] corpo = Encoding.UTF8.GetBytes(postDados ?? "");
-                    using (var envio = requisicao.GetRequestStream())
-                    {
-                        envio.Write(corpo, 0, corpo.Length);
-                    }
-                }
-                using (var resposta = requisicao.GetResponse())
-                {
-                    string conteudo = Ler(resposta);
-                    return new RestRetorno { situacao = SituacaoRetorno.Sucesso, descricaoRetorno = conteudo, responseValue = conteudo };
+                    retorno.responseValue = Ler(resposta);
+                    retorno.descricaoRetorno = retorno.responseValue;
+                    retorno.situacao = SituacaoRetorno.Sucesso;
                 }
             }
             catch (WebException ex)
             {
-                return new RestRetorno { situacao = SituacaoRetorno.Erro, descricaoRetorno = ex.Response == null ? ex.Message : Ler(ex.Response) };
+                retorno.situacao = SituacaoRetorno.Erro;
+                retorno.descricaoRetorno = ex.Message;
+                if (ex.Response != null)
+                {
+                    using (var resposta = (HttpWebResponse)ex.Response)
+                    {
+                        retorno.responseValue = Ler(resposta);
+                        retorno.descricaoRetorno = retorno.responseValue;
+                    }
+                }
             }
+            return retorno;
         }
 
-        private static string Ler(WebResponse pResposta)
+        private static string Ler(HttpWebResponse pResposta)
         {
             using (var leitor = new StreamReader(pResposta.GetResponseStream(), Encoding.UTF8))
             {
                 return leitor.ReadToEnd();
             }
-        }
-
-        public void login(object pBearerToken, object p2, object pToken, bool p4, bool p5)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void adicionaParametro(string p1, object pApplicationkey, object pHeader)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void adicionaParametro(RestParametro p1)
-        {
-            throw new NotImplementedException();
-        }
-
-        public RestRetorno MakeRequest(bool p1)
-        {
-            throw new NotImplementedException();
         }
     }
 }
