@@ -559,7 +559,11 @@ CREATE TABLE desacordoprestacaoservico (
 );
 
 CREATE TABLE despesaoperacional (
-    id bigint NOT NULL DEFAULT 0,
+    id               bigint NOT NULL DEFAULT 0,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    filialdocumento  integer NOT NULL DEFAULT 0,
+    unidadedocumento integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1054,13 +1058,13 @@ CREATE TABLE fatura (
 
 CREATE TABLE fatura_baixalote (
     id               bigint NOT NULL DEFAULT 0,
-    codigousuario    bigint,
-    grupo            text,
-    empresa          boolean,
-    filialdocumento  text,
-    unidadedocumento text,
-    filial           text,
-    unidade          text,
+    codigousuario    integer,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    filialdocumento  integer NOT NULL DEFAULT 0,
+    unidadedocumento integer NOT NULL DEFAULT 0,
+    filial           integer NOT NULL DEFAULT 0,
+    unidade          integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1086,7 +1090,7 @@ CREATE TABLE filacancelamento (
 
 CREATE TABLE filadespesaoperacional (
     iddespesaoperacional bigint NOT NULL DEFAULT 0,
-    usuariocodigo        text,
+    usuariocodigo        integer NOT NULL DEFAULT 0,
     PRIMARY KEY (iddespesaoperacional)
 );
 
@@ -1096,7 +1100,7 @@ CREATE TABLE filaexecucaoscript (
     dtprocessar          timestamp NOT NULL DEFAULT now(),
     identificadorthread  text,
     idprocesso           bigint NOT NULL DEFAULT 0,
-    ordemexecucao        text,
+    ordemexecucao        integer NOT NULL DEFAULT 0,
     bloquearproximo      integer NOT NULL DEFAULT 0,
     sqlcommand           text,
     tentativasrealizadas integer NOT NULL DEFAULT 0,
@@ -1184,11 +1188,6 @@ CREATE TABLE fiscal_data (
     PRIMARY KEY (tax)
 );
 
-CREATE TABLE g5seniorservices (
-    Url text,
-    PRIMARY KEY (Url)
-);
-
 CREATE TABLE gerarcoletaautomatico (
     id                        bigint NOT NULL DEFAULT 0,
     situacao                  integer NOT NULL DEFAULT 0,
@@ -1222,7 +1221,7 @@ CREATE TABLE gerardocumentoautomatico (
     unidade                       integer,
     diferenciadornumero           integer,
     serie                         integer,
-    numero                        bigint,
+    numero                        integer,
     usuariocodigoemissor          integer NOT NULL DEFAULT 0,
     gerarconhecimento             integer NOT NULL DEFAULT 0,
     gerarnotafiscalservico        integer NOT NULL DEFAULT 0,
@@ -1256,10 +1255,22 @@ CREATE TABLE gerardocumentoautomatico_coleta (
     PRIMARY KEY (sequencia)
 );
 
+CREATE TABLE gerardocumentoautomatico_controleemissao (
+    sequencia     integer NOT NULL DEFAULT 0,
+    tipodocumento integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, tipodocumento)
+);
+
 CREATE TABLE gerardocumentoautomatico_manifesto (
-    sequencia integer NOT NULL DEFAULT 0,
-    numero    integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (sequencia)
+    sequencia           integer NOT NULL DEFAULT 0,
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE gerardocumentoautomatico_pef (
@@ -1477,26 +1488,26 @@ CREATE TABLE importacaoedi_quebra (
 );
 
 CREATE TABLE integracaocyvelor (
-    id                  text,
-    num_pedido          text,
+    id                  bigserial,
+    num_pedido          bigint NOT NULL,
     remetente           text,
     destinatario        text,
-    dtentrega           timestamp NOT NULL DEFAULT now(),
+    dtentrega           timestamp,
     dtinc               timestamp NOT NULL DEFAULT now(),
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              bigint NOT NULL DEFAULT 0,
+    grupo               integer,
+    empresa             integer,
+    filial              integer,
+    unidade             integer,
+    diferenciadornumero integer,
+    serie               integer,
+    numero              integer,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaocyvelor_retorno (
-    id                 bigint NOT NULL DEFAULT 0,
+    id                 bigserial,
+    idintegsilv        bigint NOT NULL,
     acao               text,
-    idintegsilv        text,
     fl_proc_id         bigint NOT NULL DEFAULT 0,
     situacao           integer NOT NULL DEFAULT 0,
     dtinc              timestamp NOT NULL DEFAULT now(),
@@ -1643,16 +1654,18 @@ CREATE TABLE integracaomercadolivre_detalhedocumento (
 );
 
 CREATE TABLE integracaomotoristamedsegsenior (
-    situacaoenvio   integer NOT NULL DEFAULT 0,
-    dtinc           timestamp NOT NULL DEFAULT now(),
-    dtliberacao     timestamp,
+    id              bigserial,
+    cnpjcpfcodigo   text,
     tipochecagem    integer NOT NULL DEFAULT 0,
+    dtliberacao     timestamp NOT NULL DEFAULT now(),
+    situacaoenvio   integer NOT NULL DEFAULT 1,
     mensagemretorno text,
-    dtenvio         timestamp NOT NULL DEFAULT now(),
+    dtenvio         timestamp,
+    dtinc           timestamp NOT NULL DEFAULT now(),
     dtalt           timestamp NOT NULL DEFAULT now(),
     xmlenvio        text,
     xmlretorno      text,
-    PRIMARY KEY (situacaoenvio)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaopneu_configuracao (
@@ -1664,12 +1677,13 @@ CREATE TABLE integracaopneu_configuracao (
 );
 
 CREATE TABLE integracaovblog_retorno (
+    id           bigserial,
     tipoconsulta integer NOT NULL DEFAULT 0,
     nsuconsulta  text,
     xmlenvio     text,
     xmlretorno   text,
     dtinc        timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (tipoconsulta)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoviagem (
@@ -1685,13 +1699,13 @@ CREATE TABLE integracaoviagem (
 );
 
 CREATE TABLE integracaoxmlemitidoterceiro_documento (
-    id             bigint NOT NULL DEFAULT 0,
-    grupo          integer NOT NULL DEFAULT 0,
-    empresa        integer NOT NULL DEFAULT 0,
-    filial         integer NOT NULL DEFAULT 0,
-    unidade        integer NOT NULL DEFAULT 0,
-    usuarioemissor text,
-    tipodocumento  text,
+    id                     integer NOT NULL,
+    tipodocumento          integer NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    usuarioemissor         integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1770,6 +1784,7 @@ CREATE TABLE manifestacaodestinatario (
     empresa                 integer NOT NULL DEFAULT 0,
     filial                  integer NOT NULL DEFAULT 0,
     chaveacesso             text,
+    unidade                 integer,
     efetuadordownloadxml    integer NOT NULL DEFAULT 0,
     qtdtentativadownloadxml integer NOT NULL DEFAULT 0,
     PRIMARY KEY (sequencia)
@@ -1780,7 +1795,7 @@ CREATE TABLE manifestacaodestinatario_parametro (
     empresa                                   integer NOT NULL DEFAULT 0,
     filial                                    integer NOT NULL DEFAULT 0,
     unidadeimportacaonotafiscalentrada        integer,
-    notafiscalentradaautomaticousuarioemissor text,
+    notafiscalentradaautomaticousuarioemissor integer,
     notafiscalentradaautomatico               integer NOT NULL DEFAULT 0,
     PRIMARY KEY (grupo, empresa, filial)
 );
@@ -1835,6 +1850,7 @@ CREATE TABLE manifestoeletronico (
     encerrarautomaticamente integer NOT NULL DEFAULT 0,
     dtencerramento          timestamp,
     dtinc                   timestamp NOT NULL DEFAULT now(),
+    dtcancelamento          timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1867,7 +1883,8 @@ CREATE TABLE notafiscalsaida (
     tipoinclusao         integer NOT NULL DEFAULT 0,
     usuarioemissor       integer,
     tipodocumento        integer,
-    dtemissao timestamp,
+    dtemissao            timestamp,
+    dtcancelamento       timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero)
 );
 
@@ -2003,17 +2020,6 @@ CREATE TABLE pais (
     codigobancocentral bigint,
     nome               text,
     PRIMARY KEY (codigo)
-);
-
-CREATE TABLE pedido (
-    num_pedido   text,
-    remetente    text,
-    destinatario text,
-    dt_entrega   text,
-    acao         text,
-    fl_proc_id   bigint NOT NULL DEFAULT 0,
-    dt_hr_coleta text,
-    PRIMARY KEY (num_pedido)
 );
 
 CREATE TABLE preexportacaoarquivo (
@@ -2252,8 +2258,9 @@ CREATE TABLE servicovirtualcontingencia_servico (
 );
 
 CREATE TABLE tipodocumento (
+    codigo    integer NOT NULL,
     descricao text,
-    PRIMARY KEY (descricao)
+    PRIMARY KEY (codigo)
 );
 
 CREATE TABLE tipointegracao (
@@ -2495,11 +2502,12 @@ CREATE TABLE xmlemissaonotafiscalentrada (
 );
 
 CREATE TABLE xmlintegracaovblog (
-    downloadxmlnfe          integer NOT NULL DEFAULT 0,
+    id                      bigserial,
     chaveacessocte          text,
+    downloadxmlnfe          integer NOT NULL DEFAULT 0,
     enviarctesubcontratacao integer NOT NULL DEFAULT 0,
     dtinc                   timestamp NOT NULL DEFAULT now(),
-    dtalt                   timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (downloadxmlnfe)
+    dtalt                   timestamp,
+    PRIMARY KEY (id)
 );
 

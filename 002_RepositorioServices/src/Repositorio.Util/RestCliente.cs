@@ -97,6 +97,11 @@ namespace Repositorio.Util
             return MakeRequest(TipoClient.HttpWebRequest, pDefinirProtocolo, SecurityProtocolType.Tls12);
         }
 
+        public RestRetorno MakeRequest(TipoClient pTipo)
+        {
+            return MakeRequest(pTipo, false, SecurityProtocolType.Tls12);
+        }
+
         /// <summary>
         /// Envia a requisição (um endereço de fora passa pelo EnderecoExterno). descricaoRetorno e responseValue trazem o corpo
         /// da resposta; situacao Sucesso (2xx) ou Erro, quando descricaoRetorno traz a mensagem da falha se não houve resposta.

@@ -16,6 +16,11 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        public averbacaoseguroRepositorio(Action<string> pProcedureLog)
+            : base(pProcedureLog)
+        {
+        }
+
         public List<Repositorio.Entidades.Repositorios.averbacaoseguro> averbacaoSeguroPendenteErroManifesto(object pGrupo, object pEmpresa, object pFilial, object pUnidade, object pDiferenciadornumero, object pSerie, object pNumero)
         {
             return Get(x => x.tipodocumento == (int)Repositorio.Util.enuTipoConhecimento.Manifesto && x.grupo == (int)pGrupo && x.empresa == (int)pEmpresa && x.filialdocumento == (int)pFilial

@@ -29,5 +29,6 @@ namespace Repositorio.Entidades.Repositorios
         public int encerrarautomaticamente { get; set; }
         public DateTime? dtencerramento { get; set; }
         public DateTime dtinc { get; set; }
+        public DateTime? dtcancelamento { get; set; }
     }
 }

@@ -20,18 +20,53 @@ namespace Repositorio.Services.Maintenance
             GerarMic = 14,
             GerarRecibo = 15,
             GerarGerenciamentoTemperatura = 16,
-            TrocarNumerosDocumentosNaImpressao = 17,
-            emitirDocEletronico = 18,
-            Rotina_Recibo = 19,
-            ProcessarDocumentos = 20,
-            Nota_Fiscal_Servico_TrocarNumero = 21,
-            DocumentoAutomaticoEletronico = 22,
-            ZaldeTor_Recibo = 23,
-            NotaFiscalTipoLoteProcessamento = 24,
-            PEF = 25,
-            Envio_VALE_PEDAGIO = 26,
-            IntegracaoNNKote = 27,
-            ZaldeTor = 28
+
+            // Outros nomes usados pelas rotinas do FensaBex para as mesmas rotinas
+            GerarCTe = GerarConhecimento, Processar = GerarConhecimento, DataHora = GerarConhecimento,
+            ExecutarGerarDocumentos = GerarProgramaCaoEmbarque, N_GerarDocumentoAutomatico = GerarTransporte,
+            F08_ProcessaAfretamento = GerarAfretamento, busca_pefAvaliar_rotina = GerarPagamentoEletronico,
+            Rot_GerarDoc = GerarManifestoEletronico, EmitirDocumentoAutomatica = GerarManifestoEletronico,
+            F14_ProcessaMic = GerarMic, F10_ProcessarMic_Erro = GerarMic,
+
+            // Outros nomes usados pelas rotinas do ZaldeTor para as mesmas rotinas
+            TrocarNumerosDocumentosNaImpressao = TrocarNumeroDefinitivo, Nota_Fiscal_Servico_TrocarNumero = TrocarNumeroDefinitivo,
+            ProcessarDocumentos = TrocarNumeroDefinitivo, emitirDocEletronico = Transmitir, DocumentoAutomaticoEletronico = Transmitir,
+            NotaFiscalTipoLoteProcessamento = Transmitir, ZaldeTor = Transmitir, Envio_VALE_PEDAGIO = Transmitir, IntegracaoNNKote = Transmitir,
+            Rotina_Recibo = GerarRecibo, ZaldeTor_Recibo = GerarRecibo, PEF = GerarPagamentoEletronico
+        }
+
+        /// <summary>
+        /// Tipo da mensagem do log da emissão automática (os valores de enuTipoLog).
+        /// </summary>
+        public enum enuTipoLogDocumentoAutomatico
+        {
+            Sucesso = 1,
+            Erro = 2
+        }
+
+        /// <summary>
+        /// Tipo de documento do registro de geração automática.
+        /// </summary>
+        public enum enuTipoDocumentoGerarDoc
+        {
+            Carregamento = 23
+        }
+
+        /// <summary>
+        /// Tipo do gerenciamento de risco incluído.
+        /// </summary>
+        public enum enuGerenciamentoRiscoTipo
+        {
+            Consulta = 1
+        }
+
+        /// <summary>
+        /// Transação (tela ou rotina) de origem de um documento.
+        /// </summary>
+        public enum enuTransacao
+        {
+            GerarCTe = 6,
+            DocumentoAutomatico = 27
         }
 
         public enum enuTipoLog

@@ -2,7 +2,6 @@ using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Entidades;
 using Repositorio.Entidades.Repositorios;
-using Repositorio.Entidades.Visoes;
 using Repositorio.Services.Maintenance;
 using static Repositorio.Services.Maintenance.Enums;
 using System;
