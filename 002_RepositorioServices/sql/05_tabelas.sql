@@ -46,12 +46,15 @@ CREATE TABLE administradorapef_urlwebservice (
 );
 
 CREATE TABLE afretamento (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
     unidade             integer NOT NULL DEFAULT 0,
     diferenciadornumero integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
     usuarioemissor      bigint NOT NULL DEFAULT 0,
-    codigousuario       bigint,
-    PRIMARY KEY (unidade, diferenciadornumero, numero)
+    codigousuario       integer,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, numero)
 );
 
 CREATE TABLE apidocumento_retorno (
@@ -421,7 +424,7 @@ CREATE TABLE conhecimento (
     remetente                 text,
     destinatario              text,
     cnpjcpfcodigopagadorfrete text,
-    codigousuario             bigint,
+    codigousuario             integer,
     chaveacessocte            text,
     emissaoeletronica         integer NOT NULL DEFAULT 0,
     tipoinclusao              integer NOT NULL DEFAULT 0,
@@ -542,8 +545,10 @@ CREATE TABLE crt (
     filial                 integer NOT NULL DEFAULT 0,
     unidade                integer NOT NULL DEFAULT 0,
     diferenciadorsequencia integer NOT NULL DEFAULT 0,
-    codigousuario          bigint,
+    codigousuario          integer,
     usuarioemissor         integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (sequencia)
 );
 
@@ -584,6 +589,7 @@ CREATE TABLE documentoeletronicoeventoregistrado (
     descricaostatusresposta      text,
     hash                         text,
     datahash                     timestamp,
+    tipoinclusao integer NOT NULL DEFAULT 0,
     PRIMARY KEY (sequencia)
 );
 
@@ -1063,11 +1069,23 @@ CREATE TABLE fatura_baixalote (
 );
 
 CREATE TABLE filacancelamento (
-    grupo    integer NOT NULL DEFAULT 0,
-    empresa  integer NOT NULL DEFAULT 0,
-    filial   integer NOT NULL DEFAULT 0,
-    situacao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    sequencia           bigserial,
+    tipodocumento       integer NOT NULL DEFAULT 0,
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigo       text,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    chaveacesso         text,
+    justificativa       text,
+    codigousuario       integer NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    mensagem            text,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (sequencia)
 );
 
 CREATE TABLE filadespesaoperacional (
@@ -1258,9 +1276,9 @@ CREATE TABLE gerardocumentoautomatico_manifesto (
 CREATE TABLE gerardocumentoautomatico_pef (
     grupo               integer NOT NULL DEFAULT 0,
     empresa             integer NOT NULL DEFAULT 0,
-    sequenciapef        text,
+    sequenciapef        bigint NOT NULL DEFAULT 0,
     tentativatransmitir integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, sequenciapef)
 );
 
 CREATE TABLE gerardocumentoautomatico_pregerenciamentorisco (
@@ -1277,15 +1295,17 @@ CREATE TABLE gerardocumentoautomatico_pregerenciamentorisco (
 );
 
 CREATE TABLE gerardocumentoautomatico_valepedagio (
-    grupo               text,
-    empresa             boolean,
-    filial              text,
-    unidade             text,
-    situacao            integer NOT NULL DEFAULT 0,
-    dtinc               timestamp NOT NULL DEFAULT now(),
-    sequenciadocumento  integer NOT NULL DEFAULT 0,
-    tentativatransmitir integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade)
+    sequencia              bigint NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    diferenciadorsequencia integer NOT NULL DEFAULT 0,
+    sequenciadocumento     integer NOT NULL DEFAULT 0,
+    situacao               integer NOT NULL DEFAULT 0,
+    dtinc                  timestamp NOT NULL DEFAULT now(),
+    tentativatransmitir    integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, grupo, empresa, filial, unidade, diferenciadorsequencia, sequenciadocumento)
 );
 
 CREATE TABLE gerenciadoradocumentalveiculo (
@@ -1788,9 +1808,15 @@ CREATE TABLE manifesto (
     diferenciadornumero integer NOT NULL DEFAULT 0,
     serie               integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
-    codigousuario       bigint,
+    codigousuario       integer,
     dtcancelamento      timestamp,
     numeroafretamento   bigint,
+    pagamentoeletronicofrete       integer NOT NULL DEFAULT 0,
+    filialafretamento              integer,
+    unidadeafretamento             integer,
+    diferenciadornumeroafretamento integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1808,19 +1834,23 @@ CREATE TABLE manifesto_composicao (
 );
 
 CREATE TABLE manifestoeletronico (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              integer NOT NULL DEFAULT 0,
-    chaveacessomdfe     text,
-    codigousuario       bigint NOT NULL DEFAULT 0,
-    tipoinclusao        integer NOT NULL DEFAULT 0,
-    usuarioemissor      integer,
-    tipodocumento       integer,
-    dtcancelamento      timestamp,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
+    unidade                 integer NOT NULL DEFAULT 0,
+    diferenciadornumero     integer NOT NULL DEFAULT 0,
+    serie                   integer NOT NULL DEFAULT 0,
+    numero                  integer NOT NULL DEFAULT 0,
+    chaveacessomdfe         text,
+    codigousuario           bigint NOT NULL DEFAULT 0,
+    tipoinclusao            integer NOT NULL DEFAULT 0,
+    usuarioemissor          integer,
+    tipodocumento           integer,
+    placa                   text,
+    encerrarautomaticamente integer NOT NULL DEFAULT 0,
+    dtencerramento          timestamp,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    dtcancelamento          timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1853,24 +1883,28 @@ CREATE TABLE notafiscalsaida (
     tipoinclusao         integer NOT NULL DEFAULT 0,
     usuarioemissor       integer,
     tipodocumento        integer,
+    dtemissao            timestamp,
     dtcancelamento       timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE notafiscalservico (
-    empresa                 boolean,
-    filial                  text,
-    unidade                 text,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
+    unidade                 integer NOT NULL DEFAULT 0,
     diferenciadornumero     integer NOT NULL DEFAULT 0,
     serie                   integer NOT NULL DEFAULT 0,
     numero                  integer NOT NULL DEFAULT 0,
     emissaoeletronica       integer NOT NULL DEFAULT 0,
-    codigousuario           bigint,
+    codigousuario           integer,
     cnpjcpfcodigo           text,
     usuarioemissor          integer,
     situacaonfse            integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (empresa, filial, unidade, diferenciadornumero, serie, numero)
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE ocorrencia_filaemail (
@@ -2066,6 +2100,7 @@ CREATE TABLE preexportacaoarquivo_composicao_arquivo (
 );
 
 CREATE TABLE processarconhecimento (
+    id                  bigserial PRIMARY KEY,
     grupo               integer NOT NULL DEFAULT 0,
     empresa             integer NOT NULL DEFAULT 0,
     filial              integer NOT NULL DEFAULT 0,
@@ -2073,8 +2108,7 @@ CREATE TABLE processarconhecimento (
     diferenciadornumero integer NOT NULL DEFAULT 0,
     serie               integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
-    operacao            text,
-    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+    operacao            integer NOT NULL DEFAULT 0
 );
 
 CREATE TABLE produtodistribuicao (
@@ -2146,6 +2180,8 @@ CREATE TABLE recibo (
     numero              integer NOT NULL DEFAULT 0,
     usuarioemissor      integer,
     codigousuario       integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -2257,6 +2293,11 @@ CREATE TABLE unidade (
 );
 
 CREATE TABLE unidade_parametro (
+    grupo                                       integer NOT NULL DEFAULT 0,
+    empresa                                     integer NOT NULL DEFAULT 0,
+    filial                                      integer NOT NULL DEFAULT 0,
+    unidade                                     integer NOT NULL DEFAULT 0,
+    tipodocumento                               integer NOT NULL DEFAULT 0,
     emitirdocumentoeletronico                   integer NOT NULL DEFAULT 0,
     contingenciadocumentoeletronico             integer NOT NULL DEFAULT 0,
     modalidadecontingencia                      integer,
@@ -2265,7 +2306,7 @@ CREATE TABLE unidade_parametro (
     utilizarseriedistinta                       integer NOT NULL DEFAULT 0,
     seriepadrao                                 integer,
     imprimirafretamentoaposdocumento            integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (emitirdocumentoeletronico)
+    PRIMARY KEY (grupo, empresa, filial, unidade, tipodocumento)
 );
 
 CREATE TABLE unidade_sslprotocols (

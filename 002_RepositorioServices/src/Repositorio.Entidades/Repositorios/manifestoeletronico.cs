@@ -25,6 +25,10 @@ namespace Repositorio.Entidades.Repositorios
         public int tipoinclusao { get; set; }
         public int? usuarioemissor { get; set; }
         public int? tipodocumento { get; set; }
+        public string placa { get; set; }
+        public int encerrarautomaticamente { get; set; }
+        public DateTime? dtencerramento { get; set; }
+        public DateTime dtinc { get; set; }
         public DateTime? dtcancelamento { get; set; }
     }
 }

@@ -29,6 +29,7 @@ namespace Repositorio.Entidades.Repositorios
         public int tipoinclusao { get; set; }
         public int? usuarioemissor { get; set; }
         public int? tipodocumento { get; set; }
+        public DateTime? dtemissao { get; set; }
         public DateTime? dtcancelamento { get; set; }
     }
 }

@@ -26,7 +26,13 @@ namespace Repositorio.Services.Maintenance
             ExecutarGerarDocumentos = GerarProgramaCaoEmbarque, N_GerarDocumentoAutomatico = GerarTransporte,
             F08_ProcessaAfretamento = GerarAfretamento, busca_pefAvaliar_rotina = GerarPagamentoEletronico,
             Rot_GerarDoc = GerarManifestoEletronico, EmitirDocumentoAutomatica = GerarManifestoEletronico,
-            F14_ProcessaMic = GerarMic, F10_ProcessarMic_Erro = GerarMic
+            F14_ProcessaMic = GerarMic, F10_ProcessarMic_Erro = GerarMic,
+
+            // Outros nomes usados pelas rotinas do ZaldeTor para as mesmas rotinas
+            TrocarNumerosDocumentosNaImpressao = TrocarNumeroDefinitivo, Nota_Fiscal_Servico_TrocarNumero = TrocarNumeroDefinitivo,
+            ProcessarDocumentos = TrocarNumeroDefinitivo, emitirDocEletronico = Transmitir, DocumentoAutomaticoEletronico = Transmitir,
+            NotaFiscalTipoLoteProcessamento = Transmitir, ZaldeTor = Transmitir, Envio_VALE_PEDAGIO = Transmitir, IntegracaoNNKote = Transmitir,
+            Rotina_Recibo = GerarRecibo, ZaldeTor_Recibo = GerarRecibo, PEF = GerarPagamentoEletronico
         }
 
         /// <summary>
@@ -108,6 +114,7 @@ namespace Repositorio.Services.Maintenance
             AvaTracert = 23,
             MelbeLixAutomatico = 24,
             AvaImportacao = 25,
+            Ava_C = 26,
             AvaExportacao = 27,
             KnLogin = 28,
             AvaExportacaoDocumento = 29,
@@ -126,6 +133,32 @@ namespace Repositorio.Services.Maintenance
             Numeric = 4,
             DateTime = 5,
             BigInt = 6
+        }
+
+        /// <summary>
+        /// Tipo do documento emitido (código gravado em tipodocumento).
+        /// </summary>
+        public enum enuTipoDocEmissao
+        {
+            CTe = 6,
+            NFS = 10,
+            RateioCRT = 13
+        }
+
+        /// <summary>
+        /// Modelo do documento na emissão automática.
+        /// </summary>
+        public enum enuModeloDocumento
+        {
+            RomaneioCargas = 23
+        }
+
+        /// <summary>
+        /// Documento fiscal na configuração de impressão (fnc_verifica_dados_imprimir).
+        /// </summary>
+        public enum enuImpressaoDocumentoFiscal
+        {
+            Afretamento = 24
         }
 
         public enum enumFormatoPermissaoUsuario
