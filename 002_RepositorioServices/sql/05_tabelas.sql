@@ -220,7 +220,7 @@ CREATE TABLE averbacaoseguro (
 CREATE TABLE averbacaoseguro_listaerro (
     servicoreprocessarerro   integer NOT NULL DEFAULT 0,
     codigoerroadministradora text,
-    PRIMARY KEY (servicoreprocessarerro)
+    PRIMARY KEY (codigoerroadministradora)
 );
 
 CREATE TABLE banco_conta_cedente (
@@ -534,8 +534,18 @@ CREATE TABLE Conteudoemail_configuracao (
 );
 
 CREATE TABLE cotacaoeletronica_proposta (
+    id                             bigint NOT NULL DEFAULT 0,
+    grupo                          integer NOT NULL DEFAULT 0,
+    empresa                        integer NOT NULL DEFAULT 0,
+    filial                         integer NOT NULL DEFAULT 0,
+    unidade                        integer NOT NULL DEFAULT 0,
+    codigopedido                   text,
+    diferenciadornumeroordemcompra integer NOT NULL DEFAULT 0,
+    numeroordemcompra              bigint,
+    dtentrega                      timestamp,
+    situacaoentregaportal          integer NOT NULL DEFAULT 1,
     qtdtentativasentregaautomatico integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (qtdtentativasentregaautomatico)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE crt (
@@ -2191,7 +2201,9 @@ CREATE TABLE reinf_declaracao (
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
     idreinfdeclaracao       bigint NOT NULL DEFAULT 0,
     usuarioinclusao         bigint NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    versao                  integer NOT NULL DEFAULT 1,
+    situacao                integer NOT NULL DEFAULT 1,
+    PRIMARY KEY (idreinfdeclaracao)
 );
 
 CREATE TABLE sac_solicitacaodownload (
@@ -2327,10 +2339,16 @@ CREATE TABLE url (
 );
 
 CREATE TABLE valepedagio (
-    usuarioemissor  bigint NOT NULL DEFAULT 0,
-    vinculadopef    integer NOT NULL DEFAULT 0,
-    situacaointerno integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (usuarioemissor)
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    diferenciadorsequencia integer NOT NULL DEFAULT 0,
+    sequencia              integer NOT NULL DEFAULT 0,
+    usuarioemissor         bigint NOT NULL DEFAULT 0,
+    vinculadopef           integer NOT NULL DEFAULT 0,
+    situacaointerno        integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadorsequencia, sequencia)
 );
 
 CREATE TABLE valepedagio_parametro (

@@ -1,15 +1,17 @@
 // Substituto do serviço EFDReinf do EDIWS do fabricante (DrateVio/EDIWS/EFDReinf.asmx), que envia à Receita os lotes e as
-// declarações (fechamento) da EFD-Reinf. Aqui a resposta vem da requisição: confere a chave do web service, a UF, o lote e a
-// declaração; guarda os lotes e as declarações enviados, recusa o reenvio e só dá o retorno do fechamento de uma declaração
-// já enviada.
+// declarações (fechamento) da EFD-Reinf e processa os lotes pendentes de cada empresa (versão 2). Aqui a resposta vem da
+// requisição: confere a chave do web service, a UF, o lote e a declaração; guarda os lotes e as declarações enviados, recusa
+// o reenvio, só dá o retorno do fechamento de uma declaração já enviada e processa uma vez cada lote recebido da empresa.
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Net;
 
 namespace Substitutos.EDIWS
 {
     public class EFDReinf : IServico
     {
+        private const string Processado = "processado";
         private static readonly ConcurrentDictionary<string, string> Enviados = new ConcurrentDictionary<string, string>();
 
         public string[] Caminhos => new[] { "/DrateVio/EDIWS/EFDReinf.asmx" };
@@ -39,6 +41,15 @@ namespace Substitutos.EDIWS
                     string enviada = empresa + "|declaracao|" + p["pIdDeclaracao"];
                     erro = erro ?? (Enviados.ContainsKey(enviada) ? null : "Declaração " + p["pIdDeclaracao"] + " não enviada.");
                     mensagem = "Fechamento da declaração " + p["pIdDeclaracao"] + " aceito, recibo " + Protocolo(enviada + "|recibo") + ".";
+                    break;
+                case "ProcessaLotesPendentes":
+                    var pendentes = Enviados.Where(x => x.Key.StartsWith(empresa + "|") && !x.Key.Contains("|declaracao|") && x.Value != Processado).Select(x => x.Key).ToList();
+                    if (erro == null)
+                    {
+                        pendentes.ForEach(x => Enviados[x] = Processado);
+                    }
+                    mensagem = pendentes.Count == 0 ? "Nenhum lote pendente da empresa " + empresa + "."
+                        : pendentes.Count + " lote(s) pendente(s) da empresa " + empresa + " processado(s): " + string.Join(", ", pendentes.Select(x => x.Split('|').Last())) + ".";
                     break;
                 default:
                     Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);

@@ -1,8 +1,9 @@
 // Substituto do serviço SolriRa do EDIWS do fabricante (DrateVio/EDIWS/SolriRa.asmx), que leva às gerenciadoras de risco o
 // cadastro e a pesquisa de motoristas e veículos, as solicitações de monitoramento (gerenciamento de risco e pré-gerenciamento),
-// os check-lists e as impressões. Aqui a resposta vem da requisição: CPF e placas conferidos; cadastros, pesquisas,
-// solicitações e check-lists ficam guardados, e as consultas, cancelamentos, resultados e impressões só respondem pelo que
-// foi enviado antes.
+// os check-lists, as impressões, o encerramento do monitoramento e a importação das tabelas auxiliares das gerenciadoras.
+// Aqui a resposta vem da requisição: CPF e placas conferidos; cadastros, pesquisas, solicitações e check-lists ficam
+// guardados, as consultas, cancelamentos, encerramentos, resultados e impressões só respondem pelo que foi enviado antes, e
+// cada importação de tabela auxiliar é contada por empresa e gerenciadora.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -15,6 +16,7 @@ namespace Substitutos.EDIWS
     public class SolriRa : IServico
     {
         private static readonly ConcurrentDictionary<string, string> Registros = new ConcurrentDictionary<string, string>();
+        private static readonly ConcurrentDictionary<string, int> Importacoes = new ConcurrentDictionary<string, int>();
         private static int UltimoCheckList;
 
         public string[] Caminhos => new[] { "/DrateVio/EDIWS/SolriRa.asmx" };
@@ -93,6 +95,16 @@ namespace Substitutos.EDIWS
                     }
                     mensagem = "Solicitação " + cancelada.Split('|')[1] + " cancelada.";
                     break;
+                case "EncerrarGerenciamentoRisco":
+                    string encerrada = "gr|" + p["pSequenciaGR"];
+                    erro = !Registros.TryGetValue(encerrada, out anterior) ? "Solicitação " + p["pSequenciaGR"] + " não enviada."
+                        : anterior != "em monitoramento" ? "Solicitação " + p["pSequenciaGR"] + " " + anterior + ": não pode ser encerrada." : null;
+                    if (erro == null)
+                    {
+                        Registros[encerrada] = "encerrada";
+                    }
+                    mensagem = "Monitoramento da SM " + Codigo(encerrada) + " encerrado.";
+                    break;
                 case "ConsultarStatusGerenciamentoRisco":
                 case "DownloadImpressaoGerenciamentoRisco":
                     erro = Registros.TryGetValue("gr|" + p["pSequenciaGR"], out anterior) ? null : "Solicitação " + p["pSequenciaGR"] + " não enviada.";
@@ -114,8 +126,17 @@ namespace Substitutos.EDIWS
                     mensagem = "Resultado do check-list " + p["pIdGerarResultadoCheckList"] + " (" + anterior + "): aprovado.";
                     break;
                 default:
-                    Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
-                    return;
+                    if (!soap.Operacao.StartsWith("Importar") || empresa == null)
+                    {
+                        Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                        return;
+                    }
+                    string tabela = soap.Operacao.Substring("Importar".Length);
+                    erro = int.Parse(gr) <= 0 ? "Gerenciadora de risco inválida: " + gr : null;
+                    int importacoes = erro == null ? Importacoes.AddOrUpdate(empresa + "|" + tabela, 1, (k, n) => n + 1) : 0;
+                    mensagem = "Tabela " + tabela + " da gerenciadora " + gr + " importada para o grupo " + p["pGrupo"] + ", empresa " + p["pEmpresa"]
+                        + (importacoes > 1 ? " (atualização " + importacoes + ")." : ".");
+                    break;
             }
             soap.Responder(pContexto, Tuple.Create("SituacaoEnvio", (object)(erro != null ? "2" : situacao)), Tuple.Create("Mensagem", (object)(erro ?? mensagem)));
         }

@@ -4,8 +4,8 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class averbacaoseguro_listaerro
     {
-        [Key]
         public int servicoreprocessarerro { get; set; }
+        [Key]
         public string codigoerroadministradora { get; set; }
     }
 }

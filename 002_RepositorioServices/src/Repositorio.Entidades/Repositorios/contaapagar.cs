@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -19,5 +20,7 @@ namespace Repositorio.Entidades.Repositorios
         public long idparcelapef { get; set; }
         public int tipodocumentoorigem { get; set; }
         public int? usuariomark { get; set; }
+        public decimal valor { get; set; }
+        public DateTime? dtvencimento { get; set; }
     }
 }

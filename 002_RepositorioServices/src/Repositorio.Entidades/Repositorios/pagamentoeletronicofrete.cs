@@ -23,5 +23,7 @@ namespace Repositorio.Entidades.Repositorios
         public int encerrarautomaticamente { get; set; }
         public int qtdtentativaencerramento { get; set; }
         public DateTime? dtinc { get; set; }
+        public int situacao { get; set; }
+        public int tipoinclusao { get; set; }
     }
 }

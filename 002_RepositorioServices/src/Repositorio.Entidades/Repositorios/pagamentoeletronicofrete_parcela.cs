@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -15,5 +16,7 @@ namespace Repositorio.Entidades.Repositorios
         public long numerodocumentoorigem { get; set; }
         public string idparcelaadministradora { get; set; }
         public string protocolopagamento { get; set; }
+        public decimal valor { get; set; }
+        public DateTime? dtvencimento { get; set; }
     }
 }

@@ -5,12 +5,13 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class reinf_declaracao
     {
-        [Key, Column(Order = 0)]
         public int grupo { get; set; }
-        [Key, Column(Order = 1)]
         public int empresa { get; set; }
         public int qtdtentativatransmissao { get; set; }
+        [Key]
         public long idreinfdeclaracao { get; set; }
+        public int versao { get; set; }
+        public int situacao { get; set; }
         public long usuarioinclusao { get; set; }
         [NotMapped]
         public int Grupo { get; set; }

@@ -2,6 +2,6 @@ namespace Repositorio.Services.MapaCarga
 {
     public enum enuSituacaoIntegracaoAverbacao
     {
-        Inconsistente = 0
+        Inconsistente = 3
     }
 }

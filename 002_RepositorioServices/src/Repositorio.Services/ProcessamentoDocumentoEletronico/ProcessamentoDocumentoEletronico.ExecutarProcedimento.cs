@@ -46,16 +46,20 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                     Iniciar(p.DownloadXMLChaveAcesso, "DOWNLOADXML", ThreadDownloadXML, log);
                     Iniciar(p.processarDadosAuxiliaresGerenciadoraRisco, "DADOSAUXILIARES", ExecutarProcedimentoDadosAuxiliares, log);
 
+                    Iniciar(p.processarGerenciamentoRisco, "GERENCIAMENTORISCO", ExecutarProcedimentoGerenciamentoRisco, log);
                     Iniciar(p.processarEncerramentoAutomaticoGerenciamentoRisco, "GERENCIAMENTORISCOENCERRAMENTO", ThreadProcessarGerenciamentoRiscoEncerramento, log);
                     Iniciar(p.processarGerenciamentoTemperatura, "GERENCIAMENTOTEMPERATURA", ExecutarProcedimentoGerenciamentoTemperatura, log);
                     Iniciar(p.processarGerenciamentoTemperatura, "GERENCIAMENTOTEMPERATURAENCERRAMENTO", ExecutarProcedimentoGerenciamentoTemperaturaEncerramento, log);
                     Iniciar(p.processarPEF, "PEF", ExecutarProcedimentoPEF, log);
+                    Iniciar(p.processarPEF, "PEFTRANSACAOFINANCEIRA", () => ExecutarProcedimentoPEF_TransacaoFinanceira(null), log);
                     Iniciar(p.processarEncerramentoAutomaticoPEF, "PEFENCERRAMENTO", ExecutarProcedimentoPEFEncerramento, log);
                     Iniciar(p.processarValePedagio, "VALEPEDAGIO", ExecutarProcedimentoValePedagio, log);
                     Iniciar(p.processarSemParar, "SEMPARAR", ThreadSemParar, log);
                     Iniciar(p.processarREINF, "REINF", ThreadREINF, log);
                     Iniciar(p.processarGNRE, "GNRE", ExecutarProcedimentoGNRE, log);
                     Iniciar(p.processar99Kote, "99KOTE", ThreadNNKote, log);
+                    Iniciar(p.processarAverbacaoCTe || p.processarAverbacaoNFS || p.processarAverbacaoCRT || p.processarAverbacaoMDFe || p.processarAverbacaoColeta
+                        || p.processarAverbacaoRecibo || p.processarAverbacaoMIC, "AVERBACAO", ExecutarProcedimentoAverbacao, log);
                 }
             }
             catch (Exception ex)

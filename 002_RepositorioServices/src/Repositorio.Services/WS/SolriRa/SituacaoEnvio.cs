@@ -1,7 +1,12 @@
+using System.Xml.Serialization;
+
 namespace Repositorio.Services.WS.SolriRa
 {
     public enum SituacaoEnvio
     {
-        Item2 = 0
+        [XmlEnum("1")]
+        Item1,
+        [XmlEnum("2")]
+        Item2
     }
 }

@@ -32,9 +32,9 @@ namespace Services.WS.REINF
         }
 
         [SoapDocumentMethod("DrateVio/ProcessaLotesPendentes", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public RetornoWSDrateVio ProcessaLotesPendentes(string pChaveAcessoWs, int pGrupo, int pEmpresa)
+        public RetornoWSDrateVio ProcessaLotesPendentes(string pChaveAcessoWS, int pGrupo, int pEmpresa)
         {
-            object[] results = Invoke("ProcessaLotesPendentes", new object[] { pChaveAcessoWs, pGrupo, pEmpresa });
+            object[] results = Invoke("ProcessaLotesPendentes", new object[] { pChaveAcessoWS, pGrupo, pEmpresa });
             return (RetornoWSDrateVio)results[0];
         }
     }
