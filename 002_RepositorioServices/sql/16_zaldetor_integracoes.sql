@@ -23,3 +23,12 @@ LANGUAGE sql STABLE AS $$
      WHERE p.dtentrega IS NOT NULL AND p.codigopedido IS NOT NULL AND p.situacaoentregaportal = 1 AND p.qtdtentativasentregaautomatico < 3
      ORDER BY p.grupo, p.empresa, p.id;
 $$;
+
+-- Ocorrências do Fusion (obtemEventos): o pedido ERP é a chave do CT-e (grupo-empresa-filial-unidade-diferenciador-série-
+-- número) e o evento é gravado como as ocorrências das plataformas (ocorrencia_integracaoplataforma).
+CREATE SCHEMA dratevioi;
+CREATE FUNCTION dratevioi.fnc_ocorrencia_processar_integracaofusion(p_usuario integer, p_grupo integer, p_empresa integer, p_seqpedidoerp text,
+    p_tipo text, p_datahora text, p_p7 integer, p_p8 integer, p_json text)
+RETURNS TABLE (erro boolean, mensagem text) LANGUAGE sql AS $$
+    SELECT * FROM fnc_ocorrencia_processar_integracaoplataforma(p_usuario, p_grupo, p_empresa, p_seqpedidoerp, p_tipo::integer, p_datahora, p_p7, p_p8, p_json);
+$$;

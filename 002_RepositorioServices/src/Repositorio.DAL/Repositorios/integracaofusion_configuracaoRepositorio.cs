@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -15,9 +16,12 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Configurações de integração com o Fusion de todos os grupos e empresas.
+        /// </summary>
         public List<Repositorio.Entidades.Repositorios.integracaofusion_configuracao> BuscarIntegracaoFusionConfiguracao()
         {
-            throw new NotImplementedException();
+            return GetAll().OrderBy(x => x.grupo).ThenBy(x => x.empresa).ToList();
         }
     }
 }

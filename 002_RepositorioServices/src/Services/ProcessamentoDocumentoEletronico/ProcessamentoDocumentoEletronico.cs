@@ -45,7 +45,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                 {
                     try
                     {
-                        using (Fusion ws = new Fusion())
+                        using (global::Services.WS.Fusion.Fusion ws = new global::Services.WS.Fusion.Fusion())
                         {
                             ws.Url = "" + cUrlWebService + "DrateVio/EDIWS/Fusion.asmx";
                             var ret = ws.ConfirmarUtilizacaoCarga(item.id);

@@ -11,9 +11,9 @@ namespace Services.WS.FUSIONDMS
     public class FusiontrakWSService : SoapHttpClientProtocol
     {
         [SoapDocumentMethod("DrateVio/obtemEventos", RequestNamespace = "DrateVio", ResponseNamespace = "DrateVio", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public string obtemEventos(object pUsuariowebservice, object pSenhawebservice, string p3)
+        public string obtemEventos(string pUsuariowebservice, string pSenhawebservice, string pUltimoId)
         {
-            object[] results = Invoke("obtemEventos", new object[] { pUsuariowebservice, pSenhawebservice, p3 });
+            object[] results = Invoke("obtemEventos", new object[] { pUsuariowebservice, pSenhawebservice, pUltimoId });
             return (string)results[0];
         }
     }
