@@ -173,6 +173,7 @@ namespace Tests
             Banco.Executar($@"DELETE FROM grupo WHERE codigo = {Grupo}; DELETE FROM empresa WHERE grupo = {Grupo};
                 INSERT INTO grupo (codigo, ativoinativo) VALUES ({Grupo}, 1);
                 INSERT INTO empresa (grupo, codigo, nome, ativoinativo) VALUES ({Grupo}, 1, 'TRANSPORTES SEM PARAR', 1), ({Grupo}, 0, 'EMPRESA SEM CODIGO', 1);");
+            restaurar.Add($"DELETE FROM grupo WHERE codigo = {Grupo}; DELETE FROM empresa WHERE grupo = {Grupo}");
 
             Turno("processarSemParar", () => Banco.Coluna($"SELECT count(*) FROM manutencao.logservico WHERE grupo = {Grupo} AND rotina LIKE '%.ProcessarSemParar'")[0].Equals(1L));
 
