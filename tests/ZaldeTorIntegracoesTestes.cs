@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Repositorio.DAL.Contexto;
 using Repositorio.Entidades.Repositorios;
@@ -11,9 +12,9 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Serviço ZaldeTor (ProcessamentoDocumentoEletronico), threads de integração: cada família ligada no seu parâmetro e
-    /// iniciada pelo master ExecutarProcedimento processa os registros pendentes do grupo 1616 pelos substitutos (o EDIWS do
-    /// serviço 14 aponta para eles) e grava o resultado.
+    /// Serviço ZaldeTor (ProcessamentoDocumentoEletronico), threads de integração: um turno da rotina de cada família
+    /// (ExecutarProcedimento*, Thread*) processa os registros pendentes do grupo 1616 pelos substitutos (o EDIWS do serviço
+    /// 14 aponta para eles) e grava o resultado.
     /// </summary>
     public class ZaldeTorIntegracoesTestes : TestesServicosDeFora, IDisposable
     {
@@ -50,7 +51,7 @@ namespace Tests
                 INSERT INTO gerardocumentoautomatico_pregerenciamentorisco (id, grupo, empresa, filial, unidade, codigousuario, situacao, dtinc)
                 VALUES (161601, {Grupo}, 1, 1, 1, 7, 1, now());");
 
-            Turno("processarGerenciamentoRisco", () => Log("ProcessarGerenciamentoRisco", 161601) != null && Log("ProcessarPreGerenciamentoRisco", 161601) != null);
+            Turno("ExecutarProcedimentoGerenciamentoRisco", () => Log("ProcessarGerenciamentoRisco", 161601) != null && Log("ProcessarPreGerenciamentoRisco", 161601) != null);
 
             Assert.Matches(@"^Solicitação de monitoramento 161601 enviada, SM \d{10}\.$", Log("ProcessarGerenciamentoRisco", 161601));
             Assert.Matches(@"^Solicitação de monitoramento 161601 enviada, SM \d{10}\.$", Log("ProcessarPreGerenciamentoRisco", 161601));
@@ -78,7 +79,7 @@ namespace Tests
                     usuariocodigoinclusao, situacao, dtinc, dtemissao, tipoemissao, encerrarautomaticamente) VALUES (161603, {Grupo}, 1, 1, 1, 7, 3, now(), now(), 1, 1);");
             Executar((p, tr, log) => p.ProcessarGerenciamentoRisco(Grupo, 1, 1, GerenciamentosRisco(), tr, log));
 
-            Turno("processarEncerramentoAutomaticoGerenciamentoRisco", () => (int)Banco.Coluna("SELECT encerrarautomaticamente FROM gerenciamentorisco WHERE sequencia = 161603")[0] != 1);
+            Turno("ThreadProcessarGerenciamentoRiscoEncerramento", () => (int)Banco.Coluna("SELECT encerrarautomaticamente FROM gerenciamentorisco WHERE sequencia = 161603")[0] != 1);
 
             Assert.Equal(2, Banco.Coluna("SELECT encerrarautomaticamente FROM gerenciamentorisco WHERE sequencia = 161603")[0]);
         }
@@ -98,7 +99,8 @@ namespace Tests
             new Repositorio.Services.SolreZo.GerenciamentoTemperatura(null, "ZaldeTor", "ServicoProcessarDocumentoEletronico").EnviarTemperatura(161602);
             Banco.Executar("INSERT INTO gerenciamentotemperatura_evento (id, idgerenciamentotemperatura, situacao, tipoevento) VALUES (161602, 161602, 1, 2)");
 
-            Turno("ProcessarGerenciamentoTemperatura", () => (int)Banco.Coluna("SELECT situacao FROM gerenciamentotemperatura WHERE id = 161601")[0] == 3
+            Turno("ExecutarProcedimentoGerenciamentoTemperaturaEncerramento", () => true);
+            Turno("ExecutarProcedimentoGerenciamentoTemperatura", () => (int)Banco.Coluna("SELECT situacao FROM gerenciamentotemperatura WHERE id = 161601")[0] == 3
                 && (int)Banco.Coluna("SELECT situacao FROM gerenciamentotemperatura_evento WHERE id = 161602")[0] == 3);
 
             Assert.StartsWith("Sucesso. Código retorno: 200; NumCarga: CARGA-161601", (string)Banco.Coluna(
@@ -122,7 +124,8 @@ namespace Tests
                 restaurar.Add("DELETE FROM aboutjetclass");
             }
 
-            Turno("processarPEF", () => Banco.Coluna($"SELECT count(*) FROM contaapagar WHERE grupo = {Grupo} AND sequenciapef = 161601")[0].Equals(2L)
+            Turno("ExecutarProcedimentoPEF_TransacaoFinanceira", () => true);
+            Turno("ExecutarProcedimentoPEF", () => Banco.Coluna($"SELECT count(*) FROM contaapagar WHERE grupo = {Grupo} AND sequenciapef = 161601")[0].Equals(2L)
                 && Banco.Coluna($"SELECT dtultimaconsultatransacaofinanceira FROM administradorapef_configuracao WHERE grupo = {Grupo}")[0].Equals(DateTime.Today.AddDays(-1)));
 
             Assert.Matches(@"^Contrato de frete 1616/1/161601 enviado à administradora, protocolo E\d+, CIOT \d{12}\.$", Log("ProcessarPEF", 161601));
@@ -139,7 +142,7 @@ namespace Tests
                 VALUES ({Grupo}, 1, 161602, 1, 1, 7, now(), 5, '161612345678', 1);");
             Executar((p, tr, log) => p.ProcessarPEF(Grupo, 1, 1, Contratos(), tr, log));
 
-            Turno("processarEncerramentoAutomaticoPEF", () => (int)Banco.Coluna("SELECT encerrarautomaticamente FROM pagamentoeletronicofrete WHERE sequencia = 161602")[0] != 1);
+            Turno("ExecutarProcedimentoPEFEncerramento", () => (int)Banco.Coluna("SELECT encerrarautomaticamente FROM pagamentoeletronicofrete WHERE sequencia = 161602")[0] != 1);
 
             Assert.Equal(2, Banco.Coluna("SELECT encerrarautomaticamente FROM pagamentoeletronicofrete WHERE sequencia = 161602")[0]);
             Assert.NotEqual(DBNull.Value, Banco.Coluna("SELECT dtencerramento FROM pagamentoeletronicofrete WHERE sequencia = 161602")[0]);
@@ -151,7 +154,7 @@ namespace Tests
         {
             ValePedagio(161601, 1);
 
-            Turno("processarValePedagio", () => Log("ProcessarValePedagio", 161601) != null);
+            Turno("ExecutarProcedimentoValePedagio", () => Log("ProcessarValePedagio", 161601) != null);
 
             Assert.Matches(@"^Vale-pedágio 1-0-161601 \(grupo 1616, empresa 1, filial 1\) transmitido à administradora sob o nº \d+\.$", Log("ProcessarValePedagio", 161601));
         }
@@ -175,7 +178,7 @@ namespace Tests
                 INSERT INTO empresa (grupo, codigo, nome, ativoinativo) VALUES ({Grupo}, 1, 'TRANSPORTES SEM PARAR', 1), ({Grupo}, 0, 'EMPRESA SEM CODIGO', 1);");
             restaurar.Add($"DELETE FROM grupo WHERE codigo = {Grupo}; DELETE FROM empresa WHERE grupo = {Grupo}");
 
-            Turno("processarSemParar", () => Banco.Coluna($"SELECT count(*) FROM manutencao.logservico WHERE grupo = {Grupo} AND rotina LIKE '%.ProcessarSemParar'")[0].Equals(1L));
+            Turno("ThreadSemParar", () => Banco.Coluna($"SELECT count(*) FROM manutencao.logservico WHERE grupo = {Grupo} AND rotina LIKE '%.ProcessarSemParar'")[0].Equals(1L));
 
             Assert.Contains("Grupo e empresa devem ser positivos (grupo 1616, empresa 0)", (string)Banco.Coluna($"SELECT mensagem FROM manutencao.logservico WHERE grupo = {Grupo} AND empresa = 0")[0]);
             Assert.Empty(Banco.Coluna($"SELECT mensagem FROM manutencao.logservico WHERE grupo = {Grupo} AND empresa = 1"));
@@ -189,7 +192,7 @@ namespace Tests
                     (161601, {Grupo}, 1, 7, 1, 2), (161602, {Grupo}, 1, 7, 1, 2), (161603, {Grupo}, 2, 7, 2, 1);");
             new SolreZo.EDIWS().ProcessaDeclaracaoReinf("CHAVEWS1616", "1616", "1", "161601", "7");
 
-            Turno("processarREINF", () => Banco.Coluna($"SELECT sum(qtdtentativatransmissao) FROM reinf_declaracao WHERE grupo = {Grupo}")[0].Equals(2L)
+            Turno("ThreadREINF", () => Banco.Coluna($"SELECT sum(qtdtentativatransmissao) FROM reinf_declaracao WHERE grupo = {Grupo}")[0].Equals(2L)
                 && Banco.Coluna($"SELECT count(*) FROM manutencao.logservico WHERE grupo = {Grupo} AND rotina LIKE '%.ProcessarLoteREINF'")[0].Equals(2L));
 
             var avisos = Banco.Coluna($"SELECT mensagem FROM manutencao.logservico WHERE grupo = {Grupo} AND rotina LIKE '%.ProcessarLoteREINF' ORDER BY mensagem").Cast<string>().ToList();
@@ -205,7 +208,7 @@ namespace Tests
                 INSERT INTO documentoeletronicolote (grupo, empresa, uf, tipodocumento, numerolote, filial, unidade, situacao, dtinc) VALUES
                     ({Grupo}, 1, 'SP', 167, 161601, 1, 1, 1, now()), ({Grupo}, 1, 'XX', 167, 161602, 1, 1, 1, now());");
 
-            Turno("processarGNRE", () => Banco.Coluna($"SELECT sum(qtdtentativatransmissao) FROM documentoeletronicolote WHERE grupo = {Grupo}")[0].Equals(2L));
+            Turno("ExecutarProcedimentoGNRE", () => Banco.Coluna($"SELECT sum(qtdtentativatransmissao) FROM documentoeletronicolote WHERE grupo = {Grupo}")[0].Equals(2L));
 
             var avisos = Banco.Coluna($"SELECT mensagem FROM manutencao.logservico WHERE grupo = {Grupo} AND rotina LIKE '%.ProcessarLote'").Cast<string>().ToList();
             Assert.Single(avisos);
@@ -224,7 +227,7 @@ namespace Tests
             portal.AprovarCotacaoEletronica("7");
             portal.FecharCotacaoEletronica("7");
 
-            Turno("processar99Kote", () => (int)Banco.Coluna("SELECT qtdtentativasentregaautomatico FROM cotacaoeletronica_proposta WHERE id = 161602")[0] == 1);
+            Turno("ThreadNNKote", () => (int)Banco.Coluna("SELECT qtdtentativasentregaautomatico FROM cotacaoeletronica_proposta WHERE id = 161602")[0] == 1);
 
             Assert.Equal(0, Banco.Coluna("SELECT qtdtentativasentregaautomatico FROM cotacaoeletronica_proposta WHERE id = 161601")[0]);
             Assert.EndsWith("Mensagem: Pedido 1616-1-161602 não existe no portal..", Log("Processar99KoteNotasEntregues", 161602));
@@ -235,7 +238,7 @@ namespace Tests
         {
             Averbacao(161601, 1, null);
 
-            Turno("processarAverbacaoCTe", () => Log("AverbarDocumento", 161601) != null);
+            Averbar(() => Log("AverbarDocumento", 161601) != null);
 
             Assert.Matches(@"^Documento averbado, averbação seguro grupo: 1616, empresa: 1, sequencia: 161601, Mensagem de retorno: .*protocolo \d{22}\.$", Log("AverbarDocumento", 161601));
         }
@@ -248,7 +251,7 @@ namespace Tests
             Averbacao(161602, 3, "<ERRO><CODIGO>A1616</CODIGO><DESCRICAO>Seguradora fora do ar</DESCRICAO></ERRO>");
             Averbacao(161603, 3, "<ERRO><CODIGO>B1616</CODIGO><DESCRICAO>Apólice vencida</DESCRICAO></ERRO>");
 
-            Turno("processarAverbacaoCTe", () => Log("AverbarDocumento", 161602) != null
+            Averbar(() => Log("AverbarDocumento", 161602) != null
                 && (int)Banco.Coluna("SELECT qtdtentativatransmissao FROM averbacaoseguro WHERE sequencia = 161603")[0] == 1);
 
             Assert.StartsWith("Documento averbado, averbação seguro grupo: 1616, empresa: 1, sequencia: 161602", Log("AverbarDocumento", 161602));
@@ -263,25 +266,33 @@ namespace Tests
         }
 
         /// <summary>
-        /// Liga a rotina no parâmetro, roda o master até a condição valer (ou 10 segundos), para o serviço e desliga a rotina.
+        /// Roda um turno da rotina da thread (o parâmetro que a repete está desligado) e espera a condição (até 10 segundos)
+        /// enquanto as threads que ela iniciou terminam.
         /// </summary>
-        private void Turno(string pParametro, Func<bool> pConcluido)
+        private static void Turno(string pRotina, Func<bool> pConcluido)
         {
-            Parametro(pParametro, "true");
+            var rotina = typeof(ProcessamentoDocumentoEletronico).GetMethod(pRotina, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            rotina.Invoke(Processamento(), rotina.GetParameters().Select(x => (object)null).ToArray());
+            Aguardar(pConcluido);
+        }
+
+        /// <summary>
+        /// Averbação de CT-e ligada: a rotina roda numa thread (entre os turnos ela espera o intervalo) até a condição valer.
+        /// </summary>
+        private static void Averbar(Func<bool> pConcluido)
+        {
             var processamento = Processamento();
-            try
+            processamento.ParametroSistema.processarAverbacaoCTe = true;
+            new Thread(processamento.ExecutarProcedimentoAverbacao) { IsBackground = true }.Start();
+            Aguardar(pConcluido);
+            processamento.bNonStop = false;
+        }
+
+        private static void Aguardar(Func<bool> pCondicao)
+        {
+            for (int i = 0; i < 100 && !pCondicao(); i++)
             {
-                processamento.ExecutarProcedimento();
-                for (int i = 0; i < 100 && !pConcluido(); i++)
-                {
-                    Thread.Sleep(100);
-                }
-            }
-            finally
-            {
-                processamento.bNonStop = false;
-                processamento.RemoveThreadLista(null);
-                Parametro(pParametro, "false");
+                Thread.Sleep(100);
             }
         }
 
