@@ -109,6 +109,7 @@ CREATE TABLE arquivobinario (
 
 CREATE TABLE arquivodigital (
     sequencia          bigint NOT NULL DEFAULT 0,
+    nometabela         text,
     pktabela           text,
     padrao             integer NOT NULL DEFAULT 0,
     grupo              integer NOT NULL DEFAULT 0,
@@ -523,11 +524,11 @@ CREATE TABLE contaapagar (
     PRIMARY KEY (grupo, empresa, filial, unidade, sequencia)
 );
 
-CREATE TABLE Conteudoemail_configuracao (
+CREATE TABLE conteudoemail_configuracao (
     tipodocumento             integer NOT NULL DEFAULT 0,
     idconteudoemailfinalidade integer NOT NULL DEFAULT 0,
     conteudoemail             text,
-    PRIMARY KEY (tipodocumento)
+    PRIMARY KEY (tipodocumento, idconteudoemailfinalidade)
 );
 
 CREATE TABLE cotacaoeletronica_proposta (
@@ -638,48 +639,54 @@ CREATE TABLE dratevioi_empresa_configuracao (
 CREATE TABLE ediautomatico (
     grupo                    integer NOT NULL DEFAULT 0,
     empresa                  integer NOT NULL DEFAULT 0,
-    sequencia                text,
+    sequencia                integer NOT NULL DEFAULT 0,
     tipo                     integer NOT NULL DEFAULT 0,
-    diretorioexportacao      text,
+    cnpjcpfcodigo            text,
     nomerelatorio            text,
     nomearquivo              text,
-    cnpjcpfcodigo            text,
-    sequenciainicialcliente  integer NOT NULL DEFAULT 0,
+    diretorioexportacao      text,
+    sequenciainicialcliente  integer,
     nomeodbcalternativo      text,
     nomedatabasealternativo  text,
     usuarioodbcalternativo   text,
     senhaodbcalternativo     text,
-    emailretorno             text,
     emaildestinatario        text,
+    emailretorno             text,
     assuntoemail             text,
-    servidorftpdestinatario  text,
-    eliminararquivoaposenvio integer NOT NULL DEFAULT 0,
     textoemail               text,
+    servidorftpdestinatario  text,
+    usuarioftpdestinatario   text,
+    senhaftpdestinatario     text,
+    eliminararquivoaposenvio integer NOT NULL DEFAULT 0,
     PRIMARY KEY (grupo, empresa, sequencia)
 );
 
 CREATE TABLE ediautomatico_log (
-    grupo           integer NOT NULL DEFAULT 0,
-    empresa         integer NOT NULL DEFAULT 0,
-    situacaoarquivo integer NOT NULL DEFAULT 0,
-    situacaoemail   integer NOT NULL DEFAULT 0,
-    situacaoftp     integer NOT NULL DEFAULT 0,
-    nomearquivo     text,
-    PRIMARY KEY (grupo, empresa)
+    grupo                integer NOT NULL DEFAULT 0,
+    empresa              integer NOT NULL DEFAULT 0,
+    sequencia            integer NOT NULL DEFAULT 0,
+    sequenciaprogramacao integer NOT NULL DEFAULT 0,
+    sequencialog         integer NOT NULL DEFAULT 0,
+    dtprogramacao        timestamp NOT NULL DEFAULT now(),
+    situacaoarquivo      integer NOT NULL DEFAULT 0,
+    situacaoemail        integer NOT NULL DEFAULT 0,
+    situacaoftp          integer NOT NULL DEFAULT 0,
+    nomearquivo          text,
+    PRIMARY KEY (grupo, empresa, sequencia, sequenciaprogramacao)
 );
 
 CREATE TABLE ediautomatico_programacao_parametro (
-    sequencia            integer NOT NULL DEFAULT 0,
     grupo                integer NOT NULL DEFAULT 0,
     empresa              integer NOT NULL DEFAULT 0,
-    sequenciaprogramacao text,
+    sequencia            integer NOT NULL DEFAULT 0,
+    sequenciaprogramacao integer NOT NULL DEFAULT 0,
     nomeparametro        text,
     tipo                 integer,
     valorparametro       text,
     tipodata             integer NOT NULL DEFAULT 0,
-    quantidadedias       double precision NOT NULL DEFAULT 0,
+    quantidadedias       integer NOT NULL DEFAULT 0,
     mascaradata          text,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, sequencia, sequenciaprogramacao, nomeparametro)
 );
 
 CREATE TABLE ediimportacao (
@@ -692,6 +699,9 @@ CREATE TABLE ediprogramacao (
     sequencia                 integer NOT NULL DEFAULT 0,
     ativoinativo              integer NOT NULL DEFAULT 0,
     origemimportacao          integer NOT NULL DEFAULT 0,
+    tipoimportacao            integer NOT NULL DEFAULT 0,
+    idimportacaoedi           bigint NOT NULL DEFAULT 0,
+    cnpjcpfcodigo             text,
     diretorioorigemimportacao text,
     usuarioftpimportacao      text,
     senhaftpimportacao        text,
@@ -699,10 +709,18 @@ CREATE TABLE ediprogramacao (
     caminhopastaftp           text,
     mascaraarquivo            text,
     diretoriodestino          text,
-    cnpjcpfcodigo             text,
     diretoriobackup           text,
-    tipoimportacao            integer NOT NULL DEFAULT 0,
     PRIMARY KEY (sequencia)
+);
+
+CREATE TABLE ediprogramacao_log (
+    id                      bigserial,
+    sequenciaediprogramacao integer NOT NULL DEFAULT 0,
+    nomearquivo             text,
+    situacao                integer NOT NULL DEFAULT 0,
+    mensagem                text,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE editipo (
@@ -718,28 +736,30 @@ CREATE TABLE editipo (
 );
 
 CREATE TABLE editipo_registro (
-    sequencia      text,
     grupo          integer NOT NULL DEFAULT 0,
     empresa        integer NOT NULL DEFAULT 0,
     codigo         integer NOT NULL DEFAULT 0,
+    sequencia      integer NOT NULL DEFAULT 0,
     codigoregistro text,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, codigo, sequencia)
 );
 
 CREATE TABLE editipo_registro_campo (
-    sequencia             text,
     grupo                 integer NOT NULL DEFAULT 0,
     empresa               integer NOT NULL DEFAULT 0,
     codigo                integer NOT NULL DEFAULT 0,
+    sequencia             integer NOT NULL DEFAULT 0,
+    numerocampo           integer NOT NULL DEFAULT 0,
+    descricao             text,
     identificadorregistro integer NOT NULL DEFAULT 0,
     tipocamposql          integer NOT NULL DEFAULT 0,
-    posicaofinal          integer,
     posicaoinicial        integer,
+    posicaofinal          integer,
     mascara               text,
     formatardecimal       integer NOT NULL DEFAULT 0,
     precisaodecimal       integer,
     obrigatorio           integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (grupo, empresa, codigo, sequencia, numerocampo)
 );
 
 CREATE TABLE embarque_shipment (
@@ -1107,25 +1127,27 @@ CREATE TABLE filaimportacaoxmlnfsemigrate (
 );
 
 CREATE TABLE filaxmldistribuicao (
-    sequencia              integer NOT NULL DEFAULT 0,
+    sequencia              bigint NOT NULL DEFAULT 0,
+    tipo                   integer NOT NULL DEFAULT 0,
+    situacao               integer NOT NULL DEFAULT 0,
+    situacaoenviodiretorio integer NOT NULL DEFAULT 0,
+    situacaoenvioftp       integer NOT NULL DEFAULT 0,
     situacaopdf            integer NOT NULL DEFAULT 0,
     tipodocumento          integer,
     grupo                  integer,
     empresa                integer,
-    filial                 integer NOT NULL DEFAULT 0,
-    unidade                integer NOT NULL DEFAULT 0,
-    diferenciadornumero    integer NOT NULL DEFAULT 0,
-    serie                  integer NOT NULL DEFAULT 0,
-    numero                 bigint,
+    filial                 integer,
+    unidade                integer,
+    diferenciadornumero    integer,
+    serie                  integer,
+    numero                 integer,
     chaveacesso            text,
-    tipo                   integer NOT NULL DEFAULT 0,
-    situacao               integer NOT NULL DEFAULT 0,
-    pastadestino           text,
-    situacaoenviodiretorio integer NOT NULL DEFAULT 0,
-    situacaoenvioftp       integer NOT NULL DEFAULT 0,
-    mensagemretorno        text,
-    sequenciaevento        bigint,
     cnpjcpfcodigoemissor   text,
+    uf                     text,
+    numerolote             bigint,
+    sequenciaevento        bigint,
+    pastadestino           text,
+    mensagemretorno        text,
     PRIMARY KEY (sequencia)
 );
 
@@ -1426,11 +1448,12 @@ CREATE TABLE importacaoedi_campo_tabela (
     empresa                  integer NOT NULL DEFAULT 0,
     editipo                  integer NOT NULL DEFAULT 0,
     idimportacaoedi          bigint NOT NULL DEFAULT 0,
-    editipo_registro         text,
-    sequenciacampo           text,
+    editipo_registro         integer NOT NULL DEFAULT 0,
+    sequenciacampo           integer,
     ordemquebra              integer,
     valor                    text,
     camponome                text,
+    tipooperacao             integer NOT NULL DEFAULT 0,
     removercaracteres        text,
     utilizarquebraespecifica integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
@@ -1442,7 +1465,7 @@ CREATE TABLE importacaoedi_campo_tabela_valor (
     idimportacaoedicampotabela bigint NOT NULL DEFAULT 0,
     valorarquivo               text,
     valorgravar                text,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (idimportacaoedicampotabela, valorarquivo)
 );
 
 CREATE TABLE importacaoedi_quebra (
@@ -1451,9 +1474,9 @@ CREATE TABLE importacaoedi_quebra (
     editipo          integer NOT NULL DEFAULT 0,
     idimportacaoedi  bigint NOT NULL DEFAULT 0,
     ordem            integer NOT NULL DEFAULT 0,
-    editipo_registro text,
+    editipo_registro integer NOT NULL DEFAULT 0,
     tabelanome       text,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (idimportacaoedi, ordem)
 );
 
 CREATE TABLE integracaocyvelor (
@@ -1579,47 +1602,53 @@ CREATE TABLE integracaofusion_entrega (
 );
 
 CREATE TABLE integracaomercadolivre (
+    id                       bigint NOT NULL DEFAULT 0,
     grupo                    integer NOT NULL DEFAULT 0,
     empresa                  integer NOT NULL DEFAULT 0,
     filial                   integer NOT NULL DEFAULT 0,
-    situacao                 integer NOT NULL DEFAULT 0,
     idcadastrointegracao     bigint NOT NULL DEFAULT 0,
+    situacao                 integer NOT NULL DEFAULT 0,
     tipooperacao             integer NOT NULL DEFAULT 0,
     handlingunit             bigint NOT NULL DEFAULT 0,
     proximaconsulta          text,
-    dtalt                    timestamp NOT NULL DEFAULT now(),
-    mensagemerro             text,
     channel                  text,
     facilityid               text,
     dtenvio                  timestamp,
+    mensagemerro             text,
     situacaovinculodocumento integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao  integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    dtalt                    timestamp,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaomercadolivre_detalhe (
-    idintegmerclivre text,
-    idshipment       bigint NOT NULL DEFAULT 0,
-    trackingnumber   text,
-    peso             numeric NOT NULL DEFAULT 0,
-    status           text,
-    dtinc            timestamp NOT NULL DEFAULT now(),
-    dtalt            timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (idintegmerclivre)
+    id                  bigserial,
+    idintegmerclivre    bigint NOT NULL DEFAULT 0,
+    idshipment          bigint NOT NULL DEFAULT 0,
+    trackingnumber      text,
+    peso                numeric NOT NULL DEFAULT 0,
+    status              text,
+    situacaodownloadxml integer NOT NULL DEFAULT 0,
+    chaveacesso         text,
+    mensagemretorno     text,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    dtalt               timestamp,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaomercadolivre_detalhedocumento (
-    idintegmerclivredet     text,
+    id                      bigserial,
+    idintegmerclivre        bigint NOT NULL DEFAULT 0,
+    idintegmerclivredet     bigint NOT NULL DEFAULT 0,
     chaveacesso             text,
-    idintegmerclivre        text,
     situacaodownloadxml     integer NOT NULL DEFAULT 0,
     tax_type                text,
     urldownloadxml          text,
-    dtinc                   timestamp NOT NULL DEFAULT now(),
     mensagemretorno         text,
-    dtalt                   timestamp NOT NULL DEFAULT now(),
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (idintegmerclivredet)
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    dtalt                   timestamp,
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaomotoristamedsegsenior (
@@ -1695,7 +1724,7 @@ CREATE TABLE integracaoxmlemitidoterceiro_xml (
 );
 
 CREATE TABLE logemailenviado (
-    sequencia              integer NOT NULL DEFAULT 0,
+    sequencia              bigint NOT NULL DEFAULT 0,
     dtinc                  timestamp NOT NULL DEFAULT now(),
     grupo                  integer NOT NULL DEFAULT 0,
     empresa                integer NOT NULL DEFAULT 0,
@@ -1721,17 +1750,18 @@ CREATE TABLE logemailenviado (
 );
 
 CREATE TABLE logemailenviado_anexo (
-    sequencia   integer NOT NULL DEFAULT 0,
-    nomearquivo text,
-    PRIMARY KEY (sequencia)
+    sequencia       bigint NOT NULL DEFAULT 0,
+    nomearquivo     text,
+    conteudoarquivo bytea,
+    PRIMARY KEY (sequencia, nomearquivo)
 );
 
 CREATE TABLE loteexportacaoedi (
     sequencia                 bigint NOT NULL DEFAULT 0,
     grupo                     integer NOT NULL DEFAULT 0,
     empresa                   integer NOT NULL DEFAULT 0,
-    sequenciaediautomatico    text,
-    sequenciaediautomaticolog text,
+    sequenciaediautomatico    integer,
+    sequenciaediautomaticolog integer,
     filial                    integer NOT NULL DEFAULT 0,
     unidade                   integer NOT NULL DEFAULT 0,
     usuarioinclusao           integer NOT NULL DEFAULT 0,
@@ -2250,6 +2280,12 @@ CREATE TABLE unidade (
 );
 
 CREATE TABLE unidade_parametro (
+    grupo                                       integer NOT NULL DEFAULT 0,
+    empresa                                     integer NOT NULL DEFAULT 0,
+    filial                                      integer NOT NULL DEFAULT 0,
+    unidade                                     integer NOT NULL DEFAULT 0,
+    tipodocumento                               integer NOT NULL DEFAULT 0,
+    layoutdocumento                             text,
     emitirdocumentoeletronico                   integer NOT NULL DEFAULT 0,
     contingenciadocumentoeletronico             integer NOT NULL DEFAULT 0,
     modalidadecontingencia                      integer,
@@ -2258,7 +2294,7 @@ CREATE TABLE unidade_parametro (
     utilizarseriedistinta                       integer NOT NULL DEFAULT 0,
     seriepadrao                                 integer,
     imprimirafretamentoaposdocumento            integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (emitirdocumentoeletronico)
+    PRIMARY KEY (grupo, empresa, filial, unidade, tipodocumento)
 );
 
 CREATE TABLE unidade_sslprotocols (

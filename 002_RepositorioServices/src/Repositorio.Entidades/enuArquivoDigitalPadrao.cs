@@ -2,6 +2,6 @@ namespace Repositorio.Entidades
 {
     public enum enuArquivoDigitalPadrao
     {
-        Sim = 0
+        Sim = 1
     }
 }

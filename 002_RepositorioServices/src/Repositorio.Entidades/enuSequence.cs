@@ -1,8 +1,11 @@
 namespace Repositorio.Entidades
 {
-    public enum enuSequence
+    /// <summary>
+    /// Tabelas cujo código vem de fnc_sequence.
+    /// </summary>
+    public static class enuSequence
     {
-        arquivodigital = 0,
-        logemailenviado = 1
+        public const string arquivodigital = "arquivodigital";
+        public const string logemailenviado = "logemailenviado";
     }
 }

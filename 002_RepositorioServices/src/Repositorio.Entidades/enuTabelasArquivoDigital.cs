@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades
 {
-    public enum enuTabelasArquivoDigital
+    /// <summary>
+    /// Tabelas a que um arquivo digital se refere (arquivodigital.nometabela).
+    /// </summary>
+    public static class enuTabelasArquivoDigital
     {
-        ediautomatico_log = 0
+        public const string ediautomatico_log = "ediautomatico_log";
     }
 }

@@ -145,5 +145,38 @@ namespace Repositorio.Util
                 File.Delete(pArquivo);
             }
         }
+
+        /// <summary>
+        /// Indica se o arquivo existe.
+        /// </summary>
+        public static bool ExisteArquivo(string pArquivo)
+        {
+            return File.Exists(pArquivo);
+        }
+
+        /// <summary>
+        /// Copia o arquivo, substituindo o destino.
+        /// </summary>
+        public static void CopiarArquivo(string pOrigem, string pDestino)
+        {
+            File.Copy(pOrigem, pDestino, true);
+        }
+
+        /// <summary>
+        /// Compacta (ZIP) o conteúdo da pasta no arquivo, com a própria pasta na raiz quando pIncluirDiretorioBase.
+        /// </summary>
+        public static void CompactarZip(string pArquivoZip, string pPasta, bool pIncluirDiretorioBase)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(pArquivoZip));
+            System.IO.Compression.ZipFile.CreateFromDirectory(pPasta, pArquivoZip, System.IO.Compression.CompressionLevel.Optimal, pIncluirDiretorioBase);
+        }
+
+        /// <summary>
+        /// Extrai o arquivo ZIP na pasta.
+        /// </summary>
+        public static void DescompactarZip(string pArquivoZip, string pPasta)
+        {
+            System.IO.Compression.ZipFile.ExtractToDirectory(pArquivoZip, pPasta);
+        }
     }
 }

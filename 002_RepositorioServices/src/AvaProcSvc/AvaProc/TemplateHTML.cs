@@ -50,7 +50,7 @@ namespace Repositorio.Services.AvaProc
          "{site}", "{sitecte}", "{sitexml}", "{EmailContato}", "{Numero}", "{Vencimento}"
          , "{Nickname}", "{NumerodaNota}", "{RazaoSocialFilialEmissora}", "{CNPJFilialEmissora}", "{ChaveAcesso}"
          , "{RazaoSocialRemetente}", "{RazaoSocialDestinatario}", "{RazaoSocialTomador}", "{tipodocumentoCCe}"
-         , "{NumeroDocumentoCCe}", "{ChaveAcessoOrigem}", "{NumeroSequenciaOrigem}"
+         , "{NumeroDocumentoCCe}", "{ChaveAcessoOrigem}", "{NumeroSequenciaOrigem}", "{TextoEmail}"
         };
 
         //Inicializa as propriedades da classe
@@ -155,7 +155,7 @@ namespace Repositorio.Services.AvaProc
                 listaSubstituicaoMacro["{RazaoSocialRemetente}"]        = String.IsNullOrEmpty(documento.RemetenteRazaoSocial) ? String.Empty : documento.RemetenteRazaoSocial;
                 listaSubstituicaoMacro["{RazaoSocialDestinatario}"]     = String.IsNullOrEmpty(documento.DestinatarioRazaoSocial) ? String.Empty : documento.DestinatarioRazaoSocial;
                 listaSubstituicaoMacro["{RazaoSocialTomador}"]          = String.IsNullOrEmpty(documento.TomadorRazaoSocial) ? String.Empty : documento.TomadorRazaoSocial;
-                listaSubstituicaoMacro["{tipodocumentoCCe}"]            = AvaProc.SiglaDocumento(documento.tipodocumentoCCe);
+                listaSubstituicaoMacro["{tipodocumentoCCe}"]            = SiglaDocumento(documento.tipodocumentoCCe);
                 listaSubstituicaoMacro["{NumeroDocumentoCCe}"]          = !documento.NumeroDocumentoCCe.HasValue ? String.Empty : documento.NumeroDocumentoCCe.ToString();
                 listaSubstituicaoMacro["{ChaveAcessoOrigem}"]           = String.IsNullOrEmpty(documento.ChaveAcessoOrigem) ? String.Empty : documento.ChaveAcessoOrigem;
                 listaSubstituicaoMacro["{NumeroSequenciaOrigem}"]       = !documento.NumeroSequenciaOrigem.HasValue ? String.Empty : documento.NumeroSequenciaOrigem.ToString();
@@ -183,7 +183,7 @@ namespace Repositorio.Services.AvaProc
         }
 
         //Faz a substituição das macros na importação do EDI
-        public string SubstituirMacros(ediautomatico ediaut, MelbeLixAutomatico ParametroSistema)
+        public string SubstituirMacros(ediautomatico ediaut, Maintenance.MelbeLixAutomatico ParametroSistema)
         {
             RichTextBox conteudoRichText = new RichTextBox()
             {
@@ -195,7 +195,7 @@ namespace Repositorio.Services.AvaProc
             listaSubstituicaoMacro["{TextoEmail}"] = Convert.ToString(conteudoRichText.Text.Replace("\n", "<br />"));
 
             string directory = AppDomain.CurrentDomain.BaseDirectory.ToString();
-            string mailhtmlPath = System.IO.Path.Combine(directory, "mail\\MelbeLixSvc.html");
+            string mailhtmlPath = System.IO.Path.Combine(directory, "mail/MelbeLixSvc.html");
 
             if (String.IsNullOrEmpty(conteudoTemplate))
             {
@@ -236,7 +236,7 @@ namespace Repositorio.Services.AvaProc
                 listaSubstituicaoMacro["{RazaoSocialRemetente}"] = String.IsNullOrEmpty(documento.RemetenteRazaoSocial) ? String.Empty : documento.RemetenteRazaoSocial;
                 listaSubstituicaoMacro["{RazaoSocialDestinatario}"] = String.IsNullOrEmpty(documento.DestinatarioRazaoSocial) ? String.Empty : documento.DestinatarioRazaoSocial;
                 listaSubstituicaoMacro["{RazaoSocialTomador}"] = String.IsNullOrEmpty(documento.TomadorRazaoSocial) ? String.Empty : documento.TomadorRazaoSocial;
-                listaSubstituicaoMacro["{tipodocumentoCCe}"] = AvaProc.SiglaDocumento(documento.tipodocumentoCCe);
+                listaSubstituicaoMacro["{tipodocumentoCCe}"] = SiglaDocumento(documento.tipodocumentoCCe);
                 listaSubstituicaoMacro["{NumeroDocumentoCCe}"] = !documento.NumeroDocumentoCCe.HasValue ? String.Empty : documento.NumeroDocumentoCCe.ToString();
                 listaSubstituicaoMacro["{ChaveAcessoOrigem}"] = String.IsNullOrEmpty(documento.ChaveAcessoOrigem) ? String.Empty : documento.ChaveAcessoOrigem;
                 listaSubstituicaoMacro["{NumeroSequenciaOrigem}"] = !documento.NumeroSequenciaOrigem.HasValue ? String.Empty : documento.NumeroSequenciaOrigem.ToString();

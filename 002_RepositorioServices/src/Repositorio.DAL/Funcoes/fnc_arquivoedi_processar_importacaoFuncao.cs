@@ -13,9 +13,9 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_arquivoedi_processar_importacao Executar(int pCodigoUsuario, object pId, long? pIdArquivoEdiImportado, object p4, string pParametrosAdicionais)
+        public Repositorio.Entidades.Funcoes.fnc_arquivoedi_processar_importacao Executar(int pCodigoUsuario, long pIdImportacaoEdi, long? pIdArquivoEdiImportado, string p4, string pParametrosAdicionais)
         {
-            return ExecutarFuncao("fnc_arquivoedi_processar_importacao", pCodigoUsuario, pId, pIdArquivoEdiImportado, p4, pParametrosAdicionais).FirstOrDefault();
+            return ExecutarFuncao("fnc_arquivoedi_processar_importacao", pCodigoUsuario, pIdImportacaoEdi, pIdArquivoEdiImportado, p4, pParametrosAdicionais).FirstOrDefault();
         }
     }
 }

@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace Repositorio.DAL.Funcoes
 {
-    public class fnc_converte_dataFuncao : FuncaoBase<Repositorio.Entidades.Funcoes.fnc_converte_data>
+    public class fnc_converte_dataFuncao : FuncaoBase<System.DateTime?>
     {
         public fnc_converte_dataFuncao()
         {
@@ -13,7 +13,10 @@ namespace Repositorio.DAL.Funcoes
         {
         }
 
-        public Repositorio.Entidades.Funcoes.fnc_converte_data Executar(string pConteudoCampo, object pMascara, object pTipocamposql)
+        /// <summary>
+        /// Data do texto pela máscara do leiaute (formato do PostgreSQL: DD, MM, YYYY, MON, HH24, MI, SS).
+        /// </summary>
+        public System.DateTime? Executar(string pConteudoCampo, string pMascara, int pTipocamposql)
         {
             return ExecutarFuncao("fnc_converte_data", pConteudoCampo, pMascara, pTipocamposql).FirstOrDefault();
         }

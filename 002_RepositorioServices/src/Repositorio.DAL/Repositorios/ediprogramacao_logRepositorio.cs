@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Repositorio.DAL.Repositorios
 {
-    public class ediprogramacao_logRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.ediprogramacao_log>
+    public class ediprogramacao_logRepositorio : RepositorioBase<Repositorio.Entidades.Repositorios.EdiProgramacao_Log>
     {
         public ediprogramacao_logRepositorio()
         {
@@ -20,9 +20,16 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public void insereListaRegistroLog(IList<Repositorio.Services.AvaImportEdi.EdiProgramacao_Log> pRetorno)
+        /// <summary>
+        /// Grava o log de cada arquivo importado pela programação de EDI.
+        /// </summary>
+        public void insereListaRegistroLog(IList<Repositorio.Entidades.Repositorios.EdiProgramacao_Log> pRetorno)
         {
-            throw new NotImplementedException();
+            foreach (var item in pRetorno)
+            {
+                Adicionar(item);
+            }
+            SaveAll();
         }
     }
 }

@@ -11,6 +11,11 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        public empresaRepositorio(System.Action<string> pProcedureLog)
+            : base(pProcedureLog)
+        {
+        }
+
         public empresa BuscarByPK(int pGrupo, int pEmpresa)
         {
             return Find(pGrupo, pEmpresa);

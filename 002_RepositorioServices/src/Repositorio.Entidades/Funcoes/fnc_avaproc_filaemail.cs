@@ -7,12 +7,12 @@ namespace Repositorio.Entidades.Funcoes
         public int Empresa { get; set; }
         public int? Filial { get; set; }
         public int? Unidade { get; set; }
-        public int DiferenciadorNumero { get; set; }
-        public int Serie { get; set; }
-        public long NumeroSequencia { get; set; }
+        public int? DiferenciadorNumero { get; set; }
+        public int? Serie { get; set; }
+        public long? NumeroSequencia { get; set; }
         public string ChaveAcesso { get; set; }
         public int EmissaoEletronica { get; set; }
-        public long CodigoUsuario { get; set; }
+        public long? CodigoUsuario { get; set; }
         public string CnpjCpfCodigoEmissor { get; set; }
         public int? tipodocumentoCCe { get; set; }
         public string FilialRazaoSocial { get; set; }

@@ -1,7 +1,10 @@
 namespace Repositorio.Entidades.Funcoes
 {
-    public class fnc_avaproc_filaemailTemplateByFunctionParmsobjlayout
+    /// <summary>
+    /// Leiaute de impressão pedido ao gerar o PDF de um documento da fila de e-mail.
+    /// </summary>
+    public enum fnc_avaproc_filaemailTemplateByFunctionParmsobjlayout
     {
-        public static int LayoutDacte { get; set; }
+        LayoutDacte = 1
     }
 }

@@ -8,8 +8,7 @@ namespace Repositorio.Entidades.Repositorios
     {
         [Key]
         public long sequencia { get; set; }
-        [NotMapped]
-        public Repositorio.Entidades.enuTabelasArquivoDigital nometabela { get; set; }
+        public string nometabela { get; set; }
         public string pktabela { get; set; }
         public int padrao { get; set; }
         public int grupo { get; set; }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -9,13 +10,13 @@ namespace Repositorio.Entidades.Repositorios
         public int grupo { get; set; }
         [Key, Column(Order = 1)]
         public int empresa { get; set; }
-        [NotMapped]
-        public object sequencia { get; set; }
-        [NotMapped]
-        public object sequenciaprogramacao { get; set; }
+        [Key, Column(Order = 2)]
+        public int sequencia { get; set; }
+        [Key, Column(Order = 3)]
+        public int sequenciaprogramacao { get; set; }
+        public int sequencialog { get; set; }
+        public DateTime dtprogramacao { get; set; }
         public int situacaoarquivo { get; set; }
-        [NotMapped]
-        public object sequencialog { get; set; }
         public int situacaoemail { get; set; }
         public int situacaoftp { get; set; }
         public string nomearquivo { get; set; }

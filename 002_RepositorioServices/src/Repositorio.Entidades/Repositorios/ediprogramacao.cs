@@ -8,6 +8,9 @@ namespace Repositorio.Entidades.Repositorios
         public int sequencia { get; set; }
         public int ativoinativo { get; set; }
         public int origemimportacao { get; set; }
+        public int tipoimportacao { get; set; }
+        public long idimportacaoedi { get; set; }
+        public string cnpjcpfcodigo { get; set; }
         public string diretorioorigemimportacao { get; set; }
         public string usuarioftpimportacao { get; set; }
         public string senhaftpimportacao { get; set; }
@@ -15,8 +18,6 @@ namespace Repositorio.Entidades.Repositorios
         public string caminhopastaftp { get; set; }
         public string mascaraarquivo { get; set; }
         public string diretoriodestino { get; set; }
-        public string cnpjcpfcodigo { get; set; }
         public string diretoriobackup { get; set; }
-        public int tipoimportacao { get; set; }
     }
 }

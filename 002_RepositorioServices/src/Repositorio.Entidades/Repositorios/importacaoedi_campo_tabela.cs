@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Repositorio.Entidades.Repositorios
 {
@@ -11,13 +10,12 @@ namespace Repositorio.Entidades.Repositorios
         public int empresa { get; set; }
         public int editipo { get; set; }
         public long idimportacaoedi { get; set; }
-        public string editipo_registro { get; set; }
-        public string sequenciacampo { get; set; }
+        public int editipo_registro { get; set; }
+        public int? sequenciacampo { get; set; }
         public int? ordemquebra { get; set; }
         public string valor { get; set; }
         public string camponome { get; set; }
-        [NotMapped]
-        public Repositorio.Entidades.Helpers.Enums.EdiImportacao.TipoOperacao tipooperacao { get; set; }
+        public int tipooperacao { get; set; }
         public string removercaracteres { get; set; }
         public int utilizarquebraespecifica { get; set; }
     }

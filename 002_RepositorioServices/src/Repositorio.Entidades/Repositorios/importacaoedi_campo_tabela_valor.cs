@@ -5,11 +5,11 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class importacaoedi_campo_tabela_valor
     {
-        [Key, Column(Order = 0)]
         public int grupo { get; set; }
-        [Key, Column(Order = 1)]
         public int empresa { get; set; }
+        [Key, Column(Order = 0)]
         public long idimportacaoedicampotabela { get; set; }
+        [Key, Column(Order = 1)]
         public string valorarquivo { get; set; }
         public string valorgravar { get; set; }
     }

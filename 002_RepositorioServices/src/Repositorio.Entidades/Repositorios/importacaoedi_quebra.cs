@@ -5,14 +5,14 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class importacaoedi_quebra
     {
-        [Key, Column(Order = 0)]
         public int grupo { get; set; }
-        [Key, Column(Order = 1)]
         public int empresa { get; set; }
         public int editipo { get; set; }
+        [Key, Column(Order = 0)]
         public long idimportacaoedi { get; set; }
+        [Key, Column(Order = 1)]
         public int ordem { get; set; }
-        public string editipo_registro { get; set; }
+        public int editipo_registro { get; set; }
         public string tabelanome { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace Repositorio.Entidades.Repositorios
     public class logemailenviado
     {
         [Key]
-        public int sequencia { get; set; }
+        public long sequencia { get; set; }
         public DateTime dtinc { get; set; }
         public int grupo { get; set; }
         public int empresa { get; set; }

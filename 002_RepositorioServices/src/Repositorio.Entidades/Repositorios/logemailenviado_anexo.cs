@@ -5,10 +5,10 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class logemailenviado_anexo
     {
-        [Key]
-        public int sequencia { get; set; }
+        [Key, Column(Order = 0)]
+        public long sequencia { get; set; }
+        [Key, Column(Order = 1)]
         public string nomearquivo { get; set; }
-        [NotMapped]
-        public object conteudoarquivo { get; set; }
+        public byte[] conteudoarquivo { get; set; }
     }
 }

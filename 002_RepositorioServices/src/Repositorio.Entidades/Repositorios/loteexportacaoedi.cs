@@ -9,8 +9,8 @@ namespace Repositorio.Entidades.Repositorios
         public long sequencia { get; set; }
         public int grupo { get; set; }
         public int empresa { get; set; }
-        public string sequenciaediautomatico { get; set; }
-        public string sequenciaediautomaticolog { get; set; }
+        public int? sequenciaediautomatico { get; set; }
+        public int? sequenciaediautomaticolog { get; set; }
         public int filial { get; set; }
         public int unidade { get; set; }
         public int usuarioinclusao { get; set; }

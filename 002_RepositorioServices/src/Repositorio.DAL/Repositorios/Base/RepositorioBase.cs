@@ -23,6 +23,7 @@ namespace Repositorio.DAL.Repositorios.Base
         private static readonly string cTabela;
         private static readonly PropertyInfo[] lstColunas;
         private static readonly PropertyInfo[] lstChaves;
+        private static readonly PropertyInfo[] lstGeradas;
 
         static RepositorioBase()
         {
@@ -33,6 +34,8 @@ namespace Repositorio.DAL.Repositorios.Base
                 .ToArray();
             lstChaves = lstColunas.Where(x => x.GetCustomAttribute<KeyAttribute>() != null)
                 .OrderBy(x => x.GetCustomAttribute<ColumnAttribute>()?.Order ?? 0)
+                .ToArray();
+            lstGeradas = lstColunas.Where(x => x.GetCustomAttribute<DatabaseGeneratedAttribute>()?.DatabaseGeneratedOption == DatabaseGeneratedOption.Identity)
                 .ToArray();
         }
 
@@ -86,8 +89,20 @@ namespace Repositorio.DAL.Repositorios.Base
         {
             lstPendentes.Add(() =>
             {
-                Contexto.Executar("INSERT INTO " + cTabela + "(" + string.Join(",", lstColunas.Select(x => "\"" + x.Name + "\"")) + ") VALUES ("
-                    + string.Join(",", lstColunas.Select((x, i) => "@p" + i)) + ")", lstColunas.Select(x => Valor(x, pEntidade)).ToArray());
+                // Colunas geradas pelo banco (identity) ficam fora do INSERT e voltam pelo RETURNING
+                var colunas = lstColunas.Except(lstGeradas).ToList();
+                string sql = "INSERT INTO " + cTabela + "(" + string.Join(",", colunas.Select(x => "\"" + x.Name + "\"")) + ") VALUES ("
+                    + string.Join(",", colunas.Select((x, i) => "@p" + i)) + ")";
+                var valores = colunas.Select(x => Valor(x, pEntidade)).ToArray();
+                if (lstGeradas.Length == 0)
+                {
+                    Contexto.Executar(sql, valores);
+                }
+                else
+                {
+                    var gerado = Contexto.Consultar<long>(sql + " RETURNING \"" + lstGeradas[0].Name + "\"", valores).First();
+                    lstGeradas[0].SetValue(pEntidade, Convert.ChangeType(gerado, lstGeradas[0].PropertyType));
+                }
                 Ler(pEntidade);
             });
             return pEntidade;

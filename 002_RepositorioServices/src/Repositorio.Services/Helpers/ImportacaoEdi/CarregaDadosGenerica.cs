@@ -356,9 +356,9 @@ namespace Repositorio.Services.Helpers.ImportacaoEdi
                         }
                         foreach (var reg in registroCampo.Where(x => x.sequencia == registro.sequencia).OrderBy(x => x.sequencia).ThenBy(x => x.identificadorregistro))
                         {
-                            var registroCampoTabela = listaRegistroCampoTabela.Where(x => x.editipo_registro == reg.sequencia && x.sequenciacampo == reg.numerocampo);
+                            var registrosCampoTabela = listaRegistroCampoTabela.Where(x => x.editipo_registro == reg.sequencia && x.sequenciacampo == reg.numerocampo);
                             
-                            foreach (var registroCampoSQ in registroCampoTabela.OrderBy(x => x.editipo_registro))
+                            foreach (var registroCampoSQ in registrosCampoTabela.OrderBy(x => x.editipo_registro))
                             {
                                 var reg1 = registros.Where(x => x.ordem == registroCampoSQ.ordemquebra).FirstOrDefault();
 

@@ -91,5 +91,15 @@ namespace Repositorio.Services.Maintenance
         {
             Administrador = 2
         }
+
+        /// <summary>
+        /// Tipo da importação de uma programação de EDI (ediprogramacao.tipoimportacao).
+        /// </summary>
+        public enum enuTipodeImportacao
+        {
+            NotFis = 1,
+            NFSimples = 2,
+            NFSimplesISS = 3
+        }
     }
 }

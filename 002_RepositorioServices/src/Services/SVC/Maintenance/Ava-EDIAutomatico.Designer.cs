@@ -10,7 +10,7 @@ namespace Repositorio.Services.Maintenance
 	using Repositorio.DAL.Repositorios;
 	using Repositorio.DAL.Repositorios.Base;
 	using Repositorio.Entidades;
-	using Repositorio.Entidades.Publicas;
+	using Repositorio.Entidades.Repositorios;
 
 	/// <summary>
 	/// Serviço para gerar fila de e-mail.

@@ -10,12 +10,12 @@ namespace Repositorio.Services.Maintenance
 	using Repositorio.DAL.Repositorios;
 	using Repositorio.DAL.Repositorios.Base;
 	using Repositorio.Entidades;
-	using Repositorio.Entidades.Publicas;
+	using Repositorio.Entidades.Repositorios;
 
 	/// <summary>
 	/// Serviço para geração do Xml de distribuição.
 	/// </summary>
-	public partial class Ava_XMLDISTRIBUICAOService : Enums
+	public partial class Pelvivio_XMLDISTRIBUICAOService : Enums
 	{
 		public int CodigoServico;
 		readonly System.Data.Entity.DbContext ctxExterno = null;
@@ -23,7 +23,7 @@ namespace Repositorio.Services.Maintenance
 		/// <summary>
 		/// Construtor
 		/// </summary>
-		public Ava_XMLDISTRIBUICAOService(string pEventoWindowsLog, string pEventoWindowsFonte, System.Data.Entity.DbContext pctxExterno = null)
+		public Pelvivio_XMLDISTRIBUICAOService(string pEventoWindowsLog, string pEventoWindowsFonte, System.Data.Entity.DbContext pctxExterno = null)
 		{
 			gerenciamentoservicoRepositorio repositorioGerenciamentoServico = null;
 			try
@@ -100,7 +100,7 @@ namespace Repositorio.Services.Maintenance
 			TempoPadraoParametrosRecarregar = (int)consultaParametro.RetornaValor(CodigoServico, enuFormatoCampo.Integer, "TempoPadraoParametrosRecarregar", "Intervalo (em minutos) para recarregar os parametros do serviço.", "5", 0, 2, 0);
 			ExcluirItemFilaAposProcessado = (bool)consultaParametro.RetornaValor(CodigoServico, enuFormatoCampo.Boolean, "ExcluirItemFilaAposProcessado", "Excluir item da tabela manutencao.filaxmldistribuicao após o processamento.", "false", 0, 2, 0);
 			DrateVioCaminhoSistema = (string)consultaParametro.RetornaValor(CodigoServico, enuFormatoCampo.Varchar, "DrateVioCaminhoSistema", "Local onde está instalado o sistema Dratevio.", "", 0, 2, 0);
-			AvaWebRPT_Url = (string)consultaParametro.RetornaValor(CodigoServico, enuFormatoCampo.Varchar, "AvaWebRPT_Url", "Url do WS AvaWebRPT.", "http://localhost/dratevio/ediws/WebRPT.asmx", 0, 2, 0);
+			PelvivioWebRPT_Url = (string)consultaParametro.RetornaValor(CodigoServico, enuFormatoCampo.Varchar, "AvaWebRPT_Url", "Url do WS AvaWebRPT.", "http://localhost/dratevio/ediws/WebRPT.asmx", 0, 2, 0);
 			TempoCompactacaoArquivo = (int)consultaParametro.RetornaValor(CodigoServico, enuFormatoCampo.Integer, "TempoCompactacaoArquivo", "Intervalo (em segundos) de espera para compactação do arquivo.", "5", true, "FTP", 0, 2, 0, true);
 			FTP_Enviar = (bool)consultaParametro.RetornaValor(CodigoServico, enuFormatoCampo.Boolean, "FTP_Enviar", "Enviar conjunto de xml para o ftp.", "false", true, "FTP", 0, 2, 0, true);
 			FTP_Endereco = (string)consultaParametro.RetornaValor(CodigoServico, enuFormatoCampo.Varchar, "FTP_Endereco", "Endereço do FTP.", "", true, "FTP", 0, 2, 0, true);
@@ -182,7 +182,7 @@ namespace Repositorio.Services.Maintenance
 		/// <summary>
 		/// Parametro AvaWebRPT_Url
 		/// </summary>
-		public string AvaWebRPT_Url { get; set; }
+		public string PelvivioWebRPT_Url { get; set; }
 
 		/// <summary>
 		/// Parametro FTP_Enviar

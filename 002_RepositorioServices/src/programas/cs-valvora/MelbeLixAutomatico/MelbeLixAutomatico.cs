@@ -18,6 +18,7 @@ using System.Linq;
 using System.Net;
 using System.Configuration;
 using Repositorio.Services.AvaProc;
+using DrateVio.Helpers;
 
 namespace Repositorio.Services.MelbeLixAutomatico
 {
@@ -531,7 +532,7 @@ namespace Repositorio.Services.MelbeLixAutomatico
                 solicitacao.RPT = listaRpt.ToArray();
                 RetSolicImp resultado = webRPT.GerarPDF(solicitacao);
 
-                if (resultado.situacaoProcessamento != Repositorio.Services.WS.AvaWebRPT.enuSituacaoProcessamento.Sucesso)
+                if (resultado.situacaoProcessamento != Repositorio.Services.WS.AvaWebRPT.enumStatusRetorno.Sucesso)
                 {
                     //Retorna erro se nao for bem sucedido
                     string erroWS = resultado.mensagemRespota;

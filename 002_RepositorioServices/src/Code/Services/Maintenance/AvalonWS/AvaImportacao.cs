@@ -10,7 +10,6 @@ using Repositorio.Entidades.SolreZo.AvaImportacao;
 using Repositorio.Entidades.SolreZo.AvaImportacao.IntegracaoMercadoLivre;
 using IntegracaoMercadoLivre = Repositorio.Entidades.SolreZo.AvaImportacao.IntegracaoMercadoLivre;
 using Repositorio.Entidades.Helpers;
-using Repositorio.Entidades.Helpers.Enums;
 using Repositorio.Entidades.Helpers.Enums.EdiImportacao;
 using Repositorio.Entidades.Helpers.ImportacaoEDI;
 using Repositorio.Entidades.Helpers.XmlDocumentoEletronico;
@@ -625,9 +624,9 @@ namespace Repositorio.Services.SolreZo
 
             try
             {
-                Arquivo.CreateFolder(nomePasta);
+                Util.Arquivo.CreateFolder(nomePasta);
                 File.WriteAllBytes(Path.Combine(nomePasta, nomeArquivo), pRetWS);
-                Arquivo.DescompactarZip(Path.Combine(nomePasta, nomeArquivo), nomePasta);
+                Util.Arquivo.DescompactarZip(Path.Combine(nomePasta, nomeArquivo), nomePasta);
 
                 XmlDocumentoEletronico xmlDocEle = new XmlDocumentoEletronico(log, this.EventoWindowsLog, this.EventoWindowsFonte);
 
@@ -690,7 +689,7 @@ namespace Repositorio.Services.SolreZo
                     {
                         foreach (string file in Directory.GetFiles(nomePasta, "*.*", SearchOption.AllDirectories))
                         {
-                            Arquivo.ExcluirArquivo(file);
+                            Util.Arquivo.ExcluirArquivo(file);
                         }
                         Directory.Delete(nomePasta);
                     }
@@ -1031,7 +1030,7 @@ namespace Repositorio.Services.SolreZo
                     arquivoNome = $"{Path.GetFileNameWithoutExtension(arquivoNome)}.{arquivoBinario.extensao.Replace(".", "")}";
                     try
                     {
-                        Arquivo.gravarArquivo(Path.Combine(pasta.FullName, $"{arquivoNome}"), new MemoryStream(arquivoBinario.conteudoarquivo));
+                        Util.Arquivo.gravarArquivo(Path.Combine(pasta.FullName, $"{arquivoNome}"), new MemoryStream(arquivoBinario.conteudoarquivo));
                     }
                     catch (Exception ex)
                     {

@@ -1,7 +1,11 @@
 namespace Repositorio.Entidades.Helpers.Enums.EdiImportacao
 {
-    public class EstruturaArquivoEDI
+    /// <summary>
+    /// Estrutura das linhas do arquivo (editipo.estruturadados).
+    /// </summary>
+    public enum EstruturaArquivoEDI
     {
-        public static int Delimitadores { get; set; }
+        PosicaoFixa = 1,
+        Delimitadores = 2
     }
 }

@@ -1,6 +1,11 @@
 namespace Repositorio.Entidades.Helpers.Enums.EdiImportacao
 {
-    public class TipoOperacao
+    /// <summary>
+    /// O que fazer com um campo que o registro já tem (importacaoedi_campo_tabela.tipooperacao).
+    /// </summary>
+    public enum TipoOperacao
     {
+        Substituir = 0,
+        Concatenar = 1
     }
 }

@@ -1,6 +1,0 @@
-namespace Repositorio.Entidades.Funcoes
-{
-    public class fnc_converte_data
-    {
-    }
-}

@@ -1,0 +1,7 @@
+namespace Repositorio.Entidades.Helpers.Enums.EdiImportacao
+{
+    public enum TipoImportacao
+    {
+        integracao
+    }
+}

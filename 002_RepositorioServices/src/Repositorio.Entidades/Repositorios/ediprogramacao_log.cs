@@ -1,8 +1,0 @@
-using System.ComponentModel.DataAnnotations;
-
-namespace Repositorio.Entidades.Repositorios
-{
-    public class ediprogramacao_log
-    {
-    }
-}

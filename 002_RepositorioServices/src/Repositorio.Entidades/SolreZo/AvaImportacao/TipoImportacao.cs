@@ -1,6 +1,0 @@
-namespace Repositorio.Entidades.SolreZo.AvaImportacao
-{
-    public class TipoImportacao
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Repositorio.Services.AvaImportEdi
-{
-    public class EdiProgramacao_Log
-    {
-    }
-}

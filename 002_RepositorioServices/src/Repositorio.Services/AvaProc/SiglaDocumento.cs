@@ -1,6 +1,0 @@
-namespace Repositorio.Services.AvaProc
-{
-    public class SiglaDocumento
-    {
-    }
-}

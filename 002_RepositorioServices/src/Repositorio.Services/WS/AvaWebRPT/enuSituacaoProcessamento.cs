@@ -1,7 +1,0 @@
-namespace Repositorio.Services.WS.AvaWebRPT
-{
-    public enum enuSituacaoProcessamento
-    {
-        Sucesso = 0
-    }
-}
