@@ -139,6 +139,7 @@ CREATE TABLE arquivoedi_documento (
 CREATE TABLE arquivoedi_importado (
     id                   bigint NOT NULL DEFAULT 0,
     identificadorarquivo text,
+    cnpjcpfcodigofornecedor text,
     dtinc                timestamp NOT NULL DEFAULT now(),
     situacaoimportado    integer NOT NULL DEFAULT 0,
     dtimportado          timestamp NOT NULL DEFAULT now(),

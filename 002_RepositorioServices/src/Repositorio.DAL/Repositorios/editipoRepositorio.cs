@@ -1,5 +1,4 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +13,12 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Executa o comando (INSERT montado pela importação EDI) na transação do contexto.
+        /// </summary>
         public void ExecutaSemRetornoSQL(string pQueryRun)
         {
-            throw new NotImplementedException();
+            Contexto.Executar(pQueryRun);
         }
     }
 }

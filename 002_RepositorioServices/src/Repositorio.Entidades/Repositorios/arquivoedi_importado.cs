@@ -8,6 +8,7 @@ namespace Repositorio.Entidades.Repositorios
         [Key]
         public long id { get; set; }
         public string identificadorarquivo { get; set; }
+        public string cnpjcpfcodigofornecedor { get; set; }
         public DateTime dtinc { get; set; }
         public int situacaoimportado { get; set; }
         public DateTime dtimportado { get; set; }
