@@ -8,8 +8,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// AvaImportacao.svc: ocorrências da Comprovei, NOTFIS em XML da NeoGrid e pré-faturas da Belnenor (substitutos de
-    /// stubs/Substitutos, neste processo). A pré-fatura fica atrás da licença (LicencaAPI): o teste chama a Belnenor.
+    /// AvaImportacao.svc: importação genérica de um arquivo EDI guardado em arquivobinario pelo leiaute da importação EDI,
+    /// unidades de manuseio e XML do Mercado Livre, ocorrências da Comprovei, NOTFIS em XML da NeoGrid e pré-faturas da
+    /// Belnenor (substitutos de stubs/Substitutos, neste processo). A pré-fatura fica atrás da licença (LicencaAPI): o teste
+    /// chama a Belnenor.
     /// </summary>
     public class AvaImportacaoTestes : TestesIntegracoes
     {
@@ -23,6 +25,12 @@ namespace Tests
                 DELETE FROM ocorrencia_integracaoplataforma WHERE grupo = 15; DELETE FROM cadastro WHERE numero BETWEEN 914300 AND 914399;
                 DELETE FROM arquivoedi_documento d USING arquivoedi_importado a WHERE d.idarquivoedi_importado = a.id AND a.idimportacaoedi BETWEEN 914300 AND 914399;
                 DELETE FROM arquivoedi_importado WHERE idimportacaoedi BETWEEN 914300 AND 914399; DELETE FROM filial WHERE codigo = 930;
+                DELETE FROM cadastrointegracao WHERE id = 920520; DELETE FROM url WHERE idcadastrointegracao = 920520; DELETE FROM arquivobinario WHERE id BETWEEN 920510 AND 920519;
+                DELETE FROM integracaomercadolivre_detalhedocumento WHERE idintegmerclivre BETWEEN 920520 AND 920529;
+                DELETE FROM integracaomercadolivre_detalhe WHERE idintegmerclivre BETWEEN 920520 AND 920529; DELETE FROM integracaomercadolivre WHERE id BETWEEN 920520 AND 920529;
+                DELETE FROM xmldocumentoeletronico WHERE grupo = 20 AND empresa = 20;
+                INSERT INTO cadastrointegracao (id, tipointegracao, ambiente, usuario, senha) VALUES (920520, 44, 1, '920520', 'segredo-ml');
+                INSERT INTO url (idcadastrointegracao, tipo, ambiente, urlws) VALUES (920520, 1, 1, '" + Substitutos + @"MercadoLivre');
                 INSERT INTO filial (codigo, cnpj) VALUES (930, '" + Cnpj(1430) + @"');
                 INSERT INTO gerenciadorarisco_configuracao (id, grupo, empresa, idgerenciadorarisco, usuariogerenciadorarisco, senhagerenciadorarisco) VALUES (914200, 1, 1, 12, 4242, 'grs')
                 ON CONFLICT DO NOTHING;");
@@ -111,6 +119,127 @@ namespace Tests
 
             Assert.True(retorno.erro);
             Assert.Equal(0L, Banco.Coluna($"SELECT count(*) FROM fatura WHERE grupo = 15 AND cliente = '{Cnpj(4435)}'")[0]);
+        }
+
+        [Fact]
+        public void ExecutarGenericaImportaOArquivoBinarioPeloLeiaute()
+        {
+            AvaImportEdiTestes.Leiaute(920511);
+            ArquivoBinario(920511, "313;35260111222333000181550010009205111920511016;150,25;11222333000181\r\n313;35260111222333000181550010009205121920512012;49,75;11222333000181\r\n");
+
+            var retorno = new Repositorio.Services.SolreZo.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").ExecutarGenerica(920511, 920511, 7, null);
+
+            Assert.Equal(Repositorio.Entidades.SolreZo.AvaImportacao.SituacaoArquivo.Importado, retorno.situacaoArquivo);
+            Assert.Equal("1 arquivo(s) importado(s), 2 documento(s).", retorno.erroImportacao);
+            Assert.Equal(200m, Banco.Coluna("SELECT sum(d.valortotal) FROM arquivoedi_documento d JOIN arquivoedi_importado a ON a.id = d.idarquivoedi_importado WHERE a.idimportacaoedi = 920511 AND a.usuariomarkimportar = 7")[0]);
+        }
+
+        [Fact]
+        public void ExecutarImportacaoDinamicaLeOsParametrosDoJson()
+        {
+            AvaImportEdiTestes.Leiaute(920512);
+            ArquivoBinario(920512, "313;35260111222333000181550010009205131920513019;80;11222333000181\r\n");
+
+            var retorno = new Repositorio.Services.SolreZo.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes")
+                .ExecutarImportacaoDinamica("{\"idimportacaoedi\":920512,\"idarquivobinario\":920512,\"codigousuario\":8,\"lote\":\"A1\"}");
+
+            Assert.Equal(Repositorio.Entidades.SolreZo.AvaImportacao.SituacaoArquivo.Importado, retorno.situacaoArquivo);
+            Assert.Equal(1L, Banco.Coluna("SELECT count(*) FROM arquivoedi_importado WHERE idimportacaoedi = 920512 AND usuariomarkimportar = 8 AND situacaoimportado = 2")[0]);
+        }
+
+        [Fact]
+        public void ArquivoForaDoLeiauteVoltaComoAlertaComALinha()
+        {
+            AvaImportEdiTestes.Leiaute(920513);
+            ArquivoBinario(920513, "313;35260111222333000181550010009205141920514014\r\n");
+
+            var retorno = new Repositorio.Services.SolreZo.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").ExecutarGenerica(920513, 920513, 7, null);
+
+            Assert.Equal(Repositorio.Entidades.SolreZo.AvaImportacao.SituacaoArquivo.ALERTA, retorno.situacaoArquivo);
+            Assert.StartsWith("[Linha 1] Conteúdo inválido.", retorno.erroImportacao);
+            Assert.Equal(0L, Banco.Coluna("SELECT count(*) FROM arquivoedi_importado WHERE idimportacaoedi = 920513")[0]);
+        }
+
+        [Fact]
+        public void MercadoLivreImportarHUGravaOsEnviosEOsXmlDaUnidade()
+        {
+            string nfe = Chave(Cnpj(2521), 55, 920521), cte = Chave(Cnpj(2521), 57, 920521);
+            PublicarUnidade("920521", new object[] { Envio(9205211, nfe), Envio(9205212, cte) });
+            Banco.Executar("INSERT INTO integracaomercadolivre (id, grupo, empresa, filial, idcadastrointegracao, situacao, tipooperacao, handlingunit) VALUES (920521, 20, 20, 1, 920520, 1, 1, 920521)");
+
+            var retorno = new Repositorio.Services.SolreZo.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").MercadoLivreImportarHU(920521);
+
+            Assert.False(retorno.erro, retorno.mensagem);
+            Assert.Equal(2L, Banco.Coluna("SELECT count(*) FROM integracaomercadolivre_detalhe WHERE idintegmerclivre = 920521")[0]);
+            Assert.Equal(2L, Banco.Coluna($"SELECT count(*) FROM xmldocumentoeletronico WHERE chaveacesso IN ('{nfe}', '{cte}') AND tipoinclusao = 14")[0]);
+            Assert.Equal(2, Banco.Coluna("SELECT situacao FROM integracaomercadolivre WHERE id = 920521")[0]);
+        }
+
+        [Fact]
+        public void MercadoLivreImportarHUDoDespachoPercorreAsPaginas()
+        {
+            var chaves = new[] { 920531, 920532, 920533 }.Select(x => Chave(Cnpj(2522), 55, x)).ToList();
+            PublicarUnidade("920522", chaves.Select((x, i) => Envio(9205221 + i, x)).ToArray());
+            Banco.Executar("INSERT INTO integracaomercadolivre (id, grupo, empresa, filial, idcadastrointegracao, situacao, tipooperacao, handlingunit) VALUES (920522, 20, 20, 1, 920520, 1, 2, 920522)");
+
+            var retorno = new Repositorio.Services.SolreZo.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").MercadoLivreImportarHU(920522);
+
+            Assert.False(retorno.erro, retorno.mensagem);
+            Assert.Equal(3L, Banco.Coluna("SELECT count(*) FROM integracaomercadolivre_detalhedocumento WHERE idintegmerclivre = 920522 AND situacaodownloadxml = 2")[0]);
+            Assert.Equal(3L, Banco.Coluna($"SELECT count(*) FROM xmldocumentoeletronico WHERE chaveacesso IN ('{string.Join("','", chaves)}')")[0]);
+        }
+
+        [Fact]
+        public void MercadoLivreImportarXMLBaixaOsDocumentosDoEnvio()
+        {
+            string nfe = Chave(Cnpj(2523), 55, 920523);
+            PublicarUnidade("920523", new object[] { Envio(9205231, nfe) });
+            Banco.Executar(@"INSERT INTO integracaomercadolivre (id, grupo, empresa, filial, idcadastrointegracao, situacao, tipooperacao, handlingunit) VALUES (920523, 20, 20, 1, 920520, 2, 1, 920523);
+                INSERT INTO integracaomercadolivre_detalhe (id, idintegmerclivre, idshipment, dtinc) VALUES (920523, 920523, 9205231, now())");
+
+            var retorno = new Repositorio.Services.SolreZo.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").MercadoLivreImportarXML(920523, 920523);
+
+            Assert.False(retorno.erro, retorno.mensagem);
+            Assert.Equal(nfe, Banco.Coluna("SELECT chaveacesso FROM integracaomercadolivre_detalhedocumento WHERE idintegmerclivredet = 920523 AND situacaodownloadxml = 2")[0]);
+        }
+
+        [Fact]
+        public void UnidadeNaoPublicadaNoMercadoLivreFicaComErro()
+        {
+            Banco.Executar("INSERT INTO integracaomercadolivre (id, grupo, empresa, filial, idcadastrointegracao, situacao, tipooperacao, handlingunit) VALUES (920524, 20, 20, 1, 920520, 1, 1, 920524)");
+
+            var retorno = new Repositorio.Services.SolreZo.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").MercadoLivreImportarHU(920524);
+
+            Assert.True(retorno.erro);
+            Assert.Equal(3, Banco.Coluna("SELECT situacao FROM integracaomercadolivre WHERE id = 920524")[0]);
+            Assert.Contains("resource not found: /MercadoLivre/handling_units/920524", (string)Banco.Coluna("SELECT mensagemerro FROM integracaomercadolivre WHERE id = 920524")[0]);
+        }
+
+        private static void ArquivoBinario(long pId, string pConteudo)
+        {
+            Banco.Executar($"INSERT INTO arquivobinario (id, nomearquivo, extensao, conteudoarquivo) VALUES ({pId}, 'notfis{pId}.txt', '.txt', convert_to('{pConteudo.Replace("\r\n", "' || chr(13) || chr(10) || '")}', 'UTF8'))");
+        }
+
+        /// <summary>
+        /// Publica no substituto do Mercado Livre a unidade de manuseio com os envios.
+        /// </summary>
+        private static void PublicarUnidade(string pId, object[] pEnvios)
+        {
+            using (var cliente = new WebClient())
+            {
+                cliente.UploadString(Substitutos + "MercadoLivre/handling_units", Rest(new { id = pId, channel = "FF", facility_id = "BRSP01", details = pEnvios }));
+            }
+        }
+
+        /// <summary>
+        /// Envio com o XML (NF-e ou CT-e, pelo modelo da chave) do seu documento fiscal.
+        /// </summary>
+        private static object Envio(long pEnvio, string pChave)
+        {
+            string modelo = pChave.Substring(20, 2) == "55" ? "nfe" : "cte";
+            string raiz = modelo == "nfe" ? "NFe" : "CTe";
+            string xml = $"<{modelo}Proc xmlns=\"http://www.portalfiscal.inf.br/{modelo}\" versao=\"4.00\"><{raiz}><inf{(modelo == "nfe" ? "NFe" : "Cte")} Id=\"{raiz}{pChave}\" versao=\"4.00\"><emit><CNPJ>{pChave.Substring(6, 14)}</CNPJ></emit></inf{(modelo == "nfe" ? "NFe" : "Cte")}></{raiz}></{modelo}Proc>";
+            return new { shipment_id = pEnvio, tracking_number = "BR" + pEnvio, weight = 1.5, status = "shipped", xml };
         }
 
         private static void Integracao(long pId, int pTipo, string pCaminho)

@@ -1,13 +1,14 @@
 #!/usr/bin/env bash
 # Servidores de arquivos e de e-mail dos serviços, com pacotes do Debian (como root; instala os que faltarem):
 #   SFTP: OpenSSH na porta 2222; FTP e FTPS explícito: vsftpd na porta 2121 (passivo nas portas 40000-40100);
-#   SMTP: Postfix na porta 2525, que entrega toda mensagem, para qualquer destinatário, na caixa /home/edi/Maildir.
+#   SMTP: Postfix na porta 2525, que entrega toda mensagem, para qualquer destinatário, na caixa /home/edi/Maildir;
+#   X: Xvfb na tela :99 (o TemplateHTML do MelbeLixAutomatico lê o texto RTF do e-mail num RichTextBox, que no Mono exige X).
 # Todos em 127.0.0.1, com o usuário edi (senha edi), pasta /home/edi. Rodar de novo reinicia os servidores.
 set -euo pipefail
 export DEBIAN_FRONTEND=noninteractive
 
 faltam=()
-for pacote in openssh-server vsftpd postfix ssl-cert; do
+for pacote in openssh-server vsftpd postfix ssl-cert xvfb; do
   dpkg -s "$pacote" >/dev/null 2>&1 || faltam+=("$pacote")
 done
 if [ ${#faltam[@]} -gt 0 ]; then
@@ -73,3 +74,8 @@ postconf -e "myhostname = localhost" "mydestination = localhost" "inet_interface
 postconf -M "2525/inet=2525 inet n - n - - smtpd"
 newaliases
 postfix status >/dev/null 2>&1 && postfix reload || postfix start
+
+# X virtual (tela :99)
+pid=$(pgrep -f "^Xvfb :99" || true)
+if [ -n "$pid" ]; then kill $pid; sleep 1; fi
+Xvfb :99 -nolisten tcp >/dev/null 2>&1 &

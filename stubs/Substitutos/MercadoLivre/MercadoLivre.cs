@@ -1,7 +1,7 @@
 // Substituto da API do Mercado Livre para transportadoras (Mercado Envios): token OAuth2 (oauth/token, client_credentials),
 // unidades de manuseio (handling_units/{id}), informações fiscais do despacho (dispatches/{id}/fiscal-info, paginadas
-// por _links.next) e do envio (shipments/{id}/fiscal-info) e o XML de cada NF-e (shipments/{id}/nfe/{chave}) ou CT-e
-// (shipments/cte/{chave}). A unidade de manuseio nasce do lado do Mercado Livre: aqui ela é publicada por POST
+// por _links.next) e do envio (shipments/{id}/fiscal-info) e o XML de cada NF-e do envio (shipments/{id}/nfe/{chave}) ou
+// de qualquer documento pela chave (shipments/cte/{chave}). A unidade de manuseio nasce do lado do Mercado Livre: aqui ela é publicada por POST
 // /MercadoLivre/handling_units (JSON com id, channel, facility_id, date_shipped e os envios em details, cada um com o XML do
 // seu documento fiscal), que confere o XML (portal fiscal) e a chave de acesso. As consultas exigem um token dado por esta
 // API (401), e unidade, envio ou documento não publicados voltam 404.
@@ -65,7 +65,7 @@ namespace Substitutos.MercadoLivre
                         _links = new { next = inicio + TamanhoPagina < documentos.Count ? $"dispatches/{partes[1]}/fiscal-info?offset={inicio + TamanhoPagina}" : null }
                     });
                 }
-                else if (partes[0] == "shipments" && partes.Length == 3 && partes[1] == "cte" && envios.Any(x => x.Texto("chave") == partes[2] && x.Texto("modelo") == "57"))
+                else if (partes[0] == "shipments" && partes.Length == 3 && partes[1] == "cte" && envios.Any(x => x.Texto("chave") == partes[2]))
                 {
                     Program.Escrever(pContexto, 200, "application/xml", envios.First(x => x.Texto("chave") == partes[2]).Texto("xml"));
                 }
@@ -108,7 +108,7 @@ namespace Substitutos.MercadoLivre
             foreach (var envio in envios)
             {
                 string xml = envio.Texto("xml") ?? "";
-                string chave = Regex.Match(xml, @"\b(Id=""[A-Z]{1,4}|<ch(NFe|CTe)>)(?<chave>[0-9]{44})").Groups["chave"].Value;
+                string chave = Regex.Match(xml, @"\b(Id=""[A-Z]{1,4}|<ch(NFe|CTe)>)(?<chave>[0-9]{44})", RegexOptions.IgnoreCase).Groups["chave"].Value;
                 string erro = !xml.Contains("xmlns=\"http://www.portalfiscal.inf.br/") ? "fiscal document is not a SEFAZ XML" : EDIWS.SimConsulta.ConferirChave(chave);
                 if (erro != null)
                 {
