@@ -36,30 +36,33 @@ namespace Repositorio.Entidades.Repositorios
         public byte[] conteudoarquivopdffatura { get; set; }
         public string cnpjcpfcodigopagadorfrete { get; set; }
 
+        /// <summary>
+        /// Situações dos arquivos do documento na solicitação de download (1 pendente; 3 gerado, o que o download inclui).
+        /// </summary>
         public enum Situacaoxml
         {
-            Gerado = 1,
-            Erro = 2
+            Gerado = 3,
+            Erro = 4
         }
 
         public enum Situacaoxmlcancelamento
         {
-            Gerado = 1,
-            Erro = 2,
-            DocumentoCancelado = 3
+            Gerado = 3,
+            Erro = 4,
+            DocumentoCancelado = 5
         }
 
         public enum Situacaopdf
         {
-            Gerado = 1,
-            Erro = 2
+            Gerado = 3,
+            Erro = 4
         }
 
         public enum Situacaofatura
         {
-            Gerado = 1,
-            Erro = 2,
-            DocumentoCancelado = 3
+            Gerado = 3,
+            Erro = 4,
+            DocumentoCancelado = 5
         }
     }
 }
