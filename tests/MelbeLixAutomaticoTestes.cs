@@ -29,16 +29,15 @@ namespace Tests
                 DELETE FROM conhecimento WHERE grupo = 21;
                 INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessocte)
                 VALUES (21, 21, 1, 1, 0, 1, 920701, '35260121920700000100570010009207011920701017'), (21, 21, 1, 1, 0, 1, 920702, '35260121920700000100570010009207021920702013')");
-            Directory.CreateDirectory(Path.Combine(cPasta, "sistema"));
-            File.WriteAllText(Path.Combine(cPasta, "sistema", "ediautomatico.rpt"), "titulo=CT-e do grupo\nsql=SELECT numero, chaveacessocte FROM conhecimento WHERE grupo = {?grupo} ORDER BY numero\nparametro=grupo|NumberParameter|Grupo||\n");
             Parametro(24, "CaminhoBase", Path.Combine(cPasta, "arquivos"));
-            Parametro(24, "CaminhoSistema", Path.Combine(cPasta, "sistema"));
+            Parametro(24, "CaminhoSistema", AppDomain.CurrentDomain.BaseDirectory + "dados");
         }
 
         public new void Dispose()
         {
             base.Dispose();
-            Directory.Delete(cPasta, true);
+            if (Directory.Exists(cPasta))
+                Directory.Delete(cPasta, true);
         }
 
         [Fact]

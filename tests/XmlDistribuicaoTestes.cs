@@ -80,12 +80,9 @@ namespace Tests
         [Fact]
         public void PdfDoCTeGeradoPeloLeiauteDaUnidadeFicaNaPasta()
         {
-            Directory.CreateDirectory(Path.Combine(cPasta, "sistema"));
-            File.WriteAllText(Path.Combine(cPasta, "sistema", "dacte.rpt"), "titulo=DACTE\nsql=SELECT chaveacessocte, remetente FROM conhecimento WHERE grupo = {?grupo} AND numero = {?numero}\n"
-                + "parametro=grupo|NumberParameter|Grupo||\nparametro=numero|NumberParameter|Número||\n");
             Banco.Executar("INSERT INTO unidade_parametro (grupo, empresa, filial, unidade, tipodocumento, layoutdocumento) VALUES (20, 20, 2001, 1, 6, 'dacte.rpt')");
             Parametro(8, "PDF_Caminho", Path.Combine(cPasta, "pdf"));
-            Parametro(8, "DrateVioCaminhoSistema", Path.Combine(cPasta, "sistema"));
+            Parametro(8, "DrateVioCaminhoSistema", AppDomain.CurrentDomain.BaseDirectory + "dados");
             Fila(920603, "situacao, situacaoenviodiretorio, situacaoenvioftp, situacaopdf", "4, 4, 4, 1");
 
             Executar(x => x.ExecutarProcedimentoCopiaPDF);

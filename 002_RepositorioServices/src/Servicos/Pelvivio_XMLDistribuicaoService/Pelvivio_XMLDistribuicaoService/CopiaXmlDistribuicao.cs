@@ -1746,8 +1746,8 @@ namespace Repositorio.Services.PelvivioXmlDistribuicao
             CultureInfo culture = new System.Globalization.CultureInfo("pt-BR");
 
             string sNomeArquivoZip = DateTime.Now.ToString("yyyyMMddHHmmss", culture) + "_XmlCompactado.zip";
-            string sCaminhoRaizSistema = System.AppDomain.CurrentDomain.BaseDirectory.ToString() + @"\TEMP\";
-            string sCaminhoTemporario = System.AppDomain.CurrentDomain.BaseDirectory.ToString() + @"TEMP\" + DateTime.Now.ToString("yyyyMMddHHmmss", culture);
+            string sCaminhoRaizSistema = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory.ToString(), "TEMP");
+            string sCaminhoTemporario = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory.ToString(), "TEMP", DateTime.Now.ToString("yyyyMMddHHmmss", culture));
 
             try
             {

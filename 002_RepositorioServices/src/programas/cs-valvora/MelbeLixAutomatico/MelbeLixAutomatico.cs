@@ -995,6 +995,7 @@ namespace Repositorio.Services.MelbeLixAutomatico
 
                 var repositorioArquivoDigital = new arquivodigitalRepositorio(log.GravaLog);
                 repositorioArquivoDigital.Excluir(x => x.nometabela == enuTabelasArquivoDigital.ediautomatico_log && x.pktabela == cPkTabela && x.padrao == (int)enuArquivoDigitalPadrao.Sim && x.grupo == ediaut_log.grupo && x.empresa == ediaut_log.empresa);
+                repositorioArquivoDigital.SaveAll();
             }
             //se empresa deve remover arquivos (somente quando enviado com sucesso)
             if (ediaut.eliminararquivoaposenvio == (int)enuSimNao.Sim
