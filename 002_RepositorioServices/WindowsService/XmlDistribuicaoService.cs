@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using Repositorio.Services.PelvivioXmlDistribuicao;
 
 namespace Repositorio.Services.WindowsService
@@ -22,10 +24,20 @@ namespace Repositorio.Services.WindowsService
             return copiaXmlDistribuicao.ParametroSistema == null ? 1 : copiaXmlDistribuicao.ParametroSistema.TempoPadraoProcessamento;
         }
 
+        /// <summary>
+        /// A fila do SAC para por bNonStop; as threads de XML, PDF e armazenamento só param com o processo, que termina,
+        /// como quando o gerenciador de serviços do Windows encerra o serviço, logo depois que o mono-service o dá por parado
+        /// (e apaga o arquivo de trava).
+        /// </summary>
         protected override void OnStop()
         {
             copiaXmlDistribuicao.bNonStop = false;
             base.OnStop();
+            new Thread(() =>
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(2));
+                Environment.Exit(0);
+            }) { IsBackground = true }.Start();
         }
     }
 }
