@@ -46,12 +46,15 @@ CREATE TABLE administradorapef_urlwebservice (
 );
 
 CREATE TABLE afretamento (
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
     unidade             integer NOT NULL DEFAULT 0,
     diferenciadornumero integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
     usuarioemissor      bigint NOT NULL DEFAULT 0,
-    codigousuario       bigint,
-    PRIMARY KEY (unidade, diferenciadornumero, numero)
+    codigousuario       integer,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, numero)
 );
 
 CREATE TABLE apidocumento_retorno (
@@ -423,7 +426,7 @@ CREATE TABLE conhecimento (
     remetente                 text,
     destinatario              text,
     cnpjcpfcodigopagadorfrete text,
-    codigousuario             bigint,
+    codigousuario             integer,
     chaveacessocte            text,
     emissaoeletronica         integer NOT NULL DEFAULT 0,
     tipoinclusao              integer NOT NULL DEFAULT 0,
@@ -544,8 +547,10 @@ CREATE TABLE crt (
     filial                 integer NOT NULL DEFAULT 0,
     unidade                integer NOT NULL DEFAULT 0,
     diferenciadorsequencia integer NOT NULL DEFAULT 0,
-    codigousuario          bigint,
+    codigousuario          integer,
     usuarioemissor         integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (sequencia)
 );
 
@@ -556,7 +561,11 @@ CREATE TABLE desacordoprestacaoservico (
 );
 
 CREATE TABLE despesaoperacional (
-    id bigint NOT NULL DEFAULT 0,
+    id               bigint NOT NULL DEFAULT 0,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    filialdocumento  integer NOT NULL DEFAULT 0,
+    unidadedocumento integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -582,6 +591,7 @@ CREATE TABLE documentoeletronicoeventoregistrado (
     descricaostatusresposta      text,
     hash                         text,
     datahash                     timestamp,
+    tipoinclusao integer NOT NULL DEFAULT 0,
     PRIMARY KEY (sequencia)
 );
 
@@ -1069,27 +1079,39 @@ CREATE TABLE fatura (
 
 CREATE TABLE fatura_baixalote (
     id               bigint NOT NULL DEFAULT 0,
-    codigousuario    bigint,
-    grupo            text,
-    empresa          boolean,
-    filialdocumento  text,
-    unidadedocumento text,
-    filial           text,
-    unidade          text,
+    codigousuario    integer,
+    grupo            integer NOT NULL DEFAULT 0,
+    empresa          integer NOT NULL DEFAULT 0,
+    filialdocumento  integer NOT NULL DEFAULT 0,
+    unidadedocumento integer NOT NULL DEFAULT 0,
+    filial           integer NOT NULL DEFAULT 0,
+    unidade          integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE filacancelamento (
-    grupo    integer NOT NULL DEFAULT 0,
-    empresa  integer NOT NULL DEFAULT 0,
-    filial   integer NOT NULL DEFAULT 0,
-    situacao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial)
+    sequencia           bigserial,
+    tipodocumento       integer NOT NULL DEFAULT 0,
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    cnpjcpfcodigo       text,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    chaveacesso         text,
+    justificativa       text,
+    codigousuario       integer NOT NULL DEFAULT 0,
+    situacao            integer NOT NULL DEFAULT 0,
+    mensagem            text,
+    dtinc               timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (sequencia)
 );
 
 CREATE TABLE filadespesaoperacional (
     iddespesaoperacional bigint NOT NULL DEFAULT 0,
-    usuariocodigo        text,
+    usuariocodigo        integer NOT NULL DEFAULT 0,
     PRIMARY KEY (iddespesaoperacional)
 );
 
@@ -1099,7 +1121,7 @@ CREATE TABLE filaexecucaoscript (
     dtprocessar          timestamp NOT NULL DEFAULT now(),
     identificadorthread  text,
     idprocesso           bigint NOT NULL DEFAULT 0,
-    ordemexecucao        text,
+    ordemexecucao        integer NOT NULL DEFAULT 0,
     bloquearproximo      integer NOT NULL DEFAULT 0,
     sqlcommand           text,
     tentativasrealizadas integer NOT NULL DEFAULT 0,
@@ -1189,11 +1211,6 @@ CREATE TABLE fiscal_data (
     PRIMARY KEY (tax)
 );
 
-CREATE TABLE g5seniorservices (
-    Url text,
-    PRIMARY KEY (Url)
-);
-
 CREATE TABLE gerarcoletaautomatico (
     id                        bigint NOT NULL DEFAULT 0,
     situacao                  integer NOT NULL DEFAULT 0,
@@ -1227,7 +1244,7 @@ CREATE TABLE gerardocumentoautomatico (
     unidade                       integer,
     diferenciadornumero           integer,
     serie                         integer,
-    numero                        bigint,
+    numero                        integer,
     usuariocodigoemissor          integer NOT NULL DEFAULT 0,
     gerarconhecimento             integer NOT NULL DEFAULT 0,
     gerarnotafiscalservico        integer NOT NULL DEFAULT 0,
@@ -1261,18 +1278,30 @@ CREATE TABLE gerardocumentoautomatico_coleta (
     PRIMARY KEY (sequencia)
 );
 
+CREATE TABLE gerardocumentoautomatico_controleemissao (
+    sequencia     integer NOT NULL DEFAULT 0,
+    tipodocumento integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, tipodocumento)
+);
+
 CREATE TABLE gerardocumentoautomatico_manifesto (
-    sequencia integer NOT NULL DEFAULT 0,
-    numero    integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (sequencia)
+    sequencia           integer NOT NULL DEFAULT 0,
+    grupo               integer NOT NULL DEFAULT 0,
+    empresa             integer NOT NULL DEFAULT 0,
+    filial              integer NOT NULL DEFAULT 0,
+    unidade             integer NOT NULL DEFAULT 0,
+    diferenciadornumero integer NOT NULL DEFAULT 0,
+    serie               integer NOT NULL DEFAULT 0,
+    numero              integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE gerardocumentoautomatico_pef (
     grupo               integer NOT NULL DEFAULT 0,
     empresa             integer NOT NULL DEFAULT 0,
-    sequenciapef        text,
+    sequenciapef        bigint NOT NULL DEFAULT 0,
     tentativatransmitir integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa)
+    PRIMARY KEY (grupo, empresa, sequenciapef)
 );
 
 CREATE TABLE gerardocumentoautomatico_pregerenciamentorisco (
@@ -1289,15 +1318,17 @@ CREATE TABLE gerardocumentoautomatico_pregerenciamentorisco (
 );
 
 CREATE TABLE gerardocumentoautomatico_valepedagio (
-    grupo               text,
-    empresa             boolean,
-    filial              text,
-    unidade             text,
-    situacao            integer NOT NULL DEFAULT 0,
-    dtinc               timestamp NOT NULL DEFAULT now(),
-    sequenciadocumento  integer NOT NULL DEFAULT 0,
-    tentativatransmitir integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (grupo, empresa, filial, unidade)
+    sequencia              bigint NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    diferenciadorsequencia integer NOT NULL DEFAULT 0,
+    sequenciadocumento     integer NOT NULL DEFAULT 0,
+    situacao               integer NOT NULL DEFAULT 0,
+    dtinc                  timestamp NOT NULL DEFAULT now(),
+    tentativatransmitir    integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (sequencia, grupo, empresa, filial, unidade, diferenciadorsequencia, sequenciadocumento)
 );
 
 CREATE TABLE gerenciadoradocumentalveiculo (
@@ -1481,26 +1512,26 @@ CREATE TABLE importacaoedi_quebra (
 );
 
 CREATE TABLE integracaocyvelor (
-    id                  text,
-    num_pedido          text,
+    id                  bigserial,
+    num_pedido          bigint NOT NULL,
     remetente           text,
     destinatario        text,
-    dtentrega           timestamp NOT NULL DEFAULT now(),
+    dtentrega           timestamp,
     dtinc               timestamp NOT NULL DEFAULT now(),
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              bigint NOT NULL DEFAULT 0,
+    grupo               integer,
+    empresa             integer,
+    filial              integer,
+    unidade             integer,
+    diferenciadornumero integer,
+    serie               integer,
+    numero              integer,
     PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaocyvelor_retorno (
-    id                 bigint NOT NULL DEFAULT 0,
+    id                 bigserial,
+    idintegsilv        bigint NOT NULL,
     acao               text,
-    idintegsilv        text,
     fl_proc_id         bigint NOT NULL DEFAULT 0,
     situacao           integer NOT NULL DEFAULT 0,
     dtinc              timestamp NOT NULL DEFAULT now(),
@@ -1653,16 +1684,18 @@ CREATE TABLE integracaomercadolivre_detalhedocumento (
 );
 
 CREATE TABLE integracaomotoristamedsegsenior (
-    situacaoenvio   integer NOT NULL DEFAULT 0,
-    dtinc           timestamp NOT NULL DEFAULT now(),
-    dtliberacao     timestamp,
+    id              bigserial,
+    cnpjcpfcodigo   text,
     tipochecagem    integer NOT NULL DEFAULT 0,
+    dtliberacao     timestamp NOT NULL DEFAULT now(),
+    situacaoenvio   integer NOT NULL DEFAULT 1,
     mensagemretorno text,
-    dtenvio         timestamp NOT NULL DEFAULT now(),
+    dtenvio         timestamp,
+    dtinc           timestamp NOT NULL DEFAULT now(),
     dtalt           timestamp NOT NULL DEFAULT now(),
     xmlenvio        text,
     xmlretorno      text,
-    PRIMARY KEY (situacaoenvio)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaopneu_configuracao (
@@ -1674,12 +1707,13 @@ CREATE TABLE integracaopneu_configuracao (
 );
 
 CREATE TABLE integracaovblog_retorno (
+    id           bigserial,
     tipoconsulta integer NOT NULL DEFAULT 0,
     nsuconsulta  text,
     xmlenvio     text,
     xmlretorno   text,
     dtinc        timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (tipoconsulta)
+    PRIMARY KEY (id)
 );
 
 CREATE TABLE integracaoviagem (
@@ -1695,13 +1729,13 @@ CREATE TABLE integracaoviagem (
 );
 
 CREATE TABLE integracaoxmlemitidoterceiro_documento (
-    id             bigint NOT NULL DEFAULT 0,
-    grupo          integer NOT NULL DEFAULT 0,
-    empresa        integer NOT NULL DEFAULT 0,
-    filial         integer NOT NULL DEFAULT 0,
-    unidade        integer NOT NULL DEFAULT 0,
-    usuarioemissor text,
-    tipodocumento  text,
+    id                     integer NOT NULL,
+    tipodocumento          integer NOT NULL DEFAULT 0,
+    grupo                  integer NOT NULL DEFAULT 0,
+    empresa                integer NOT NULL DEFAULT 0,
+    filial                 integer NOT NULL DEFAULT 0,
+    unidade                integer NOT NULL DEFAULT 0,
+    usuarioemissor         integer NOT NULL DEFAULT 0,
     PRIMARY KEY (id)
 );
 
@@ -1781,6 +1815,7 @@ CREATE TABLE manifestacaodestinatario (
     empresa                 integer NOT NULL DEFAULT 0,
     filial                  integer NOT NULL DEFAULT 0,
     chaveacesso             text,
+    unidade                 integer,
     efetuadordownloadxml    integer NOT NULL DEFAULT 0,
     qtdtentativadownloadxml integer NOT NULL DEFAULT 0,
     PRIMARY KEY (sequencia)
@@ -1791,7 +1826,7 @@ CREATE TABLE manifestacaodestinatario_parametro (
     empresa                                   integer NOT NULL DEFAULT 0,
     filial                                    integer NOT NULL DEFAULT 0,
     unidadeimportacaonotafiscalentrada        integer,
-    notafiscalentradaautomaticousuarioemissor text,
+    notafiscalentradaautomaticousuarioemissor integer,
     notafiscalentradaautomatico               integer NOT NULL DEFAULT 0,
     PRIMARY KEY (grupo, empresa, filial)
 );
@@ -1804,9 +1839,15 @@ CREATE TABLE manifesto (
     diferenciadornumero integer NOT NULL DEFAULT 0,
     serie               integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
-    codigousuario       bigint,
+    codigousuario       integer,
     dtcancelamento      timestamp,
     numeroafretamento   bigint,
+    pagamentoeletronicofrete       integer NOT NULL DEFAULT 0,
+    filialafretamento              integer,
+    unidadeafretamento             integer,
+    diferenciadornumeroafretamento integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1824,18 +1865,23 @@ CREATE TABLE manifesto_composicao (
 );
 
 CREATE TABLE manifestoeletronico (
-    grupo               integer NOT NULL DEFAULT 0,
-    empresa             integer NOT NULL DEFAULT 0,
-    filial              integer NOT NULL DEFAULT 0,
-    unidade             integer NOT NULL DEFAULT 0,
-    diferenciadornumero integer NOT NULL DEFAULT 0,
-    serie               integer NOT NULL DEFAULT 0,
-    numero              integer NOT NULL DEFAULT 0,
-    chaveacessomdfe     text,
-    codigousuario       bigint NOT NULL DEFAULT 0,
-    tipoinclusao        integer NOT NULL DEFAULT 0,
-    usuarioemissor      integer,
-    tipodocumento       integer,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
+    unidade                 integer NOT NULL DEFAULT 0,
+    diferenciadornumero     integer NOT NULL DEFAULT 0,
+    serie                   integer NOT NULL DEFAULT 0,
+    numero                  integer NOT NULL DEFAULT 0,
+    chaveacessomdfe         text,
+    codigousuario           bigint NOT NULL DEFAULT 0,
+    tipoinclusao            integer NOT NULL DEFAULT 0,
+    usuarioemissor          integer,
+    tipodocumento           integer,
+    placa                   text,
+    encerrarautomaticamente integer NOT NULL DEFAULT 0,
+    dtencerramento          timestamp,
+    dtinc                   timestamp NOT NULL DEFAULT now(),
+    dtcancelamento          timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -1868,23 +1914,28 @@ CREATE TABLE notafiscalsaida (
     tipoinclusao         integer NOT NULL DEFAULT 0,
     usuarioemissor       integer,
     tipodocumento        integer,
+    dtemissao            timestamp,
+    dtcancelamento       timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE notafiscalservico (
-    empresa                 boolean,
-    filial                  text,
-    unidade                 text,
+    grupo                   integer NOT NULL DEFAULT 0,
+    empresa                 integer NOT NULL DEFAULT 0,
+    filial                  integer NOT NULL DEFAULT 0,
+    unidade                 integer NOT NULL DEFAULT 0,
     diferenciadornumero     integer NOT NULL DEFAULT 0,
     serie                   integer NOT NULL DEFAULT 0,
     numero                  integer NOT NULL DEFAULT 0,
     emissaoeletronica       integer NOT NULL DEFAULT 0,
-    codigousuario           bigint,
+    codigousuario           integer,
     cnpjcpfcodigo           text,
     usuarioemissor          integer,
     situacaonfse            integer NOT NULL DEFAULT 0,
     qtdtentativatransmissao integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (empresa, filial, unidade, diferenciadornumero, serie, numero)
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
+    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
 CREATE TABLE ocorrencia_filaemail (
@@ -2002,17 +2053,6 @@ CREATE TABLE pais (
     PRIMARY KEY (codigo)
 );
 
-CREATE TABLE pedido (
-    num_pedido   text,
-    remetente    text,
-    destinatario text,
-    dt_entrega   text,
-    acao         text,
-    fl_proc_id   bigint NOT NULL DEFAULT 0,
-    dt_hr_coleta text,
-    PRIMARY KEY (num_pedido)
-);
-
 CREATE TABLE preexportacaoarquivo (
     id                    bigint NOT NULL DEFAULT 0,
     situacao              integer NOT NULL DEFAULT 0,
@@ -2091,6 +2131,7 @@ CREATE TABLE preexportacaoarquivo_composicao_arquivo (
 );
 
 CREATE TABLE processarconhecimento (
+    id                  bigserial PRIMARY KEY,
     grupo               integer NOT NULL DEFAULT 0,
     empresa             integer NOT NULL DEFAULT 0,
     filial              integer NOT NULL DEFAULT 0,
@@ -2098,8 +2139,7 @@ CREATE TABLE processarconhecimento (
     diferenciadornumero integer NOT NULL DEFAULT 0,
     serie               integer NOT NULL DEFAULT 0,
     numero              integer NOT NULL DEFAULT 0,
-    operacao            text,
-    PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
+    operacao            integer NOT NULL DEFAULT 0
 );
 
 CREATE TABLE produtodistribuicao (
@@ -2171,6 +2211,8 @@ CREATE TABLE recibo (
     numero              integer NOT NULL DEFAULT 0,
     usuarioemissor      integer,
     codigousuario       integer,
+    tipoinclusao integer NOT NULL DEFAULT 0,
+    dtemissao timestamp,
     PRIMARY KEY (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero)
 );
 
@@ -2247,8 +2289,9 @@ CREATE TABLE servicovirtualcontingencia_servico (
 );
 
 CREATE TABLE tipodocumento (
+    codigo    integer NOT NULL,
     descricao text,
-    PRIMARY KEY (descricao)
+    PRIMARY KEY (codigo)
 );
 
 CREATE TABLE tipointegracao (
@@ -2491,11 +2534,12 @@ CREATE TABLE xmlemissaonotafiscalentrada (
 );
 
 CREATE TABLE xmlintegracaovblog (
-    downloadxmlnfe          integer NOT NULL DEFAULT 0,
+    id                      bigserial,
     chaveacessocte          text,
+    downloadxmlnfe          integer NOT NULL DEFAULT 0,
     enviarctesubcontratacao integer NOT NULL DEFAULT 0,
     dtinc                   timestamp NOT NULL DEFAULT now(),
-    dtalt                   timestamp NOT NULL DEFAULT now(),
-    PRIMARY KEY (downloadxmlnfe)
+    dtalt                   timestamp,
+    PRIMARY KEY (id)
 );
 

@@ -172,11 +172,21 @@ namespace Repositorio.Util
         }
 
         /// <summary>
-        /// Extrai o arquivo ZIP na pasta.
+        /// Extrai o conteúdo do arquivo zip na pasta de destino.
         /// </summary>
-        public static void DescompactarZip(string pArquivoZip, string pPasta)
+        public static void DescompactarZip(string pArquivoZip, string pDestino)
         {
-            System.IO.Compression.ZipFile.ExtractToDirectory(pArquivoZip, pPasta);
+            using (var zip = new System.IO.Compression.ZipArchive(File.OpenRead(pArquivoZip)))
+            {
+                foreach (var entrada in zip.Entries)
+                {
+                    using (var origem = entrada.Open())
+                    using (var destino = File.Create(Path.Combine(pDestino, entrada.Name)))
+                    {
+                        origem.CopyTo(destino);
+                    }
+                }
+            }
         }
     }
 }

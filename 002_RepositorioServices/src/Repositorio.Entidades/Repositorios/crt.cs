@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.DataAnnotations;
 
 namespace Repositorio.Entidades.Repositorios
@@ -11,7 +12,9 @@ namespace Repositorio.Entidades.Repositorios
         public int filial { get; set; }
         public int unidade { get; set; }
         public int diferenciadorsequencia { get; set; }
-        public long? codigousuario { get; set; }
+        public int? codigousuario { get; set; }
         public int? usuarioemissor { get; set; }
+        public int tipoinclusao { get; set; }
+        public DateTime? dtemissao { get; set; }
     }
 }

@@ -23,7 +23,7 @@ namespace Repositorio.DAL.Repositorios.Base
         private static readonly string cTabela;
         private static readonly PropertyInfo[] lstColunas;
         private static readonly PropertyInfo[] lstChaves;
-        private static readonly PropertyInfo[] lstGeradas;
+        private static readonly PropertyInfo cIdentidade;
 
         static RepositorioBase()
         {
@@ -35,8 +35,7 @@ namespace Repositorio.DAL.Repositorios.Base
             lstChaves = lstColunas.Where(x => x.GetCustomAttribute<KeyAttribute>() != null)
                 .OrderBy(x => x.GetCustomAttribute<ColumnAttribute>()?.Order ?? 0)
                 .ToArray();
-            lstGeradas = lstColunas.Where(x => x.GetCustomAttribute<DatabaseGeneratedAttribute>()?.DatabaseGeneratedOption == DatabaseGeneratedOption.Identity)
-                .ToArray();
+            cIdentidade = lstColunas.FirstOrDefault(x => x.GetCustomAttribute<DatabaseGeneratedAttribute>()?.DatabaseGeneratedOption == DatabaseGeneratedOption.Identity);
         }
 
         protected RepositorioBase()
@@ -89,19 +88,18 @@ namespace Repositorio.DAL.Repositorios.Base
         {
             lstPendentes.Add(() =>
             {
-                // Colunas geradas pelo banco (identity) ficam fora do INSERT e voltam pelo RETURNING
-                var colunas = lstColunas.Except(lstGeradas).ToList();
-                string sql = "INSERT INTO " + cTabela + "(" + string.Join(",", colunas.Select(x => "\"" + x.Name + "\"")) + ") VALUES ("
+                // A coluna de identidade fica com o valor gerado pelo banco
+                var colunas = lstColunas.Where(x => x != cIdentidade).ToList();
+                string comando = "INSERT INTO " + cTabela + "(" + string.Join(",", colunas.Select(x => "\"" + x.Name + "\"")) + ") VALUES ("
                     + string.Join(",", colunas.Select((x, i) => "@p" + i)) + ")";
                 var valores = colunas.Select(x => Valor(x, pEntidade)).ToArray();
-                if (lstGeradas.Length == 0)
+                if (cIdentidade == null)
                 {
-                    Contexto.Executar(sql, valores);
+                    Contexto.Executar(comando, valores);
                 }
                 else
                 {
-                    var gerado = Contexto.Consultar<long>(sql + " RETURNING \"" + lstGeradas[0].Name + "\"", valores).First();
-                    lstGeradas[0].SetValue(pEntidade, Convert.ChangeType(gerado, lstGeradas[0].PropertyType));
+                    cIdentidade.SetValue(pEntidade, BancoContexto.Converter(Contexto.Consultar<object>(comando + " RETURNING \"" + cIdentidade.Name + "\"", valores)[0], cIdentidade.PropertyType));
                 }
                 Ler(pEntidade);
             });
@@ -116,9 +114,9 @@ namespace Repositorio.DAL.Repositorios.Base
         /// <summary>
         /// Atualiza somente as colunas informadas.
         /// </summary>
-        public void Atualizar(T pEntidade, params string[] pCampos)
+        public void Atualizar(T pEntidade, params string[] CamposAtualizar)
         {
-            lstPendentes.Add(() => AtualizarColunas(pEntidade, lstColunas.Where(x => pCampos.Contains(x.Name, StringComparer.OrdinalIgnoreCase)).ToList()));
+            lstPendentes.Add(() => AtualizarColunas(pEntidade, lstColunas.Where(x => CamposAtualizar.Contains(x.Name, StringComparer.OrdinalIgnoreCase)).ToList()));
         }
 
         public void Excluir(T pEntidade)

@@ -19,7 +19,54 @@ namespace Repositorio.Services.Maintenance
             Transmitir = 13,
             GerarMic = 14,
             GerarRecibo = 15,
-            GerarGerenciamentoTemperatura = 16
+            GerarGerenciamentoTemperatura = 16,
+
+            // Outros nomes usados pelas rotinas do FensaBex para as mesmas rotinas
+            GerarCTe = GerarConhecimento, Processar = GerarConhecimento, DataHora = GerarConhecimento,
+            ExecutarGerarDocumentos = GerarProgramaCaoEmbarque, N_GerarDocumentoAutomatico = GerarTransporte,
+            F08_ProcessaAfretamento = GerarAfretamento, busca_pefAvaliar_rotina = GerarPagamentoEletronico,
+            Rot_GerarDoc = GerarManifestoEletronico, EmitirDocumentoAutomatica = GerarManifestoEletronico,
+            F14_ProcessaMic = GerarMic, F10_ProcessarMic_Erro = GerarMic,
+
+            // Outros nomes usados pelas rotinas do ZaldeTor para as mesmas rotinas
+            TrocarNumerosDocumentosNaImpressao = TrocarNumeroDefinitivo, Nota_Fiscal_Servico_TrocarNumero = TrocarNumeroDefinitivo,
+            ProcessarDocumentos = TrocarNumeroDefinitivo, emitirDocEletronico = Transmitir, DocumentoAutomaticoEletronico = Transmitir,
+            NotaFiscalTipoLoteProcessamento = Transmitir, ZaldeTor = Transmitir, Envio_VALE_PEDAGIO = Transmitir, IntegracaoNNKote = Transmitir,
+            Rotina_Recibo = GerarRecibo, ZaldeTor_Recibo = GerarRecibo, PEF = GerarPagamentoEletronico
+        }
+
+        /// <summary>
+        /// Tipo da mensagem do log da emissão automática (os valores de enuTipoLog).
+        /// </summary>
+        public enum enuTipoLogDocumentoAutomatico
+        {
+            Sucesso = 1,
+            Erro = 2
+        }
+
+        /// <summary>
+        /// Tipo de documento do registro de geração automática.
+        /// </summary>
+        public enum enuTipoDocumentoGerarDoc
+        {
+            Carregamento = 23
+        }
+
+        /// <summary>
+        /// Tipo do gerenciamento de risco incluído.
+        /// </summary>
+        public enum enuGerenciamentoRiscoTipo
+        {
+            Consulta = 1
+        }
+
+        /// <summary>
+        /// Transação (tela ou rotina) de origem de um documento.
+        /// </summary>
+        public enum enuTransacao
+        {
+            GerarCTe = 6,
+            DocumentoAutomatico = 27
         }
 
         public enum enuTipoLog
@@ -67,6 +114,7 @@ namespace Repositorio.Services.Maintenance
             AvaTracert = 23,
             MelbeLixAutomatico = 24,
             AvaImportacao = 25,
+            Ava_C = 26,
             AvaExportacao = 27,
             KnLogin = 28,
             AvaExportacaoDocumento = 29,
@@ -85,6 +133,32 @@ namespace Repositorio.Services.Maintenance
             Numeric = 4,
             DateTime = 5,
             BigInt = 6
+        }
+
+        /// <summary>
+        /// Tipo do documento emitido (código gravado em tipodocumento).
+        /// </summary>
+        public enum enuTipoDocEmissao
+        {
+            CTe = 6,
+            NFS = 10,
+            RateioCRT = 13
+        }
+
+        /// <summary>
+        /// Modelo do documento na emissão automática.
+        /// </summary>
+        public enum enuModeloDocumento
+        {
+            RomaneioCargas = 23
+        }
+
+        /// <summary>
+        /// Documento fiscal na configuração de impressão (fnc_verifica_dados_imprimir).
+        /// </summary>
+        public enum enuImpressaoDocumentoFiscal
+        {
+            Afretamento = 24
         }
 
         public enum enumFormatoPermissaoUsuario

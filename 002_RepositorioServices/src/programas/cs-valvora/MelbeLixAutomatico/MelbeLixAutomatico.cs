@@ -998,7 +998,7 @@ namespace Repositorio.Services.MelbeLixAutomatico
                 repositorioArquivoDigital.SaveAll();
             }
             //se empresa deve remover arquivos (somente quando enviado com sucesso)
-            if (ediaut.eliminararquivoaposenvio == (int)enuSimNao.Sim
+            if (ediaut.eliminararquivoaposenvio == (int)Repositorio.Util.enuSimNao.Sim
                 && ((!emailErro && !String.IsNullOrEmpty(ediaut.emaildestinatario)) || (!ftpErro && !String.IsNullOrEmpty(ediaut.servidorftpdestinatario))))
             {
                 cMessage = string.Format("Excluir arquivo: {0},  PK_SEQ_LOG: {1}.{2}.{3}.{4}", pNomeArquivo, ediaut_log.grupo, ediaut_log.empresa, ediaut_log.sequencia, ediaut_log.sequencialog);

@@ -1,8 +1,0 @@
-namespace Repositorio.Entidades.BrabeVio.DTO
-{
-    public class Autentic
-    {
-        public string xCNPJ { get; set; }
-        public string xToken { get; set; }
-    }
-}
