@@ -18,6 +18,7 @@ using System.Linq;
 using System.Net;
 using System.Configuration;
 using Repositorio.Services.AvaProc;
+using DrateVio.Helpers;
 
 namespace Repositorio.Services.MelbeLixAutomatico
 {
@@ -531,7 +532,7 @@ namespace Repositorio.Services.MelbeLixAutomatico
                 solicitacao.RPT = listaRpt.ToArray();
                 RetSolicImp resultado = webRPT.GerarPDF(solicitacao);
 
-                if (resultado.situacaoProcessamento != Repositorio.Services.WS.AvaWebRPT.enuSituacaoProcessamento.Sucesso)
+                if (resultado.situacaoProcessamento != Repositorio.Services.WS.AvaWebRPT.enumStatusRetorno.Sucesso)
                 {
                     //Retorna erro se nao for bem sucedido
                     string erroWS = resultado.mensagemRespota;
@@ -994,9 +995,10 @@ namespace Repositorio.Services.MelbeLixAutomatico
 
                 var repositorioArquivoDigital = new arquivodigitalRepositorio(log.GravaLog);
                 repositorioArquivoDigital.Excluir(x => x.nometabela == enuTabelasArquivoDigital.ediautomatico_log && x.pktabela == cPkTabela && x.padrao == (int)enuArquivoDigitalPadrao.Sim && x.grupo == ediaut_log.grupo && x.empresa == ediaut_log.empresa);
+                repositorioArquivoDigital.SaveAll();
             }
             //se empresa deve remover arquivos (somente quando enviado com sucesso)
-            if (ediaut.eliminararquivoaposenvio == (int)enuSimNao.Sim
+            if (ediaut.eliminararquivoaposenvio == (int)Repositorio.Util.enuSimNao.Sim
                 && ((!emailErro && !String.IsNullOrEmpty(ediaut.emaildestinatario)) || (!ftpErro && !String.IsNullOrEmpty(ediaut.servidorftpdestinatario))))
             {
                 cMessage = string.Format("Excluir arquivo: {0},  PK_SEQ_LOG: {1}.{2}.{3}.{4}", pNomeArquivo, ediaut_log.grupo, ediaut_log.empresa, ediaut_log.sequencia, ediaut_log.sequencialog);
