@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Threading;
+using System.Web.Script.Serialization;
 using Repositorio.DAL.Contexto;
 using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using Repositorio.Services.ProcessamentoDocumentoEletronico;
+using Substitutos.Fiscal;
 using Xunit;
 
 namespace Tests
@@ -231,6 +234,60 @@ namespace Tests
 
             Assert.Equal(0, Banco.Coluna("SELECT qtdtentativasentregaautomatico FROM cotacaoeletronica_proposta WHERE id = 161601")[0]);
             Assert.EndsWith("Mensagem: Pedido 1616-1-161602 não existe no portal..", Log("Processar99KoteNotasEntregues", 161602));
+        }
+
+        [Fact]
+        public void FusionEnviaEntregasConfirmaCargasEImportaAsOcorrencias()
+        {
+            Banco.Executar($@"DELETE FROM integracaofusion_entrega WHERE grupo = {Grupo}; DELETE FROM integracaofusion_carga WHERE grupo = {Grupo};
+                DELETE FROM integracaofusion_configuracao WHERE grupo = {Grupo}; DELETE FROM conhecimento WHERE grupo = {Grupo};
+                DELETE FROM ocorrencia_integracaoplataforma WHERE grupo = {Grupo};
+                INSERT INTO integracaofusion_entrega (id, situacaointegracao, grupo, empresa) VALUES (161601, 1, {Grupo}, 1), (161602, 1, {Grupo}, 1);
+                INSERT INTO integracaofusion_carga (id, situacao, situacaoconfirmacaofusion, numerovinculado, grupo, empresa)
+                VALUES (161600101, 2, 1, 1, {Grupo}, 1), (161600199, 2, 1, 1, {Grupo}, 1);
+                INSERT INTO integracaofusion_configuracao VALUES ({Grupo}, 1, '{Substitutos}Fusiontrak/FusiontrakWSService', 'zaldetor1616', 'segredo-fusion');
+                INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero) VALUES ({Grupo}, 1, 1, 1, 0, 1, 161601);");
+            new SolreZo.Fusion().EnviarEntrega("161602");
+            new SolreZo.Fusion().BuscarCargas("1616", "1");
+            using (var cliente = new WebClient())
+            {
+                cliente.UploadString(Substitutos + "Fusiontrak/eventos", new JavaScriptSerializer().Serialize(new { usuario = "zaldetor1616", senha = "segredo-fusion",
+                    t32_seq_pedido_erp = "1616-1-1-1-0-1-161601", t15_tipo = "1", t15_dataHora = "2026-03-02T10:30:00" }));
+            }
+            Parametro("processarImportacaoOcorrenciaFusion", "true");
+            Parametro("UltimoIDImportadoObtemEventos", "0");
+
+            Turno("ExecutarProcedimentoIntegracaoFusion", () => Banco.Coluna($"SELECT count(*) FROM ocorrencia_integracaoplataforma WHERE grupo = {Grupo}")[0].Equals(1L)
+                && Banco.Coluna($"SELECT sum(qtdtentativatransmissao) FROM integracaofusion_entrega WHERE grupo = {Grupo}")[0].Equals(1L)
+                && Banco.Coluna($"SELECT sum(qtdtentativatransmissao) FROM integracaofusion_carga WHERE grupo = {Grupo}")[0].Equals(1L));
+
+            Assert.Equal(1, Banco.Coluna("SELECT qtdtentativatransmissao FROM integracaofusion_entrega WHERE id = 161602")[0]);
+            Assert.Equal(1, Banco.Coluna("SELECT qtdtentativatransmissao FROM integracaofusion_carga WHERE id = 161600199")[0]);
+            Assert.Equal(new DateTime(2026, 3, 2, 10, 30, 0), Banco.Coluna($"SELECT dthrocorrencia FROM ocorrencia_integracaoplataforma WHERE grupo = {Grupo} AND numero = 161601 AND idtipo = 1")[0]);
+            Assert.NotEqual("0", Banco.Coluna("SELECT valorparametro FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = 14 AND nomeparametro = 'UltimoIDImportadoObtemEventos'")[0]);
+        }
+
+        [Fact]
+        public void MercadoLivreImportaAUnidadeEVinculaAsNFeAColeta()
+        {
+            string nfe = DocumentoFiscal.Chave(DateTime.Today, DocumentoFiscal.Cnpj("161600010001"), 55, 1, 161601);
+            Banco.Executar($@"DELETE FROM cadastrointegracao WHERE id = 161601; DELETE FROM url WHERE idcadastrointegracao = 161601;
+                DELETE FROM integracaomercadolivre_detalhedocumento WHERE idintegmerclivre = 161601; DELETE FROM integracaomercadolivre_detalhe WHERE idintegmerclivre = 161601;
+                DELETE FROM integracaomercadolivre WHERE id = 161601; DELETE FROM xmldocumentoeletronico WHERE chaveacesso = '{nfe}'; DELETE FROM gerarcoletaautomatico WHERE chaveacesso = '{nfe}';
+                INSERT INTO cadastrointegracao (id, tipointegracao, ambiente, usuario, senha) VALUES (161601, 44, 1, '161601', 'segredo-ml');
+                INSERT INTO url (idcadastrointegracao, tipo, ambiente, urlws) VALUES (161601, 1, 1, '{Substitutos}MercadoLivre');
+                INSERT INTO integracaomercadolivre (id, grupo, empresa, filial, idcadastrointegracao, situacao, tipooperacao, handlingunit, situacaovinculodocumento)
+                VALUES (161601, {Grupo}, 1, 1, 161601, 1, 2, 161601, 1);");
+            using (var cliente = new WebClient())
+            {
+                cliente.UploadString(Substitutos + "MercadoLivre/handling_units", new JavaScriptSerializer().Serialize(new { id = "161601", channel = "FF", facility_id = "BRSP01",
+                    details = new[] { new { shipment_id = 1616011, tracking_number = "BR1616011", weight = 2.5, status = "shipped", xml = DocumentoFiscal.NFe(nfe, DateTime.Today, DocumentoFiscal.Cnpj("161600020001")) } } }));
+            }
+
+            Turno("ExecutarProcedimentoIntegracaoMercadoLivre", () => (int)Banco.Coluna("SELECT situacao FROM integracaomercadolivre WHERE id = 161601")[0] == 2);
+            Turno("ExecutarProcedimentoIntegracaoMercadoLivre", () => (int)Banco.Coluna("SELECT situacaovinculodocumento FROM integracaomercadolivre WHERE id = 161601")[0] == 2);
+
+            Assert.Equal(new object[] { Grupo, 1, 1 }, Banco.Coluna($"SELECT unnest(ARRAY[grupo, empresa, situacao]) FROM gerarcoletaautomatico WHERE chaveacesso = '{nfe}'").ToArray());
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using Repositorio.DAL.Repositorios.Base;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -20,9 +21,12 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public List<Repositorio.Entidades.Repositorios.integracaomercadolivre_detalhedocumento> BuscarPendenteDownload(object pId)
+        /// <summary>
+        /// Documentos da unidade de manuseio (integracaomercadolivre) aguardando o download do XML (situação 1).
+        /// </summary>
+        public List<Repositorio.Entidades.Repositorios.integracaomercadolivre_detalhedocumento> BuscarPendenteDownload(long pId)
         {
-            throw new NotImplementedException();
+            return Get(x => x.idintegmerclivre == pId && x.situacaodownloadxml == 1).ToList();
         }
     }
 }

@@ -15,6 +15,7 @@ namespace Repositorio.Entidades.Repositorios
         public int unidade { get; set; }
         [Key, Column(Order = 4)]
         public int tipodocumento { get; set; }
+        public string layoutdocumento { get; set; }
         public int emitirdocumentoeletronico { get; set; }
         public int contingenciadocumentoeletronico { get; set; }
         public int? modalidadecontingencia { get; set; }

@@ -58,6 +58,8 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                     Iniciar(p.processarREINF, "REINF", ThreadREINF, log);
                     Iniciar(p.processarGNRE, "GNRE", ExecutarProcedimentoGNRE, log);
                     Iniciar(p.processar99Kote, "99KOTE", ThreadNNKote, log);
+                    Iniciar(p.processarIntegracaoFUSION, "INTEGRACAOFUSION", ExecutarProcedimentoIntegracaoFusion, log);
+                    Iniciar(p.processarIntegracaoMercadoLivre, "INTEGRACAOMERCADOLIVRE", ExecutarProcedimentoIntegracaoMercadoLivre, log);
                     Iniciar(p.processarAverbacaoCTe || p.processarAverbacaoNFS || p.processarAverbacaoCRT || p.processarAverbacaoMDFe || p.processarAverbacaoColeta
                         || p.processarAverbacaoRecibo || p.processarAverbacaoMIC, "AVERBACAO", ExecutarProcedimentoAverbacao, log);
                 }

@@ -359,7 +359,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                 string pGrupoPadrao = "SolreZo";
                 string pEmpresaPadrao = "SolreZo";
 
-                var imp = new AvaImportacao(new Maintenance.SolreZo(pGrupoPadrao, pEmpresaPadrao, null, true, null), pGrupoPadrao: pGrupoPadrao, pEmpresaPadrao: pEmpresaPadrao);
+                var imp = new AvaImportacao(new Maintenance.SolreZo(pGrupoPadrao, pEmpresaPadrao, null, true, null), pGrupoPadrao, pEmpresaPadrao);
 
                 #region MercadoLivreImportarHU
 
