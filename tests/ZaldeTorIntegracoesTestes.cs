@@ -247,6 +247,7 @@ namespace Tests
                 VALUES (161600101, 2, 1, 1, {Grupo}, 1), (161600199, 2, 1, 1, {Grupo}, 1);
                 INSERT INTO integracaofusion_configuracao VALUES ({Grupo}, 1, '{Substitutos}Fusiontrak/FusiontrakWSService', 'zaldetor1616', 'segredo-fusion');
                 INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero) VALUES ({Grupo}, 1, 1, 1, 0, 1, 161601);");
+            restaurar.Add($"DELETE FROM integracaofusion_configuracao WHERE grupo = {Grupo}");
             new SolreZo.Fusion().EnviarEntrega("161602");
             new SolreZo.Fusion().BuscarCargas("1616", "1");
             using (var cliente = new WebClient())
