@@ -45,7 +45,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                 {
                     try
                     {
-                        using (Fusion ws = new Fusion())
+                        using (global::Services.WS.Fusion.Fusion ws = new global::Services.WS.Fusion.Fusion())
                         {
                             ws.Url = "" + cUrlWebService + "DrateVio/EDIWS/Fusion.asmx";
                             var ret = ws.ConfirmarUtilizacaoCarga(item.id);
@@ -359,7 +359,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                 string pGrupoPadrao = "SolreZo";
                 string pEmpresaPadrao = "SolreZo";
 
-                var imp = new AvaImportacao(new Maintenance.SolreZo(pGrupoPadrao, pEmpresaPadrao, null, true, null), pGrupoPadrao: pGrupoPadrao, pEmpresaPadrao: pEmpresaPadrao);
+                var imp = new AvaImportacao(new Maintenance.SolreZo(pGrupoPadrao, pEmpresaPadrao, null, true, null), pGrupoPadrao, pEmpresaPadrao);
 
                 #region MercadoLivreImportarHU
 
