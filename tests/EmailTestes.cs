@@ -11,7 +11,7 @@ namespace Tests
         [Fact]
         public void MontaQueryRetornaAsColunasDaConsulta()
         {
-            Banco.Executar("DELETE FROM empresa; INSERT INTO empresa VALUES (1, 1, 'Transportes Exemplo');");
+            Banco.Executar("DELETE FROM empresa WHERE grupo = 1 AND codigo = 1; INSERT INTO empresa VALUES (1, 1, 'Transportes Exemplo');");
 
             var retorno = new SolreZo.Email().MontaQuery(new MontaQuery { query = "SELECT nome, codigo AS empresa FROM empresa" });
 
