@@ -55,9 +55,9 @@ namespace Repositorio.Util
             }
         }
 
-        public XmlDocument AssinaDocumento(X509Certificate2 pX509Cert, string pTagAssinar, XmlDocument pXmlAssinar, object asinaturaTipo, bool autoAjusta)
+        public XmlDocument AssinaDocumento(X509Certificate2 pX509Cert, string pTagAssinar, XmlDocument pXmlAssinar, TipoAssinatura asinaturaTipo, bool autoAjusta)
         {
-            throw new NotImplementedException();
+            return AssinaDocumento(pX509Cert, pTagAssinar, pXmlAssinar, asinaturaTipo, autoAjusta, "Id");
         }
 
         public void Dispose()

@@ -1,5 +1,4 @@
 using Repositorio.DAL.Repositorios.Base;
-using System;
 
 namespace Repositorio.DAL.Repositorios
 {
@@ -14,9 +13,13 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
+        /// <summary>
+        /// Apaga o log das consultas de multas (origem 3, gravado pela integração Smartec).
+        /// </summary>
         public void LimparLogMultas()
         {
-            throw new NotImplementedException();
+            Excluir(x => x.origem == 3);
+            SaveAll();
         }
     }
 }
