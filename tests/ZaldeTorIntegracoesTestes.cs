@@ -11,6 +11,7 @@ using Repositorio.Services.Maintenance;
 using Repositorio.Services.ProcessamentoDocumentoEletronico;
 using Substitutos.Fiscal;
 using Xunit;
+using static Tests.ServicoZaldeTor;
 
 namespace Tests
 {
@@ -344,33 +345,6 @@ namespace Tests
             new Thread(processamento.ExecutarProcedimentoAverbacao) { IsBackground = true }.Start();
             Aguardar(pConcluido);
             processamento.bNonStop = false;
-        }
-
-        private static void Aguardar(Func<bool> pCondicao)
-        {
-            for (int i = 0; i < 100 && !pCondicao(); i++)
-            {
-                Thread.Sleep(100);
-            }
-        }
-
-        private static ProcessamentoDocumentoEletronico Processamento()
-        {
-            var processamento = new ProcessamentoDocumentoEletronico();
-            using (var tr = new Transacao())
-            {
-                processamento.CarregaParametros(tr);
-            }
-            return processamento;
-        }
-
-        private static void Executar(Action<ProcessamentoDocumentoEletronico, Transacao, LogIncluir> pRotina)
-        {
-            var processamento = Processamento();
-            using (var tr = new Transacao())
-            {
-                pRotina(processamento, tr, new LogIncluir(Enums.enuCodigoServico.ZaldeTor, "ZaldeTor", "ServicoProcessarDocumentoEletronico", tr.getContext()));
-            }
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using Repositorio.Services.ProcessamentoDocumentoEletronico;
 using Xunit;
+using static Tests.ServicoZaldeTor;
 
 namespace Tests
 {
@@ -200,33 +201,6 @@ namespace Tests
             finally
             {
                 Banco.Executar("UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = 'false' WHERE codigoservico = 14 AND nomeparametro = 'processarFilaCancelamento'");
-            }
-        }
-
-        private static ProcessamentoDocumentoEletronico Processamento()
-        {
-            var processamento = new ProcessamentoDocumentoEletronico();
-            using (var tr = new Transacao())
-            {
-                processamento.CarregaParametros(tr);
-            }
-            return processamento;
-        }
-
-        private static void Executar(Action<ProcessamentoDocumentoEletronico, Transacao, LogIncluir> pRotina)
-        {
-            var processamento = Processamento();
-            using (var tr = new Transacao())
-            {
-                pRotina(processamento, tr, new LogIncluir(Enums.enuCodigoServico.ZaldeTor, "ZaldeTor", "ServicoProcessarDocumentoEletronico", tr.getContext()));
-            }
-        }
-
-        private static void Aguardar(Func<bool> pCondicao)
-        {
-            for (int i = 0; i < 100 && !pCondicao(); i++)
-            {
-                Thread.Sleep(100);
             }
         }
 

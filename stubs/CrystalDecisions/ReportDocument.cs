@@ -153,9 +153,9 @@ namespace CrystalDecisions.CrystalReports.Engine
         }
 
         /// <summary>
-        /// PDF de uma página com uma linha de texto por item.
+        /// PDF de uma página com uma linha de texto por item (também o do substituto do WebRPT).
         /// </summary>
-        private static byte[] Pdf(List<string> pLinhas)
+        public static byte[] Pdf(List<string> pLinhas)
         {
             var latin1 = Encoding.GetEncoding("iso-8859-1");
             string texto = "BT /F1 12 Tf 50 800 Td 16 TL " + string.Concat(pLinhas.Select(x => "(" + x.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") ' ")) + "ET";

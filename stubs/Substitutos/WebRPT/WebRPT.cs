@@ -117,41 +117,12 @@ namespace Substitutos.WebRPT
 
                 string nome = (string)item.Element(DrateVio + "nomePDF") ?? "";
                 byte[] arquivo = nome.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase)
-                    ? Pdf(new[] { titulo }.Concat(linhas).ToList())
+                    ? CrystalDecisions.CrystalReports.Engine.ReportDocument.Pdf(new[] { titulo }.Concat(linhas).ToList())
                     : Encoding.UTF8.GetBytes(string.Concat(linhas.Select(x => x + "\r\n")));
                 yield return new XElement(DrateVio + "RetImpItem",
                     new XElement(DrateVio + "arquivoGerado", Convert.ToBase64String(arquivo)),
                     new XElement(DrateVio + "quantidadeRegistro", linhas.Count));
             }
-        }
-
-        /// <summary>
-        /// PDF de uma página com uma linha de texto por item.
-        /// </summary>
-        private static byte[] Pdf(List<string> pLinhas)
-        {
-            var latin1 = Encoding.GetEncoding("iso-8859-1");
-            string texto = "BT /F1 12 Tf 50 800 Td 16 TL " + string.Concat(pLinhas.Select(x => "(" + x.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") ' ")) + "ET";
-            var objetos = new[]
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
-                "<< /Length " + latin1.GetByteCount(texto) + " >>\nstream\n" + texto + "\nendstream",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>"
-            };
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var posicoes = new List<int>();
-            for (int i = 0; i < objetos.Length; i++)
-            {
-                posicoes.Add(latin1.GetByteCount(pdf.ToString()));
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objetos[i]).Append("\nendobj\n");
-            }
-            int xref = latin1.GetByteCount(pdf.ToString());
-            pdf.Append("xref\n0 ").Append(objetos.Length + 1).Append("\n0000000000 65535 f \n");
-            posicoes.ForEach(x => pdf.Append(x.ToString("D10")).Append(" 00000 n \n"));
-            pdf.Append("trailer\n<< /Size ").Append(objetos.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return latin1.GetBytes(pdf.ToString());
         }
     }
 }
