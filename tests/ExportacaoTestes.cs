@@ -26,16 +26,7 @@ namespace Tests
         [Fact]
         public void ExecutarEnvioViagemGravaOProtocoloDaComprovei()
         {
-            Conhecimento(914201, 2421);
-            Banco.Executar($@"INSERT INTO gerenciadorarisco_configuracao (id, grupo, empresa, idgerenciadorarisco, usuariogerenciadorarisco, senhagerenciadorarisco) VALUES (914200, 1, 1, 12, 4242, 'grs')
-                    ON CONFLICT DO NOTHING;
-                INSERT INTO cadastrointegracao (id, tipointegracao, ambiente, usuario, senha, cnpj, grupo, empresa) VALUES (914201, 39, 1, 'cliente', 'segredo', '{Cnpj(1421)}', 14, 14);
-                INSERT INTO url (idcadastrointegracao, tipo, ambiente, urlws) VALUES (914201, 1, 1, '{Substitutos}Comprovei');
-                INSERT INTO cadastro (numero, codigo, razaosocial) VALUES (914201, '{Cpf(1420)}', 'MOTORISTA COMPROVEI');
-                INSERT INTO cadastro_continua (cnpjcpfcodigo, numeroregistrocarteirahabilitacao, dtvencimentocarteirahabilitacao) VALUES ('{Cpf(1420)}', '01234567890', '2030-05-01');
-                INSERT INTO viagem VALUES (14, 14, 0, 914201, 920, 'Carga seca', '2026-01-12 08:00', '2026-01-13 18:00', '{Cpf(1420)}', 'CMP1A20');
-                INSERT INTO viagem_documento VALUES (14, 14, 0, 914201, 920, 1, 0, 1, 914201);
-                INSERT INTO integracaoviagem (id, idcadastrointegracao, grupo, empresa, diferenciadornumero, numero, tipodocumento) VALUES (914201, 914201, 14, 14, 0, 914201, 'MDFE')");
+            ViagemComprovei(914201, 1421);
 
             var retorno = new SolreZo.Exportacao().ExecutarEnvioViagem("914201");
 
@@ -101,6 +92,35 @@ namespace Tests
             Assert.False(retorno.erro, retorno.mensagem);
             Assert.Equal("Bearer", retorno.tipo);
             Assert.StartsWith(System.Convert.ToBase64String(Encoding.UTF8.GetBytes("cliente14:documentos:")).Substring(0, 24), retorno.token);
+        }
+
+        [Fact]
+        public void TaltaRixEnviaAsViagensPendentesAComprovei()
+        {
+            ViagemComprovei(914207, 1427);
+            var taltaRix = new Repositorio.Services.TaltaRix.TaltaRix { ParametroSistema = new Repositorio.Services.Maintenance.TaltaRix("TaltaRix", "ExportacaoTestes") };
+            taltaRix.ParametroSistema.ProcessarIntegrarEnvioViagem = false;
+
+            taltaRix.ExecutarProcedimentoProcessarIntegrarEnvioViagem();
+
+            Assert.Equal($"{Cnpj(1427)}-914207-1", Banco.Coluna("SELECT idviagemexterno FROM integracaoviagem WHERE id = 914207")[0]);
+        }
+
+        /// <summary>
+        /// Viagem pId (MDF-e com um CT-e) pendente de envio à Comprovei, pelo cadastro de integração pId (CNPJ da semente).
+        /// </summary>
+        private static void ViagemComprovei(int pId, int pSemente)
+        {
+            Conhecimento(pId, pSemente + 1000);
+            Banco.Executar($@"INSERT INTO gerenciadorarisco_configuracao (id, grupo, empresa, idgerenciadorarisco, usuariogerenciadorarisco, senhagerenciadorarisco) VALUES (914200, 1, 1, 12, 4242, 'grs')
+                    ON CONFLICT DO NOTHING;
+                INSERT INTO cadastrointegracao (id, tipointegracao, ambiente, usuario, senha, cnpj, grupo, empresa) VALUES ({pId}, 39, 1, 'cliente', 'segredo', '{Cnpj(pSemente)}', 14, 14);
+                INSERT INTO url (idcadastrointegracao, tipo, ambiente, urlws) VALUES ({pId}, 1, 1, '{Substitutos}Comprovei');
+                INSERT INTO cadastro (numero, codigo, razaosocial) VALUES ({pId}, '{Cpf(1420)}', 'MOTORISTA COMPROVEI');
+                INSERT INTO cadastro_continua (cnpjcpfcodigo, numeroregistrocarteirahabilitacao, dtvencimentocarteirahabilitacao) VALUES ('{Cpf(1420)}', '01234567890', '2030-05-01');
+                INSERT INTO viagem VALUES (14, 14, 0, {pId}, 920, 'Carga seca', '2026-01-12 08:00', '2026-01-13 18:00', '{Cpf(1420)}', 'CMP1A20');
+                INSERT INTO viagem_documento VALUES (14, 14, 0, {pId}, 920, 1, 0, 1, {pId});
+                INSERT INTO integracaoviagem (id, idcadastrointegracao, grupo, empresa, diferenciadornumero, numero, tipodocumento) VALUES ({pId}, {pId}, 14, 14, 0, {pId}, 'MDFE')");
         }
 
         private static Repositorio.Entidades.SolreZo.Exportacao.EnviarFatura.RetornoWS EnviarFatura(int pSequencia)

@@ -303,11 +303,39 @@ namespace Repositorio.Services.TaltaRix
         }
 
         /// <summary>
-        /// Integração de envio de viagem: sem rotina nesta instalação.
+        /// Integração de envio de viagem: envia à plataforma do cadastro de integração (SolreZo.EnvioViagem.Exportacao) as
+        /// viagens de integracaoviagem ainda sem id externo, a cada TempoPadraoProcessamento minutos.
         /// </summary>
         public void ExecutarProcedimentoProcessarIntegrarEnvioViagem()
         {
-            ProcedimentoNaoHomologado("ExecutarProcedimentoProcessarIntegrarEnvioViagem");
+            try
+            {
+                while (bNonStop)
+                {
+                    List<long> lstPendentes;
+                    using (var t = new Transacao())
+                    using (var rep = new integracaoviagemRepositorio(t.getContext()))
+                    {
+                        lstPendentes = rep.Get(x => x.idviagemexterno == null).Select(x => x.id).ToList();
+                    }
+                    var exportacao = new SolreZo.EnvioViagem.Exportacao(null, EventoWindowsLog, EventoWindowsFonte);
+                    lstPendentes.ForEach(x => exportacao.ExecutarEnvioViagem(x));
+
+                    if (!ParametroSistema.ProcessarIntegrarEnvioViagem)
+                    {
+                        break;
+                    }
+
+                    if (bNonStop)
+                    {
+                        Thread.Sleep(BuscaTempoPadrao(ParametroSistema.TempoPadraoProcessamento, 1));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                EventoWindows.GravarEvento(EventoWindowsLog, EventoWindowsFonte, null, EventLogEntryType.Error, ex);
+            }
         }
 
         private void ProcedimentoNaoHomologado(string pProcedimento)
