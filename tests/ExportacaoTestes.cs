@@ -20,7 +20,7 @@ namespace Tests
                 DELETE FROM cadastro WHERE numero BETWEEN 914200 AND 914299; DELETE FROM cadastro_continua WHERE cnpjcpfcodigo = '" + Cpf(1420) + @"';
                 DELETE FROM filial WHERE codigo = 920; DELETE FROM empresa WHERE grupo = 14; DELETE FROM menu_ediexportacao WHERE id = 914;
                 DELETE FROM gerenciadorarisco_configuracao WHERE id = 914200;
-                INSERT INTO filial (codigo, cnpj) VALUES (920, '" + Cnpj(1420) + @"'); INSERT INTO empresa (grupo, codigo, nome) VALUES (14, 14, 'TRANSPORTES QUATORZE');");
+                INSERT INTO filial (grupo, empresa, codigo, cnpj) VALUES (14, 14, 920, '" + Cnpj(1420) + @"'); INSERT INTO empresa (grupo, codigo, nome) VALUES (14, 14, 'TRANSPORTES QUATORZE');");
         }
 
         [Fact]

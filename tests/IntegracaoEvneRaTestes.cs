@@ -113,7 +113,7 @@ namespace Tests
             EnviarTransportadora(pId + 100, pSemente);
             Cadastro(pId + 200, 1, 1, Cpf(pSemente), "MOTORISTA EVNERA " + pSemente);
             Assert.False(new SolreZo.IntegracaoEvneRa().EnviarCadastro((pId + 200).ToString()).erro);
-            Banco.Executar($@"INSERT INTO filial (codigo, cnpj) VALUES ({pFilial}, '{Cnpj(pSemente)}');
+            Banco.Executar($@"INSERT INTO filial (grupo, empresa, codigo, cnpj) VALUES (14, 14, {pFilial}, '{Cnpj(pSemente)}');
                 INSERT INTO coleta (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, cnpjcpfcodigoremetente, motorista, veiculo, dtcoleta, especie, quantidade, peso, valormercadoria)
                 VALUES (14, 14, {pFilial}, 1, 0, 1, {pNumero}, '{Cnpj(pSemente + 1000)}', '{Cpf(pSemente)}', 'EVN1A0{pSemente % 10}', '2026-01-09 14:00', 'VOLS', 3, 120.5, 8000);
                 INSERT INTO integracaoevnera_coleta (id, situacao, grupo, empresa, filial, unidade, diferenciadornumero, serie, numero) VALUES ({pId}, 1, 14, 14, {pFilial}, 1, 0, 1, {pNumero})");

@@ -80,7 +80,7 @@ RETURNS TABLE (codigoadministradora integer, grupo integer, empresa integer, seq
 LANGUAGE sql STABLE AS $$
     SELECT p.administradorapef, p.grupo, p.empresa, p.sequencia, p.filial, p.unidade,
            coalesce((SELECT m.cnpj FROM filial m WHERE m.matriz = 1 AND left(m.cnpj, 8) = left(f.cnpj, 8) ORDER BY m.codigo LIMIT 1), f.cnpj),
-           f.cnpj, cf.razaosocial, CASE WHEN coalesce(f.pais, 'BR') <> 'BR' THEN 1 ELSE 0 END,
+           f.cnpj, cf.razaosocial, CASE WHEN coalesce(f.pais, 'BRA') NOT IN ('BR', 'BRA') THEN 1 ELSE 0 END,
            p.cnpjcpfcodigoremetente, p.cnpjcpfcodigodestinatario, p.cnpjcpfcodigopagadorfrete,
            p.veiculo, v.proprietario, cp.razaosocial, cp.numerorntrc,
            p.carreta1, (SELECT c.proprietario FROM veiculo c WHERE c.placa = p.carreta1),
@@ -97,7 +97,7 @@ LANGUAGE sql STABLE AS $$
            p.paisdestino, p.ufdestino, p.cidadedestino,
            p.roteirizarvalepedagio, p.caminhovalepedagio, p.idavoltavalepedagio
       FROM pagamentoeletronicofrete p
-      LEFT JOIN filial f ON f.codigo = p.filial
+      LEFT JOIN filial f ON f.grupo = p.grupo AND f.empresa = p.empresa AND f.codigo = p.filial
       LEFT JOIN cadastro cf ON cf.codigo = f.cnpj
       LEFT JOIN veiculo v ON v.placa = p.veiculo
       LEFT JOIN cadastro cp ON cp.codigo = v.proprietario

@@ -342,13 +342,13 @@ LANGUAGE sql AS $$
     FROM cadastro_cartao WHERE cnpjcpfcodigo = p_cnpjcpf AND p_acao = 'C' ORDER BY numero;
 $$;
 
--- Documentos digitalizados do cadastro (arquivos digitais com pktabela "TABELA:cnpjcpf"; ação C: consulta).
+-- Documentos digitalizados do cadastro (arquivos digitais da tabela com pktabela cnpjcpf; ação C: consulta).
 CREATE FUNCTION fnc_api_cadastrodocumentodigitalizado_processar(p_acao text, p2 text, p3 text, p4 text, p5 text, p6 text, p_cnpjcpf text,
                                                                 p_tabela text, p_json text)
 RETURNS TABLE (nomearquivo text, conteudoarquivo text, observacao text, tipoarquivo text)
 LANGUAGE sql AS $$
     SELECT nomearquivo, encode(arquivo, 'base64'), observacao, tipoarquivodigital::text
-    FROM arquivodigital WHERE pktabela = p_tabela || ':' || p_cnpjcpf AND p_acao = 'C' ORDER BY sequencia;
+    FROM arquivodigital WHERE nometabela = p_tabela AND pktabela = p_cnpjcpf AND p_acao = 'C' ORDER BY sequencia;
 $$;
 
 -- Motoristas que já fizeram coletas com o veículo (ação C: consulta); padrão: o da coleta mais recente.

@@ -163,7 +163,7 @@ BEGIN
            NULL::text, v_coleta.dtentregaprevista, NULL::text, 0::numeric, v_coleta.peso, v_coleta.peso, v_coleta.peso, v_coleta.valormercadoria, 0, 0,
            r.razaosocial, v_coleta.veiculo, v_coleta.cnpjcpfcodigoremetente
     FROM (SELECT 1) x
-    LEFT JOIN filial f ON f.codigo = v_coleta.filial
+    LEFT JOIN filial f ON f.grupo = v_coleta.grupo AND f.empresa = v_coleta.empresa AND f.codigo = v_coleta.filial
     LEFT JOIN LATERAL (SELECT * FROM cadastro WHERE codigo = v_coleta.cnpjcpfcodigodestinatario LIMIT 1) d ON true
     LEFT JOIN LATERAL (SELECT * FROM cadastro WHERE codigo = v_coleta.cnpjcpfcodigoremetente LIMIT 1) r ON true;
 END;
@@ -191,7 +191,7 @@ LANGUAGE sql AS $$
     FROM (SELECT p_id AS id) x
     LEFT JOIN integracaoevnera_programacaoembarque p ON p.id = x.id
     LEFT JOIN integracaoevnera_coleta c ON c.id = p.idintegracaoevneracoleta
-    LEFT JOIN filial f ON f.codigo = c.filial;
+    LEFT JOIN filial f ON f.grupo = c.grupo AND f.empresa = c.empresa AND f.codigo = c.filial;
 $$;
 
 ------------------------------------------------------------------------------------------------------------------------
@@ -206,7 +206,7 @@ LANGUAGE sql AS $$
     SELECT v.numero, v.observacao, v.dtprevisaosaida, v.dtprevisaochegada, f.cnpj, e.nome, v.cnpjcpfcodigomotorista, m.razaosocial,
            cc.numeroregistrocarteirahabilitacao, cc.dtvencimentocarteirahabilitacao::timestamp, v.placa, NULL::text, NULL::text
     FROM viagem v
-    LEFT JOIN filial f ON f.codigo = v.filial
+    LEFT JOIN filial f ON f.grupo = v.grupo AND f.empresa = v.empresa AND f.codigo = v.filial
     LEFT JOIN empresa e ON e.grupo = v.grupo AND e.codigo = v.empresa
     LEFT JOIN LATERAL (SELECT * FROM cadastro WHERE codigo = v.cnpjcpfcodigomotorista LIMIT 1) m ON true
     LEFT JOIN cadastro_continua cc ON cc.cnpjcpfcodigo = v.cnpjcpfcodigomotorista
@@ -223,7 +223,7 @@ LANGUAGE sql AS $$
     FROM viagem_documento d
     JOIN conhecimento c ON c.grupo = d.grupo AND c.empresa = d.empresa AND c.filial = d.filialdocumento AND c.unidade = d.unidadedocumento
                        AND c.diferenciadornumero = d.diferenciadordocumento AND c.serie = d.seriedocumento AND c.numero = d.numerodocumento
-    LEFT JOIN filial f ON f.codigo = c.filial
+    LEFT JOIN filial f ON f.grupo = c.grupo AND f.empresa = c.empresa AND f.codigo = c.filial
     WHERE d.grupo = p_grupo AND d.empresa = p_empresa AND d.diferenciadornumero = p_diferenciadornumero AND d.numero = p_numero
     ORDER BY c.filial, c.unidade, c.serie, c.numero;
 $$;
@@ -316,7 +316,8 @@ DECLARE
     v_chave text[] := string_to_array(p_pedidointerno, '-');
 BEGIN
     IF array_length(v_chave, 1) IS DISTINCT FROM 7 OR v_chave[1]::integer <> p_grupo OR v_chave[2]::integer <> p_empresa
-       OR NOT EXISTS (SELECT 1 FROM conhecimento c WHERE fnc_chavedocumento(c.grupo, c.empresa, c.filial, c.unidade, c.diferenciadornumero, c.serie, c.numero) = p_pedidointerno) THEN
+       OR NOT EXISTS (SELECT 1 FROM conhecimento c WHERE (c.grupo, c.empresa, c.filial, c.unidade, c.diferenciadornumero, c.serie, c.numero)
+                      = (p_grupo, p_empresa, v_chave[3]::integer, v_chave[4]::integer, v_chave[5]::integer, v_chave[6]::integer, v_chave[7]::integer)) THEN
         RETURN QUERY SELECT true, format('Documento %s da ocorrência não encontrado.', p_pedidointerno);
         RETURN;
     END IF;

@@ -262,9 +262,9 @@ BEGIN
         serienotafiscal, dtemissao, valormercadoria, peso)
     VALUES (p_grupo, p_empresa, p_filial, p_unidade, 0, 1, v_numero, p_chavenfe, '55', n.numero, n.serie::text, n.dtemissao, n.valor, n.peso);
 
-    v_lote := fnc_sequence('public.documentoeletronicolote', p_grupo::text, p_empresa::text, NULL, NULL, NULL, NULL);
+    v_lote := fnc_sequence('documentoeletronicolote', p_grupo::text, p_empresa::text, v_uf, '6', NULL, NULL);
     INSERT INTO documentoeletronicolote (grupo, empresa, uf, tipodocumento, numerolote, filial, unidade, versaolayout, situacao)
-    VALUES (p_grupo, p_empresa, v_uf, 6, v_lote, p_filial, p_unidade, '4.00', 0);
+    VALUES (p_grupo, p_empresa, v_uf, 6, v_lote, p_filial, p_unidade, '4.00', 1);
     INSERT INTO documentoeletronicolote_documento (grupo, empresa, uf, tipodocumento, numerolote, sequencia, filialdocumento, unidadedocumento,
         cnpjcpfcodigoemissordocumento, diferenciadornumerodocumento, seriedocumento, dtemissaodocumento, numerosequenciadocumento, chaveacesso, situacao)
     VALUES (p_grupo, p_empresa, v_uf, 6, v_lote, 1, p_filial, p_unidade, v_cnpj, 0, 1, now(), v_numero, v_chave, 0);
@@ -436,9 +436,9 @@ BEGIN
     v_chave := coalesce(p_chaveacesso, fnc_gerardocumentoautomatico_chaveacesso(p_grupo, p_empresa, p_filial, 58, p_serie, p_numero));
     INSERT INTO manifestoeletronico (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessomdfe, codigousuario, tipoinclusao, usuarioemissor, tipodocumento)
     VALUES (p_grupo, p_empresa, p_filial, p_unidade, p_diferenciadornumero, p_serie, p_numero, v_chave, p_usuario, 1, p_usuario, 142);
-    v_lote := fnc_sequence('public.documentoeletronicolote', p_grupo::text, p_empresa::text, NULL, NULL, NULL, NULL);
+    v_lote := fnc_sequence('documentoeletronicolote', p_grupo::text, p_empresa::text, v_uf, '142', NULL, NULL);
     INSERT INTO documentoeletronicolote (grupo, empresa, uf, tipodocumento, numerolote, filial, unidade, versaolayout, situacao)
-    VALUES (p_grupo, p_empresa, v_uf, 142, v_lote, p_filial, p_unidade, '3.00', 0);
+    VALUES (p_grupo, p_empresa, v_uf, 142, v_lote, p_filial, p_unidade, '3.00', 1);
     INSERT INTO documentoeletronicolote_documento (grupo, empresa, uf, tipodocumento, numerolote, sequencia, filialdocumento, unidadedocumento,
         cnpjcpfcodigoemissordocumento, diferenciadornumerodocumento, seriedocumento, dtemissaodocumento, numerosequenciadocumento, chaveacesso, situacao)
     SELECT p_grupo, p_empresa, v_uf, 142, v_lote, 1, p_filial, p_unidade, f.cnpj, p_diferenciadornumero, p_serie, now(), p_numero, v_chave, 0

@@ -4,17 +4,8 @@
 -- Os arquivos das exportações são gravados pelas rotinas sem id: o banco dá o próximo.
 CREATE SEQUENCE exportacaoarquivo_arquivobinario_id_seq;
 
-CREATE FUNCTION fnc_exportacaoarquivo_arquivobinario_id()
-RETURNS trigger LANGUAGE plpgsql AS $$
-BEGIN
-    IF NEW.id = 0 THEN
-        NEW.id := nextval('exportacaoarquivo_arquivobinario_id_seq');
-    END IF;
-    RETURN NEW;
-END $$;
-
 CREATE TRIGGER trg_exportacaoarquivo_arquivobinario_id BEFORE INSERT ON exportacaoarquivo_arquivobinario
-    FOR EACH ROW EXECUTE FUNCTION fnc_exportacaoarquivo_arquivobinario_id();
+    FOR EACH ROW EXECUTE FUNCTION fnc_trg_id_sequencia();
 
 -- Horários (hora do dia) em que cada exportação de documento é gerada e enviada aos seus destinos.
 CREATE TABLE exportacaodocumento_horario (
@@ -165,8 +156,7 @@ RETURNS TABLE (erro boolean, mensagem text, exceptioncontext text) LANGUAGE sql 
     INSERT INTO exportacaoarquivo_log (idexportacaoarquivo, mensagem)
     SELECT p_idexportacaoarquivo, 'Retorno do web service: ' || convert_from(b.conteudoarquivo, 'LATIN1')
       FROM exportacaoarquivo_arquivobinario b
-     WHERE b.idexportacaoarquivo = p_idexportacaoarquivo AND b.tipoarquivo = 2
-     ORDER BY b.id DESC LIMIT 1;
+     WHERE b.id = p_idarquivoretorno;
     SELECT false, NULL::text, NULL::text
 $$;
 

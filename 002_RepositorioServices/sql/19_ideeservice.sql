@@ -6,10 +6,6 @@ INSERT INTO tipodocumento (codigo, descricao) VALUES
     (12, 'Nota Fiscal Eletrônica'),
     (142, 'Manifesto Eletrônico de Documentos Fiscais');
 
-INSERT INTO manutencao.gerenciamentoservico (codigoservico, nome, descricao)
-VALUES (5, 'BrabeVio', 'Serviço para importa documento eletrônico no sistema Dratevio.')
-ON CONFLICT DO NOTHING;
-
 INSERT INTO manutencao.gerenciamentoservico_parametro
     (codigoservico, nomeparametro, descricaoparametro, formatoparametro, valorparametro, lista, visivel, agrupador, ordenacao, desabilitarautomaticamente, horasdesabilitarautomaticamente, dtinc)
 SELECT 5, p.nome, p.descricao, 1, p.valor, 2, 1, p.agrupador, 0, 2, 0, now()
@@ -241,8 +237,7 @@ BEGIN
         WHERE c.grupo = p.grupo AND c.empresa = p.empresa AND c.filial = p.filial AND c.unidade = p.unidade
           AND c.diferenciadornumero = p.diferenciadornumero AND c.serie = p.serie AND c.numero = p.numero;
     ELSIF p.numero IS NULL THEN
-        SELECT COALESCE(max(c.numero), 0) + 1 INTO v_numero FROM coleta c
-        WHERE c.grupo = p_grupo AND c.empresa = p_empresa AND c.filial = p_filial AND c.unidade = p_unidade AND c.diferenciadornumero = 0 AND c.serie = 1;
+        v_numero := fnc_sequence('public.coleta', p_grupo::text, p_empresa::text, p_filial::text, NULL, NULL, NULL);
         INSERT INTO coleta (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, situacao, dtemissao)
         VALUES (p_grupo, p_empresa, p_filial, p_unidade, 0, 1, v_numero, 1, COALESCE(p_dthrcoleta, now()));
         UPDATE integracaocyvelor i SET grupo = p_grupo, empresa = p_empresa, filial = p_filial, unidade = p_unidade,

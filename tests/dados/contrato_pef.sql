@@ -11,7 +11,7 @@ DELETE FROM pagamentoeletronicofrete_arquivo WHERE grupo = 1101 AND sequencia = 
 DELETE FROM contaapagar WHERE grupo = 1101 AND sequenciapef = :sequencia;
 INSERT INTO administradorapef_configuracao (grupo, empresa, codigo, ambienteemissaopef, usuariowebservice, senhawebservice, numeroserialcertificadodigitalvalepedagio)
      VALUES (1101, 1, :administradora, 1, 'integracao', 'token-' || :administradora, '50414D43415244') ON CONFLICT DO NOTHING;
-INSERT INTO filial (codigo, cnpj, ativoinativo, pais, uf, matriz) VALUES (1101, '11011011000193', 1, 'BR', 'SP', 1) ON CONFLICT DO NOTHING;
+INSERT INTO filial (grupo, empresa, codigo, cnpj, ativoinativo, pais, uf, matriz) VALUES (1101, 1, 1101, '11011011000193', 1, 'BR', 'SP', 1) ON CONFLICT DO NOTHING;
 INSERT INTO pais (codigo, codigobancocentral, nome) VALUES ('BR', 1058, 'BRASIL') ON CONFLICT DO NOTHING;
 INSERT INTO estado (pais, sigla, codigoibge) VALUES ('BR', 'SP', 35) ON CONFLICT DO NOTHING;
 INSERT INTO cidade_parametro (pais, uf, nome, codigoibge) VALUES ('BR', 'SP', 'SAO PAULO', 3550308), ('BR', 'SP', 'CAMPINAS', 3509502) ON CONFLICT DO NOTHING;

@@ -24,7 +24,7 @@ DELETE FROM arquivoedi_documento d USING arquivoedi_importado a WHERE d.idarquiv
 DELETE FROM arquivoedi_importado WHERE idimportacaoedi BETWEEN 140000 AND 140999;
 
 INSERT INTO empresa (grupo, codigo, nome) VALUES (140, 140, 'TRANSPORTES EXEMPLO') ON CONFLICT DO NOTHING;
-INSERT INTO filial (codigo, cnpj, ativoinativo, uf, matriz) VALUES (1400, '14014014000179', 1, 'GO', 1) ON CONFLICT DO NOTHING;
+INSERT INTO filial (grupo, empresa, codigo, cnpj, ativoinativo, uf, matriz) VALUES (140, 140, 1400, '14014014000179', 1, 'GO', 1) ON CONFLICT DO NOTHING;
 INSERT INTO cadastro (codigo, razaosocial, nomefantasia, uf, cidade, bairro, endereco, cep, dddcelular, celularsemddd)
      VALUES ('14014014000179', 'TRANSPORTES EXEMPLO LTDA', 'EXEMPLO', 'GO', 'GOIANIA', 'CENTRO', 'RUA DAS CARGAS 10', 74000000, NULL, NULL),
             ('14014015000113', 'EMBARCADORA EXEMPLO SA', 'EMBARCADORA', 'SP', 'CAMPINAS', 'JARDIM', 'AV DAS FABRICAS 200', 13010000, '19', '999990000'),
