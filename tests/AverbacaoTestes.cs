@@ -1,5 +1,6 @@
 using Repositorio.Services.Maintenance;
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
 using System.Configuration;
 using Npgsql;
 using Xunit;
@@ -19,6 +22,25 @@ namespace Tests
             {
                 conexao.Open();
                 comando.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// Primeiro valor da consulta (null quando ela não traz linha).
+        /// </summary>
+        public static object Valor(string pSql)
+        {
+            return Coluna(pSql).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Espera a condição valer (até 30 segundos), enquanto as threads do serviço trabalham.
+        /// </summary>
+        public static void Aguardar(Func<bool> pCondicao)
+        {
+            for (int i = 0; i < 150 && !pCondicao(); i++)
+            {
+                Thread.Sleep(200);
             }
         }
 

@@ -45,10 +45,7 @@ namespace Tests
 
             new Agendamento().ExecutarProcedimento();
 
-            for (int i = 0; i < 100 && Contar("situacao = 'OK' AND dtinc < now() - interval '10 days'") > 0; i++)
-            {
-                Thread.Sleep(200);
-            }
+            Banco.Aguardar(() => Contar("situacao = 'OK' AND dtinc < now() - interval '10 days'") == 0);
             Assert.Equal(0, Contar("situacao = 'OK' AND dtinc < now() - interval '10 days'"));
             Assert.Equal(4, Contar("situacao = 'OK'"));
             Assert.Equal(20, Contar("situacao = 'ERRO'"));

@@ -1,5 +1,6 @@
 using Repositorio.Services.DravoDor;
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {
@@ -16,11 +17,6 @@ namespace Tests
                 DELETE FROM auditoriadetalhe_controle WHERE tabela = 'auditoria_teste';
                 CREATE TABLE auditoria_teste (embarque integer, item integer, quantidade integer, descricao text, PRIMARY KEY (embarque, item));
                 INSERT INTO auditoriadetalhe_controle (tabela, schematabela, ativo, modificado) VALUES ('auditoria_teste', 'public', true, true);");
-        }
-
-        private static object Valor(string pSql)
-        {
-            return Banco.Coluna(pSql)[0];
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using Repositorio.DAL.Contexto;
 using Repositorio.Services.ElteDor4;
 using Repositorio.Services.Maintenance;
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {

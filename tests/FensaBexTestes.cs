@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Repositorio.Services.GerarDocumentoAutomatico;
 using Repositorio.Services.Maintenance;
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {
@@ -60,11 +60,6 @@ namespace Tests
                     filialcoleta, unidadecoleta, diferenciadornumerocoleta, seriecoleta, numerocoleta) VALUES (170101, 2, 1701, 1, 1, 1, '{ChaveNFe}', 7, 1, 1701, 1, 1, 1, 0, 1, 501);");
         }
 
-        private static object Valor(string pSql)
-        {
-            return Banco.Coluna(pSql).FirstOrDefault();
-        }
-
         /// <summary>
         /// Um turno do serviço (ExecutarProcedimento) com só o parâmetro pHabilitar ligado, esperando pConcluido; depois para as threads.
         /// </summary>
@@ -73,10 +68,7 @@ namespace Tests
             Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = (nomeparametro = '{pHabilitar}')::text WHERE codigoservico = 10 AND nomeparametro LIKE 'Habilitar%'");
             var gerar = new GerarDocumentoAutomatico();
             gerar.ExecutarProcedimento();
-            for (int i = 0; i < 150 && !pConcluido(); i++)
-            {
-                Thread.Sleep(200);
-            }
+            Aguardar(pConcluido);
             gerar.bNonStop = false;
             gerar.RemoveThreadLista(null);
         }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.ServiceModel.Web;
-using System.Threading;
 using System.Xml.Linq;
 using Repositorio.Services.BrabeVio;
 using Substitutos.Fiscal;
@@ -77,11 +75,7 @@ namespace Tests
             try
             {
                 servico.ExecutarProcedimento();
-                var relogio = Stopwatch.StartNew();
-                while (!pConcluido() && relogio.Elapsed < TimeSpan.FromSeconds(60))
-                {
-                    Thread.Sleep(300);
-                }
+                Banco.Aguardar(pConcluido);
             }
             finally
             {

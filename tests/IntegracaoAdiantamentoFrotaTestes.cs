@@ -1,4 +1,5 @@
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {

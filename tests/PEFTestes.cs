@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {
@@ -44,11 +45,6 @@ namespace Tests
             Banco.Executar(System.IO.File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "dados/contrato_pef.sql")
                 .Replace(":sequencia", pSequencia.ToString()).Replace(":administradora", pAdministradora.ToString())
                 .Replace(":cartao", pCartao).Replace(":efetivacao", pTipoEfetivacao.ToString()));
-        }
-
-        protected static object Valor(string pSql)
-        {
-            return Banco.Coluna(pSql).FirstOrDefault();
         }
 
         public void Dispose()

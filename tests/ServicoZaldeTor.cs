@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Repositorio.DAL.Contexto;
 using Repositorio.Services.Maintenance;
 using Repositorio.Services.ProcessamentoDocumentoEletronico;
@@ -30,17 +29,6 @@ namespace Tests
             using (var tr = new Transacao())
             {
                 pRotina(processamento, tr, new LogIncluir(Enums.enuCodigoServico.ZaldeTor, "ZaldeTor", "ServicoProcessarDocumentoEletronico", tr.getContext()));
-            }
-        }
-
-        /// <summary>
-        /// Espera a condição valer (até 10 segundos).
-        /// </summary>
-        internal static void Aguardar(Func<bool> pCondicao)
-        {
-            for (int i = 0; i < 100 && !pCondicao(); i++)
-            {
-                Thread.Sleep(100);
             }
         }
     }

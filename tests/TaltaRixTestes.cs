@@ -8,6 +8,7 @@ using Renci.SshNet;
 using Repositorio.DAL.Contexto;
 using Repositorio.Services.Maintenance;
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {
@@ -79,19 +80,6 @@ namespace Tests
             taltaRix.ParametroSistema.ProcessarGeracaoEmailOcorrencia = false;
             taltaRix.ParametroSistema.AvaWebRPT_Url = Substitutos + "dratevio/ediws/WebRPT.asmx";
             return taltaRix;
-        }
-
-        private static void Aguardar(Func<bool> pCondicao)
-        {
-            for (int i = 0; i < 150 && !pCondicao(); i++)
-            {
-                Thread.Sleep(200);
-            }
-        }
-
-        private static object Valor(string pSql)
-        {
-            return Banco.Coluna(pSql).FirstOrDefault();
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
+using static Tests.Banco;
 
 namespace Tests
 {
@@ -39,11 +40,6 @@ namespace Tests
         protected static void Parametro(int pCodigoServico, string pNome, string pValor)
         {
             Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pValor}' WHERE codigoservico = {pCodigoServico} AND nomeparametro = '{pNome}'");
-        }
-
-        protected static object Valor(string pSql)
-        {
-            return Banco.Coluna(pSql).FirstOrDefault();
         }
 
         /// <summary>

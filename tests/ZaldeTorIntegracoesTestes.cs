@@ -11,6 +11,7 @@ using Repositorio.Services.Maintenance;
 using Repositorio.Services.ProcessamentoDocumentoEletronico;
 using Substitutos.Fiscal;
 using Xunit;
+using static Tests.Banco;
 using static Tests.ServicoZaldeTor;
 
 namespace Tests

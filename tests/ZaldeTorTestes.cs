@@ -8,6 +8,7 @@ using Repositorio.Entidades.Repositorios;
 using Repositorio.Services.Maintenance;
 using Repositorio.Services.ProcessamentoDocumentoEletronico;
 using Xunit;
+using static Tests.Banco;
 using static Tests.ServicoZaldeTor;
 
 namespace Tests
