@@ -38,7 +38,7 @@ namespace Repositorio.Util
         /// </summary>
         public static void excluirArquivo(string pArquivo)
         {
-            File.Delete(pArquivo);
+            ExcluirArquivo(pArquivo);
         }
 
         /// <summary>

@@ -12,10 +12,6 @@ namespace Repositorio.Util
         private readonly FtpClient cliente;
         private readonly string cCaminhoPasta;
 
-        public FTPHelperExportacao()
-        {
-        }
-
         /// <param name="pModoPassivo">Conexão de dados passiva (senão, ativa).</param>
         public FTPHelperExportacao(string pFtpservidor, string pFtpusuario, string pFtpsenha, string pFtpporta, string pFtpcaminhopasta, bool pModoPassivo)
         {

@@ -12,10 +12,6 @@ namespace Repositorio.Util
         private readonly int nPorta;
         private readonly FtpEncryptionMode modoCriptografia;
 
-        public FTPSHelper()
-        {
-        }
-
         /// <param name="pFtpmodocriptografia">"Implicit" para FTPS implícito; qualquer outro valor, explícito.</param>
         public FTPSHelper(string pFtpservidor, int pPorta, string pFtpusuario, string pFtpsenha, string pFtpcaminhopasta, string pFtpmodocriptografia)
         {

@@ -12,10 +12,6 @@ namespace Repositorio.Util
         private readonly SessionOptions opcoes;
         private readonly string cCaminhoPasta;
 
-        public FTPSHelperWinSCP()
-        {
-        }
-
         /// <param name="pFtpmodocriptografia">"Implicit" para FTPS implícito; qualquer outro valor, explícito.</param>
         /// <param name="pTipoConexao">1 = conexão de dados passiva; senão, ativa.</param>
         public FTPSHelperWinSCP(string pFtpservidor, int pPorta, string pFtpusuario, string pFtpsenha, string pFtpcaminhopasta, string pFtpmodocriptografia, int pTipoConexao)

@@ -74,6 +74,7 @@ namespace Repositorio.Util
                     cAutorizacao = (pIncluirTipo ? "Basic " : "") + Convert.ToBase64String(Encoding.UTF8.GetBytes(pUsuario + ":" + pSenhaToken));
                     break;
                 case TipoAutenticacao.BearerToken:
+                case TipoAutenticacao.OAuth2:
                     cAutorizacao = (pIncluirTipo ? "Bearer " : "") + pSenhaToken;
                     break;
                 default:
@@ -150,10 +151,11 @@ namespace Repositorio.Util
             {
                 corpo = string.Join("&", formulario.Select(x => Uri.EscapeDataString(x.nome) + "=" + Uri.EscapeDataString(x.valor ?? "")));
             }
-            if (verbo != HttpVerb.GET && corpo != null)
+            string limite = cContentType == "multipart/form-data" ? Guid.NewGuid().ToString("N") : null;
+            if (verbo != HttpVerb.GET && (corpo != null || limite != null))
             {
-                requisicao.ContentType = cContentType;
-                byte[] dados = Encoding.UTF8.GetBytes(corpo);
+                requisicao.ContentType = limite == null ? cContentType : cContentType + "; boundary=" + limite;
+                byte[] dados = limite == null ? Encoding.UTF8.GetBytes(corpo) : CorpoMultipart(limite);
                 using (var envio = requisicao.GetRequestStream())
                 {
                     envio.Write(dados, 0, dados.Length);
@@ -184,6 +186,24 @@ namespace Repositorio.Util
                 }
             }
             return retorno;
+        }
+
+        /// <summary>
+        /// Corpo multipart/form-data: os parâmetros RequestBody como campos e os ARQUIVO_BINARIO como arquivos (nome do arquivo no valor).
+        /// </summary>
+        private byte[] CorpoMultipart(string pLimite)
+        {
+            var partes = new List<byte[]>();
+            foreach (var parametro in parametros.Where(x => x.tipo == TipoParametro.RequestBody || x.tipo == TipoParametro.ARQUIVO_BINARIO))
+            {
+                bool bArquivo = parametro.tipo == TipoParametro.ARQUIVO_BINARIO;
+                partes.Add(Encoding.UTF8.GetBytes("--" + pLimite + "\r\nContent-Disposition: form-data; name=\"" + parametro.nome + "\""
+                    + (bArquivo ? "; filename=\"" + (parametro.valor ?? parametro.nome) + "\"\r\nContent-Type: application/octet-stream" : "") + "\r\n\r\n"));
+                partes.Add(bArquivo ? parametro.arquivo : Encoding.UTF8.GetBytes(parametro.valor ?? ""));
+                partes.Add(Encoding.UTF8.GetBytes("\r\n"));
+            }
+            partes.Add(Encoding.UTF8.GetBytes("--" + pLimite + "--\r\n"));
+            return partes.SelectMany(x => x).ToArray();
         }
 
         private static string Ler(HttpWebResponse pResposta)

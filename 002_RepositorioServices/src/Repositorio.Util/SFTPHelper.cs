@@ -13,16 +13,8 @@ namespace Repositorio.Util
         private readonly SftpClient cliente;
         private readonly string cCaminhoPasta;
 
-        public SFTPHelper()
-        {
-        }
-
-        public SFTPHelper(string pFtpServerIP, object pFTP_Usuario, object pFTP_Senha, object pFTP_Porta, object pFTP_PastaDestino)
-        {
-        }
-
         /// <param name="pIsActiveDirectory">Conta de domínio: a senha é dada também por keyboard-interactive.</param>
-        public SFTPHelper(string pServidor, string pLogin, string pSenha, string pPorta, string pCaminhoPasta, bool pIsActiveDirectory)
+        public SFTPHelper(string pServidor, string pLogin, string pSenha, string pPorta, string pCaminhoPasta, bool pIsActiveDirectory = false)
         {
             var porta = string.IsNullOrEmpty(pPorta) ? 22 : Convert.ToInt32(pPorta);
             AuthenticationMethod autenticacao = new PasswordAuthenticationMethod(pLogin, pSenha);

@@ -4,6 +4,7 @@ namespace Repositorio.Util
     {
         BASIC = 0,
         BearerToken = 1,
-        SemAutenticacao = 2
+        SemAutenticacao = 2,
+        OAuth2 = 3
     }
 }

@@ -1,21 +1,15 @@
 using System.Xml;
-using System.Xml.Serialization;
 
 namespace Repositorio.Util.Helpers
 {
     public class Serializacao
     {
         /// <summary>
-        /// Serializa o objeto em XML (XmlSerializer do seu tipo).
+        /// Serializa o objeto em XML (XmlSerializer do seu tipo), como Repositorio.Util.Serializacao.
         /// </summary>
         public static XmlDocument Serialize(object pObjeto)
         {
-            XmlDocument doc = new XmlDocument();
-            using (XmlWriter escritor = doc.CreateNavigator().AppendChild())
-            {
-                new XmlSerializer(pObjeto.GetType()).Serialize(escritor, pObjeto);
-            }
-            return doc;
+            return Repositorio.Util.Serializacao.Serialize(pObjeto);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Repositorio.Services.PelvivioXmlDistribuicao
                     using (Transacao pTransacao = new Transacao())
                     {
                         Repositorio.Services.Maintenance.LogIncluir plog = new Repositorio.Services.Maintenance.LogIncluir(Repositorio.Services.Maintenance.Enums.enuCodigoServico.Pelvivio_XMLDISTRIBUICAOService, EventoWindowsLog, EventoWindowsFonte, pTransacao.getContext()
-                                                                                                                            );
+                                                                                                                            , manutencao: false, comunicacao: false, coleta: false, processamento: false, log: false);
     
                         pTransacao.SetProcedureLog(plog.GravaLog);
 
@@ -136,7 +136,7 @@ namespace Repositorio.Services.PelvivioXmlDistribuicao
                     using (Transacao pTransacao = new Transacao())
                     {
                         Repositorio.Services.Maintenance.LogIncluir plog = new Repositorio.Services.Maintenance.LogIncluir(Repositorio.Services.Maintenance.Enums.enuCodigoServico.Pelvivio_XMLDISTRIBUICAOService, EventoWindowsLog, EventoWindowsFonte, pTransacao.getContext()
-                                                                                                                        );
+                                                                                                                        , manutencao: false, comunicacao: false, coleta: false, processamento: false, log: false);
 
                         pTransacao.SetProcedureLog(plog.GravaLog);
 
@@ -487,7 +487,7 @@ namespace Repositorio.Services.PelvivioXmlDistribuicao
                     using (Transacao pTransacao = new Transacao())
                     {
                         Repositorio.Services.Maintenance.LogIncluir plog = new Repositorio.Services.Maintenance.LogIncluir(Repositorio.Services.Maintenance.Enums.enuCodigoServico.Pelvivio_XMLDISTRIBUICAOService, EventoWindowsLog, EventoWindowsFonte, pTransacao.getContext()
-                                                                                                                            );
+                                                                                                                            , manutencao: false, comunicacao: false, coleta: false, processamento: false, log: false);
 
                         pTransacao.SetProcedureLog(plog.GravaLog);
 
@@ -568,7 +568,7 @@ namespace Repositorio.Services.PelvivioXmlDistribuicao
                 using (Transacao pTransacao = new Transacao())
                 {
                     Repositorio.Services.Maintenance.LogIncluir plog = new Repositorio.Services.Maintenance.LogIncluir(Repositorio.Services.Maintenance.Enums.enuCodigoServico.Pelvivio_XMLDISTRIBUICAOService, EventoWindowsLog, EventoWindowsFonte, pTransacao.getContext()
-                                                                                                                    );
+                                                                                                                    , manutencao: false, comunicacao: false, coleta: false, processamento: false, log: false);
 
                     pTransacao.SetProcedureLog(plog.GravaLog);
 
@@ -1089,7 +1089,7 @@ namespace Repositorio.Services.PelvivioXmlDistribuicao
                     using (Transacao pTransacao = new Transacao())
                     {
                         Repositorio.Services.Maintenance.LogIncluir plog = new Repositorio.Services.Maintenance.LogIncluir(Repositorio.Services.Maintenance.Enums.enuCodigoServico.Pelvivio_XMLDISTRIBUICAOService, EventoWindowsLog, EventoWindowsFonte, pTransacao.getContext()
-                                                                                                                            );
+                                                                                                                            , manutencao: false, comunicacao: false, coleta: false, processamento: false, log: false);
 
                         pTransacao.SetProcedureLog(plog.GravaLog);
 
@@ -1624,7 +1624,7 @@ namespace Repositorio.Services.PelvivioXmlDistribuicao
                     try
                     {
                         plog = new Repositorio.Services.Maintenance.LogIncluir(Repositorio.Services.Maintenance.Enums.enuCodigoServico.Pelvivio_XMLDISTRIBUICAOService, EventoWindowsLog, EventoWindowsFonte, pTransacao.getContext()
-                                                                                );
+                                                                                , manutencao: false, comunicacao: false, coleta: false, processamento: false, log: false);
 
                         pTransacao.SetProcedureLog(plog.GravaLog);
 

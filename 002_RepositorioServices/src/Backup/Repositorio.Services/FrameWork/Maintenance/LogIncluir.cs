@@ -30,6 +30,8 @@ namespace Repositorio.Services.Maintenance
 
         /// <summary>
         /// Inicia a biblioteca com ou sem os parametros atualizados
+        /// As categorias manutencao, comunicacao, coleta, processamento e log, que a distribuição de XML desliga (false), são aceitas sem efeito:
+        /// esta classe não grava nenhuma delas, só o logservico pelos tipos de logDebug, logError, logWarning e logSQL.
         /// </summary>
         /// <param name="pCodigoServico">Codigo do serviço</param>
         /// <param name="pEventoWindowsLog">Path do evento</param>
@@ -46,7 +48,8 @@ namespace Repositorio.Services.Maintenance
             , bool pLogDebug = false
             , bool pLogError = false
             , bool pLogWarning = false
-            , bool pLogSQL = false)
+            , bool pLogSQL = false
+            , bool manutencao = true, bool comunicacao = true, bool coleta = true, bool processamento = true, bool log = true)
         {
             this.nCodigoServico = pCodigoServico;
             this.ctxExterno = pCtxExterno;

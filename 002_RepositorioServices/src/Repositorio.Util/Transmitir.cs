@@ -1,6 +1,0 @@
-namespace Repositorio.Util
-{
-    public class Transmitir
-    {
-    }
-}
