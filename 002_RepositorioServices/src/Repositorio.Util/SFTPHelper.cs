@@ -13,6 +13,7 @@ namespace Repositorio.Util
         private readonly SftpClient cliente;
         private readonly string cCaminhoPasta;
 
+        /// <param name="pServidor">Servidor, ou o endereço do arquivo (ftp://servidor/arquivo), de que vale o servidor.</param>
         /// <param name="pIsActiveDirectory">Conta de domínio: a senha é dada também por keyboard-interactive.</param>
         public SFTPHelper(string pServidor, string pLogin, string pSenha, string pPorta, string pCaminhoPasta, bool pIsActiveDirectory = false)
         {
@@ -24,7 +25,7 @@ namespace Repositorio.Util
                 interativa.AuthenticationPrompt += (remetente, e) => e.Prompts.ToList().ForEach(x => x.Response = pSenha);
                 autenticacao = interativa;
             }
-            cliente = new SftpClient(new ConnectionInfo(pServidor, porta, pLogin, autenticacao));
+            cliente = new SftpClient(new ConnectionInfo(pServidor.Contains("://") ? new Uri(pServidor).Host : pServidor, porta, pLogin, autenticacao));
             cliente.Connect();
             cCaminhoPasta = pCaminhoPasta ?? "";
         }
