@@ -316,6 +316,7 @@ namespace Tests
 
             Assert.StartsWith("Documento averbado, averbação seguro grupo: 1616, empresa: 1, sequencia: 161602", Log("AverbarDocumento", 161602));
             Assert.Null(Log("AverbarDocumento", 161603));
+            Assert.Equal(1, Banco.Coluna("SELECT qtdtentativatransmissao FROM averbacaoseguro WHERE sequencia = 161603")[0]);
         }
 
         private void Parametro(string pNome, string pValor)

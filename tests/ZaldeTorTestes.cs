@@ -179,15 +179,16 @@ namespace Tests
         [Fact]
         public void ParadaDoServicoEncerraAsThreadsDoMaster()
         {
-            var processamento = Processamento();
             Banco.Executar($@"DELETE FROM filacancelamento WHERE grupo = {Grupo};
                 INSERT INTO filacancelamento (tipodocumento, grupo, empresa, filial, unidade, numero, chaveacesso, justificativa)
                 VALUES (12, {Grupo}, 1, 1, 1, 1509, '{Chave("41", "55", 1509)}', 'Nota emitida em duplicidade');
                 UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = 'true' WHERE codigoservico = 14 AND nomeparametro = 'processarFilaCancelamento';");
+            var processamento = Processamento();
             try
             {
                 processamento.ExecutarProcedimento();
                 Aguardar(() => (int)Banco.Coluna($"SELECT situacao FROM filacancelamento WHERE grupo = {Grupo}")[0] != 0);
+                Assert.NotEqual(0, Banco.Coluna($"SELECT situacao FROM filacancelamento WHERE grupo = {Grupo}")[0]);
 
                 var parada = Stopwatch.StartNew();
                 processamento.bNonStop = false;

@@ -216,7 +216,7 @@ CREATE TABLE averbacaoseguro (
     qtdtentativatransmissao       integer NOT NULL DEFAULT 0,
     usuarioemissor                integer NOT NULL DEFAULT 0,
     cnpjcpfcodigoemissordocumento text,
-    PRIMARY KEY (sequencia)
+    PRIMARY KEY (empresa, grupo, sequencia)
 );
 
 CREATE TABLE averbacaoseguro_listaerro (

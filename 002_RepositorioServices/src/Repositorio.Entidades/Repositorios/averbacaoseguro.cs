@@ -6,14 +6,16 @@ namespace Repositorio.Entidades.Repositorios
 {
     public class averbacaoseguro
     {
-        [Key]
+        [Key, Column(Order = 2)]
         public long sequencia { get; set; }
         public int? tipodocumento { get; set; }
         public DateTime dtemissaodocumento { get; set; }
         public DateTime dtinc { get; set; }
         public int situacao { get; set; }
         public string xmlretorno { get; set; }
+        [Key, Column(Order = 1)]
         public int grupo { get; set; }
+        [Key, Column(Order = 0)]
         public int empresa { get; set; }
         public int? filialdocumento { get; set; }
         public int? unidadedocumento { get; set; }
