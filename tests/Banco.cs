@@ -44,6 +44,14 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Grava o valor do parâmetro do serviço (manutencao.gerenciamentoservico_parametro).
+        /// </summary>
+        public static void Parametro(int pCodigoServico, string pNome, string pValor)
+        {
+            Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pValor}' WHERE codigoservico = {pCodigoServico} AND nomeparametro = '{pNome}'");
+        }
+
         public static List<object> Coluna(string pSql)
         {
             var valores = new List<object>();

@@ -73,7 +73,7 @@ namespace Tests
             Assert.Equal("15", Banco.Coluna("SELECT valorparametro FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = 2 AND nomeparametro = 'TempoPadraoProcessamento'").Single());
             Assert.Equal("false", Banco.Coluna("SELECT valorparametro FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = 2 AND nomeparametro = 'primeiraExecucao'").Single());
 
-            Banco.Executar("UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '7' WHERE codigoservico = 2 AND nomeparametro = 'TempoPadraoProcessamento'");
+            Banco.Parametro(2, "TempoPadraoProcessamento", "7");
             parametros.CarregarParametros();
 
             Assert.Equal(7, parametros.TempoPadraoProcessamento);

@@ -181,7 +181,7 @@ namespace Tests
         {
             foreach (var parametro in habilitar)
             {
-                Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{parametro.Value}' WHERE codigoservico = 10 AND nomeparametro = '{parametro.Key}'");
+                Banco.Parametro(10, parametro.Key, parametro.Value);
             }
             Banco.Executar("DROP TABLE IF EXISTS fensabex_script");
         }

@@ -63,7 +63,7 @@ namespace Tests
 
         private static void Parametro(string pNome, string pValor)
         {
-            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pValor}' WHERE codigoservico = 5 AND nomeparametro = '{pNome}'");
+            Banco.Parametro(5, pNome, pValor);
         }
 
         /// <summary>

@@ -129,7 +129,7 @@ namespace Tests
             foreach (string parametro in parametros)
             {
                 string[] partes = parametro.Split(new[] { '=' }, 2);
-                Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{partes[1]}' WHERE codigoservico = 5 AND nomeparametro = '{partes[0]}'");
+                Banco.Parametro(5, partes[0], partes[1]);
             }
             base.Dispose();
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Repositorio.Services.AvaProc;
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {

@@ -22,7 +22,7 @@ namespace Tests
 
         protected static void ApontarEDIWS(string pUrl)
         {
-            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pUrl}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
+            Banco.Parametro(33, "URLEDIWS", pUrl);
         }
 
         public void Dispose()

@@ -37,11 +37,6 @@ namespace Tests
                 WHERE codigoservico IN ({cServicos})");
         }
 
-        protected static void Parametro(int pCodigoServico, string pNome, string pValor)
-        {
-            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pValor}' WHERE codigoservico = {pCodigoServico} AND nomeparametro = '{pNome}'");
-        }
-
         /// <summary>
         /// Entrega ao substituto um documento de dados/ (POST em pCaminho) e devolve a resposta.
         /// </summary>

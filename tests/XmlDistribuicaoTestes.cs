@@ -6,6 +6,7 @@ using Repositorio.DAL.Contexto;
 using Repositorio.Services.Maintenance;
 using Repositorio.Services.PelvivioXmlDistribuicao;
 using Xunit;
+using static Tests.Banco;
 
 namespace Tests
 {

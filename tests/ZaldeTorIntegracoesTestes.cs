@@ -32,7 +32,7 @@ namespace Tests
             Parametro("EDIWS_RaizUrl", Substitutos);
             var urlEDIWS = Banco.Coluna("SELECT valorparametro FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'")[0];
             restaurar.Add($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{urlEDIWS}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
-            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{Substitutos}' WHERE codigoservico = 33 AND nomeparametro = 'URLEDIWS'");
+            Banco.Parametro(33, "URLEDIWS", Substitutos);
             Parametro("logDebug", "true");
             Parametro("logWarning", "true");
             Parametro("logError", "true");
@@ -323,7 +323,7 @@ namespace Tests
         {
             var original = Banco.Coluna($"SELECT valorparametro FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = 14 AND nomeparametro = '{pNome}'")[0];
             restaurar.Insert(0, $"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{original}' WHERE codigoservico = 14 AND nomeparametro = '{pNome}'");
-            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{pValor}' WHERE codigoservico = 14 AND nomeparametro = '{pNome}'");
+            Banco.Parametro(14, pNome, pValor);
         }
 
         /// <summary>

@@ -50,12 +50,12 @@ namespace Tests
         public ZaldeTorTestes()
         {
             urlEDIWSZaldeTor = (string)Banco.Coluna("SELECT valorparametro FROM manutencao.gerenciamentoservico_parametro WHERE codigoservico = 14 AND nomeparametro = 'EDIWS_RaizUrl'")[0];
-            Banco.Executar("UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = 'http://127.0.0.1:8092/' WHERE codigoservico = 14 AND nomeparametro = 'EDIWS_RaizUrl'");
+            Banco.Parametro(14, "EDIWS_RaizUrl", "http://127.0.0.1:8092/");
         }
 
         public new void Dispose()
         {
-            Banco.Executar($"UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = '{urlEDIWSZaldeTor}' WHERE codigoservico = 14 AND nomeparametro = 'EDIWS_RaizUrl'");
+            Banco.Parametro(14, "EDIWS_RaizUrl", urlEDIWSZaldeTor);
             base.Dispose();
         }
 
@@ -202,7 +202,7 @@ namespace Tests
             }
             finally
             {
-                Banco.Executar("UPDATE manutencao.gerenciamentoservico_parametro SET valorparametro = 'false' WHERE codigoservico = 14 AND nomeparametro = 'processarFilaCancelamento'");
+                Banco.Parametro(14, "processarFilaCancelamento", "false");
             }
         }
 
