@@ -1,3 +1,4 @@
+// Substituto da biblioteca GoogleMapsApi: GoogleMaps.Directions, que consulta a API Directions (o endereço vem da configuração).
 using System.Configuration;
 using System.Linq;
 using System.Net;

@@ -23,6 +23,18 @@ namespace Substitutos
         }
 
         /// <summary>
+        /// Chave de acesso: 44 dígitos com o dígito verificador (módulo 11, pesos 2 a 9) certo; nula quando confere, senão o erro.
+        /// </summary>
+        public static string Chave(string pChave)
+        {
+            if (pChave == null || pChave.Length != 44 || !pChave.All(char.IsDigit))
+            {
+                return "Chave de acesso inválida, deve ter 44 dígitos: " + pChave;
+            }
+            return Fiscal.DocumentoFiscal.DigitoChave(pChave.Substring(0, 43)) == pChave.Substring(43) ? null : "Dígito verificador da chave de acesso inválido: " + pChave;
+        }
+
+        /// <summary>
         /// Placa no padrão antigo (AAA9999) ou Mercosul (AAA9A99).
         /// </summary>
         public static bool Placa(string pPlaca)
@@ -46,7 +58,7 @@ namespace Substitutos
         /// <summary>
         /// Dígito (módulo 11) na posição seguinte aos pesos.
         /// </summary>
-        private static bool Digito(string pNumero, int pTamanho, int[] pPesos)
+        internal static bool Digito(string pNumero, int pTamanho, int[] pPesos)
         {
             if (pNumero == null || pNumero.Length != pTamanho || !pNumero.All(char.IsDigit) || pNumero.Distinct().Count() == 1)
             {

@@ -12,7 +12,6 @@ namespace WinSCP
 
     public enum FtpSecure
     {
-        None,
         Implicit,
         Explicit
     }
@@ -55,10 +54,8 @@ namespace WinSCP
 
         public void Open(SessionOptions sessionOptions)
         {
-            cliente = new FtpClient(sessionOptions.HostName, sessionOptions.UserName, sessionOptions.Password,
-                sessionOptions.PortNumber == 0 ? (sessionOptions.FtpSecure == FtpSecure.Implicit ? 990 : 21) : sessionOptions.PortNumber);
-            cliente.Config.EncryptionMode = sessionOptions.FtpSecure == FtpSecure.Implicit ? FtpEncryptionMode.Implicit
-                : sessionOptions.FtpSecure == FtpSecure.Explicit ? FtpEncryptionMode.Explicit : FtpEncryptionMode.None;
+            cliente = new FtpClient(sessionOptions.HostName, sessionOptions.UserName, sessionOptions.Password, sessionOptions.PortNumber);
+            cliente.Config.EncryptionMode = sessionOptions.FtpSecure == FtpSecure.Implicit ? FtpEncryptionMode.Implicit : FtpEncryptionMode.Explicit;
             cliente.Config.ValidateAnyCertificate = sessionOptions.GiveUpSecurityAndAcceptAnyTlsHostCertificate;
             cliente.Config.DataConnectionType = sessionOptions.FtpMode == FtpMode.Passive ? FtpDataConnectionType.AutoPassive : FtpDataConnectionType.AutoActive;
             cliente.Connect();

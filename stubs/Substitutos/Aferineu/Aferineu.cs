@@ -5,7 +5,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
 
 namespace Substitutos.Aferineu
@@ -33,7 +32,7 @@ namespace Substitutos.Aferineu
                 status = 401;
                 mensagem = "Token não informado.";
             }
-            else if (recurso == "veiculos" && !Regex.IsMatch(Campo(envio, "placa"), "^[A-Z]{3}[0-9][A-Z0-9][0-9]{2}$"))
+            else if (recurso == "veiculos" && !Conferir.Placa(Campo(envio, "placa")))
             {
                 status = 400;
                 mensagem = "Placa inválida: " + Campo(envio, "placa");

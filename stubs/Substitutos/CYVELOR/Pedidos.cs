@@ -9,7 +9,6 @@ using System.Linq;
 using System.Net;
 using System.Web;
 using System.Web.Script.Serialization;
-using Substitutos.Fiscal;
 
 namespace Substitutos.CYVELOR
 {
@@ -49,7 +48,7 @@ namespace Substitutos.CYVELOR
                     case "/api/order/new":
                         var pedido = json.Deserialize<Dictionary<string, object>>(corpo);
                         var remetente = pedido.ContainsKey("remetente") ? pedido["remetente"] as Dictionary<string, object> : null;
-                        if (!pedido.ContainsKey("num_pedido") || remetente == null || !DocumentoFiscal.CnpjValido(Convert.ToString(remetente["cnpj"]).PadLeft(14, '0')))
+                        if (!pedido.ContainsKey("num_pedido") || remetente == null || !Conferir.Cnpj(Convert.ToString(remetente["cnpj"]).PadLeft(14, '0')))
                         {
                             Program.Escrever(pContexto, 400, "text/plain", "Pedido sem número ou com CNPJ do remetente inválido.");
                             return;

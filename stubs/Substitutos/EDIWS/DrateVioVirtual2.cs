@@ -38,7 +38,7 @@ namespace Substitutos.EDIWS
                 case "ExportXmlCancelamento":
                 case "ConsultarDocumentoEletronico":
                 case "ConsultarDocumentoEletronicoTerceiro":
-                    erro = erro ?? SimConsulta.ConferirChave(chave);
+                    erro = erro ?? Conferir.Chave(chave);
                     if (soap.Operacao == "ExportXmlCancelamento" && erro == null && !Cancelados.Keys.Any(x => x.EndsWith("|" + chave.Substring(25, 9).TrimStart('0'))))
                     {
                         erro = "Documento " + chave + " não cancelado.";
@@ -83,7 +83,7 @@ namespace Substitutos.EDIWS
                     ResponderSimples(soap, pContexto, erro, "Cancelamento do documento " + p["pNumeroSequencia"] + " série " + p["pSerie"] + " homologado.");
                     return;
                 case "InutilizarDocumento":
-                    erro = erro ?? SimConsulta.ConferirChave(chave) ?? Justificativa(p["pJustificativa"]) ?? (Inutilizados.TryAdd(chave, true) ? null : "Documento " + chave + " já inutilizado.");
+                    erro = erro ?? Conferir.Chave(chave) ?? Justificativa(p["pJustificativa"]) ?? (Inutilizados.TryAdd(chave, true) ? null : "Documento " + chave + " já inutilizado.");
                     ResponderSimples(soap, pContexto, erro, "Inutilização do número " + (chave == null || chave.Length < 34 ? "" : chave.Substring(25, 9).TrimStart('0')) + " homologada.");
                     return;
                 case "InutilizarFaixa":
@@ -111,7 +111,7 @@ namespace Substitutos.EDIWS
                     return;
                 case "SincronizarDocumentoEletronico":
                 case "SincronizarEventos":
-                    erro = erro ?? SimConsulta.ConferirChave(chave);
+                    erro = erro ?? Conferir.Chave(chave);
                     ResponderSimples(soap, pContexto, erro, (soap.Operacao == "SincronizarEventos" ? "Eventos do documento " + chave + " sincronizados" : "Documento " + chave + " sincronizado")
                         + (chave != null && Cancelados.Keys.Any(x => x.EndsWith("|" + chave.Substring(25, 9).TrimStart('0'))) ? " (cancelado)." : "."));
                     return;
@@ -121,7 +121,7 @@ namespace Substitutos.EDIWS
                 case "DownloadNFeDistribuicaoDFe":
                     if (soap.Operacao == "DownloadNFeDistribuicaoDFe")
                     {
-                        erro = SimConsulta.ConferirChave(chave);
+                        erro = Conferir.Chave(chave);
                     }
                     else if (soap.Operacao == "DownloadNFeDestinatarioSeq" && int.Parse(p["pSequencia"]) <= 0)
                     {

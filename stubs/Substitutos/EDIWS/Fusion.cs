@@ -6,7 +6,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 
 namespace Substitutos.EDIWS
 {
@@ -31,12 +30,12 @@ namespace Substitutos.EDIWS
                 case "EnviarCliente":
                 case "EnviarMotorista":
                     string documento = p["pCnpjCpfCodigo"];
-                    bool valido = soap.Operacao == "EnviarMotorista" ? SimConsulta.CpfValido(documento) : documento.Length == 14 ? SimConsulta.CnpjValido(documento) : SimConsulta.CpfValido(documento);
+                    bool valido = soap.Operacao == "EnviarMotorista" ? Conferir.Cpf(documento) : documento.Length == 14 ? Conferir.Cnpj(documento) : Conferir.Cpf(documento);
                     erro = valido ? null : (soap.Operacao == "EnviarMotorista" ? "CPF" : "CNPJ/CPF") + " inválido: " + documento;
                     mensagem = (soap.Operacao == "EnviarMotorista" ? "Motorista " : "Cliente ") + documento + " enviado ao Fusion (grupo " + p["pGrupo"] + ", empresa " + p["pEmpresa"] + ").";
                     break;
                 case "EnviarVeiculo":
-                    erro = Regex.IsMatch(p["pPlaca"], "^[A-Z]{3}[0-9][A-Z0-9][0-9]{2}$") ? null : "Placa inválida: " + p["pPlaca"];
+                    erro = Conferir.Placa(p["pPlaca"]) ? null : "Placa inválida: " + p["pPlaca"];
                     mensagem = "Veículo " + p["pPlaca"] + " enviado ao Fusion (grupo " + p["pGrupo"] + ", empresa " + p["pEmpresa"] + ").";
                     break;
                 case "BuscarCargas":

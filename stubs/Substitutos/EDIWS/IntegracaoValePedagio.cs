@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 
 namespace Substitutos.EDIWS
 {
@@ -41,7 +40,7 @@ namespace Substitutos.EDIWS
                     string placa = texto("pPlaca"), tag = texto("pNumeroTag"), favorecido = texto("pCodigoCadastroFavorecido");
                     string erroTag = int.Parse(p["pAdministradora"]) <= 0 ? "Administradora inválida: " + p["pAdministradora"]
                         : placa.Length == 0 && tag.Length == 0 ? "Informe a TAG ou a placa."
-                        : placa.Length > 0 && !Regex.IsMatch(placa, "^[A-Z]{3}[0-9][A-Z0-9][0-9]{2}$") ? "Placa inválida: " + p["pPlaca"] : null;
+                        : placa.Length > 0 && !Conferir.Placa(placa) ? "Placa inválida: " + p["pPlaca"] : null;
                     string consulta = (tag.Length > 0 ? "TAG " + tag + (placa.Length > 0 ? ", " : "") : "") + (placa.Length > 0 ? "placa " + placa : "")
                         + (favorecido.Length > 0 ? ", favorecido " + favorecido : "");
                     soap.Responder(pContexto, Tuple.Create("Erro", (object)(erroTag != null)),

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Xml.Linq;
 
 namespace Substitutos.EDIWS
@@ -192,7 +191,7 @@ namespace Substitutos.EDIWS
                     retorno.Add(Tuple.Create("NumeroProtocolo", (object)Protocolo(chave, "R" + contrato.Alteracoes)));
                     break;
                 case "ContratoFretePDF":
-                    retorno.Add(Tuple.Create("EFretePdf", (object)Convert.ToBase64String(Pdf(string.Format("Contrato de frete {0} - documento {1} - CIOT {2} - {3}", chave, p["pDocumentoViagem"], contrato.Ciot, contrato.Situacao)))));
+                    retorno.Add(Tuple.Create("EFretePdf", (object)Convert.ToBase64String(CrystalDecisions.CrystalReports.Engine.ReportDocument.Pdf(new List<string> { string.Format("Contrato de frete {0} - documento {1} - CIOT {2} - {3}", chave, p["pDocumentoViagem"], contrato.Ciot, contrato.Situacao) }))));
                     break;
             }
             retorno[1] = Tuple.Create("MensagemCompleta", (object)string.Format("{0}: contrato {1} {2}.", pOperacao, chave, contrato.Situacao.ToLower()));
@@ -398,32 +397,6 @@ namespace Substitutos.EDIWS
         private static string Protocolo(string pChave, string pTipo)
         {
             return pTipo + Math.Abs((pChave + pTipo).Aggregate(17L, (h, c) => (h * 31 + c) % 1000000007L)).ToString().PadLeft(10, '0');
-        }
-
-        /// <summary>
-        /// Um PDF de uma página com o texto.
-        /// </summary>
-        private static byte[] Pdf(string pTexto)
-        {
-            string conteudo = "BT /F1 11 Tf 40 800 Td (" + pTexto.Replace("(", "[").Replace(")", "]") + ") Tj ET";
-            var objetos = new[]
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
-                "<< /Length " + conteudo.Length + " >>\nstream\n" + conteudo + "\nendstream", "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"
-            };
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var posicoes = new List<int>();
-            for (int i = 0; i < objetos.Length; i++)
-            {
-                posicoes.Add(pdf.Length);
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objetos[i]).Append("\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objetos.Length + 1).Append("\n0000000000 65535 f \n");
-            posicoes.ForEach(x => pdf.Append(x.ToString("D10")).Append(" 00000 n \n"));
-            pdf.Append("trailer\n<< /Size ").Append(objetos.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Encoding.GetEncoding("ISO-8859-1").GetBytes(pdf.ToString());
         }
 
         /// <summary>

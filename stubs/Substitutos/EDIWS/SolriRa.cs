@@ -8,7 +8,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace Substitutos.EDIWS
@@ -34,7 +33,7 @@ namespace Substitutos.EDIWS
                 case "PesquisarMotorista":
                 case "PesquisarMotoristaFicha":
                     string cpf = p["pCnpjCpfCodigo"];
-                    erro = SimConsulta.CpfValido(cpf) ? null : "CPF do motorista inválido: " + cpf;
+                    erro = Conferir.Cpf(cpf) ? null : "CPF do motorista inválido: " + cpf;
                     if (soap.Operacao == "PesquisarMotoristaFicha")
                     {
                         erro = erro ?? Placa(p["pVeiculo"]) ?? (string.IsNullOrEmpty(p["pUf_origem"]) || string.IsNullOrEmpty(p["pUf_destino"]) ? "Origem e destino da viagem obrigatórios." : null);
@@ -143,7 +142,7 @@ namespace Substitutos.EDIWS
 
         private static string Placa(string pPlaca)
         {
-            return Regex.IsMatch(pPlaca ?? "", "^[A-Z]{3}[0-9][A-Z0-9][0-9]{2}$") ? null : "Placa inválida: " + pPlaca;
+            return Conferir.Placa(pPlaca) ? null : "Placa inválida: " + pPlaca;
         }
 
         private static string Codigo(string pRegistro)

@@ -16,11 +16,6 @@ namespace Substitutos.Fiscal
         private static readonly XNamespace Mdfe = "http://www.portalfiscal.inf.br/mdfe";
         private static readonly XNamespace Nfe = "http://www.portalfiscal.inf.br/nfe";
 
-        public static bool CnpjValido(string pCnpj)
-        {
-            return pCnpj != null && pCnpj.Length == 14 && pCnpj.All(char.IsDigit) && Cnpj(pCnpj.Substring(0, 12)) == pCnpj;
-        }
-
         /// <summary>
         /// CNPJ com os dígitos verificadores da base (12 dígitos).
         /// </summary>
@@ -53,12 +48,7 @@ namespace Substitutos.Fiscal
             return chave + DigitoChave(chave);
         }
 
-        public static bool ChaveValida(string pChave)
-        {
-            return pChave != null && pChave.Length == 44 && pChave.All(char.IsDigit) && DigitoChave(pChave.Substring(0, 43)) == pChave.Substring(43);
-        }
-
-        private static string DigitoChave(string pChave)
+        internal static string DigitoChave(string pChave)
         {
             int soma = pChave.Reverse().Select((x, i) => (x - '0') * (2 + i % 8)).Sum();
             return (soma % 11 < 2 ? 0 : 11 - soma % 11).ToString();

@@ -47,7 +47,7 @@ namespace Substitutos.Globus
             {
                 erro = "Empresa não informada.";
             }
-            else if (!CpfValido((string)documentos.Element(Globus + "NumeroCPF")))
+            else if (!Conferir.Cpf((string)documentos.Element(Globus + "NumeroCPF")))
             {
                 erro = "CPF inválido: " + (string)documentos.Element(Globus + "NumeroCPF");
             }
@@ -81,21 +81,5 @@ namespace Substitutos.Globus
             Program.Escrever(pContexto, pStatus, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
         }
 
-        private static bool CpfValido(string pCpf)
-        {
-            if (pCpf == null || pCpf.Length != 11 || !pCpf.All(char.IsDigit) || pCpf.Distinct().Count() == 1)
-            {
-                return false;
-            }
-            for (int tamanho = 9; tamanho <= 10; tamanho++)
-            {
-                int soma = Enumerable.Range(0, tamanho).Sum(i => (pCpf[i] - '0') * (tamanho + 1 - i));
-                if ((soma * 10 % 11) % 10 != pCpf[tamanho] - '0')
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
     }
 }

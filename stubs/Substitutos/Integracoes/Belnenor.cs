@@ -63,8 +63,8 @@ namespace Substitutos.Integracoes
             string erro = string.IsNullOrEmpty(pPreFatura.Texto("codTranspMatriz")) ? "Código da transportadora não informado."
                 : !DateTime.TryParse(pPreFatura.Texto("dataPreFatura"), CultureInfo.InvariantCulture, DateTimeStyles.None, out data) ? "Data da pré-fatura inválida."
                 : itens.Count == 0 ? "Pré-fatura sem itens."
-                : itens.Select(x => EDIWS.SimConsulta.ConferirChave(x.Texto("chaveCTe")))
-                    .Concat(itens.SelectMany(x => x.Lista("docFiscalRef")).Select(x => EDIWS.SimConsulta.ConferirChave(x.Texto("chaveNFeCTe")))).FirstOrDefault(x => x != null);
+                : itens.Select(x => Conferir.Chave(x.Texto("chaveCTe")))
+                    .Concat(itens.SelectMany(x => x.Lista("docFiscalRef")).Select(x => Conferir.Chave(x.Texto("chaveNFeCTe")))).FirstOrDefault(x => x != null);
             if (erro != null)
             {
                 Rest.Responder(pContexto, 400, new { erro });
@@ -100,8 +100,8 @@ namespace Substitutos.Integracoes
                 : (long?)pDados.Element(ns + "numeroFatura") <= 0 ? "Número da fatura não informado."
                 : itens.Count == 0 ? "Fatura sem itens."
                 : faturas.Contains(fatura) ? "Fatura " + fatura + " já recebida."
-                : itens.Select(x => EDIWS.SimConsulta.ConferirChave((string)x.Element(ns + "chaveCTe")))
-                    .Concat(itens.SelectMany(x => x.Descendants(ns + "chaveNFeCTe")).Select(x => EDIWS.SimConsulta.ConferirChave(x.Value))).FirstOrDefault(x => x != null);
+                : itens.Select(x => Conferir.Chave((string)x.Element(ns + "chaveCTe")))
+                    .Concat(itens.SelectMany(x => x.Descendants(ns + "chaveNFeCTe")).Select(x => Conferir.Chave(x.Value))).FirstOrDefault(x => x != null);
             if (erro == null)
             {
                 faturas.Add(fatura);

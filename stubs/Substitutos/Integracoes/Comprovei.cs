@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 
 namespace Substitutos.Integracoes
 {
@@ -85,13 +84,13 @@ namespace Substitutos.Integracoes
             var erros = new List<string>();
             if (string.IsNullOrEmpty(numero) || doCliente.Any(x => x.Item1 == numero))
                 erros.Add("Viagem " + numero + " já enviada ou sem número.");
-            erros.AddRange(pViagem.Lista("condutor").Where(x => !EDIWS.SimConsulta.CpfValido(x.Texto("documento_identificador"))).Select(x => "CPF do condutor inválido: " + x.Texto("documento_identificador")));
+            erros.AddRange(pViagem.Lista("condutor").Where(x => !Conferir.Cpf(x.Texto("documento_identificador"))).Select(x => "CPF do condutor inválido: " + x.Texto("documento_identificador")));
             string placa = pViagem.Objeto("tracionador").Texto("identificador");
-            if (placa == null || !Regex.IsMatch(placa, "^[A-Z]{3}[0-9][A-Z0-9][0-9]{2}$"))
+            if (!Conferir.Placa(placa))
                 erros.Add("Placa do tracionador inválida: " + placa);
             if (documentos.Count == 0)
                 erros.Add("Viagem sem documentos nos pontos de parada.");
-            erros.AddRange(documentos.Select(x => EDIWS.SimConsulta.ConferirChave(x.Texto("chave_documento"))).Where(x => x != null));
+            erros.AddRange(documentos.Select(x => Conferir.Chave(x.Texto("chave_documento"))).Where(x => x != null));
             erros.AddRange(documentos.Where(x => string.IsNullOrEmpty(x.Texto("pedido_interno"))).Select(x => "Documento sem pedido interno: " + x.Texto("chave_documento")));
             if (erros.Count > 0)
             {

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 
 namespace Substitutos.Integracoes
 {
@@ -39,14 +38,14 @@ namespace Substitutos.Integracoes
                 switch (recurso)
                 {
                     case "motoristas":
-                        mensagem = Cadastrar(corpo.Lista("motoristas"), "motoristas", incluir, "cpfMotorista", "nomeMotorista", EDIWS.SimConsulta.CpfValido, null, erro);
+                        mensagem = Cadastrar(corpo.Lista("motoristas"), "motoristas", incluir, "cpfMotorista", "nomeMotorista", Conferir.Cpf, null, erro);
                         break;
                     case "embarcadores":
-                        mensagem = Cadastrar(corpo.Lista("embarcadores"), "embarcadores", incluir, "cnpjEmbarcador", "razaoSocialEmbarcador", EDIWS.SimConsulta.CnpjValido,
+                        mensagem = Cadastrar(corpo.Lista("embarcadores"), "embarcadores", incluir, "cnpjEmbarcador", "razaoSocialEmbarcador", Conferir.Cnpj,
                             x => Ufs.Contains(x.Texto("estadoEmbarcador") ?? "") ? null : "UF do embarcador inválida: " + x.Texto("estadoEmbarcador"), erro);
                         break;
                     case "transportadoras":
-                        mensagem = Cadastrar(corpo.Lista("transportadoras"), "transportadoras", incluir, "cnpjTransportadora", "razaoSocialTransportadora", EDIWS.SimConsulta.CnpjValido, null, erro);
+                        mensagem = Cadastrar(corpo.Lista("transportadoras"), "transportadoras", incluir, "cnpjTransportadora", "razaoSocialTransportadora", Conferir.Cnpj, null, erro);
                         break;
                     case "veiculos":
                         mensagem = Veiculos(corpo.Lista("veiculos"), incluir, erro);
@@ -98,7 +97,7 @@ namespace Substitutos.Integracoes
             foreach (var item in pItens)
             {
                 string placa = item.Texto("placaVeiculo"), transportadora = item.Texto("cnpjTransportadora");
-                string problema = placa == null || !Regex.IsMatch(placa, "^[A-Z]{3}[0-9][A-Z0-9][0-9]{2}$") ? "Placa inválida: " + placa
+                string problema = !Conferir.Placa(placa) ? "Placa inválida: " + placa
                     : transportadora == null ? "CNPJ da transportadora do veículo " + placa + " não informado."
                     : !cadastros["transportadoras"].Contains(transportadora) ? "Transportadora " + transportadora + " do veículo " + placa + " não cadastrada."
                     : pIncluir && veiculos.ContainsKey(placa) ? "Veículo " + placa + " já cadastrado."
@@ -119,7 +118,7 @@ namespace Substitutos.Integracoes
             DateTime data;
             string problema = string.IsNullOrEmpty(chave) ? "Chave da coleta não informada."
                 : coletas.Contains(chave) ? "Coleta " + chave + " já recebida."
-                : !EDIWS.SimConsulta.CnpjValido(pColeta.Texto("cnpjRemetente")) ? "CNPJ do remetente inválido: " + pColeta.Texto("cnpjRemetente")
+                : !Conferir.Cnpj(pColeta.Texto("cnpjRemetente")) ? "CNPJ do remetente inválido: " + pColeta.Texto("cnpjRemetente")
                 : !cadastros["transportadoras"].Contains(pColeta.Texto("cnpjTransportadora") ?? "") ? "Transportadora " + pColeta.Texto("cnpjTransportadora") + " não cadastrada."
                 : !cadastros["motoristas"].Contains(pColeta.Texto("cpfMotorista") ?? "") ? "Motorista " + pColeta.Texto("cpfMotorista") + " não cadastrado."
                 : !DateTime.TryParseExact(pColeta.Texto("dataColeta"), "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out data) ? "Data da coleta inválida: " + pColeta.Texto("dataColeta")
@@ -143,7 +142,7 @@ namespace Substitutos.Integracoes
                 : !cadastros["motoristas"].Contains(pProgramacao.Texto("cpfMotorista") ?? "") ? "Motorista " + pProgramacao.Texto("cpfMotorista") + " não cadastrado."
                 : !veiculos.ContainsKey(pProgramacao.Texto("placaVeiculo") ?? "") ? "Veículo " + pProgramacao.Texto("placaVeiculo") + " não cadastrado."
                 : ctes.Count == 0 ? "Programação de embarque sem CT-e nos locais de entrega."
-                : ctes.Select(x => EDIWS.SimConsulta.ConferirChave(x.Texto("chaveCte"))).FirstOrDefault(x => x != null);
+                : ctes.Select(x => Conferir.Chave(x.Texto("chaveCte"))).FirstOrDefault(x => x != null);
             if (problema != null)
             {
                 pErro("422", problema);

@@ -58,7 +58,7 @@ namespace Substitutos.Integracoes
             try
             {
                 var notas = XDocument.Parse(pXml).Root.Elements("nota").ToList();
-                return notas.Count == 0 ? "NOTFIS sem notas." : notas.Select(x => EDIWS.SimConsulta.ConferirChave((string)x.Attribute("chave"))).FirstOrDefault(x => x != null);
+                return notas.Count == 0 ? "NOTFIS sem notas." : notas.Select(x => Substitutos.Conferir.Chave((string)x.Attribute("chave"))).FirstOrDefault(x => x != null);
             }
             catch (Exception ex)
             {

@@ -109,7 +109,7 @@ namespace Substitutos.MercadoLivre
             {
                 string xml = envio.Texto("xml") ?? "";
                 string chave = Regex.Match(xml, @"\b(Id=""[A-Z]{1,4}|<ch(NFe|CTe)>)(?<chave>[0-9]{44})", RegexOptions.IgnoreCase).Groups["chave"].Value;
-                string erro = !xml.Contains("xmlns=\"http://www.portalfiscal.inf.br/") ? "fiscal document is not a SEFAZ XML" : EDIWS.SimConsulta.ConferirChave(chave);
+                string erro = !xml.Contains("xmlns=\"http://www.portalfiscal.inf.br/") ? "fiscal document is not a SEFAZ XML" : Conferir.Chave(chave);
                 if (erro != null)
                 {
                     Erro(pContexto, 400, "bad_request", "shipment " + envio.Texto("shipment_id") + ": " + erro);

@@ -12,7 +12,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web.Script.Serialization;
 
@@ -97,7 +96,7 @@ namespace Substitutos.Neokohm
             Func<string, string> texto = x => pEnvio.ContainsKey(x) ? Convert.ToString(pEnvio[x], CultureInfo.InvariantCulture) : null;
             pCarga = new Carga { NumCarga = texto("numcarga"), Placa = texto("placa") };
 
-            if (pCarga.Placa == null || !Regex.IsMatch(pCarga.Placa, "^[A-Z]{3}[0-9][A-Z0-9][0-9]{2}$"))
+            if (!Conferir.Placa(pCarga.Placa))
             {
                 return "Placa inválida: " + pCarga.Placa;
             }

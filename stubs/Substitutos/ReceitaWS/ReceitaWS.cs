@@ -15,7 +15,7 @@ namespace Substitutos.ReceitaWS
         {
             string cnpj = new string(pContexto.Request.Url.AbsolutePath.Substring("/www.receitaws.com.br/v1/cnpj/".Length).Where(char.IsDigit).ToArray());
             object resposta;
-            if (!CnpjValido(cnpj))
+            if (!Conferir.Cnpj(cnpj))
             {
                 resposta = new { status = "ERROR", message = "CNPJ inválido" };
             }
@@ -35,26 +35,5 @@ namespace Substitutos.ReceitaWS
             Program.Escrever(pContexto, 200, "application/json", new JavaScriptSerializer().Serialize(resposta));
         }
 
-        private static bool CnpjValido(string pCnpj)
-        {
-            if (pCnpj.Length != 14 || pCnpj.Distinct().Count() == 1)
-            {
-                return false;
-            }
-            for (int tamanho = 12; tamanho <= 13; tamanho++)
-            {
-                int soma = 0;
-                for (int i = 0; i < tamanho; i++)
-                {
-                    soma += (pCnpj[i] - '0') * ((tamanho - i - 1) % 8 + 2);
-                }
-                int digito = soma % 11 < 2 ? 0 : 11 - soma % 11;
-                if (digito != pCnpj[tamanho] - '0')
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
     }
 }

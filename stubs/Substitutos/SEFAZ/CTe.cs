@@ -105,7 +105,7 @@ namespace Substitutos.SEFAZ
             {
                 cStat = 297; xMotivo = "Rejeição: Assinatura difere do calculado";
             }
-            else if (EDIWS.SimConsulta.ConferirChave(chave) != null)
+            else if (Conferir.Chave(chave) != null)
             {
                 cStat = 253; xMotivo = "Rejeição: Digito Verificador da chave de acesso composta inválida";
             }
@@ -165,7 +165,7 @@ namespace Substitutos.SEFAZ
             var retorno = new XElement(Cte + "retConsSitCTe", new XAttribute("versao", "4.00"), new XElement(Cte + "tpAmb", tpAmb),
                 new XElement(Cte + "verAplic", "SUBSTITUTO-SEFAZ"));
             Autorizado autorizado;
-            if (EDIWS.SimConsulta.ConferirChave(chave) != null)
+            if (Conferir.Chave(chave) != null)
             {
                 retorno.Add(new XElement(Cte + "cStat", 236), new XElement(Cte + "xMotivo", "Rejeição: Chave de Acesso inválida"), new XElement(Cte + "cUF", "35"));
             }

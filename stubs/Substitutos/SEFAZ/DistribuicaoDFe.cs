@@ -82,7 +82,7 @@ namespace Substitutos.SEFAZ
                 return;
             }
             var chave = Chave(pDocumento);
-            if (!ChaveValida(chave))
+            if (Conferir.Chave(chave) != null)
             {
                 Program.Escrever(pContexto, 400, "text/plain", "Chave de acesso inválida: " + chave);
                 return;
@@ -197,20 +197,6 @@ namespace Substitutos.SEFAZ
         {
             var id = pDocumento.Descendants(nsFiscal + ("inf" + (cModelo == "NFe" ? "NFe" : "Cte"))).Select(x => (string)x.Attribute("Id")).FirstOrDefault();
             return id != null ? id.Substring(3) : (string)pDocumento.Descendants(nsFiscal + ("ch" + cModelo)).FirstOrDefault();
-        }
-
-        /// <summary>
-        /// 44 dígitos com o dígito verificador (módulo 11, pesos 2 a 9 da direita para a esquerda).
-        /// </summary>
-        private static bool ChaveValida(string pChave)
-        {
-            if (pChave == null || pChave.Length != 44 || !pChave.All(char.IsDigit))
-            {
-                return false;
-            }
-            int soma = pChave.Substring(0, 43).Reverse().Select((c, i) => (c - '0') * (i % 8 + 2)).Sum();
-            int digito = 11 - soma % 11;
-            return (digito >= 10 ? 0 : digito) == pChave[43] - '0';
         }
 
         private static byte[] Compactar(byte[] pConteudo)

@@ -9,7 +9,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
 
 namespace Substitutos.Smartec
@@ -54,7 +53,7 @@ namespace Substitutos.Smartec
             {
                 resposta = Veiculos.TryGetValue(token + "|" + renavam, out string placa) ? Erro(null, "Veículo " + placa + " cadastrado.") : Erro(5000, "Veículo não cadastrado.");
             }
-            else if (campo("placa") == null || !Regex.IsMatch(campo("placa"), "^[A-Z]{3}[0-9][A-Z0-9][0-9]{2}$") || campo("uf") == null || campo("uf").Length != 2)
+            else if (!Conferir.Placa(campo("placa")) || campo("uf") == null || campo("uf").Length != 2)
             {
                 status = 400;
                 resposta = Erro(101, "Placa ou UF inválida: " + campo("placa") + "/" + campo("uf"));

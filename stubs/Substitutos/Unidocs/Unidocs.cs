@@ -31,7 +31,7 @@ namespace Substitutos.Unidocs
                 switch (soap.Operacao)
                 {
                     case "autenticar":
-                        if (!DocumentoFiscal.CnpjValido(p["pCnpj"]) || string.IsNullOrEmpty(p["pSenha"]))
+                        if (!Conferir.Cnpj(p["pCnpj"]) || string.IsNullOrEmpty(p["pSenha"]))
                         {
                             soap.Responder(pContexto, Campo("codigo", 20), Campo("mensagem", "CNPJ inválido ou senha não informada."));
                             return;

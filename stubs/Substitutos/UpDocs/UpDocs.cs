@@ -27,7 +27,7 @@ namespace Substitutos.UpDocs
         {
             string cnpj = pContexto.Request.Headers["client_id"] ?? "";
             string token = pContexto.Request.Headers["client_secret"] ?? "";
-            if (!CnpjValido(cnpj) || token.Length == 0)
+            if (!Conferir.Cnpj(cnpj) || token.Length == 0)
             {
                 Program.Escrever(pContexto, 401, "application/json", Json.Serialize(new { success = false, message = "Credenciais inválidas: client_id (CNPJ) e client_secret são obrigatórios." }));
                 return;
@@ -60,22 +60,5 @@ namespace Substitutos.UpDocs
             Program.Escrever(pContexto, 200, "application/json", Json.Serialize(new { success = sucesso, message = mensagem }));
         }
 
-        private static bool CnpjValido(string pCnpj)
-        {
-            if (pCnpj.Length != 14 || !pCnpj.All(char.IsDigit) || pCnpj.Distinct().Count() == 1)
-            {
-                return false;
-            }
-            Func<int, int> digito = n =>
-            {
-                int soma = 0;
-                for (int i = 0; i < n; i++)
-                {
-                    soma += (pCnpj[i] - '0') * ((n - i - 1) % 8 + 2);
-                }
-                return soma % 11 < 2 ? 0 : 11 - soma % 11;
-            };
-            return digito(12) == pCnpj[12] - '0' && digito(13) == pCnpj[13] - '0';
-        }
     }
 }

@@ -30,7 +30,7 @@ namespace Substitutos.VBLOG
             }
             string conta = (string)envio.Element("Autentic")?.Element("xCNPJ");
             string caminho = pContexto.Request.Url.AbsolutePath;
-            if (!DocumentoFiscal.CnpjValido(conta) || string.IsNullOrEmpty((string)envio.Element("Autentic")?.Element("xToken")))
+            if (!Conferir.Cnpj(conta) || string.IsNullOrEmpty((string)envio.Element("Autentic")?.Element("xToken")))
             {
                 Escrever(pContexto, Retorno(caminho, "401", "Autenticação inválida."));
                 return;
@@ -56,7 +56,7 @@ namespace Substitutos.VBLOG
             else if (caminho.EndsWith("NFe"))
             {
                 string chave = (string)envio.Element("Control")?.Element("chaveNFe");
-                Escrever(pContexto, !DocumentoFiscal.ChaveValida(chave) ? Retorno(caminho, "404", "Chave de NF-e inválida: " + chave)
+                Escrever(pContexto, Conferir.Chave(chave) != null ? Retorno(caminho, "404", "Chave de NF-e inválida: " + chave)
                     : Retorno(caminho, "001", "NF-e encontrada.", new XElement("grupoDoc", new XElement("xXMLNFe", XElement.Parse(DocumentoFiscal.NFe(chave, DateTime.Today, conta))))));
             }
             else

@@ -1,3 +1,4 @@
+// Substituto da biblioteca GoogleMapsApi: um ponto (latitude e longitude).
 using Newtonsoft.Json;
 
 namespace GoogleMapsApi.Entities.Common

@@ -1,3 +1,4 @@
+// Substituto da biblioteca GoogleMapsApi: a base dos pedidos às APIs do Google Maps.
 using System.Collections.Generic;
 
 namespace GoogleMapsApi.Entities.Common

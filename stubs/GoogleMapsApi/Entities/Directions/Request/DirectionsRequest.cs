@@ -1,3 +1,4 @@
+// Substituto da biblioteca GoogleMapsApi: o pedido à API Directions (origem, destino, pontos intermediários e modo).
 using System.Collections.Generic;
 using GoogleMapsApi.Entities.Common;
 

@@ -1,3 +1,4 @@
+// Substituto da biblioteca GoogleMapsApi: a resposta da API Directions (rotas, trechos e passos).
 using System;
 using System.Collections.Generic;
 using GoogleMapsApi.Entities.Common;
