@@ -7,6 +7,8 @@ namespace Substitutos
 {
     public static class Conferir
     {
+        public static readonly string[] UFs = { "AC", "AL", "AM", "AP", "BA", "CE", "DF", "ES", "GO", "MA", "MG", "MS", "MT", "PA", "PB", "PE", "PI", "PR", "RJ", "RN", "RO", "RR", "RS", "SC", "SE", "SP", "TO" };
+
         public static bool Cpf(string pCpf)
         {
             return Digito(pCpf, 11, new[] { 10, 9, 8, 7, 6, 5, 4, 3, 2 }) && Digito(pCpf, 11, new[] { 11, 10, 9, 8, 7, 6, 5, 4, 3, 2 });

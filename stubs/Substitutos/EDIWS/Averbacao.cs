@@ -18,7 +18,7 @@ namespace Substitutos.EDIWS
             var soap = Soap.Ler(pContexto.Request);
             if (soap.Operacao != "Averbar")
             {
-                Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                 return;
             }
             var p = soap.Parametros;

@@ -76,7 +76,7 @@ namespace Substitutos.EDIWS
                         mensagem = "Pedido " + pedido + " atualizado para entregue.";
                         break;
                     default:
-                        Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                        soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                         return;
                 }
             }

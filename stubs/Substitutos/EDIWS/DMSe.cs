@@ -4,14 +4,13 @@
 // consulta de um lote nunca enviado, ou com outra chave de acesso, é recusada.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 
 namespace Substitutos.EDIWS
 {
     public class DMSe : IServico
     {
-        private static readonly HashSet<string> Ufs = new HashSet<string>("AC AL AM AP BA CE DF ES GO MA MG MS MT PA PB PE PI PR RJ RN RO RR RS SC SE SP TO".Split(' '));
-
         /// <summary>
         /// Chave de acesso que enviou cada lote (grupo.empresa.UF.tipo.lote).
         /// </summary>
@@ -29,7 +28,7 @@ namespace Substitutos.EDIWS
             string lote = string.Join(".", p["pGrupo"], p["pEmpresa"], uf, p["pTipodocumento"], numeroLote);
             string descricao = "Lote " + numeroLote + " da DMS-e (grupo " + p["pGrupo"] + ", empresa " + p["pEmpresa"] + ", UF " + uf + ", tipo de documento " + p["pTipodocumento"] + ")";
             string erro = chaveAcesso.Length == 0 ? "Chave de acesso ao web service não informada."
-                : !Ufs.Contains(uf) ? "UF inválida: " + p["pUf"]
+                : !Conferir.UFs.Contains(uf) ? "UF inválida: " + p["pUf"]
                 : int.Parse(p["pGrupo"]) <= 0 || int.Parse(p["pEmpresa"]) <= 0 || int.Parse(p["pTipodocumento"]) <= 0 || numeroLote <= 0 ? descricao + ": grupo, empresa, tipo de documento e lote devem ser positivos."
                 : null;
             string mensagem;
@@ -52,7 +51,7 @@ namespace Substitutos.EDIWS
                         mensagem = descricao + " processado sem críticas.";
                         break;
                     default:
-                        Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                        soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                         return;
                 }
             }

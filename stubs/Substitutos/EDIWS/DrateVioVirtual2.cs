@@ -13,7 +13,6 @@ namespace Substitutos.EDIWS
 {
     public class DrateVioVirtual2 : IServico
     {
-        private static readonly string[] UFs = { "AC", "AL", "AM", "AP", "BA", "CE", "DF", "ES", "GO", "MA", "MG", "MS", "MT", "PA", "PB", "PE", "PI", "PR", "RJ", "RN", "RO", "RR", "RS", "SC", "SE", "SP", "TO" };
         private static readonly ConcurrentDictionary<string, long> Lotes = new ConcurrentDictionary<string, long>();
         private static readonly ConcurrentDictionary<long, string> Recibos = new ConcurrentDictionary<long, string>();
         private static readonly ConcurrentDictionary<string, bool> Cancelados = new ConcurrentDictionary<string, bool>();
@@ -58,11 +57,11 @@ namespace Substitutos.EDIWS
                     string uf = p.ContainsKey("pUF") ? p["pUF"] : p["pUf"];
                     string tipo = p.ContainsKey("pTipoDocumento") ? p["pTipoDocumento"] : "143";
                     string lote = string.Join("|", p["pGrupo"], p["pEmpresa"], uf, tipo, p["pNumeroLote"]);
-                    erro = erro ?? (UFs.Contains(uf) ? null : "UF inválida: " + uf) ?? (long.Parse(p["pNumeroLote"]) > 0 ? null : "Número do lote inválido.");
+                    erro = erro ?? (Conferir.UFs.Contains(uf) ? null : "UF inválida: " + uf) ?? (long.Parse(p["pNumeroLote"]) > 0 ? null : "Número do lote inválido.");
                     long recibo = 0;
                     if (erro == null)
                     {
-                        recibo = long.Parse((Array.IndexOf(UFs, uf) + 11).ToString() + p["pNumeroLote"].PadLeft(13, '0'));
+                        recibo = long.Parse((Array.IndexOf(Conferir.UFs, uf) + 11).ToString() + p["pNumeroLote"].PadLeft(13, '0'));
                         if (!Lotes.TryAdd(lote, recibo))
                         {
                             erro = "Lote " + p["pNumeroLote"] + " já transmitido, recibo " + Lotes[lote] + ".";
@@ -98,7 +97,7 @@ namespace Substitutos.EDIWS
                     return;
                 case "InutilizarLote":
                     string loteInutilizado = string.Join("|", p["pGrupo"], p["pEmpresa"], p["pUF"], p["pTipoDocumento"], p["pNumeroLote"]);
-                    erro = erro ?? (UFs.Contains(p["pUF"]) ? null : "UF inválida: " + p["pUF"]) ?? Justificativa(p["pJustificativa"])
+                    erro = erro ?? (Conferir.UFs.Contains(p["pUF"]) ? null : "UF inválida: " + p["pUF"]) ?? Justificativa(p["pJustificativa"])
                         ?? (Inutilizados.TryAdd(loteInutilizado, true) ? null : "Lote " + p["pNumeroLote"] + " já inutilizado.");
                     soap.ResponderConteudo(pContexto, new XElement(soap.Namespace + "RetornoDrateVioVirtual2Simples",
                         Simples(soap, erro, "Números do lote " + p["pNumeroLote"] + " inutilizados.")));
@@ -131,7 +130,7 @@ namespace Substitutos.EDIWS
                     ResponderSimples(soap, pContexto, erro, (chave != null ? "NF-e " + chave + " baixada" : "Consulta das NF-e destinadas realizada") + ", último NSU " + nsu + ".");
                     return;
                 default:
-                    Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                    soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                     return;
             }
         }

@@ -52,7 +52,7 @@ namespace Substitutos.EDIWS
                         : pendentes.Count + " lote(s) pendente(s) da empresa " + empresa + " processado(s): " + string.Join(", ", pendentes.Select(x => x.Split('|').Last())) + ".";
                     break;
                 default:
-                    Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                    soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                     return;
             }
             soap.Responder(pContexto, Tuple.Create("sucesso", (object)(erro == null)), Tuple.Create("mensagem", (object)(erro ?? mensagem)));

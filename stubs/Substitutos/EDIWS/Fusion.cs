@@ -57,7 +57,7 @@ namespace Substitutos.EDIWS
                     mensagem = "Utilização da carga " + carga + " confirmada.";
                     break;
                 default:
-                    Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                    soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                     return;
             }
             soap.Responder(pContexto, Tuple.Create("erro", (object)(erro != null)), Tuple.Create("mensagem", (object)(erro ?? mensagem)));

@@ -10,7 +10,6 @@ namespace Substitutos.EDIWS
 {
     public class Gnre : IServico
     {
-        private static readonly string[] UFs = { "AC", "AL", "AM", "AP", "BA", "CE", "DF", "ES", "GO", "MA", "MG", "MS", "MT", "PA", "PB", "PE", "PI", "PR", "RJ", "RN", "RO", "RR", "RS", "SC", "SE", "SP", "TO" };
         private static readonly ConcurrentDictionary<string, string> Lotes = new ConcurrentDictionary<string, string>();
 
         public string[] Caminhos => new[] { "/DrateVio/EDIWS/Gnre.asmx" };
@@ -20,14 +19,14 @@ namespace Substitutos.EDIWS
             var soap = Soap.Ler(pContexto.Request);
             if (soap.Operacao != "ProcessarLoteGNRE")
             {
-                Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                 return;
             }
             var p = soap.Parametros;
             string lote = string.Join("|", p["pGrupo"], p["pEmpresa"], p["pUF"], p["pNumeroLote"]);
             string sessao = Guid.NewGuid().ToString("N");
             string erro = string.IsNullOrWhiteSpace(p["pChaveAcessoWS"]) ? "Chave de acesso ao web service não informada."
-                : !UFs.Contains(p["pUF"]) ? "UF favorecida inválida: " + p["pUF"]
+                : !Conferir.UFs.Contains(p["pUF"]) ? "UF favorecida inválida: " + p["pUF"]
                 : long.Parse(p["pNumeroLote"]) <= 0 ? "Número do lote inválido."
                 : Lotes.TryAdd(lote, sessao) ? null : "Lote " + p["pNumeroLote"] + " já recebido na sessão " + Lotes[lote] + ".";
             soap.Responder(pContexto, Tuple.Create("sucesso", (object)(erro == null)),

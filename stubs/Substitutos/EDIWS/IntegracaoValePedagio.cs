@@ -113,7 +113,7 @@ namespace Substitutos.EDIWS
                                 + descricao + " nº " + vale.Numero + ", " + vale.Situacao + (vale.Cartao > 0 ? ", cartão nº " + vale.Cartao : "") + ".";
                             break;
                         default:
-                            Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                            soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                             return;
                     }
                 }

@@ -17,7 +17,7 @@ namespace Substitutos.EDIWS
             var soap = Soap.Ler(pContexto.Request);
             if (soap.Operacao != "GetCertificados")
             {
-                Program.Escrever(pContexto, 500, "text/plain", "Operação recusada: " + soap.Operacao);
+                soap.Falhar(pContexto, "Operação recusada: " + soap.Operacao);
                 return;
             }
             var repositorio = new X509Store(StoreName.My, StoreLocation.CurrentUser);

@@ -152,7 +152,7 @@ namespace Substitutos.EDIWS
                         soap.Responder(pContexto, Retorno(recusa == null, recusa ?? "DANFSe da NFS-e nº " + documento.NumeroNFSe + " exportado em NFS-e_" + documento.Chave + ".html."));
                         return;
                     default:
-                        Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                        soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                         return;
                 }
             }

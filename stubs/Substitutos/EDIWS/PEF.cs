@@ -13,8 +13,6 @@ namespace Substitutos.EDIWS
 {
     public class PEF : IServico
     {
-        private static readonly XNamespace Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
-
         /// <summary>
         /// Situações de contrato e de parcela.
         /// </summary>
@@ -97,7 +95,7 @@ namespace Substitutos.EDIWS
                         Responder(pContexto, soap, "RetornoWSTag", new[] { Tag(soap.Operacao, p) });
                         break;
                     default:
-                        Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                        soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                         break;
                 }
             }
@@ -407,11 +405,7 @@ namespace Substitutos.EDIWS
         {
             var itens = pItens.ToList();
             bool lista = pSoap.Operacao == "EnviarContratosFretePendentes" || pSoap.Operacao == "PagarParcelasMarcadas" || pSoap.Operacao == "AtualizarSituacaoParacelasEmProcessamento";
-            var resultado = new XElement(pSoap.Namespace + (pSoap.Operacao + "Result"),
-                lista ? itens.Select(x => new XElement(pSoap.Namespace + pTipo, Campos(pSoap.Namespace, x))) : Campos(pSoap.Namespace, itens[0]));
-            var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
-                new XElement(Envelope + "Body", new XElement(pSoap.Namespace + (pSoap.Operacao + "Response"), resultado))));
-            Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+            pSoap.ResponderConteudo(pContexto, lista ? itens.Select(x => new XElement(pSoap.Namespace + pTipo, Campos(pSoap.Namespace, x))) : Campos(pSoap.Namespace, itens[0]));
         }
 
         private static void Responder(HttpListenerContext pContexto, Soap pSoap, string pTipo, List<Tuple<string, object>> pRetorno)

@@ -46,7 +46,7 @@ namespace Substitutos.EDIWS
                     mensagem = "Cadastro ANTT do transportador " + (cnpj ? "CNPJ " : "CPF ") + documento + " consultado (grupo " + p["pGrupo"] + ", empresa " + p["pEmpresa"] + ").";
                     break;
                 default:
-                    Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                    soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                     return;
             }
 

@@ -127,7 +127,7 @@ namespace Substitutos.EDIWS
                 default:
                     if (!soap.Operacao.StartsWith("Importar") || empresa == null)
                     {
-                        Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                        soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                         return;
                     }
                     string tabela = soap.Operacao.Substring("Importar".Length);

@@ -80,6 +80,5 @@ namespace Substitutos.Globus
             var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope), new XElement(Envelope + "Body", pCorpo)));
             Program.Escrever(pContexto, pStatus, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
         }
-
     }
 }

@@ -12,8 +12,6 @@ namespace Substitutos.Integracoes
 {
     public class EvneRa : IServico
     {
-        private static readonly HashSet<string> Ufs = new HashSet<string>("AC AL AM AP BA CE DF ES GO MA MG MS MT PA PB PE PI PR RJ RN RO RR RS SC SE SP TO".Split(' '));
-
         private readonly Dictionary<string, HashSet<string>> cadastros = new Dictionary<string, HashSet<string>>
         {
             { "motoristas", new HashSet<string>() }, { "embarcadores", new HashSet<string>() }, { "transportadoras", new HashSet<string>() }
@@ -42,7 +40,7 @@ namespace Substitutos.Integracoes
                         break;
                     case "embarcadores":
                         mensagem = Cadastrar(corpo.Lista("embarcadores"), "embarcadores", incluir, "cnpjEmbarcador", "razaoSocialEmbarcador", Conferir.Cnpj,
-                            x => Ufs.Contains(x.Texto("estadoEmbarcador") ?? "") ? null : "UF do embarcador inválida: " + x.Texto("estadoEmbarcador"), erro);
+                            x => Conferir.UFs.Contains(x.Texto("estadoEmbarcador") ?? "") ? null : "UF do embarcador inválida: " + x.Texto("estadoEmbarcador"), erro);
                         break;
                     case "transportadoras":
                         mensagem = Cadastrar(corpo.Lista("transportadoras"), "transportadoras", incluir, "cnpjTransportadora", "razaoSocialTransportadora", Conferir.Cnpj, null, erro);

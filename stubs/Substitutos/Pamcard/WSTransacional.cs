@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Xml.Linq;
@@ -14,9 +13,6 @@ namespace Substitutos.Pamcard
 {
     public class WSTransacional : IServico
     {
-        private static readonly XNamespace Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
-        private static readonly XNamespace Namespace = "http://webservice.pamcard.jee.pamcard.com.br";
-
         /// <summary>
         /// Situações da parcela: 1 pendente, 3 paga (pedida pelo UpdateParcelStatus; o PayParcel efetiva), 4 cancelada.
         /// </summary>
@@ -36,11 +32,8 @@ namespace Substitutos.Pamcard
 
         public void Responder(HttpListenerContext pContexto)
         {
-            XElement requisicao;
-            using (var leitor = new StreamReader(pContexto.Request.InputStream))
-            {
-                requisicao = XDocument.Parse(leitor.ReadToEnd()).Root.Element(Envelope + "Body").Elements().First().Element("arg0");
-            }
+            var soap = Soap.Ler(pContexto.Request);
+            var requisicao = soap.Corpo.Element("arg0");
             string contexto = requisicao.Element("context").Value;
             var campos = requisicao.Elements("fields").ToDictionary(x => x.Element("key").Value, x => x.Element("value")?.Value ?? "");
             var retorno = new List<Tuple<string, string>>();
@@ -64,10 +57,7 @@ namespace Substitutos.Pamcard
             }
             retorno.Insert(0, Tuple.Create("mensagem.codigo", erro == null ? "0" : "1"));
             retorno.Insert(1, Tuple.Create("mensagem.descricao", erro ?? contexto + " realizado com sucesso."));
-            var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
-                new XElement(Envelope + "Body", new XElement(Namespace + "executeResponse",
-                    retorno.Select(x => new XElement("return", new XElement("key", x.Item1), new XElement("value", x.Item2)))))));
-            Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+            soap.ResponderElementos(pContexto, retorno.Select(x => new XElement("return", new XElement("key", x.Item1), new XElement("value", x.Item2))).ToArray());
         }
 
         private string IncluirViagem(Dictionary<string, string> pCampos, List<Tuple<string, string>> pRetorno)

@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Xml.Linq;
@@ -14,18 +13,14 @@ namespace Substitutos.Senior
 {
     public class ResultadosExames : IServico
     {
-        private static readonly XNamespace Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
         private readonly HashSet<string> resultados = new HashSet<string>();
 
         public string[] Caminhos => new[] { "/g5-senior-services/sm_Synccom_senior_g5_rh_sm_ResultadosExames" };
 
         public void Responder(HttpListenerContext pContexto)
         {
-            XElement operacao;
-            using (var leitor = new StreamReader(pContexto.Request.InputStream))
-            {
-                operacao = XDocument.Parse(leitor.ReadToEnd()).Root.Element(Envelope + "Body").Elements().First();
-            }
+            var soap = Soap.Ler(pContexto.Request);
+            var operacao = soap.Corpo;
             Func<XElement, string, string> valor = (e, nome) => e?.Elements().FirstOrDefault(x => x.Name.LocalName == nome)?.Value;
             var exame = operacao.Elements().FirstOrDefault(x => x.Name.LocalName == "parameters");
             int ficha = 0, tipoExame = 0;
@@ -42,10 +37,7 @@ namespace Substitutos.Senior
                     erro = resultados.Add(ficha + "." + tipoExame + "." + data.ToString("yyyyMMdd")) ? "OK" : "Resultado do exame já registrado para a ficha " + ficha + ".";
                 }
             }
-            XNamespace ns = operacao.Name.Namespace;
-            var resposta = new XElement(ns + "Resultados_3Response", new XElement(ns + "Resultados_3Result", new XElement(ns + "erroExecucao", erro)));
-            Program.Escrever(pContexto, 200, "text/xml", new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
-                new XElement(Envelope + "Body", resposta)).ToString(SaveOptions.DisableFormatting));
+            soap.ResponderConteudo(pContexto, new XElement(soap.Namespace + "erroExecucao", erro));
         }
     }
 }

@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Xml.Linq;
@@ -15,7 +14,6 @@ namespace Substitutos.Target
 {
     public class FreteTMSService : IServico
     {
-        private static readonly XNamespace Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Namespace = "http://tmsfrete.v2.targetmp.com.br";
 
         /// <summary>
@@ -40,13 +38,9 @@ namespace Substitutos.Target
 
         public void Responder(HttpListenerContext pContexto)
         {
-            XElement operacao;
-            using (var leitor = new StreamReader(pContexto.Request.InputStream))
-            {
-                operacao = XDocument.Parse(leitor.ReadToEnd()).Root.Element(Envelope + "Body").Elements().First();
-            }
-            var auth = operacao.Element(Namespace + "auth");
-            var requisicao = operacao.Element(Namespace + "request");
+            var soap = Soap.Ler(pContexto.Request);
+            var auth = soap.Corpo.Element(Namespace + "auth");
+            var requisicao = soap.Corpo.Element(Namespace + "request");
             var resultado = new List<XElement>();
             string erro;
             lock (this)
@@ -57,7 +51,7 @@ namespace Substitutos.Target
                 }
                 else
                 {
-                    switch (operacao.Name.LocalName)
+                    switch (soap.Operacao)
                     {
                         case "RealizarPagamentoAvulsoCartao":
                             erro = Pagar(requisicao, resultado);
@@ -69,7 +63,7 @@ namespace Substitutos.Target
                             erro = Buscar(requisicao, resultado);
                             break;
                         default:
-                            Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + operacao.Name.LocalName);
+                            soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                             return;
                     }
                 }
@@ -78,10 +72,7 @@ namespace Substitutos.Target
             {
                 resultado.Insert(0, new XElement(Namespace + "Erro", new XElement(Namespace + "MensagemErro", erro)));
             }
-            var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
-                new XElement(Envelope + "Body", new XElement(Namespace + (operacao.Name.LocalName + "Response"),
-                    new XElement(Namespace + (operacao.Name.LocalName + "Result"), resultado)))));
-            Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+            soap.ResponderConteudo(pContexto, resultado);
         }
 
         private string Pagar(XElement pRequisicao, List<XElement> pResultado)

@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -18,27 +17,22 @@ namespace Substitutos.WebRPT
 {
     public class WebRPT : IServico
     {
-        private static readonly XNamespace Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace DrateVio = "DrateVio";
 
         public string[] Caminhos => new[] { "/dratevio/ediws/WebRPT.asmx" };
 
         public void Responder(HttpListenerContext pContexto)
         {
-            XElement operacao;
-            using (var leitor = new StreamReader(pContexto.Request.InputStream))
+            var soap = Soap.Ler(pContexto.Request);
+            if (soap.Operacao != "GerarPDF")
             {
-                operacao = XDocument.Parse(leitor.ReadToEnd()).Root.Element(Envelope + "Body").Elements().First();
-            }
-            if (operacao.Name.LocalName != "GerarPDF")
-            {
-                Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + operacao.Name.LocalName);
+                soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                 return;
             }
 
             var itens = new List<XElement>();
             string erro = null;
-            foreach (var rpt in operacao.Elements().First().Element(DrateVio + "RPT").Elements(DrateVio + "Rpt"))
+            foreach (var rpt in soap.Corpo.Elements().First().Element(DrateVio + "RPT").Elements(DrateVio + "Rpt"))
             {
                 try
                 {
@@ -51,13 +45,8 @@ namespace Substitutos.WebRPT
                 }
             }
 
-            var resultado = new XElement(DrateVio + "GerarPDFResult",
-                new XElement(DrateVio + "situacaoProcessamento", erro == null ? "Sucesso" : "Erro"),
-                new XElement(DrateVio + "mensagemRespota", erro ?? ""),
-                new XElement(DrateVio + "retImpList", erro == null ? itens : null));
-            var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
-                new XElement(Envelope + "Body", new XElement(DrateVio + "GerarPDFResponse", resultado))));
-            Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+            soap.ResponderConteudo(pContexto, new[] { new XElement(DrateVio + "situacaoProcessamento", erro == null ? "Sucesso" : "Erro"),
+                new XElement(DrateVio + "mensagemRespota", erro ?? ""), new XElement(DrateVio + "retImpList", erro == null ? itens : null) });
         }
 
         /// <summary>
