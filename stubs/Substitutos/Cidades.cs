@@ -1,6 +1,7 @@
 // Dados comuns aos substitutos de CEP (ViaCEP), geocodificação e rotas (Google) e temperatura (Neokohm): as capitais
 // com a faixa de CEP, o código IBGE e as coordenadas do centro, e as contas de distância entre coordenadas.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -77,6 +78,24 @@ namespace Substitutos
             double rad = Math.PI / 180, dLat = (pLat2 - pLat1) * rad, dLng = (pLng2 - pLng1) * rad;
             double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) + Math.Cos(pLat1 * rad) * Math.Cos(pLat2 * rad) * Math.Sin(dLng / 2) * Math.Sin(dLng / 2);
             return 6371 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
+        }
+
+        /// <summary>
+        /// Os itens na ordem do vizinho mais próximo: a partir de pInicio, sempre o mais perto do último.
+        /// </summary>
+        public static List<T> OrdemMaisProxima<T>(double[] pInicio, IEnumerable<T> pItens, Func<T, double[]> pCoordenada)
+        {
+            var restantes = pItens.ToList();
+            var ordem = new List<T>();
+            var atual = pInicio;
+            while (restantes.Count > 0)
+            {
+                var proximo = restantes.OrderBy(x => DistanciaKm(atual[0], atual[1], pCoordenada(x)[0], pCoordenada(x)[1])).First();
+                ordem.Add(proximo);
+                restantes.Remove(proximo);
+                atual = pCoordenada(proximo);
+            }
+            return ordem;
         }
 
         /// <summary>

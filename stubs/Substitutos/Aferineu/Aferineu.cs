@@ -3,9 +3,7 @@
 // que não foi enviada antes, e veículo ou pneu repetido são recusados (4xx com {"mensagem": ...}).
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.Aferineu
 {
@@ -17,11 +15,7 @@ namespace Substitutos.Aferineu
 
         public void Responder(HttpListenerContext pContexto)
         {
-            Dictionary<string, object> envio;
-            using (var leitor = new StreamReader(pContexto.Request.InputStream))
-            {
-                envio = new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(leitor.ReadToEnd());
-            }
+            var envio = Rest.Ler(pContexto.Request);
             string recurso = pContexto.Request.Url.AbsolutePath.Substring("/aferineu/".Length).ToLowerInvariant();
             string token = Campo(envio, "token");
 
@@ -65,7 +59,7 @@ namespace Substitutos.Aferineu
                     mensagem = (recurso == "veiculos" ? "Veículo " : "Pneu ") + chave + " já cadastrado.";
                 }
             }
-            Program.Escrever(pContexto, status, "application/json", new JavaScriptSerializer().Serialize(new { mensagem }));
+            Rest.Responder(pContexto, status, new { mensagem });
         }
 
         private static string Campo(Dictionary<string, object> pEnvio, string pNome)

@@ -7,7 +7,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.Autotrac
 {
@@ -22,14 +21,14 @@ namespace Substitutos.Autotrac
             string chave = pContexto.Request.Headers["Ocp-Apim-Subscription-Key"], autorizacao = pContexto.Request.Headers["Authorization"];
             if (string.IsNullOrEmpty(chave) || autorizacao == null || !autorizacao.StartsWith("Basic ") || !autorizacao.Substring(6).Contains(":"))
             {
-                Json(pContexto, 401, "Access denied due to missing subscription key or credentials.");
+                Rest.Responder(pContexto, 401, "Access denied due to missing subscription key or credentials.");
                 return;
             }
 
             var partes = pContexto.Request.Url.AbsolutePath.Substring("/aticapi.autotrac-online.com.br/v1/accounts".Length).Trim('/').Split('/').Where(x => x != "").ToArray();
             if (partes.Any(x => x != "authorizedvehicle" && x != "vehicles" && !x.All(char.IsDigit)))
             {
-                Json(pContexto, 400, "Conta ou antena inválida: " + string.Join("/", partes));
+                Rest.Responder(pContexto, 400, "Conta ou antena inválida: " + string.Join("/", partes));
                 return;
             }
 
@@ -39,33 +38,28 @@ namespace Substitutos.Autotrac
                 string metodo = pContexto.Request.HttpMethod;
                 if (partes.Length == 0 && metodo == "GET")
                 {
-                    Json(pContexto, 200, autorizados.Select(x => x.Split('/')[0]).Distinct()
+                    Rest.Responder(pContexto, 200, autorizados.Select(x => x.Split('/')[0]).Distinct()
                         .Select(x => new { Code = long.Parse(x), Name = "Conta " + x, FamilyDescription = "OnixSat", Number = x }));
                 }
                 else if (partes.Length == 2 && partes[1] == "vehicles" && metodo == "GET")
                 {
-                    Json(pContexto, 200, autorizados.Where(x => x.StartsWith(partes[0] + "/")).Select(x => new { Address = long.Parse(x.Split('/')[1]), Name = "Antena " + x.Split('/')[1] }));
+                    Rest.Responder(pContexto, 200, autorizados.Where(x => x.StartsWith(partes[0] + "/")).Select(x => new { Address = long.Parse(x.Split('/')[1]), Name = "Antena " + x.Split('/')[1] }));
                 }
                 else if (partes.Length == 3 && partes[1] == "authorizedvehicle" && (metodo == "POST" || metodo == "DELETE"))
                 {
                     string veiculo = partes[0] + "/" + partes[2];
                     if (metodo == "POST" ? !autorizados.Add(veiculo) : !autorizados.Remove(veiculo))
                     {
-                        Json(pContexto, metodo == "POST" ? 409 : 404, "Veículo " + partes[2] + (metodo == "POST" ? " já autorizado" : " não autorizado") + " na conta " + partes[0] + ".");
+                        Rest.Responder(pContexto, metodo == "POST" ? 409 : 404, "Veículo " + partes[2] + (metodo == "POST" ? " já autorizado" : " não autorizado") + " na conta " + partes[0] + ".");
                         return;
                     }
-                    Json(pContexto, metodo == "POST" ? 201 : 200, new { Account = long.Parse(partes[0]), Address = long.Parse(partes[2]), Authorized = metodo == "POST" });
+                    Rest.Responder(pContexto, metodo == "POST" ? 201 : 200, new { Account = long.Parse(partes[0]), Address = long.Parse(partes[2]), Authorized = metodo == "POST" });
                 }
                 else
                 {
-                    Json(pContexto, 404, "Recurso não encontrado.");
+                    Rest.Responder(pContexto, 404, "Recurso não encontrado.");
                 }
             }
-        }
-
-        private static void Json(HttpListenerContext pContexto, int pStatus, object pConteudo)
-        {
-            Program.Escrever(pContexto, pStatus, "application/json", new JavaScriptSerializer().Serialize(pConteudo));
         }
     }
 }

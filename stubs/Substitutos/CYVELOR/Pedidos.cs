@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Web;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.CYVELOR
 {
@@ -32,7 +31,6 @@ namespace Substitutos.CYVELOR
                 Program.Escrever(pContexto, 401, "text/plain", "Token não informado.");
                 return;
             }
-            var json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
             lock (filas)
             {
                 List<Dictionary<string, object>> fila;
@@ -43,10 +41,10 @@ namespace Substitutos.CYVELOR
                 switch (pContexto.Request.Url.AbsolutePath)
                 {
                     case "/api/order/all":
-                        Program.Escrever(pContexto, 200, "application/json", json.Serialize(new { pedidos = fila }));
+                        Rest.Responder(pContexto, 200, new { pedidos = fila });
                         return;
                     case "/api/order/new":
-                        var pedido = json.Deserialize<Dictionary<string, object>>(corpo);
+                        var pedido = Rest.Json.Deserialize<Dictionary<string, object>>(corpo);
                         var remetente = pedido.ContainsKey("remetente") ? pedido["remetente"] as Dictionary<string, object> : null;
                         if (!pedido.ContainsKey("num_pedido") || remetente == null || !Conferir.Cnpj(Convert.ToString(remetente["cnpj"]).PadLeft(14, '0')))
                         {
@@ -55,7 +53,7 @@ namespace Substitutos.CYVELOR
                         }
                         pedido["fl_proc_id"] = ++sequencia;
                         fila.Add(pedido);
-                        Program.Escrever(pContexto, 200, "application/json", json.Serialize(new { fl_proc_id = sequencia }));
+                        Rest.Responder(pContexto, 200, new { fl_proc_id = sequencia });
                         return;
                     default:
                         var processados = HttpUtility.ParseQueryString(corpo)["orders"]?.Split(',').Select(long.Parse).ToList() ?? new List<long>();
@@ -66,7 +64,7 @@ namespace Substitutos.CYVELOR
                             return;
                         }
                         fila.RemoveAll(x => processados.Contains(Convert.ToInt64(x["fl_proc_id"])));
-                        Program.Escrever(pContexto, 200, "application/json", json.Serialize(new { processados = processados.Count }));
+                        Rest.Responder(pContexto, 200, new { processados = processados.Count });
                         return;
                 }
             }

@@ -6,10 +6,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.Extratta
 {
@@ -49,16 +47,13 @@ namespace Substitutos.Extratta
             }
             else
             {
-                using (var leitor = new StreamReader(pContexto.Request.InputStream))
-                {
-                    envio = new Dictionary<string, object>(new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(leitor.ReadToEnd()), StringComparer.OrdinalIgnoreCase);
-                }
+                envio = new Dictionary<string, object>(Rest.Ler(pContexto.Request), StringComparer.OrdinalIgnoreCase);
             }
             var retorno = new Dictionary<string, object>();
             string erro;
             if (!Conferir.Cnpj(Texto(envio, "CNPJAplicacao")) || string.IsNullOrEmpty(Texto(envio, "token")))
             {
-                Program.Escrever(pContexto, 400, "application/json", new JavaScriptSerializer().Serialize(new { sucesso = false, mensagem = "CNPJAplicacao ou token inválido." }));
+                Rest.Responder(pContexto, 400, new { sucesso = false, mensagem = "CNPJAplicacao ou token inválido." });
                 return;
             }
             lock (this)
@@ -84,7 +79,7 @@ namespace Substitutos.Extratta
             }
             retorno["sucesso"] = erro == null;
             retorno["mensagem"] = erro ?? metodo + " realizado com sucesso.";
-            Program.Escrever(pContexto, 200, "application/json", new JavaScriptSerializer().Serialize(retorno));
+            Rest.Responder(pContexto, 200, retorno);
         }
 
         /// <summary>

@@ -10,14 +10,12 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.Google
 {
     public class GoogleDrive : IServico
     {
         private const string TipoPasta = "application/vnd.google-apps.folder";
-        private static readonly JavaScriptSerializer Json = new JavaScriptSerializer();
 
         private class ArquivoDrive
         {
@@ -69,11 +67,11 @@ namespace Substitutos.Google
                 }
                 else if (id == null && requisicao.HttpMethod == "POST")
                 {
-                    Criar(pContexto, conta, Tuple.Create(Corpo(requisicao), (byte[])null));
+                    Criar(pContexto, conta, Tuple.Create(Rest.Ler(requisicao), (byte[])null));
                 }
                 else if (partes.Length > 4 && partes[4] == "permissions")
                 {
-                    Proprietario(pContexto, arquivo, Corpo(requisicao), requisicao.QueryString["transferOwnership"] == "true");
+                    Proprietario(pContexto, arquivo, Rest.Ler(requisicao), requisicao.QueryString["transferOwnership"] == "true");
                 }
                 else if (requisicao.HttpMethod == "DELETE")
                 {
@@ -94,7 +92,7 @@ namespace Substitutos.Google
                 }
                 else
                 {
-                    Responder(pContexto, new { id = arquivo.id, name = arquivo.nome, mimeType = arquivo.tipo, trashed = arquivo.lixeira });
+                    Rest.Responder(pContexto, 200, new { id = arquivo.id, name = arquivo.nome, mimeType = arquivo.tipo, trashed = arquivo.lixeira });
                 }
             }
         }
@@ -108,11 +106,11 @@ namespace Substitutos.Google
             string[] jwt = (formulario["assertion"] ?? "").Split('.');
             if (formulario["grant_type"] != "urn:ietf:params:oauth:grant-type:jwt-bearer" || jwt.Length != 3 || jwt[2].Length == 0)
             {
-                Program.Escrever(pContexto, 400, "application/json", Json.Serialize(new { error = "invalid_grant", error_description = "Invalid JWT." }));
+                Rest.Responder(pContexto, 400, new { error = "invalid_grant", error_description = "Invalid JWT." });
                 return;
             }
-            var cabecalho = Json.Deserialize<Dictionary<string, object>>(Base64Url(jwt[0]));
-            var dados = Json.Deserialize<Dictionary<string, object>>(Base64Url(jwt[1]));
+            var cabecalho = Rest.Json.Deserialize<Dictionary<string, object>>(Base64Url(jwt[0]));
+            var dados = Rest.Json.Deserialize<Dictionary<string, object>>(Base64Url(jwt[1]));
             long agora = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             string erro = (cabecalho.ContainsKey("alg") ? (string)cabecalho["alg"] : null) != "RS256" ? "Invalid JWT signature algorithm."
                 : !dados.ContainsKey("iss") || !((string)dados["iss"]).Contains("@") ? "Invalid issuer: the service account email is missing."
@@ -122,12 +120,12 @@ namespace Substitutos.Google
                 : null;
             if (erro != null)
             {
-                Program.Escrever(pContexto, 400, "application/json", Json.Serialize(new { error = "invalid_grant", error_description = erro }));
+                Rest.Responder(pContexto, 400, new { error = "invalid_grant", error_description = erro });
                 return;
             }
             string token = "ya29." + Guid.NewGuid().ToString("N");
             tokens[token] = dados.ContainsKey("sub") ? (string)dados["sub"] : (string)dados["iss"];
-            Responder(pContexto, new { access_token = token, expires_in = 3600, token_type = "Bearer" });
+            Rest.Responder(pContexto, 200, new { access_token = token, expires_in = 3600, token_type = "Bearer" });
         }
 
         /// <summary>
@@ -141,7 +139,7 @@ namespace Substitutos.Google
             var encontrados = arquivos.Values.Where(x => x.dono == pConta && x.nome == nome && !x.lixeira
                 && (!tipo.Success || (x.tipo == tipo.Groups[2].Value) == (tipo.Groups[1].Value == "="))
                 && (pasta == "" || x.pasta == pasta));
-            Responder(pContexto, new { files = encontrados.Select(x => new { id = x.id }).ToArray() });
+            Rest.Responder(pContexto, 200, new { files = encontrados.Select(x => new { id = x.id }).ToArray() });
         }
 
         /// <summary>
@@ -170,7 +168,7 @@ namespace Substitutos.Google
             }
             var arquivo = new ArquivoDrive { id = Guid.NewGuid().ToString("N").Substring(0, 28), nome = (string)metadados["name"], tipo = tipo, pasta = pasta, dono = pConta, conteudo = pDados.Item2 };
             arquivos[arquivo.id] = arquivo;
-            Responder(pContexto, new { id = arquivo.id });
+            Rest.Responder(pContexto, 200, new { id = arquivo.id });
         }
 
         /// <summary>
@@ -194,7 +192,7 @@ namespace Substitutos.Google
             else
             {
                 pArquivo.dono = email;
-                Responder(pContexto, new { kind = "drive#permission", id = email, type = "user", role = "owner", emailAddress = email });
+                Rest.Responder(pContexto, 200, new { kind = "drive#permission", id = email, type = "user", role = "owner", emailAddress = email });
             }
         }
 
@@ -214,12 +212,7 @@ namespace Substitutos.Google
             var partes = latin.GetString(corpo).Split(new[] { fronteira }, StringSplitOptions.None).Skip(1)
                 .TakeWhile(x => !x.StartsWith("--"))
                 .Select(x => x.Substring(x.IndexOf("\r\n\r\n") + 4, x.Length - x.IndexOf("\r\n\r\n") - 6)).ToList();
-            return Tuple.Create(Json.Deserialize<Dictionary<string, object>>(Encoding.UTF8.GetString(latin.GetBytes(partes[0]))), latin.GetBytes(partes[1]));
-        }
-
-        private static Dictionary<string, object> Corpo(HttpListenerRequest pRequisicao)
-        {
-            return Json.Deserialize<Dictionary<string, object>>(new StreamReader(pRequisicao.InputStream, Encoding.UTF8).ReadToEnd()) ?? new Dictionary<string, object>();
+            return Tuple.Create(Rest.Json.Deserialize<Dictionary<string, object>>(Encoding.UTF8.GetString(latin.GetBytes(partes[0]))), latin.GetBytes(partes[1]));
         }
 
         private static string Base64Url(string pTexto)
@@ -228,14 +221,9 @@ namespace Substitutos.Google
             return Encoding.UTF8.GetString(Convert.FromBase64String(base64.PadRight(base64.Length + (4 - base64.Length % 4) % 4, '=')));
         }
 
-        private static void Responder(HttpListenerContext pContexto, object pResposta)
-        {
-            Program.Escrever(pContexto, 200, "application/json", Json.Serialize(pResposta));
-        }
-
         private static void Erro(HttpListenerContext pContexto, int pStatus, string pMensagem)
         {
-            Program.Escrever(pContexto, pStatus, "application/json", Json.Serialize(new { error = new { code = pStatus, message = pMensagem } }));
+            Rest.Responder(pContexto, pStatus, new { error = new { code = pStatus, message = pMensagem } });
         }
     }
 }

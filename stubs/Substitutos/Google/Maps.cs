@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Web.Script.Serialization;
 using System.Xml.Linq;
 
 namespace Substitutos.Google
@@ -30,7 +29,7 @@ namespace Substitutos.Google
             }
             else
             {
-                Program.Escrever(pContexto, 200, "application/json", new JavaScriptSerializer().Serialize(Rota(parametros["origin"], parametros["destination"], parametros["waypoints"])));
+                Rest.Responder(pContexto, 200, Rota(parametros["origin"], parametros["destination"], parametros["waypoints"]));
             }
         }
 
@@ -108,16 +107,7 @@ namespace Substitutos.Google
             var ordem = Enumerable.Range(0, intermediarios.Count).ToList();
             if (otimizar)
             {
-                var restantes = new List<int>(ordem);
-                ordem.Clear();
-                var atual = pontos[0];
-                while (restantes.Count > 0)
-                {
-                    int proximo = restantes.OrderBy(x => Cidades.DistanciaKm(atual[0], atual[1], pontos[x + 1][0], pontos[x + 1][1])).First();
-                    ordem.Add(proximo);
-                    restantes.Remove(proximo);
-                    atual = pontos[proximo + 1];
-                }
+                ordem = Cidades.OrdemMaisProxima(pontos[0], ordem, x => pontos[x + 1]);
             }
 
             var percurso = new[] { pontos[0] }.Concat(ordem.Select(x => pontos[x + 1])).Concat(new[] { pontos[pontos.Count - 1] }).ToList();

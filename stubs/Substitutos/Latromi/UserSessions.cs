@@ -8,7 +8,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.Latromi
 {
@@ -20,11 +19,10 @@ namespace Substitutos.Latromi
 
         public void Responder(HttpListenerContext pContexto)
         {
-            var json = new JavaScriptSerializer();
             string chave = pContexto.Request.Headers["X-Latromi-IntegrationKey"];
             if (string.IsNullOrEmpty(chave))
             {
-                Program.Escrever(pContexto, 401, "application/json", json.Serialize(new { message = "X-Latromi-IntegrationKey não informada." }));
+                Rest.Responder(pContexto, 401, new { message = "X-Latromi-IntegrationKey não informada." });
                 return;
             }
 
@@ -33,13 +31,13 @@ namespace Substitutos.Latromi
                 Dictionary<string, object> sessao;
                 using (var leitor = new StreamReader(pContexto.Request.InputStream))
                 {
-                    sessao = json.Deserialize<Dictionary<string, object>>(leitor.ReadToEnd());
+                    sessao = Rest.Json.Deserialize<Dictionary<string, object>>(leitor.ReadToEnd());
                 }
                 lock (sessoes)
                 {
                     sessoes.Add(new KeyValuePair<string, Dictionary<string, object>>(chave, sessao));
                 }
-                Program.Escrever(pContexto, 201, "application/json", json.Serialize(sessao));
+                Rest.Responder(pContexto, 201, sessao);
                 return;
             }
 
@@ -53,7 +51,7 @@ namespace Substitutos.Latromi
                     .Where(x => DateTime.Parse((string)x["start"], CultureInfo.InvariantCulture) >= inicio && DateTime.Parse((string)x["start"], CultureInfo.InvariantCulture) < fim)
                     .ToList();
             }
-            Program.Escrever(pContexto, 200, "application/json", json.Serialize(lista));
+            Rest.Responder(pContexto, 200, lista);
         }
     }
 }

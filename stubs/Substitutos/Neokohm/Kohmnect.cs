@@ -9,11 +9,9 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.Neokohm
 {
@@ -49,7 +47,7 @@ namespace Substitutos.Neokohm
 
             if (pContexto.Request.HttpMethod == "GET")
             {
-                Json(pContexto, 200, Registradas.Values.Where(x => x.Token == token && !x.Encerrada).OrderBy(x => x.Id).Select(x => new
+                Rest.Responder(pContexto, 200, Registradas.Values.Where(x => x.Token == token && !x.Encerrada).OrderBy(x => x.Id).Select(x => new
                 {
                     placa = x.Placa,
                     data = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"),
@@ -72,11 +70,7 @@ namespace Substitutos.Neokohm
                 }
             }
 
-            Dictionary<string, object> envio;
-            using (var leitor = new StreamReader(pContexto.Request.InputStream))
-            {
-                envio = new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(leitor.ReadToEnd());
-            }
+            var envio = Rest.Ler(pContexto.Request);
             string erro = Validar(envio, out Carga carga);
             if (erro != null)
             {
@@ -88,7 +82,7 @@ namespace Substitutos.Neokohm
             carga.Id = existente?.Id ?? Interlocked.Increment(ref UltimoId);
             carga.Encerrada = envio.ContainsKey("fim_carga") && Equals(envio["fim_carga"], true);
             Registradas[carga.Id] = carga;
-            Json(pContexto, 200, new { codigo = 200, numcarga = carga.NumCarga, id = carga.Id });
+            Rest.Responder(pContexto, 200, new { codigo = 200, numcarga = carga.NumCarga, id = carga.Id });
         }
 
         private static string Validar(Dictionary<string, object> pEnvio, out Carga pCarga)
@@ -124,12 +118,7 @@ namespace Substitutos.Neokohm
 
         private static void Problema(HttpListenerContext pContexto, int pStatus, string pTitulo, string pDetalhe)
         {
-            Json(pContexto, pStatus, new { title = pTitulo, status = pStatus, detail = pDetalhe });
-        }
-
-        private static void Json(HttpListenerContext pContexto, int pStatus, object pConteudo)
-        {
-            Program.Escrever(pContexto, pStatus, "application/json", new JavaScriptSerializer().Serialize(pConteudo));
+            Rest.Responder(pContexto, pStatus, new { title = pTitulo, status = pStatus, detail = pDetalhe });
         }
     }
 }

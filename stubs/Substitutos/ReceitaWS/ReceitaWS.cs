@@ -3,7 +3,6 @@
 // 0001, situação ATIVA) e um inválido recebe {"status": "ERROR", "message": "CNPJ inválido"}, como a ReceitaWS.
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.ReceitaWS
 {
@@ -32,8 +31,7 @@ namespace Substitutos.ReceitaWS
                     situacao = "ATIVA"
                 };
             }
-            Program.Escrever(pContexto, 200, "application/json", new JavaScriptSerializer().Serialize(resposta));
+            Rest.Responder(pContexto, 200, resposta);
         }
-
     }
 }

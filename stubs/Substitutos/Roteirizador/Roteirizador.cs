@@ -7,10 +7,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.Roteirizador
 {
@@ -22,14 +20,10 @@ namespace Substitutos.Roteirizador
         {
             if (pContexto.Request.HttpMethod != "POST")
             {
-                Json(pContexto, 405, new { erro = "Use POST." });
+                Rest.Responder(pContexto, 405, new { erro = "Use POST." });
                 return;
             }
-            Dictionary<string, object> pedido;
-            using (var leitor = new StreamReader(pContexto.Request.InputStream))
-            {
-                pedido = new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(leitor.ReadToEnd());
-            }
+            var pedido = Rest.Ler(pContexto.Request);
             try
             {
                 if (pContexto.Request.Url.AbsolutePath.EndsWith("OtimizarEntregas"))
@@ -43,7 +37,7 @@ namespace Substitutos.Roteirizador
             }
             catch (KeyNotFoundException ex)
             {
-                Json(pContexto, 422, new { erro = ex.Message });
+                Rest.Responder(pContexto, 422, new { erro = ex.Message });
             }
         }
 
@@ -52,24 +46,22 @@ namespace Substitutos.Roteirizador
             var entregas = Lista(pPedido, "entregas");
             if (!(pPedido?.ContainsKey("origem") ?? false) || entregas.Count == 0)
             {
-                Json(pContexto, 400, new { erro = "Informe a origem e as entregas." });
+                Rest.Responder(pContexto, 400, new { erro = "Informe a origem e as entregas." });
                 return;
             }
             var atual = Localizar((Dictionary<string, object>)pPedido["origem"]);
-            var pendentes = entregas.Select(x => new { entrega = x, cidade = Localizar(x) }).ToList();
             var ordenadas = new List<object>();
             double total = 0;
-            while (pendentes.Count > 0)
+            foreach (var proxima in Cidades.OrdemMaisProxima(new[] { atual.Latitude, atual.Longitude }, entregas.Select(x => new { entrega = x, cidade = Localizar(x) }),
+                x => new[] { x.cidade.Latitude, x.cidade.Longitude }))
             {
-                var proxima = pendentes.OrderBy(x => Distancia(atual, x.cidade)).First();
                 double km = Math.Round(Distancia(atual, proxima.cidade), 1);
                 total += km;
                 ordenadas.Add(new { ordem = ordenadas.Count + 1, documento = proxima.entrega.ContainsKey("documento") ? proxima.entrega["documento"] : null,
                                     cidade = proxima.cidade.Nome, uf = proxima.cidade.Uf, distanciakm = km });
-                pendentes.Remove(proxima);
                 atual = proxima.cidade;
             }
-            Json(pContexto, 200, new { origem = pPedido["origem"], entregas = ordenadas, distanciatotalkm = Math.Round(total, 1) });
+            Rest.Responder(pContexto, 200, new { origem = pPedido["origem"], entregas = ordenadas, distanciatotalkm = Math.Round(total, 1) });
         }
 
         private static void Cercar(HttpListenerContext pContexto, Dictionary<string, object> pPedido)
@@ -78,10 +70,10 @@ namespace Substitutos.Roteirizador
             double raio = pPedido != null && pPedido.ContainsKey("raiokm") ? Convert.ToDouble(pPedido["raiokm"], CultureInfo.InvariantCulture) : 0;
             if (pontos.Count == 0 || raio <= 0)
             {
-                Json(pContexto, 400, new { erro = "Informe os pontos do percurso e o raio da cerca." });
+                Rest.Responder(pContexto, 400, new { erro = "Informe os pontos do percurso e o raio da cerca." });
                 return;
             }
-            Json(pContexto, 200, new
+            Rest.Responder(pContexto, 200, new
             {
                 cercas = pontos.Select(Localizar).Select(c => new
                 {
@@ -115,11 +107,6 @@ namespace Substitutos.Roteirizador
         private static double Distancia(Cidade pDe, Cidade pPara)
         {
             return Cidades.DistanciaKm(pDe.Latitude, pDe.Longitude, pPara.Latitude, pPara.Longitude);
-        }
-
-        private static void Json(HttpListenerContext pContexto, int pStatus, object pConteudo)
-        {
-            Program.Escrever(pContexto, pStatus, "application/json", new JavaScriptSerializer().Serialize(pConteudo));
         }
     }
 }

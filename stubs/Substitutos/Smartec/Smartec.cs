@@ -6,10 +6,8 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.Smartec
 {
@@ -28,11 +26,7 @@ namespace Substitutos.Smartec
                 return;
             }
 
-            Dictionary<string, object> envio;
-            using (var leitor = new StreamReader(pContexto.Request.InputStream))
-            {
-                envio = new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(leitor.ReadToEnd());
-            }
+            var envio = Rest.Ler(pContexto.Request);
             Func<string, string> campo = x => envio.ContainsKey(x) ? envio[x] as string : null;
             string token = campo("token"), renavam = campo("renavam");
             bool consulta = campo("tipo") == "CONSULTAR";
@@ -67,7 +61,7 @@ namespace Substitutos.Smartec
             {
                 resposta = Erro(null, "Veículo " + campo("placa") + " cadastrado.");
             }
-            Program.Escrever(pContexto, status, "application/json", new JavaScriptSerializer().Serialize(consulta ? new[] { resposta } : resposta));
+            Rest.Responder(pContexto, status, consulta ? new[] { resposta } : resposta);
         }
 
         private static object Erro(int? pIdErro, string pMensagem)
@@ -98,10 +92,10 @@ namespace Substitutos.Smartec
             decimal valor = 800 + long.Parse(renavam) % 4200;
             if (pOperacao == "DpvatRenavamVencimento")
             {
-                return new JavaScriptSerializer().Serialize(new[] { new { Renavam = renavam, Vencimento_DPVAT = vencimento(1), Val_DPVAT = Math.Round(valor / 100, 2) } });
+                return Rest.Json.Serialize(new[] { new { Renavam = renavam, Vencimento_DPVAT = vencimento(1), Val_DPVAT = Math.Round(valor / 100, 2) } });
             }
             decimal cota = Math.Round(valor / 5, 2);
-            return new JavaScriptSerializer().Serialize(new[]
+            return Rest.Json.Serialize(new[]
             {
                 new
                 {

@@ -5,16 +5,13 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.UpDocs
 {
     public class UpDocs : IServico
     {
-        private static readonly JavaScriptSerializer Json = new JavaScriptSerializer();
 
         /// <summary>
         /// Consultas já feitas, por filial e dia.
@@ -29,12 +26,11 @@ namespace Substitutos.UpDocs
             string token = pContexto.Request.Headers["client_secret"] ?? "";
             if (!Conferir.Cnpj(cnpj) || token.Length == 0)
             {
-                Program.Escrever(pContexto, 401, "application/json", Json.Serialize(new { success = false, message = "Credenciais inválidas: client_id (CNPJ) e client_secret são obrigatórios." }));
+                Rest.Responder(pContexto, 401, new { success = false, message = "Credenciais inválidas: client_id (CNPJ) e client_secret são obrigatórios." });
                 return;
             }
 
-            var corpo = Json.Deserialize<Dictionary<string, object>>(new StreamReader(pContexto.Request.InputStream).ReadToEnd());
-            string texto = corpo != null && corpo.ContainsKey("data") ? Convert.ToString(corpo["data"]) : "";
+            string texto = Rest.Ler(pContexto.Request).Texto("data") ?? "";
             DateTime dia;
             string mensagem;
             bool sucesso = false;
@@ -57,8 +53,7 @@ namespace Substitutos.UpDocs
                 sucesso = true;
                 mensagem = "Documentos de " + dia.ToString("dd/MM/yyyy") + " da filial " + cnpj + " consultados (" + vezes + "ª consulta do dia).";
             }
-            Program.Escrever(pContexto, 200, "application/json", Json.Serialize(new { success = sucesso, message = mensagem }));
+            Rest.Responder(pContexto, 200, new { success = sucesso, message = mensagem });
         }
-
     }
 }

@@ -3,7 +3,6 @@
 // {"erro": true} como o ViaCEP faz para um CEP inexistente; um CEP mal formado recebe 400.
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.ViaCep
 {
@@ -26,7 +25,7 @@ namespace Substitutos.ViaCep
             object resposta = cidade == null
                 ? (object)new { erro = true }
                 : new { cep = cep.Substring(0, 5) + "-" + cep.Substring(5), logradouro = "", complemento = "", bairro = "", localidade = cidade.Nome, uf = cidade.Uf, ibge = cidade.Ibge };
-            Program.Escrever(pContexto, 200, "application/json", new JavaScriptSerializer().Serialize(resposta));
+            Rest.Responder(pContexto, 200, resposta);
         }
     }
 }
