@@ -7,6 +7,8 @@ namespace Substitutos
 {
     public static class Conferir
     {
+        public static readonly string[] UFs = { "AC", "AL", "AM", "AP", "BA", "CE", "DF", "ES", "GO", "MA", "MG", "MS", "MT", "PA", "PB", "PE", "PI", "PR", "RJ", "RN", "RO", "RR", "RS", "SC", "SE", "SP", "TO" };
+
         public static bool Cpf(string pCpf)
         {
             return Digito(pCpf, 11, new[] { 10, 9, 8, 7, 6, 5, 4, 3, 2 }) && Digito(pCpf, 11, new[] { 11, 10, 9, 8, 7, 6, 5, 4, 3, 2 });
@@ -20,6 +22,18 @@ namespace Substitutos
         public static bool CpfCnpj(string pDocumento)
         {
             return pDocumento != null && (pDocumento.Length == 11 ? Cpf(pDocumento) : Cnpj(pDocumento));
+        }
+
+        /// <summary>
+        /// Chave de acesso: 44 dígitos com o dígito verificador (módulo 11, pesos 2 a 9) certo; nula quando confere, senão o erro.
+        /// </summary>
+        public static string Chave(string pChave)
+        {
+            if (pChave == null || pChave.Length != 44 || !pChave.All(char.IsDigit))
+            {
+                return "Chave de acesso inválida, deve ter 44 dígitos: " + pChave;
+            }
+            return Fiscal.DocumentoFiscal.DigitoChave(pChave.Substring(0, 43)) == pChave.Substring(43) ? null : "Dígito verificador da chave de acesso inválido: " + pChave;
         }
 
         /// <summary>
@@ -46,7 +60,7 @@ namespace Substitutos
         /// <summary>
         /// Dígito (módulo 11) na posição seguinte aos pesos.
         /// </summary>
-        private static bool Digito(string pNumero, int pTamanho, int[] pPesos)
+        internal static bool Digito(string pNumero, int pTamanho, int[] pPesos)
         {
             if (pNumero == null || pNumero.Length != pTamanho || !pNumero.All(char.IsDigit) || pNumero.Distinct().Count() == 1)
             {

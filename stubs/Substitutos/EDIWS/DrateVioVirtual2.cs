@@ -13,7 +13,6 @@ namespace Substitutos.EDIWS
 {
     public class DrateVioVirtual2 : IServico
     {
-        private static readonly string[] UFs = { "AC", "AL", "AM", "AP", "BA", "CE", "DF", "ES", "GO", "MA", "MG", "MS", "MT", "PA", "PB", "PE", "PI", "PR", "RJ", "RN", "RO", "RR", "RS", "SC", "SE", "SP", "TO" };
         private static readonly ConcurrentDictionary<string, long> Lotes = new ConcurrentDictionary<string, long>();
         private static readonly ConcurrentDictionary<long, string> Recibos = new ConcurrentDictionary<long, string>();
         private static readonly ConcurrentDictionary<string, bool> Cancelados = new ConcurrentDictionary<string, bool>();
@@ -38,7 +37,7 @@ namespace Substitutos.EDIWS
                 case "ExportXmlCancelamento":
                 case "ConsultarDocumentoEletronico":
                 case "ConsultarDocumentoEletronicoTerceiro":
-                    erro = erro ?? SimConsulta.ConferirChave(chave);
+                    erro = erro ?? Conferir.Chave(chave);
                     if (soap.Operacao == "ExportXmlCancelamento" && erro == null && !Cancelados.Keys.Any(x => x.EndsWith("|" + chave.Substring(25, 9).TrimStart('0'))))
                     {
                         erro = "Documento " + chave + " não cancelado.";
@@ -58,11 +57,11 @@ namespace Substitutos.EDIWS
                     string uf = p.ContainsKey("pUF") ? p["pUF"] : p["pUf"];
                     string tipo = p.ContainsKey("pTipoDocumento") ? p["pTipoDocumento"] : "143";
                     string lote = string.Join("|", p["pGrupo"], p["pEmpresa"], uf, tipo, p["pNumeroLote"]);
-                    erro = erro ?? (UFs.Contains(uf) ? null : "UF inválida: " + uf) ?? (long.Parse(p["pNumeroLote"]) > 0 ? null : "Número do lote inválido.");
+                    erro = erro ?? (Conferir.UFs.Contains(uf) ? null : "UF inválida: " + uf) ?? (long.Parse(p["pNumeroLote"]) > 0 ? null : "Número do lote inválido.");
                     long recibo = 0;
                     if (erro == null)
                     {
-                        recibo = long.Parse((Array.IndexOf(UFs, uf) + 11).ToString() + p["pNumeroLote"].PadLeft(13, '0'));
+                        recibo = long.Parse((Array.IndexOf(Conferir.UFs, uf) + 11).ToString() + p["pNumeroLote"].PadLeft(13, '0'));
                         if (!Lotes.TryAdd(lote, recibo))
                         {
                             erro = "Lote " + p["pNumeroLote"] + " já transmitido, recibo " + Lotes[lote] + ".";
@@ -83,7 +82,7 @@ namespace Substitutos.EDIWS
                     ResponderSimples(soap, pContexto, erro, "Cancelamento do documento " + p["pNumeroSequencia"] + " série " + p["pSerie"] + " homologado.");
                     return;
                 case "InutilizarDocumento":
-                    erro = erro ?? SimConsulta.ConferirChave(chave) ?? Justificativa(p["pJustificativa"]) ?? (Inutilizados.TryAdd(chave, true) ? null : "Documento " + chave + " já inutilizado.");
+                    erro = erro ?? Conferir.Chave(chave) ?? Justificativa(p["pJustificativa"]) ?? (Inutilizados.TryAdd(chave, true) ? null : "Documento " + chave + " já inutilizado.");
                     ResponderSimples(soap, pContexto, erro, "Inutilização do número " + (chave == null || chave.Length < 34 ? "" : chave.Substring(25, 9).TrimStart('0')) + " homologada.");
                     return;
                 case "InutilizarFaixa":
@@ -98,7 +97,7 @@ namespace Substitutos.EDIWS
                     return;
                 case "InutilizarLote":
                     string loteInutilizado = string.Join("|", p["pGrupo"], p["pEmpresa"], p["pUF"], p["pTipoDocumento"], p["pNumeroLote"]);
-                    erro = erro ?? (UFs.Contains(p["pUF"]) ? null : "UF inválida: " + p["pUF"]) ?? Justificativa(p["pJustificativa"])
+                    erro = erro ?? (Conferir.UFs.Contains(p["pUF"]) ? null : "UF inválida: " + p["pUF"]) ?? Justificativa(p["pJustificativa"])
                         ?? (Inutilizados.TryAdd(loteInutilizado, true) ? null : "Lote " + p["pNumeroLote"] + " já inutilizado.");
                     soap.ResponderConteudo(pContexto, new XElement(soap.Namespace + "RetornoDrateVioVirtual2Simples",
                         Simples(soap, erro, "Números do lote " + p["pNumeroLote"] + " inutilizados.")));
@@ -111,7 +110,7 @@ namespace Substitutos.EDIWS
                     return;
                 case "SincronizarDocumentoEletronico":
                 case "SincronizarEventos":
-                    erro = erro ?? SimConsulta.ConferirChave(chave);
+                    erro = erro ?? Conferir.Chave(chave);
                     ResponderSimples(soap, pContexto, erro, (soap.Operacao == "SincronizarEventos" ? "Eventos do documento " + chave + " sincronizados" : "Documento " + chave + " sincronizado")
                         + (chave != null && Cancelados.Keys.Any(x => x.EndsWith("|" + chave.Substring(25, 9).TrimStart('0'))) ? " (cancelado)." : "."));
                     return;
@@ -121,7 +120,7 @@ namespace Substitutos.EDIWS
                 case "DownloadNFeDistribuicaoDFe":
                     if (soap.Operacao == "DownloadNFeDistribuicaoDFe")
                     {
-                        erro = SimConsulta.ConferirChave(chave);
+                        erro = Conferir.Chave(chave);
                     }
                     else if (soap.Operacao == "DownloadNFeDestinatarioSeq" && int.Parse(p["pSequencia"]) <= 0)
                     {
@@ -131,7 +130,7 @@ namespace Substitutos.EDIWS
                     ResponderSimples(soap, pContexto, erro, (chave != null ? "NF-e " + chave + " baixada" : "Consulta das NF-e destinadas realizada") + ", último NSU " + nsu + ".");
                     return;
                 default:
-                    Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                    soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                     return;
             }
         }

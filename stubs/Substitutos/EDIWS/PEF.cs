@@ -7,15 +7,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Xml.Linq;
 
 namespace Substitutos.EDIWS
 {
     public class PEF : IServico
     {
-        private static readonly XNamespace Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
-
         /// <summary>
         /// Situações de contrato e de parcela.
         /// </summary>
@@ -98,7 +95,7 @@ namespace Substitutos.EDIWS
                         Responder(pContexto, soap, "RetornoWSTag", new[] { Tag(soap.Operacao, p) });
                         break;
                     default:
-                        Program.Escrever(pContexto, 500, "text/plain", "Operação desconhecida: " + soap.Operacao);
+                        soap.Falhar(pContexto, "Operação desconhecida: " + soap.Operacao);
                         break;
                 }
             }
@@ -192,7 +189,7 @@ namespace Substitutos.EDIWS
                     retorno.Add(Tuple.Create("NumeroProtocolo", (object)Protocolo(chave, "R" + contrato.Alteracoes)));
                     break;
                 case "ContratoFretePDF":
-                    retorno.Add(Tuple.Create("EFretePdf", (object)Convert.ToBase64String(Pdf(string.Format("Contrato de frete {0} - documento {1} - CIOT {2} - {3}", chave, p["pDocumentoViagem"], contrato.Ciot, contrato.Situacao)))));
+                    retorno.Add(Tuple.Create("EFretePdf", (object)Convert.ToBase64String(CrystalDecisions.CrystalReports.Engine.ReportDocument.Pdf(new List<string> { string.Format("Contrato de frete {0} - documento {1} - CIOT {2} - {3}", chave, p["pDocumentoViagem"], contrato.Ciot, contrato.Situacao) }))));
                     break;
             }
             retorno[1] = Tuple.Create("MensagemCompleta", (object)string.Format("{0}: contrato {1} {2}.", pOperacao, chave, contrato.Situacao.ToLower()));
@@ -401,32 +398,6 @@ namespace Substitutos.EDIWS
         }
 
         /// <summary>
-        /// Um PDF de uma página com o texto.
-        /// </summary>
-        private static byte[] Pdf(string pTexto)
-        {
-            string conteudo = "BT /F1 11 Tf 40 800 Td (" + pTexto.Replace("(", "[").Replace(")", "]") + ") Tj ET";
-            var objetos = new[]
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
-                "<< /Length " + conteudo.Length + " >>\nstream\n" + conteudo + "\nendstream", "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"
-            };
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var posicoes = new List<int>();
-            for (int i = 0; i < objetos.Length; i++)
-            {
-                posicoes.Add(pdf.Length);
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objetos[i]).Append("\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objetos.Length + 1).Append("\n0000000000 65535 f \n");
-            posicoes.ForEach(x => pdf.Append(x.ToString("D10")).Append(" 00000 n \n"));
-            pdf.Append("trailer\n<< /Size ").Append(objetos.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Encoding.GetEncoding("ISO-8859-1").GetBytes(pdf.ToString());
-        }
-
-        /// <summary>
         /// Responde &lt;OperacaoResponse&gt;&lt;OperacaoResult&gt;: um retorno com os campos ou, nas operações que devolvem
         /// lista, um elemento pTipo por item.
         /// </summary>
@@ -434,11 +405,7 @@ namespace Substitutos.EDIWS
         {
             var itens = pItens.ToList();
             bool lista = pSoap.Operacao == "EnviarContratosFretePendentes" || pSoap.Operacao == "PagarParcelasMarcadas" || pSoap.Operacao == "AtualizarSituacaoParacelasEmProcessamento";
-            var resultado = new XElement(pSoap.Namespace + (pSoap.Operacao + "Result"),
-                lista ? itens.Select(x => new XElement(pSoap.Namespace + pTipo, Campos(pSoap.Namespace, x))) : Campos(pSoap.Namespace, itens[0]));
-            var resposta = new XDocument(new XElement(Envelope + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Envelope),
-                new XElement(Envelope + "Body", new XElement(pSoap.Namespace + (pSoap.Operacao + "Response"), resultado))));
-            Program.Escrever(pContexto, 200, "text/xml", resposta.Declaration + resposta.ToString(SaveOptions.DisableFormatting));
+            pSoap.ResponderConteudo(pContexto, lista ? itens.Select(x => new XElement(pSoap.Namespace + pTipo, Campos(pSoap.Namespace, x))) : Campos(pSoap.Namespace, itens[0]));
         }
 
         private static void Responder(HttpListenerContext pContexto, Soap pSoap, string pTipo, List<Tuple<string, object>> pRetorno)

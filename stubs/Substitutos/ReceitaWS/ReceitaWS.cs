@@ -3,7 +3,6 @@
 // 0001, situação ATIVA) e um inválido recebe {"status": "ERROR", "message": "CNPJ inválido"}, como a ReceitaWS.
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.ReceitaWS
 {
@@ -15,7 +14,7 @@ namespace Substitutos.ReceitaWS
         {
             string cnpj = new string(pContexto.Request.Url.AbsolutePath.Substring("/www.receitaws.com.br/v1/cnpj/".Length).Where(char.IsDigit).ToArray());
             object resposta;
-            if (!CnpjValido(cnpj))
+            if (!Conferir.Cnpj(cnpj))
             {
                 resposta = new { status = "ERROR", message = "CNPJ inválido" };
             }
@@ -32,29 +31,7 @@ namespace Substitutos.ReceitaWS
                     situacao = "ATIVA"
                 };
             }
-            Program.Escrever(pContexto, 200, "application/json", new JavaScriptSerializer().Serialize(resposta));
-        }
-
-        private static bool CnpjValido(string pCnpj)
-        {
-            if (pCnpj.Length != 14 || pCnpj.Distinct().Count() == 1)
-            {
-                return false;
-            }
-            for (int tamanho = 12; tamanho <= 13; tamanho++)
-            {
-                int soma = 0;
-                for (int i = 0; i < tamanho; i++)
-                {
-                    soma += (pCnpj[i] - '0') * ((tamanho - i - 1) % 8 + 2);
-                }
-                int digito = soma % 11 < 2 ? 0 : 11 - soma % 11;
-                if (digito != pCnpj[tamanho] - '0')
-                {
-                    return false;
-                }
-            }
-            return true;
+            Rest.Responder(pContexto, 200, resposta);
         }
     }
 }

@@ -5,16 +5,13 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Web.Script.Serialization;
 
 namespace Substitutos.UpDocs
 {
     public class UpDocs : IServico
     {
-        private static readonly JavaScriptSerializer Json = new JavaScriptSerializer();
 
         /// <summary>
         /// Consultas já feitas, por filial e dia.
@@ -27,14 +24,13 @@ namespace Substitutos.UpDocs
         {
             string cnpj = pContexto.Request.Headers["client_id"] ?? "";
             string token = pContexto.Request.Headers["client_secret"] ?? "";
-            if (!CnpjValido(cnpj) || token.Length == 0)
+            if (!Conferir.Cnpj(cnpj) || token.Length == 0)
             {
-                Program.Escrever(pContexto, 401, "application/json", Json.Serialize(new { success = false, message = "Credenciais inválidas: client_id (CNPJ) e client_secret são obrigatórios." }));
+                Rest.Responder(pContexto, 401, new { success = false, message = "Credenciais inválidas: client_id (CNPJ) e client_secret são obrigatórios." });
                 return;
             }
 
-            var corpo = Json.Deserialize<Dictionary<string, object>>(new StreamReader(pContexto.Request.InputStream).ReadToEnd());
-            string texto = corpo != null && corpo.ContainsKey("data") ? Convert.ToString(corpo["data"]) : "";
+            string texto = Rest.Ler(pContexto.Request).Texto("data") ?? "";
             DateTime dia;
             string mensagem;
             bool sucesso = false;
@@ -57,25 +53,7 @@ namespace Substitutos.UpDocs
                 sucesso = true;
                 mensagem = "Documentos de " + dia.ToString("dd/MM/yyyy") + " da filial " + cnpj + " consultados (" + vezes + "ª consulta do dia).";
             }
-            Program.Escrever(pContexto, 200, "application/json", Json.Serialize(new { success = sucesso, message = mensagem }));
-        }
-
-        private static bool CnpjValido(string pCnpj)
-        {
-            if (pCnpj.Length != 14 || !pCnpj.All(char.IsDigit) || pCnpj.Distinct().Count() == 1)
-            {
-                return false;
-            }
-            Func<int, int> digito = n =>
-            {
-                int soma = 0;
-                for (int i = 0; i < n; i++)
-                {
-                    soma += (pCnpj[i] - '0') * ((n - i - 1) % 8 + 2);
-                }
-                return soma % 11 < 2 ? 0 : 11 - soma % 11;
-            };
-            return digito(12) == pCnpj[12] - '0' && digito(13) == pCnpj[13] - '0';
+            Rest.Responder(pContexto, 200, new { success = sucesso, message = mensagem });
         }
     }
 }
