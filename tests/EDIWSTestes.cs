@@ -141,7 +141,7 @@ namespace Tests
         private static string CriarCTe(int pNumero, bool pChaveValida)
         {
             string chave = "50" + DateTime.Now.ToString("yyMM") + CnpjEmitente + "57" + "001" + pNumero.ToString("000000000") + "1" + pNumero.ToString("00000000");
-            int digito = Digito(chave);
+            int digito = TestesIntegracoes.DigitoChave(chave);
             chave += pChaveValida ? digito : (digito + 1) % 10;
             Banco.Executar($@"
                 DELETE FROM conhecimento WHERE grupo = 910 AND numero = {pNumero};
@@ -163,17 +163,6 @@ namespace Tests
                     cnpjcpfcodigoemissordocumento, diferenciadornumerodocumento, seriedocumento, dtemissaodocumento, numerosequenciadocumento, chaveacesso, situacao)
                 VALUES (910, 1, 'MS', 6, {pNumero}, 1, 1, 1, '{CnpjEmitente}', 0, 1, now(), {pNumero}, '{chave}', 0);");
             return chave;
-        }
-
-        private static int Digito(string pChave)
-        {
-            int soma = 0;
-            for (int i = pChave.Length - 1, peso = 2; i >= 0; i--, peso = peso == 9 ? 2 : peso + 1)
-            {
-                soma += (pChave[i] - '0') * peso;
-            }
-            int digito = 11 - soma % 11;
-            return digito >= 10 ? 0 : digito;
         }
 
         /// <summary>

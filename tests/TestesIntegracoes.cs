@@ -27,11 +27,21 @@ namespace Tests
         protected static string Chave(string pCnpjEmitente, int pModelo, long pNumero)
         {
             string chave = "52" + "2601" + pCnpjEmitente + pModelo + "001" + pNumero.ToString("D9") + "1" + pNumero.ToString("D8");
+            return chave + DigitoChave(chave);
+        }
+
+        /// <summary>
+        /// Dígito verificador (módulo 11) dos 43 primeiros dígitos da chave de acesso.
+        /// </summary>
+        internal static int DigitoChave(string pChave)
+        {
             int soma = 0;
-            for (int i = chave.Length - 1, peso = 2; i >= 0; i--, peso = peso == 9 ? 2 : peso + 1)
-                soma += (chave[i] - '0') * peso;
+            for (int i = pChave.Length - 1, peso = 2; i >= 0; i--, peso = peso == 9 ? 2 : peso + 1)
+            {
+                soma += (pChave[i] - '0') * peso;
+            }
             int digito = 11 - soma % 11;
-            return chave + (digito >= 10 ? 0 : digito);
+            return digito >= 10 ? 0 : digito;
         }
 
         private static string Digitos(string pBase, params int[][] pPesos)

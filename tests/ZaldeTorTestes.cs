@@ -248,13 +248,7 @@ namespace Tests
         private static string Chave(string pUF, string pModelo, int pNumero)
         {
             string chave = pUF + DateTime.Now.ToString("yyMM") + CnpjEmitente + pModelo + "001" + pNumero.ToString("000000000") + "1" + pNumero.ToString("00000000");
-            int soma = 0;
-            for (int i = chave.Length - 1, peso = 2; i >= 0; i--, peso = peso == 9 ? 2 : peso + 1)
-            {
-                soma += (chave[i] - '0') * peso;
-            }
-            int digito = 11 - soma % 11;
-            return chave + (digito >= 10 ? 0 : digito);
+            return chave + TestesIntegracoes.DigitoChave(chave);
         }
     }
 }
