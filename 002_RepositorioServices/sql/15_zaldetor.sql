@@ -18,6 +18,21 @@ LANGUAGE sql IMMUTABLE AS $$
      WHERE tipo = p_tipodocumento;
 $$;
 
+-- O documento do tipo existe na unidade (tabela de fnc_documento_origem).
+CREATE FUNCTION fnc_documento_existe(p_tipodocumento integer, p_grupo integer, p_empresa integer, p_filial integer, p_unidade integer,
+    p_diferenciadornumero integer, p_numero bigint)
+RETURNS boolean LANGUAGE plpgsql AS $$
+DECLARE
+    o record := fnc_documento_origem(p_tipodocumento);
+    v_existe boolean;
+BEGIN
+    EXECUTE format('SELECT EXISTS (SELECT 1 FROM %I WHERE grupo = $1 AND empresa = $2 AND filial = $3 AND unidade = $4 AND %I = $5 AND %I = $6)',
+                   o.tabela, o.diferenciador, o.numero)
+       INTO v_existe USING p_grupo, p_empresa, p_filial, p_unidade, p_diferenciadornumero, p_numero;
+    RETURN v_existe;
+END;
+$$;
+
 -- Monta um lote com até p_qtd documentos pendentes de transmissão (emissaoeletronica = 2) da filial que ainda não estão
 -- em lote: CT-e (6) ou NF-e (12). Com p_somentetipoinclusao, só os dos tipos de inclusão da lista do ZaldeTor
 -- (TipoInclusaoCTe / TipoInclusaoNFe). Sem documentos, não retorna linhas.
@@ -126,17 +141,13 @@ RETURNS TABLE (erro boolean, efetuarrollback boolean, mensagem text, grupo integ
 LANGUAGE plpgsql AS $$
 DECLARE
     o record := fnc_documento_origem(p_tipodocumento);
-    v_existe boolean;
 BEGIN
     IF o.tabela IS NULL THEN
         RETURN QUERY SELECT true, false, format('Tipo de documento %s não homologado para o rateio.', p_tipodocumento), p_grupo, p_empresa,
             p_filial, p_unidade, p_diferenciadornumero, p_serie, p_numero, 2, p_tipodocumento;
         RETURN;
     END IF;
-    EXECUTE format('SELECT EXISTS (SELECT 1 FROM %I WHERE grupo = $1 AND empresa = $2 AND filial = $3 AND unidade = $4 AND %I = $5 AND %I = $6)',
-                   o.tabela, o.diferenciador, o.numero)
-       INTO v_existe USING p_grupo, p_empresa, p_filial, p_unidade, p_diferenciadornumero, p_numero;
-    IF NOT v_existe THEN
+    IF NOT fnc_documento_existe(p_tipodocumento, p_grupo, p_empresa, p_filial, p_unidade, p_diferenciadornumero, p_numero) THEN
         RETURN QUERY SELECT true, false, format('Documento %s não encontrado para o rateio.', p_numero), p_grupo, p_empresa, p_filial, p_unidade,
             p_diferenciadornumero, p_serie, p_numero, 2, p_tipodocumento;
         RETURN;
@@ -184,18 +195,12 @@ CREATE FUNCTION fnc_verifica_dados_imprimir(p_tipodocumento integer, p_grupo int
     p_diferenciadornumero integer, p_serie integer, p_numero integer, p_cnpjcpfcodigo text, p10 text, p_usuario integer, p_inicial integer,
     p_final integer, p_operacao text, p_controleformulario integer, p_numeroinicial integer, p_filtrarsituacao integer)
 RETURNS TABLE (mensagem text) LANGUAGE plpgsql AS $$
-DECLARE
-    o record := fnc_documento_origem(p_tipodocumento);
-    v_existe boolean;
 BEGIN
-    IF o.tabela IS NULL THEN
+    IF fnc_documento_origem(p_tipodocumento) IS NULL THEN
         RETURN QUERY SELECT format('Tipo de documento %s não homologado para a impressão.', p_tipodocumento);
         RETURN;
     END IF;
-    EXECUTE format('SELECT EXISTS (SELECT 1 FROM %I WHERE grupo = $1 AND empresa = $2 AND filial = $3 AND unidade = $4 AND %I = $5 AND %I = $6)',
-                   o.tabela, o.diferenciador, o.numero)
-       INTO v_existe USING p_grupo, p_empresa, p_filial, p_unidade, p_diferenciadornumero, p_numero;
-    RETURN QUERY SELECT CASE WHEN NOT v_existe THEN format('Documento %s não encontrado.', p_numero)
+    RETURN QUERY SELECT CASE WHEN NOT fnc_documento_existe(p_tipodocumento, p_grupo, p_empresa, p_filial, p_unidade, p_diferenciadornumero, p_numero) THEN format('Documento %s não encontrado.', p_numero)
                              WHEN p_numero < 1000000 THEN format('Documento %s já impresso com o número definitivo.', p_numero)
                              WHEN p_numero NOT BETWEEN p_inicial AND p_final THEN format('Documento %s fora da faixa %s a %s.', p_numero, p_inicial, p_final) END;
 END;

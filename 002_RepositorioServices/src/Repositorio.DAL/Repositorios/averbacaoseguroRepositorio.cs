@@ -21,11 +21,11 @@ namespace Repositorio.DAL.Repositorios
         {
         }
 
-        public List<Repositorio.Entidades.Repositorios.averbacaoseguro> averbacaoSeguroPendenteErroManifesto(object pGrupo, object pEmpresa, object pFilial, object pUnidade, object pDiferenciadornumero, object pSerie, object pNumero)
+        public List<Repositorio.Entidades.Repositorios.averbacaoseguro> averbacaoSeguroPendenteErroManifesto(int pGrupo, int pEmpresa, int pFilial, int pUnidade, int pDiferenciadornumero, int pSerie, int pNumero)
         {
-            return Get(x => x.tipodocumento == (int)Repositorio.Util.enuTipoConhecimento.Manifesto && x.grupo == (int)pGrupo && x.empresa == (int)pEmpresa && x.filialdocumento == (int)pFilial
-                && x.unidadedocumento == (int)pUnidade && x.diferenciadornumerodocumento == (int)pDiferenciadornumero && x.seriedocumento == (int)pSerie
-                && x.numerodocumento == (int)pNumero && (x.situacao == 1 || x.situacao == 3)).ToList();
+            return Get(x => x.tipodocumento == (int)Repositorio.Util.enuTipoConhecimento.Manifesto && x.grupo == pGrupo && x.empresa == pEmpresa && x.filialdocumento == pFilial
+                && x.unidadedocumento == pUnidade && x.diferenciadornumerodocumento == pDiferenciadornumero && x.seriedocumento == pSerie
+                && x.numerodocumento == pNumero && (x.situacao == 1 || x.situacao == 3)).ToList();
         }
     }
 }

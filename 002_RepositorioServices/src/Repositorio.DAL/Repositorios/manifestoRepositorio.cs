@@ -22,7 +22,7 @@ namespace Repositorio.DAL.Repositorios
                 && (pTipoInclusaoManifesto_TrocarNumero == null || pTipoInclusaoManifesto_TrocarNumero.Contains(x.tipoinclusao))).ToList();
         }
 
-        public void BloquerManifestoMaiorUmMilhao(object pGrupo, object pEmpresa, object pFilial, object pUnidade)
+        public void BloquerManifestoMaiorUmMilhao(int pGrupo, int pEmpresa, int pFilial, int pUnidade)
         {
             Contexto.Executar("SELECT 1 FROM manifesto WHERE grupo = @p0 AND empresa = @p1 AND filial = @p2 AND unidade = @p3 AND numero >= 1000000 FOR UPDATE",
                 pGrupo, pEmpresa, pFilial, pUnidade);
