@@ -21,7 +21,7 @@ namespace Tests
         {
             Banco.Executar(@"DELETE FROM cadastrointegracao WHERE id BETWEEN 914300 AND 914399; DELETE FROM url WHERE idcadastrointegracao BETWEEN 914300 AND 914399;
                 DELETE FROM ediimportacao WHERE id BETWEEN 914300 AND 914399; DELETE FROM integracaoviagem WHERE id BETWEEN 914300 AND 914399;
-                DELETE FROM viagem WHERE grupo = 15; DELETE FROM viagem_documento WHERE grupo = 15; DELETE FROM conhecimento WHERE grupo = 15; DELETE FROM fatura WHERE grupo = 15;
+                DELETE FROM viagem WHERE grupo = 15; DELETE FROM viagem_documento WHERE grupo = 15; DELETE FROM conhecimento WHERE grupo = 15; DELETE FROM conhecimento_notafiscal WHERE grupo = 15; DELETE FROM fatura WHERE grupo = 15;
                 DELETE FROM ocorrencia_integracaoplataforma WHERE grupo = 15; DELETE FROM cadastro WHERE numero BETWEEN 914300 AND 914399;
                 DELETE FROM arquivoedi_documento d USING arquivoedi_importado a WHERE d.idarquivoedi_importado = a.id AND a.idimportacaoedi BETWEEN 914300 AND 914399;
                 DELETE FROM arquivoedi_importado WHERE idimportacaoedi BETWEEN 914300 AND 914399; DELETE FROM filial WHERE codigo = 930;
@@ -87,7 +87,8 @@ namespace Tests
         {
             Integracao(914304, 41, "Belnenor/SI_ProcessaPreFaturaSync_OB");
             string chave = Chave(Cnpj(1430), 57, 914304);
-            Banco.Executar($@"INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessocte) VALUES (15, 15, 930, 1, 0, 1, 914304, '{chave}')");
+            Banco.Executar($@"INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessocte) VALUES (15, 15, 930, 1, 0, 1, 914304, '{chave}');
+                INSERT INTO conhecimento_notafiscal (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessonfe) VALUES (15, 15, 930, 1, 0, 1, 914304, '{Chave(Cnpj(2434), 55, 55001)}')");
             using (var cliente = new WebClient())
             {
                 cliente.UploadString(Substitutos + "Belnenor/prefatura", Rest(new

@@ -379,7 +379,11 @@ DECLARE
     v_qtd integer := 0;
     r record;
 BEGIN
-    FOR r IN SELECT p.id, p.dtemissao, c.*, (SELECT sum(i.valorfretecliente) FROM arquivoedi_prefatura_item i WHERE i.idarquivoedi_importado = p.idarquivoedi_importado) AS frete
+    FOR r IN SELECT p.id, p.dtemissao, c.*, (SELECT max(i.valorfretecliente) FROM arquivoedi_prefatura_item i
+                                              JOIN conhecimento_notafiscal n ON n.chaveacessonfe = i.chaveacessonfe
+                                             WHERE i.idarquivoedi_importado = p.idarquivoedi_importado AND n.grupo = c.grupo AND n.empresa = c.empresa
+                                               AND n.filial = c.filial AND n.unidade = c.unidade AND n.diferenciadornumero = c.diferenciadornumero
+                                               AND n.serie = c.serie AND n.numero = c.numero) AS frete
              FROM arquivoedi_prefatura p
              JOIN arquivoedi_importado a ON a.id = p.idarquivoedi_importado AND a.situacaoimportado = 1
              JOIN conhecimento c ON c.grupo = p_grupo AND c.empresa = p_empresa AND c.chaveacessocte = p.chaveacessodocumento

@@ -45,10 +45,10 @@ namespace Substitutos.Integracoes
                 }
                 var transacoes = new List<object>();
                 for (int i = 0; i < cartoes.Count; i++)
+                for (DateTime abastecimento = inicial.Date.AddHours(8); abastecimento <= final; abastecimento = abastecimento.AddDays(1))
                 {
                     var cartao = cartoes[i];
-                    DateTime abastecimento = inicial.Date.AddHours(8);
-                    if (cartao.Texto("codigoCliente") != cliente || abastecimento < inicial || abastecimento > final)
+                    if (cartao.Texto("codigoCliente") != cliente || abastecimento < inicial)
                         continue;
                     int dia = abastecimento.DayOfYear;
                     transacoes.Add(new
