@@ -21,7 +21,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         public Repositorio.Entidades.Repositorios.conhecimento BuscarCTeSubContratacao(string pChaveacessocte)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.conhecimento>(
+            return Ler(
                 @"SELECT c.* FROM conhecimento c
                   JOIN conhecimento_documentoanterior d ON d.grupo = c.grupo AND d.empresa = c.empresa AND d.filial = c.filial AND d.unidade = c.unidade
                    AND d.diferenciadornumero = c.diferenciadornumero AND d.serie = c.serie AND d.numero = c.numero

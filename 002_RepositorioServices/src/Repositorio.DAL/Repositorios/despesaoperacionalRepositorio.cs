@@ -20,7 +20,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         public List<Repositorio.Entidades.Repositorios.despesaoperacional> BuscarFilaDespesaOperacional(DateTime pDataDespesaOperacional)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.despesaoperacional>(
+            return Ler(
                 "SELECT d.* FROM despesaoperacional d JOIN filadespesaoperacional f ON f.iddespesaoperacional = d.id WHERE d.dtinc >= @p0 ORDER BY d.id", pDataDespesaOperacional);
         }
     }

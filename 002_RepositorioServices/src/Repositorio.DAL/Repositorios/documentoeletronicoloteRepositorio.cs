@@ -26,7 +26,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         public Repositorio.Entidades.Repositorios.documentoeletronicolote BuscarLoteDocumento(int pTipoDocumento, int pGrupo, int pEmpresa, int pFilial, int pUnidade, string pCnpjCpfCodigoEmissor, int pDiferenciadorNumero, int pSerie, long pNumero)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.documentoeletronicolote>(
+            return Ler(
                 "SELECT l.* FROM documentoeletronicolote l JOIN documentoeletronicolote_documento d"
                 + " ON d.grupo = l.grupo AND d.empresa = l.empresa AND d.uf = l.uf AND d.tipodocumento = l.tipodocumento AND d.numerolote = l.numerolote"
                 + " WHERE l.tipodocumento = @p0 AND l.grupo = @p1 AND l.empresa = @p2 AND d.filialdocumento = @p3 AND d.unidadedocumento = @p4"
@@ -40,7 +40,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         public Repositorio.Entidades.Repositorios.documentoeletronicolote BuscarLoteEvento(long pSequenciaEvento)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.documentoeletronicolote>(
+            return Ler(
                 "SELECT l.* FROM documentoeletronicolote l JOIN documentoeletronicolote_documento d"
                 + " ON d.grupo = l.grupo AND d.empresa = l.empresa AND d.uf = l.uf AND d.tipodocumento = l.tipodocumento AND d.numerolote = l.numerolote"
                 + " WHERE l.tipodocumento = 143 AND d.numerosequenciadocumento = @p0 ORDER BY l.dtinc DESC LIMIT 1", pSequenciaEvento).FirstOrDefault();
@@ -48,7 +48,7 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.documentoeletronicolote> BuscarLoteTipoInclusao(int p1, int pGrupo, int pEmpresa, int pFilial, List<int> pTipoInclusaoCTe, int p6, DateTime pDtInclusaoFiltro)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.documentoeletronicolote>(
+            return Ler(
                 "SELECT l.* FROM documentoeletronicolote l WHERE l.tipodocumento = @p0 AND l.grupo = @p1 AND l.empresa = @p2 AND l.filial = @p3 AND l.situacao = @p5"
                 + " AND l.dtinc >= @p6 AND l.qtdtentativatransmissao < 3 AND EXISTS (SELECT 1 FROM documentoeletronicolote_documento d WHERE d.grupo = l.grupo"
                 + " AND d.empresa = l.empresa AND d.uf = l.uf AND d.tipodocumento = l.tipodocumento AND d.numerolote = l.numerolote AND "

@@ -31,7 +31,7 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.documentoeletronicolote_documento> BuscarLoteDocumentoTipoInclusaoSincronizar(int p1, int pGrupo, int pEmpresa, int pFilial, List<int> pTipoInclusaoCTe, DateTime pDtInclusaoFiltro)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.documentoeletronicolote_documento>(
+            return Ler(
                 "SELECT d.* FROM documentoeletronicolote_documento d WHERE d.situacao = 1 AND d.sincronizarsefaz = 1 AND d.tipodocumento = @p0 AND d.grupo = @p1"
                 + " AND d.empresa = @p2 AND d.filialdocumento = @p3 AND d.dtinc >= @p5 AND " + OrigemTipoInclusao + " ORDER BY d.filialdocumento, d.unidadedocumento",
                 p1, pGrupo, pEmpresa, pFilial, (pTipoInclusaoCTe ?? new List<int>()).ToArray(), pDtInclusaoFiltro);

@@ -35,7 +35,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         public List<Repositorio.Entidades.Repositorios.ediautomatico_log> BuscarProgramacaoPendente()
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.ediautomatico_log>(@"SELECT l.* FROM ediautomatico_log l
+            return Ler(@"SELECT l.* FROM ediautomatico_log l
                 JOIN ediautomatico e ON e.grupo = l.grupo AND e.empresa = l.empresa AND e.sequencia = l.sequencia
                 WHERE l.situacaoarquivo = 2
                   AND ((coalesce(e.emaildestinatario, '') <> '' AND l.situacaoemail = 0) OR (coalesce(e.servidorftpdestinatario, '') <> '' AND l.situacaoftp = 0))

@@ -19,7 +19,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         public Repositorio.Entidades.Repositorios.exportacaodocumento_destino BuscarDestinoOAuth2(long pIdExportacaoArquivo)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.exportacaodocumento_destino>("SELECT d.* FROM exportacaodocumento_destino d"
+            return Ler("SELECT d.* FROM exportacaodocumento_destino d"
                 + " JOIN exportacaodocumento_destino_horario_status s ON s.idexportacaodocumentodestino = d.id WHERE s.idexportacaoarquivo = @p0", pIdExportacaoArquivo).FirstOrDefault();
         }
     }

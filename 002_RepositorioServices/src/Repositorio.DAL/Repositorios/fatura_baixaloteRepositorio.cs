@@ -20,7 +20,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         public List<Repositorio.Entidades.Repositorios.fatura_baixalote> BuscarFaturaBaixaLote(int pGrupo, int pEmpresa)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.fatura_baixalote>(
+            return Ler(
                 "SELECT * FROM fatura_baixalote WHERE grupo = @p0 AND empresa = @p1 AND situacao = 1 ORDER BY id", pGrupo, pEmpresa);
         }
     }

@@ -33,7 +33,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         private List<Repositorio.Entidades.Repositorios.gerardocumentoautomatico> BuscarDocGerar(string pCondicao, DateTime pDtInclusaoFiltro)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.gerardocumentoautomatico>(
+            return Ler(
                 "SELECT * FROM gerardocumentoautomatico WHERE " + pCondicao + " AND dtinc >= @p0 ORDER BY sequencia", pDtInclusaoFiltro);
         }
 

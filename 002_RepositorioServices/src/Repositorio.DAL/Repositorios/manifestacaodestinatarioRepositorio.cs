@@ -20,7 +20,7 @@ namespace Repositorio.DAL.Repositorios
         /// </summary>
         public List<Repositorio.Entidades.Repositorios.manifestacaodestinatario> BuscarDocumentoGerar(int pGrupo, int pEmpresa, DateTime pDtInclusaoFiltro)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.manifestacaodestinatario>(
+            return Ler(
                 "SELECT * FROM manifestacaodestinatario WHERE grupo = @p0 AND empresa = @p1 AND situacaonotafiscalentrada = 1 AND dtinc >= @p2 ORDER BY sequencia", pGrupo, pEmpresa, pDtInclusaoFiltro);
         }
     }

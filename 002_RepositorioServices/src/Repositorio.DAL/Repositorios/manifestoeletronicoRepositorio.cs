@@ -17,7 +17,7 @@ namespace Repositorio.DAL.Repositorios
 
         public List<Repositorio.Entidades.Repositorios.manifestoeletronico> BuscarMDFePorTipoInclusao(List<int> pTipoInclusaoMDFe, DateTime pDtInclusaoFiltro)
         {
-            return Contexto.Consultar<Repositorio.Entidades.Repositorios.manifestoeletronico>(
+            return Ler(
                 "SELECT m.* FROM manifestoeletronico m WHERE m.dtinc >= @p0 AND (@p1 OR m.tipoinclusao = ANY(@p2)) AND EXISTS (SELECT 1 FROM documentoeletronicolote_documento d"
                 + " JOIN documentoeletronicolote l ON l.grupo = d.grupo AND l.empresa = d.empresa AND l.uf = d.uf AND l.tipodocumento = d.tipodocumento AND l.numerolote = d.numerolote"
                 + " WHERE d.tipodocumento = 142 AND l.situacao IN (1, 2) AND d.grupo = m.grupo AND d.empresa = m.empresa AND d.filialdocumento = m.filial AND d.unidadedocumento = m.unidade"

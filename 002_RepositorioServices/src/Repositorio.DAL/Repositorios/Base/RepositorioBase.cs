@@ -265,7 +265,10 @@ namespace Repositorio.DAL.Repositorios.Base
             }
         }
 
-        private List<T> Ler(string pSql, params object[] pParametros)
+        /// <summary>
+        /// Entidades da consulta, rastreadas como as do Get.
+        /// </summary>
+        protected List<T> Ler(string pSql, params object[] pParametros)
         {
             return Contexto.Consultar<T>(pSql, pParametros).Select(Rastrear).ToList();
         }
