@@ -48,6 +48,7 @@ namespace Tests
             var retorno = api.ConsultaDocumentos(13, 13, new BuscarDocumentos { chaveacesso = new List<string> { ChaveCTe } });
 
             Assert.True(retorno.erro);
+            Assert.Equal("Processo Abortado Validando Licença! Cliente não encontrado.", retorno.mensagem);
             Assert.Null(retorno.lote);
         }
 

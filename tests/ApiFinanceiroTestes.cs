@@ -69,7 +69,7 @@ namespace Tests
             var retorno = new Repositorio.Services.SolreZo.ApiFinanceiro.Cobranca1(new Repositorio.Services.Maintenance.SolreZo("SolreZo", "Testes"), "SolreZo", "Testes")
                 .RegistraFaturaNoBanco(13, 13, 1301, 1, 1300).Result;
 
-            Assert.True(retorno.erro);
+            Assert.Equal("Processo Abortado Validando Licença! Cliente não encontrado.", retorno.mensagem);
             Assert.Empty(Banco.Coluna("SELECT historico FROM fatura_historico WHERE grupo = 13 AND sequencia = 1300"));
         }
 

@@ -14,7 +14,7 @@ namespace Tests
         [Fact]
         public void LoginConfereUsuarioESenhaDeIntegracao()
         {
-            Banco.Executar("DELETE FROM aboutjetclass WHERE urlwsimpressao = 'teste13'; INSERT INTO aboutjetclass (urlwsimpressao, usuarioavawsintegracao, senhaavawsintegracao) VALUES ('teste13', 'integra13', 'senha13')");
+            Banco.Executar("UPDATE aboutjetclass SET usuarioavawsintegracao = 'integra13', senhaavawsintegracao = 'senha13'");
             try
             {
                 var autenticador = new Repositorio.Services.SolreZo.Authenticator.Authenticator();
@@ -24,7 +24,7 @@ namespace Tests
             }
             finally
             {
-                Banco.Executar("DELETE FROM aboutjetclass WHERE urlwsimpressao = 'teste13'");
+                Banco.Executar("UPDATE aboutjetclass SET usuarioavawsintegracao = NULL, senhaavawsintegracao = NULL");
             }
         }
 

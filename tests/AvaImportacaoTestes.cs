@@ -118,7 +118,7 @@ namespace Tests
             var retorno = new Repositorio.Services.SolreZo.ImportacaoPreFatura(Parametros, "SolreZo", "AvaImportacaoTestes")
                 .ExecutarImportacao("{\"idcadastrointegracao\":914305,\"datainicial\":\"2026-01-19\",\"datafinal\":\"2026-01-21\",\"cnpjcpfcliente\":\"" + Cnpj(4435) + "\"}");
 
-            Assert.True(retorno.erro);
+            Assert.StartsWith("Message: " + "Processo Abortado Validando Licença! Cliente não encontrado.", retorno.mensagem);
             Assert.Equal(0L, Banco.Coluna($"SELECT count(*) FROM fatura WHERE grupo = 15 AND cliente = '{Cnpj(4435)}'")[0]);
         }
 

@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Security.Cryptography.X509Certificates;
+using System.ServiceModel.Web;
 using Repositorio.Services.WS.Drateviovirtual2;
 using Xunit;
 
@@ -15,6 +17,7 @@ namespace Tests
     {
         private const string ChaveWS = "CHAVEWS910";
         private const string CnpjEmitente = "11222333000181";
+        private const string API = "http://127.0.0.1:8093/SolreZo/EDIWS.svc";
         private static readonly string NumeroSerie = CertificadoDeTeste();
 
         static EDIWSTestes()
@@ -133,6 +136,49 @@ namespace Tests
 
             Assert.Equal(Services.WS.SolriRa.SituacaoEnvio.Item2, retorno.SituacaoEnvio);
             Assert.Contains("http://127.0.0.1:1/DrateVio/EDIWS/SolriRa.asmx", retorno.Mensagem);
+        }
+
+        [Fact]
+        public void ConsultaDeNFePelaChaveVaiAoEDIWS()
+        {
+            string chave = Chave("55", 106);
+            Banco.Executar($@"DELETE FROM notafiscalsaida WHERE grupo = 910 AND numero = 106;
+                INSERT INTO notafiscalsaida (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero, chaveacessonfe, dtemissao)
+                VALUES (910, 1, 1, 1, '{CnpjEmitente}', 0, 1, 106, '{chave}', now());");
+
+            var retorno = new SolreZo.EDIWS().ConsultarDocumentoEletronico(ChaveWS, chave);
+
+            Assert.Contains($"<chave>{chave}</chave><modelo>55</modelo>", retorno.OuterXml);
+            Assert.Contains("<cStat>100</cStat>", retorno.OuterXml);
+        }
+
+        [Fact]
+        public void ChaveSemDocumentoTemRespostaVaziaEOHostSegueNoAr()
+        {
+            var host = new WebServiceHost(typeof(SolreZo.EDIWS), new Uri(API));
+            host.Description.Behaviors.Add(new SolreZo.Host.OperacaoAssincrona());
+            host.Open();
+            try
+            {
+                using (var web = new WebClient())
+                {
+                    Assert.Equal("", web.DownloadString($"{API}/ConsultarDocumentoEletronico/{ChaveWS}/{Chave("57", 107)}"));
+                    Assert.Contains("true", web.DownloadString(API + "/TesteWebService"));
+                }
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        /// <summary>
+        /// Chave de acesso do documento de modelo pModelo, número pNumero (série 1) da filial de teste, com o dígito verificador.
+        /// </summary>
+        private static string Chave(string pModelo, int pNumero)
+        {
+            string chave = "50" + DateTime.Now.ToString("yyMM") + CnpjEmitente + pModelo + "001" + pNumero.ToString("000000000") + "1" + pNumero.ToString("00000000");
+            return chave + TestesIntegracoes.DigitoChave(chave);
         }
 
         /// <summary>

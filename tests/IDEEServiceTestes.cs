@@ -58,7 +58,7 @@ namespace Tests
                 DELETE FROM integracaoevnera_motorista_cliente_fornecedor WHERE id BETWEEN 919000 AND 919999; DELETE FROM integracaoevnera_veiculo WHERE id BETWEEN 919000 AND 919999;
                 DELETE FROM integracaoevnera_coleta WHERE id BETWEEN 919000 AND 919999; DELETE FROM integracaoevnera_programacaoembarque WHERE id BETWEEN 919000 AND 919999;
                 DELETE FROM integracaoevnera_programacaoembarque_cte WHERE idintegracao BETWEEN 919000 AND 919999; DELETE FROM cadastro WHERE numero BETWEEN 919000 AND 919999;
-                DELETE FROM veiculo WHERE placa = 'IDE1A19'; DELETE FROM aboutjetclass WHERE urlwsimpressao = '" + API + "';");
+                DELETE FROM veiculo WHERE placa = 'IDE1A19'; UPDATE aboutjetclass SET urlwsimpressao = 'http://127.0.0.1:8080/SolreZo/' WHERE urlwsimpressao = '" + API + "';");
         }
 
         private static void Parametro(string pNome, string pValor)
@@ -120,7 +120,8 @@ namespace Tests
 
             Assert.Equal(1, Contar($"xmldocumentoeletronico WHERE chaveacesso = '{chave}' AND emissaoterceiro = 1 AND geradodocumentoidee = 1"));
             Assert.Equal(1, Contar($"conhecimento WHERE grupo = 19 AND filial = 1 AND unidade = 1 AND serie = 1 AND numero = {DateTime.Today:yyMMdd} AND tipoinclusao = 3 AND chaveacessocte = '{chave}'"));
-            Assert.Equal(1, Contar("xmldocumentoeletronico WHERE grupo = 19 AND tipodocumento = 12"));
+            string chaveNFe = DocumentoFiscal.Chave(DateTime.Today, DocumentoFiscal.CnpjDe("embarcador " + CnpjFilial), 55, 1, int.Parse(DateTime.Today.ToString("yyMMdd")));
+            Assert.Equal(1, Contar($"xmldocumentoeletronico WHERE grupo = 19 AND tipodocumento = 12 AND chaveacesso = '{chaveNFe}'"));
         }
 
         [Fact]
@@ -278,7 +279,7 @@ namespace Tests
                 INSERT INTO integracaoevnera_programacaoembarque (id, situacao, grupo, empresa, diferenciadorprogramacaoembarque, numeroprogramacaoembarque, idintegracaoevneracoleta, cnpjcpfcodigomotorista, placa)
                 VALUES (919002, 1, 19, 1, 0, 45, 919001, '12345678909', 'IDE1A19');
                 INSERT INTO integracaoevnera_programacaoembarque_cte VALUES (919002, '{DocumentoFiscal.Chave(DateTime.Today, transportadora, 57, 1, 9191)}', 'CT-e 9191', '{remetente}', '{CnpjFilial}', now(), now() + interval '8 hours', 3, 120.5);
-                INSERT INTO aboutjetclass (urlwsimpressao) VALUES ('{API}');");
+                UPDATE aboutjetclass SET urlwsimpressao = '{API}';");
             foreach (var cadastro in new[] { "919101", "919201" })
             {
                 Assert.False(new SolreZo.IntegracaoEvneRa().EnviarCadastro(cadastro).erro);

@@ -18,11 +18,20 @@ namespace Tests
         }
 
         [Fact]
+        public void LicencaSemClienteNaInstalacaoNaoEhAutorizada()
+        {
+            var retorno = new SolreZo.Interno().StatusTokenLicenca("930", "11444777000161");
+
+            Assert.False(retorno.autorizado);
+            Assert.Equal("Processo Abortado Validando Licença! Cliente não encontrado.", retorno.mensagem);
+        }
+
+        [Fact]
         public void LicencaSemTokenNaoEhAutorizada()
         {
             Banco.Executar(@"
                 DELETE FROM produtodistribuicao WHERE id = 930; DELETE FROM produtodistribuicao_licenca WHERE id = 930; DELETE FROM filial WHERE grupo = 930;
-                INSERT INTO aboutjetclass (urlwsimpressao, idclientepraxiointegra) VALUES ('teste-licenca-930', 930);
+                UPDATE aboutjetclass SET idclientepraxiointegra = 930;
                 INSERT INTO produtodistribuicao (id, nome, ativo) VALUES (930, 'API DOCUMENTO', 1);
                 INSERT INTO filial (grupo, empresa, codigo, cnpj, uf) VALUES (930, 1, 1, '11444777000161', 'SP');
                 INSERT INTO produtodistribuicao_licenca (id, idproddist, grupo, empresa, filial) VALUES (930, 930, 930, 1, 1);");
@@ -35,7 +44,7 @@ namespace Tests
             }
             finally
             {
-                Banco.Executar("DELETE FROM aboutjetclass WHERE urlwsimpressao = 'teste-licenca-930'");
+                Banco.Executar("UPDATE aboutjetclass SET idclientepraxiointegra = NULL");
             }
         }
     }

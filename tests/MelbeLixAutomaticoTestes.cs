@@ -63,6 +63,23 @@ namespace Tests
         }
 
         [Fact]
+        public void EntradaBaixaOsArquivosDoFTPComOsSeusNomes()
+        {
+            Directory.CreateDirectory("/home/edi/entrada21");
+            foreach (string arquivo in new[] { "pedidoA.txt", "pedidoB.txt" })
+                File.WriteAllText("/home/edi/entrada21/" + arquivo, arquivo);
+            Banco.Executar(@"INSERT INTO ediautomatico (grupo, empresa, sequencia, tipo, servidorftpdestinatario, usuarioftpdestinatario, senhaftpdestinatario)
+                    VALUES (21, 21, 920702, 2, '127.0.0.1:2121/entrada21', 'edi', 'edi');
+                INSERT INTO ediautomatico_log (grupo, empresa, sequencia, sequenciaprogramacao, sequencialog, dtprogramacao, situacaoarquivo) VALUES (21, 21, 920702, 1, 1, now() - interval '1 minute', 1)");
+
+            new Repositorio.Services.MelbeLixAutomatico.MelbeLixAutomatico().ExecutarProcedimento();
+            Directory.Delete("/home/edi/entrada21", true);
+
+            Assert.Equal("pedidoB.txt", File.ReadAllText(Path.Combine(cPasta, "arquivos", "pedidoB.txt")));
+            Assert.Equal("pedidoA.txt;pedidoB.txt", Banco.Coluna("SELECT nomearquivo FROM ediautomatico_log WHERE grupo = 21")[0]);
+        }
+
+        [Fact]
         public void MacroSemValorNaoFicaNoEmail()
         {
             var ediautomatico = new Repositorio.Entidades.Repositorios.ediautomatico { textoemail = @"{\rtf1\ansi }" };

@@ -137,12 +137,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// Copia aboutjetclass e deixa nela só a linha de teste; Restaurar devolve as linhas.
+        /// Copia aboutjetclass e troca na sua linha os valores do teste; Restaurar devolve a linha.
         /// </summary>
         private static void TrocarAbout(string pValores)
         {
             Banco.Executar($@"DROP TABLE IF EXISTS aboutjetclass_taltarix; CREATE TABLE aboutjetclass_taltarix AS SELECT * FROM aboutjetclass;
-                DELETE FROM aboutjetclass; INSERT INTO aboutjetclass (urlwsimpressao, idclientepraxiointegra, tokenpraxiointegra, urlwspraxiointegra, lcpmanager_url, lcpmanager_integrationkey) VALUES ({pValores});");
+                UPDATE aboutjetclass SET (urlwsimpressao, idclientepraxiointegra, tokenpraxiointegra, urlwspraxiointegra, lcpmanager_url, lcpmanager_integrationkey) = ROW({pValores});");
         }
 
         private static void RestaurarAbout()

@@ -123,11 +123,6 @@ namespace Tests
                 INSERT INTO pagamentoeletronicofrete_parcela (grupo, empresa, sequencia, numerodocumentoorigem, valor, dtvencimento)
                 VALUES ({Grupo}, 1, 161601, 1616011, 700.00, now()::date), ({Grupo}, 1, 161601, 1616012, 300.00, now()::date + 10);
                 INSERT INTO administradorapef_configuracao (grupo, empresa, codigo, dtultimaconsultatransacaofinanceira) VALUES ({Grupo}, 1, 178, now()::date - 2);");
-            if (Banco.Coluna("SELECT count(*) FROM aboutjetclass")[0].Equals(0L))
-            {
-                Banco.Executar($"INSERT INTO aboutjetclass (urlwsimpressao) VALUES ('{Substitutos}')");
-                restaurar.Add("DELETE FROM aboutjetclass");
-            }
 
             Turno("ExecutarProcedimentoPEF_TransacaoFinanceira", () => true);
             Turno("ExecutarProcedimentoPEF", () => Banco.Coluna($"SELECT count(*) FROM contaapagar WHERE grupo = {Grupo} AND sequenciapef = 161601")[0].Equals(2L)

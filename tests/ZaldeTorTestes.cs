@@ -60,22 +60,26 @@ namespace Tests
         }
 
         [Fact]
-        public void CTePendenteVaiASefazEFicaAutorizado()
+        public void CTePendentesVaoASefazUmPorLoteEFicamAutorizados()
         {
-            string chave = Chave("41", "57", 1501);
+            string chave = Chave("41", "57", 1501), chave2 = Chave("41", "57", 1502);
             Banco.Executar($@"
                 DELETE FROM conhecimento WHERE grupo = {Grupo}; DELETE FROM documentoeletronicolote_documento WHERE grupo = {Grupo} AND tipodocumento = 6;
                 INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, remetente, destinatario, chaveacessocte, dtemissao,
                     emissaoeletronica, tipoinclusao, naturezaoperacao, tomadorservico, valortotalprestacao, valorbasecalculoicms, percaliquotaicms, valoricms,
                     valortotalmercadoria, naturezamercadoria, peso)
-                VALUES ({Grupo}, 1, 1, 1, 0, 1, 1501, '33444555000120', '44555666000130', '{chave}', now(), 2, 9, 6353, 0, 900.00, 900.00, 12, 108.00,
-                    25000.00, 'MOVEIS', 830.0);");
+                SELECT {Grupo}, 1, 1, 1, 0, 1, n, '33444555000120', '44555666000130', c, now(), 2, 9, 6353, 0, 900.00, 900.00, 12, 108.00,
+                    25000.00, 'MOVEIS', 830.0 FROM (VALUES (1501, '{chave}'), (1502, '{chave2}')) v (n, c);");
 
             Executar((p, tr, log) => p.ProcessarCTE(Grupo, 1, 1, tr, log));
 
-            Assert.Equal(3, Banco.Coluna($"SELECT situacao FROM documentoeletronicolote_documento WHERE chaveacesso = '{chave}'")[0]);
-            Assert.Equal("Autorizado o uso do CT-e", Banco.Coluna($"SELECT motivo FROM documentoeletronicolote_documento WHERE chaveacesso = '{chave}'")[0]);
-            Assert.Equal(1, Banco.Coluna($"SELECT emissaoeletronica FROM conhecimento WHERE chaveacessocte = '{chave}'")[0]);
+            Assert.Equal(10, Processamento().ParametroSistema.QtdCTePorLote);
+            foreach (string c in new[] { chave, chave2 })
+            {
+                Assert.Equal(3, Banco.Coluna($"SELECT situacao FROM documentoeletronicolote_documento WHERE chaveacesso = '{c}'")[0]);
+                Assert.Equal("Autorizado o uso do CT-e", Banco.Coluna($"SELECT motivo FROM documentoeletronicolote_documento WHERE chaveacesso = '{c}'")[0]);
+                Assert.Equal(1, Banco.Coluna($"SELECT emissaoeletronica FROM conhecimento WHERE chaveacessocte = '{c}'")[0]);
+            }
         }
 
         [Fact]

@@ -1,17 +1,21 @@
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.Threading.Tasks;
+using System.Xml;
 
 namespace SolreZo.Host
 {
     /// <summary>
     /// Operações que retornam Task&lt;T&gt; (ApiFinanceiro): o WCF do Mono não as conhece e serializaria a Task;
     /// aqui a resposta passa a ser o T e a operação espera a Task terminar.
+    /// Operações que retornam XmlElement (EDIWS): o Mono não serializa o XmlElement nulo e o processo cai ao responder;
+    /// aqui a resposta nula vai vazia.
     /// </summary>
     public class OperacaoAssincrona : IServiceBehavior, IOperationBehavior, IOperationInvoker
     {
@@ -36,6 +40,10 @@ namespace SolreZo.Host
                     retorno.Type = retorno.Type.GetGenericArguments()[0];
                     operacao.Behaviors.Add(this);
                 }
+                else if (retorno != null && retorno.Type == typeof(XmlElement) && !operacao.Behaviors.Contains(typeof(OperacaoAssincrona)))
+                {
+                    operacao.Behaviors.Add(this);
+                }
             }
         }
 
@@ -46,8 +54,9 @@ namespace SolreZo.Host
 
         public object Invoke(object pInstancia, object[] pEntradas, out object[] pSaidas)
         {
-            var tarefa = (Task)original.Invoke(pInstancia, pEntradas, out pSaidas);
-            return tarefa.GetType().GetProperty("Result").GetValue(tarefa);
+            var resposta = original.Invoke(pInstancia, pEntradas, out pSaidas);
+            var tarefa = resposta as Task;
+            return tarefa != null ? tarefa.GetType().GetProperty("Result").GetValue(tarefa) : resposta ?? Stream.Null;
         }
 
         public object[] AllocateInputs() => original.AllocateInputs();

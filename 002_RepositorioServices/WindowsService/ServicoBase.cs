@@ -28,9 +28,18 @@ namespace Repositorio.Services.WindowsService
             tmrProcessamento = new Timer(Processar, null, 0, Timeout.Infinite);
         }
 
+        /// <summary>
+        /// Para o timer; as threads das rotinas só param com o processo, que termina, como quando o gerenciador de serviços
+        /// do Windows encerra o serviço, logo depois que o mono-service o dá por parado (e apaga o arquivo de trava).
+        /// </summary>
         protected override void OnStop()
         {
             tmrProcessamento.Dispose();
+            new Thread(() =>
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(2));
+                Environment.Exit(0);
+            }) { IsBackground = true }.Start();
         }
 
         private void Processar(object pEstado)

@@ -1,5 +1,3 @@
-using System;
-using System.Threading;
 using Repositorio.Services.PelvivioXmlDistribuicao;
 
 namespace Repositorio.Services.WindowsService
@@ -25,19 +23,12 @@ namespace Repositorio.Services.WindowsService
         }
 
         /// <summary>
-        /// A fila do SAC para por bNonStop; as threads de XML, PDF e armazenamento só param com o processo, que termina,
-        /// como quando o gerenciador de serviços do Windows encerra o serviço, logo depois que o mono-service o dá por parado
-        /// (e apaga o arquivo de trava).
+        /// A fila do SAC para por bNonStop; as threads de XML, PDF e armazenamento param com o processo (ServicoBase).
         /// </summary>
         protected override void OnStop()
         {
             copiaXmlDistribuicao.bNonStop = false;
             base.OnStop();
-            new Thread(() =>
-            {
-                Thread.Sleep(TimeSpan.FromSeconds(2));
-                Environment.Exit(0);
-            }) { IsBackground = true }.Start();
         }
     }
 }

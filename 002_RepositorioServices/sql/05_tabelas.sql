@@ -15,6 +15,8 @@ CREATE TABLE aboutjetclass (
     tokenpraxiointegra             text,
     PRIMARY KEY (urlwsimpressao)
 );
+-- A linha da instalação, que toda instalação tem: o endereço da API (SolreZo.Host.exe); sem cliente, token nem licença.
+INSERT INTO aboutjetclass (urlwsimpressao) VALUES ('http://127.0.0.1:8080/SolreZo/');
 
 CREATE TABLE administradorapef_configuracao (
     grupo                                     integer NOT NULL DEFAULT 0,

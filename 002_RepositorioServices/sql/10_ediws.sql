@@ -13,8 +13,9 @@ RETURNS text LANGUAGE sql AS $$
 $$;
 
 -- Configuração do documento eletrônico da filial (versão do leiaute, certificado, ambiente, UF emissora e contingência).
--- Com a chave de acesso, o grupo, a empresa, a filial e a unidade vêm do CT-e da chave quando não informados;
--- o tipo de documento vem do modelo da chave (57: CT-e, tipo 6).
+-- Com a chave de acesso, o grupo, a empresa, a filial e a unidade vêm do documento da chave quando não informados, na tabela
+-- do modelo da chave; o tipo de documento vem do modelo (57: CT-e, tipo 6, conhecimento; 55: NF-e, tipo 12, notafiscalsaida;
+-- 58: MDF-e, tipo 142, manifestoeletronico).
 CREATE FUNCTION fnc_documentoeletronicoversaolayout_retornar(p1 integer, p_tipodocumento integer, p_grupo integer, p_empresa integer,
     p_filial integer, p_unidade integer, p_destino integer, p_sequencia bigint, p_operacao integer, p_chaveacesso text)
 RETURNS TABLE (erro boolean, mensagem text, versaolayout text, numeroserialcertificadodigital text, ambienteemissao integer,
@@ -37,8 +38,12 @@ BEGIN
                 NULL::integer, NULL::integer, NULL::integer, NULL::integer, NULL::integer;
             RETURN;
         END IF;
-        v_tipo := COALESCE(v_tipo, CASE substr(p_chaveacesso, 21, 2) WHEN '57' THEN 6 END);
-        SELECT k.grupo, k.empresa, k.filial, k.unidade INTO c FROM conhecimento k WHERE k.chaveacessocte = p_chaveacesso;
+        v_tipo := COALESCE(v_tipo, CASE substr(p_chaveacesso, 21, 2) WHEN '57' THEN 6 WHEN '55' THEN 12 WHEN '58' THEN 142 END);
+        SELECT d.grupo, d.empresa, d.filial, d.unidade INTO c
+          FROM (SELECT '57' AS modelo, k.grupo, k.empresa, k.filial, k.unidade FROM conhecimento k WHERE k.chaveacessocte = p_chaveacesso
+                UNION ALL SELECT '55', n.grupo, n.empresa, n.filial, n.unidade FROM notafiscalsaida n WHERE n.chaveacessonfe = p_chaveacesso
+                UNION ALL SELECT '58', m.grupo, m.empresa, m.filial, m.unidade FROM manifestoeletronico m WHERE m.chaveacessomdfe = p_chaveacesso) d
+         WHERE d.modelo = substr(p_chaveacesso, 21, 2);
         IF FOUND THEN
             v_grupo := COALESCE(v_grupo, c.grupo);
             v_empresa := COALESCE(v_empresa, c.empresa);

@@ -34,8 +34,8 @@ END;
 $$;
 
 -- Monta um lote com até p_qtd documentos pendentes de transmissão (emissaoeletronica = 2) da filial que ainda não estão
--- em lote: CT-e (6) ou NF-e (12). Com p_somentetipoinclusao, só os dos tipos de inclusão da lista do ZaldeTor
--- (TipoInclusaoCTe / TipoInclusaoNFe). Sem documentos, não retorna linhas.
+-- em lote: CT-e (6) ou NF-e (12); o CT-e 4.00 vai um por lote (o envio à SEFAZ não aceita lote). Com p_somentetipoinclusao,
+-- só os dos tipos de inclusão da lista do ZaldeTor (TipoInclusaoCTe / TipoInclusaoNFe). Sem documentos, não retorna linhas.
 CREATE FUNCTION fnc_documentoeletronicolote_buscarlote(p_tipodocumento integer, p_grupo integer, p_empresa integer, p_filial integer,
     p_qtd integer, p_dias integer, p_somentetipoinclusao boolean)
 RETURNS TABLE (erro boolean, mensagem text, numerolote bigint, grupo integer, empresa integer, uf text, tipodocumento integer)
@@ -53,6 +53,8 @@ BEGIN
     END IF;
     SELECT array_agg(p.valorparametro::integer) INTO v_tipos FROM manutencao.gerenciamentoservico_parametro_lista p
      WHERE p.codigoservico = 14 AND p.nomeparametro = CASE p_tipodocumento WHEN 6 THEN 'TipoInclusaoCTe' ELSE 'TipoInclusaoNFe' END;
+    SELECT CASE WHEN p_tipodocumento = 6 THEN ec.versaolayoutcte END INTO v_versao
+      FROM empresa_configuracao ec WHERE ec.grupo = p_grupo AND ec.empresa = p_empresa;
 
     CREATE TEMP TABLE IF NOT EXISTS tmp_lote_documento (filial integer, unidade integer, cnpj text, diferenciador integer, serie integer,
         numero bigint, chave text, dtemissao timestamp) ON COMMIT DROP;
@@ -64,7 +66,7 @@ BEGIN
          WHERE k.grupo = p_grupo AND k.empresa = p_empresa AND k.filial = p_filial AND k.emissaoeletronica = 2 AND k.chaveacessocte IS NOT NULL
            AND k.dtemissao >= now() - make_interval(days => p_dias) AND (NOT p_somentetipoinclusao OR k.tipoinclusao = ANY(v_tipos))
            AND NOT EXISTS (SELECT 1 FROM documentoeletronicolote_documento d WHERE d.tipodocumento = 6 AND d.chaveacesso = k.chaveacessocte)
-         ORDER BY k.numero LIMIT p_qtd;
+         ORDER BY k.numero LIMIT CASE WHEN v_versao = '4.00' THEN 1 ELSE p_qtd END;
     ELSE
         INSERT INTO tmp_lote_documento
         SELECT n.filial, n.unidade, n.cnpjcpfcodigoemissor, n.diferenciadornumero, n.serie, n.numero, n.chaveacessonfe, n.dtemissao
@@ -79,8 +81,6 @@ BEGIN
     END IF;
 
     SELECT f.uf INTO v_uf FROM filial f WHERE f.grupo = p_grupo AND f.empresa = p_empresa AND f.codigo = p_filial;
-    SELECT CASE WHEN p_tipodocumento = 6 THEN ec.versaolayoutcte END INTO v_versao
-      FROM empresa_configuracao ec WHERE ec.grupo = p_grupo AND ec.empresa = p_empresa;
     v_lote := fnc_sequence('documentoeletronicolote', p_grupo::text, p_empresa::text, v_uf, p_tipodocumento::text, NULL, NULL);
     INSERT INTO documentoeletronicolote (grupo, empresa, uf, tipodocumento, numerolote, filial, unidade, versaolayout, situacao)
     SELECT p_grupo, p_empresa, v_uf, p_tipodocumento, v_lote, p_filial, min(t.unidade), v_versao, 1 FROM tmp_lote_documento t;

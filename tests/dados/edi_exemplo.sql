@@ -58,7 +58,7 @@ VALUES (20006, 1, 6, 220, 220, 2001, 1, 0, 1, 20006, '35260120920600000100570010
        (20007, 1, 6, 220, 220, 2001, 1, 0, 1, 20006, '35260120920600000100570010000200061000200069', 4, 4, 4, 1);
 INSERT INTO sac_solicitacaodownloaddocumento (id, idsolicitacao, situacaoxml, tipodocumento, grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacesso)
 VALUES (20008, 20008, 1, 6, 220, 220, 2001, 1, 0, 1, 20006, '35260120920600000100570010000200061000200069');
-INSERT INTO aboutjetclass (urlwsimpressao) VALUES (:'api');
+UPDATE aboutjetclass SET urlwsimpressao = :'api';
 INSERT INTO configuracaoarmazenamento (id, tipoarmazenamento, diretorioprincipal, caminhoarmazenamento) VALUES (20009, 1, NULL, NULL), (20010, 3, 'SolreZo', :'pasta' || '/armazenamento');
 INSERT INTO arquivobinario (id, idconfiguracaoarmazenamento, nomearquivo, extensao, dtinc, conteudoarquivo) VALUES (20009, 20009, 'comprovante20009', 'pdf', '2026-01-15', convert_to('%PDF-1.4 comprovante', 'UTF8'));
 INSERT INTO armazenamentosincronizacao (id, situacao, idarquivobinario, idconfiguracaoarmazenamentoorigem, idconfiguracaoarmazenamentodestino, idtipoarquivobinario)

@@ -9,5 +9,10 @@ namespace Repositorio.Entidades.SolreZo.IntegracaoPneu
         /// Descrição da marca, já enviada em EnviarMarcaPneu.
         /// </summary>
         public string marca { get; set; }
+
+        /// <summary>
+        /// Placa do veículo em que o pneu está montado (vazia se não está).
+        /// </summary>
+        public string placa { get; set; }
     }
 }

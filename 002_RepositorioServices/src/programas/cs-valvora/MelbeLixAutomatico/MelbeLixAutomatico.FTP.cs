@@ -19,7 +19,7 @@ namespace Repositorio.Services.MelbeLixAutomatico
             Directory.CreateDirectory(pasta);
 
             var arquivos = FTPObterListaArquivo(endereco, ediaut.usuarioftpdestinatario, ediaut.senhaftpdestinatario, true);
-            var baixados = (arquivos ?? Enumerable.Empty<string>()).Select(Path.GetFileName)
+            var baixados = (arquivos ?? Enumerable.Empty<string>()).Select(x => Path.GetFileName(x.TrimEnd('\r')))
                 .Where(x => FTPDownload(endereco, ediaut.usuarioftpdestinatario, ediaut.senhaftpdestinatario, true, x, pasta)).ToList();
 
             using (var repositorioLog = new ediautomatico_logRepositorio(log.GravaLog))

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 using System.Web.Script.Serialization;
 using Repositorio.Util;
@@ -40,7 +41,7 @@ namespace Repositorio.Services.SolreZo.IntegracaoPneu.Aferineu
         public Repositorio.Entidades.SolreZo.IntegracaoPneu.retEnviarPneu EnviarPneu(Repositorio.DAL.Contexto.Transacao pT, Repositorio.Entidades.SolreZo.IntegracaoPneu.envEnviarPneu pEnviarPneu)
         {
             var retorno = new Repositorio.Entidades.SolreZo.IntegracaoPneu.retEnviarPneu();
-            retorno.mensagem = Enviar("pneus", new { token = Conta.token, numerofogo = pEnviarPneu.numerofogo, marca = pEnviarPneu.marca }, out bool erro);
+            retorno.mensagem = Enviar("pneus", new { token = Conta.token, numerofogo = pEnviarPneu.numerofogo, marca = pEnviarPneu.marca, placa = pEnviarPneu.placa }, out bool erro);
             retorno.erro = erro;
             return retorno;
         }
@@ -93,22 +94,43 @@ namespace Repositorio.Services.SolreZo.IntegracaoPneu.Aferineu
 
         public Repositorio.Entidades.SolreZo.IntegracaoPneu.retEnviarModeloPneu EnviarModeloPneu(Repositorio.DAL.Contexto.Transacao pT, Repositorio.Entidades.SolreZo.IntegracaoPneu.envEnviarModeloPneu pEnviarModeloPneu)
         {
-            throw new NotImplementedException();
+            var retorno = new Repositorio.Entidades.SolreZo.IntegracaoPneu.retEnviarModeloPneu();
+            retorno.mensagem = Enviar("modelos", new { token = Conta.token, descricao = pEnviarModeloPneu.descricao, marca = pEnviarModeloPneu.marca }, out bool erro);
+            retorno.erro = erro;
+            return retorno;
         }
 
+        /// <summary>
+        /// Marcas e modelos de pneu da conta, na mensagem.
+        /// </summary>
         public retEnviarVeiculo BuscarDadosAuxiliares(Repositorio.DAL.Contexto.Transacao pT)
         {
-            throw new NotImplementedException();
+            var retorno = new retEnviarVeiculo();
+            retorno.mensagem = Enviar("dadosauxiliares", new { token = Conta.token }, out bool erro);
+            retorno.erro = erro;
+            return retorno;
         }
 
+        /// <summary>
+        /// Aferições dos pneus feitas no período, na mensagem.
+        /// </summary>
         public retEnviarVeiculo ImportarAfericoes(Repositorio.DAL.Contexto.Transacao pT, DateTime pDataInicial, DateTime pDataFinal)
         {
-            throw new NotImplementedException();
+            var retorno = new retEnviarVeiculo();
+            retorno.mensagem = Enviar("afericoes", new { token = Conta.token, datainicial = pDataInicial.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), datafinal = pDataFinal.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) }, out bool erro);
+            retorno.erro = erro;
+            return retorno;
         }
 
+        /// <summary>
+        /// Pneus montados no veículo da placa, na mensagem.
+        /// </summary>
         public retEnviarVeiculo SincronizarPneu(Repositorio.DAL.Contexto.Transacao pT, string pPlaca)
         {
-            throw new NotImplementedException();
+            var retorno = new retEnviarVeiculo();
+            retorno.mensagem = Enviar("veiculos/pneus", new { token = Conta.token, placa = pPlaca }, out bool erro);
+            retorno.erro = erro;
+            return retorno;
         }
     }
 }
