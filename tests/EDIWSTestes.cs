@@ -6,6 +6,7 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel.Web;
 using Repositorio.Services.WS.Drateviovirtual2;
+using Substitutos.Fiscal;
 using Xunit;
 
 namespace Tests
@@ -141,7 +142,7 @@ namespace Tests
         [Fact]
         public void ConsultaDeNFePelaChaveVaiAoEDIWS()
         {
-            string chave = Chave("55", 106);
+            string chave = DocumentoFiscal.Chave(DateTime.Today, CnpjEmitente, 55, 1, 106);
             Banco.Executar($@"DELETE FROM notafiscalsaida WHERE grupo = 910 AND numero = 106;
                 INSERT INTO notafiscalsaida (grupo, empresa, filial, unidade, cnpjcpfcodigoemissor, diferenciadornumero, serie, numero, chaveacessonfe, dtemissao)
                 VALUES (910, 1, 1, 1, '{CnpjEmitente}', 0, 1, 106, '{chave}', now());");
@@ -162,7 +163,7 @@ namespace Tests
             {
                 using (var web = new WebClient())
                 {
-                    Assert.Equal("", web.DownloadString($"{API}/ConsultarDocumentoEletronico/{ChaveWS}/{Chave("57", 107)}"));
+                    Assert.Equal("", web.DownloadString($"{API}/ConsultarDocumentoEletronico/{ChaveWS}/{DocumentoFiscal.Chave(DateTime.Today, CnpjEmitente, 57, 1, 107)}"));
                     Assert.Contains("true", web.DownloadString(API + "/TesteWebService"));
                 }
             }
@@ -170,15 +171,6 @@ namespace Tests
             {
                 host.Close();
             }
-        }
-
-        /// <summary>
-        /// Chave de acesso do documento de modelo pModelo, número pNumero (série 1) da filial de teste, com o dígito verificador.
-        /// </summary>
-        private static string Chave(string pModelo, int pNumero)
-        {
-            string chave = "50" + DateTime.Now.ToString("yyMM") + CnpjEmitente + pModelo + "001" + pNumero.ToString("000000000") + "1" + pNumero.ToString("00000000");
-            return chave + TestesIntegracoes.DigitoChave(chave);
         }
 
         /// <summary>
