@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.ServiceModel.Web;
 using System.Threading.Tasks;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
@@ -71,6 +73,35 @@ namespace Tests
 
             Assert.Equal("Processo Abortado Validando Licença! Cliente não encontrado.", retorno.mensagem);
             Assert.Empty(Banco.Coluna("SELECT historico FROM fatura_historico WHERE grupo = 13 AND sequencia = 1300"));
+        }
+
+        [Fact]
+        public void ServicoDesligadoRespondeOSeuStatusEOHostSegueNoAr()
+        {
+            const string API = "http://127.0.0.1:8094/SolreZo/ApiFinanceiro.svc";
+            new Repositorio.Services.Maintenance.SolreZo("SolreZo", "Testes");
+            Banco.Parametro(33, "ApiCobranca", "false");
+            Banco.Parametro(33, "ApiFinanceiro", "false");
+            var host = new WebServiceHost(typeof(SolreZo.ApiFinanceiro), new Uri(API));
+            host.Description.Behaviors.Add(new SolreZo.Host.OperacaoAssincrona());
+            host.Open();
+            try
+            {
+                using (var web = new WebClient())
+                {
+                    // ApiFinanceiro desligado: o construtor recusa; só a cobrança desligada: a operação (Task) recusa
+                    var erro = Assert.Throws<WebException>(() => web.DownloadString(API + "/RegistraFaturaNoBanco/13/13/1301/1/1300"));
+                    Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)erro.Response).StatusCode);
+                    Banco.Parametro(33, "ApiFinanceiro", "true");
+                    erro = Assert.Throws<WebException>(() => web.DownloadString(API + "/RegistraFaturaNoBanco/13/13/1301/1/1300"));
+                    Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)erro.Response).StatusCode);
+                }
+            }
+            finally
+            {
+                Banco.Parametro(33, "ApiFinanceiro", "false");
+                host.Close();
+            }
         }
 
         [Fact]

@@ -2,10 +2,12 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
+using System.ServiceModel.Web;
 using System.Threading.Tasks;
 using System.Xml;
 
@@ -16,8 +18,10 @@ namespace SolreZo.Host
     /// aqui a resposta passa a ser o T e a operação espera a Task terminar.
     /// Operações que retornam XmlElement (EDIWS): o Mono não serializa o XmlElement nulo e o processo cai ao responder;
     /// aqui a resposta nula vai vazia.
+    /// WebFaultException (no construtor do serviço ou na operação): o Mono responde toda falha com 500;
+    /// aqui a resposta vai sem corpo, com o código HTTP que a exceção gravou em OutgoingResponse.StatusCode.
     /// </summary>
-    public class OperacaoAssincrona : IServiceBehavior, IOperationBehavior, IOperationInvoker
+    public class OperacaoAssincrona : IServiceBehavior, IOperationBehavior, IOperationInvoker, IDispatchMessageInspector
     {
         private readonly IOperationInvoker original;
 
@@ -32,6 +36,10 @@ namespace SolreZo.Host
 
         public void ApplyDispatchBehavior(ServiceDescription pServico, ServiceHostBase pHost)
         {
+            foreach (var despacho in pHost.ChannelDispatchers.OfType<ChannelDispatcher>().SelectMany(x => x.Endpoints))
+            {
+                despacho.DispatchRuntime.MessageInspectors.Add(this);
+            }
             foreach (var operacao in pServico.Endpoints.SelectMany(x => x.Contract.Operations))
             {
                 var retorno = operacao.Messages.Count > 1 ? operacao.Messages[1].Body.ReturnValue : null;
@@ -59,6 +67,17 @@ namespace SolreZo.Host
             return tarefa != null ? tarefa.GetType().GetProperty("Result").GetValue(tarefa) : resposta ?? Stream.Null;
         }
 
+        public void BeforeSendReply(ref Message pResposta, object pEstado)
+        {
+            var status = WebOperationContext.Current.OutgoingResponse.StatusCode;
+            if (pResposta.IsFault && status != HttpStatusCode.OK)
+            {
+                pResposta = Message.CreateMessage(pResposta.Version, null);
+                pResposta.Properties[HttpResponseMessageProperty.Name] = new HttpResponseMessageProperty { StatusCode = status, SuppressEntityBody = true };
+            }
+        }
+
+        public object AfterReceiveRequest(ref Message pRequisicao, IClientChannel pCanal, InstanceContext pInstancia) => null;
         public object[] AllocateInputs() => original.AllocateInputs();
         public IAsyncResult InvokeBegin(object pInstancia, object[] pEntradas, AsyncCallback pRetorno, object pEstado) => throw new NotSupportedException();
         public object InvokeEnd(object pInstancia, out object[] pSaidas, IAsyncResult pResultado) => throw new NotSupportedException();
