@@ -4,6 +4,7 @@ using Repositorio.Entidades.SolreZo.RPT;
 using System.IO;
 using System.ServiceModel.Web;
 using System.Linq;
+using System.Net;
 
 namespace SolreZo {
     public class RPT:Startup, IRPT {
@@ -39,6 +40,8 @@ namespace SolreZo {
                 WebOperationContext.Current.OutgoingResponse.Headers["Content-Disposition"] = attachmentHeader;
                 WebOperationContext.Current.OutgoingResponse.ContentType = "application/octet-stream";
             } catch (Exception) {
+                imageStream = null;
+                WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.InternalServerError;
             }
 
             return imageStream;
