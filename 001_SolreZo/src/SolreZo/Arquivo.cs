@@ -31,7 +31,7 @@ namespace SolreZo
         {
             var filePath = Path.Combine(HostingEnvironment.MapPath("~/FileServer/Uploads"), fileName + "." + fileExtension);
             Directory.CreateDirectory(Path.GetDirectoryName(filePath));
-            var fs = File.Create(filePath);
+            var fs = new FileStream(filePath, FileMode.OpenOrCreate);
             fs.Close();
             fs.Dispose();
 
