@@ -54,6 +54,10 @@ namespace Repositorio.Services.WindowsService
             {
                 intervalo = Math.Max(1, Executar());
             }
+            catch (Exception)
+            {
+                // a rotina é executada de novo no próximo intervalo
+            }
             finally
             {
                 bExecutando = false;
