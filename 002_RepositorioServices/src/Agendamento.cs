@@ -151,7 +151,7 @@ namespace Repositorio.Services.PelvivioCleanService
                                 else
                                 {
                                     //Caso a hora final for menor que a inicial deve atender 2 possibilidades (Exmplo: 22:35 ás 02:34)
-                                    if ((DateTime.Now >= dtInicioAgendamento && DateTime.Now <= dtInicialDia) || (DateTime.Now >= dtInicialDia && DateTime.Now <= dtFimAgendamento))
+                                    if ((DateTime.Now >= dtInicioAgendamento && DateTime.Now <= dtInicialDia.AddDays(1)) || (DateTime.Now >= dtInicialDia && DateTime.Now <= dtFimAgendamento))
                                     {
                                         vAptoExecucao = true;
                                     }
@@ -210,7 +210,10 @@ namespace Repositorio.Services.PelvivioCleanService
             }
             catch (Exception ex)
             {
-                vLog.GravarLog(Maintenance.Enums.enuTipoLog.Error, ToString() + ".DeletarRegistro", pException: ex);
+                if (vLog != null)
+                    vLog.GravarLog(Maintenance.Enums.enuTipoLog.Error, ToString() + ".DeletarRegistro", pException: ex);
+                else
+                    EventoWindows.GravarEvento(Agendamento.EventoWindowsLog, Agendamento.EventoWindowsFonte, null, EventLogEntryType.Error, ex);
             }
         }
 
@@ -228,7 +231,11 @@ namespace Repositorio.Services.PelvivioCleanService
                 vMensagemLog = string.Format("Inicio processo exclusão tabela {0}.", pAgendamento.nometabela);
                 plog.GravarLog(Maintenance.Enums.enuTipoLog.Debug, ToString() + ".ProcessarDeletarRegistro", vMensagemLog, plseqagendamentodelecaoregistro: pAgendamento.sequencia);
 
-                while (Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy", culture) + " " + pAgendamento.hrexecucaofinal.ToString("HH:mm:ss", culture), culture) - DateTime.Now > new TimeSpan(0) && !vTerminouQtd)
+                var vDtFimExecucao = Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy", culture) + " " + pAgendamento.hrexecucaofinal.ToString("HH:mm:ss", culture), culture);
+                if (pAgendamento.hrexecucaofinal.TimeOfDay < pAgendamento.hrexecucaoinicial.TimeOfDay && DateTime.Now.TimeOfDay >= pAgendamento.hrexecucaoinicial.TimeOfDay)
+                    vDtFimExecucao = vDtFimExecucao.AddDays(1);
+
+                while (vDtFimExecucao - DateTime.Now > new TimeSpan(0) && !vTerminouQtd)
                 {
                     //Inicialmente Montar a condição inicial
                     var fncCondicao = new fnc_agendamentodelecaoregistro_montarcondicaoFuncao(pTransacao.getContext()).ExecuteProc("fnc_agendamentodelecaoregistro_montarcondicao", pAgendamento.sequencia.ToString()).FirstOrDefault();
@@ -236,6 +243,7 @@ namespace Repositorio.Services.PelvivioCleanService
                     {
                         vMensagemLog = string.Format("Ocorre um erro ao montar a condição para o agendamento de sequencia {0}, retorno: {1}.", pAgendamento.sequencia, fncCondicao.mensagem);
                         plog.GravarLog(Maintenance.Enums.enuTipoLog.Warning, ToString() + ".ProcessarDeletarRegistro", vMensagemLog, plseqagendamentodelecaoregistro: pAgendamento.sequencia);
+                        vTerminouQtd = true;
                     }
                     else
                     {
