@@ -85,9 +85,9 @@ namespace Repositorio.Services.AvaProc
                         break;
                     case 10:
                         if (finalidadeEmail == 1 || finalidadeEmail == 4)
-                            conteudoTemplate = CarregarTemplateHTML("DrateVio.ArquivoModeloNFSe", ParametroSistema.DrateVioArquivoEspecificarCaminho ? ParametroSistema.DrateVioArquivoModeloCTe : System.IO.Path.Combine(directory, "mail\\nfs-e.html"));
+                            conteudoTemplate = CarregarTemplateHTML("DrateVio.ArquivoModeloNFSe", ParametroSistema.DrateVioArquivoEspecificarCaminho ? ParametroSistema.DrateVioArquivoModeloNFSe : System.IO.Path.Combine(directory, "mail\\nfs-e.html"));
                         else if (finalidadeEmail == 2)
-                            conteudoTemplate = CarregarTemplateHTML("DrateVio.ArquivoModeloCancelamentoNFSe", ParametroSistema.DrateVioArquivoEspecificarCaminho ? ParametroSistema.DrateVioArquivoModeloCancelamentoCTe : System.IO.Path.Combine(directory, "mail\\canc_nfs-e.html"));
+                            conteudoTemplate = CarregarTemplateHTML("DrateVio.ArquivoModeloCancelamentoNFSe", ParametroSistema.DrateVioArquivoEspecificarCaminho ? ParametroSistema.DrateVioArquivoModeloCancelamentoNFSe : System.IO.Path.Combine(directory, "mail\\canc_nfs-e.html"));
                         break;
                     case 12:
                         if (finalidadeEmail == 1 || finalidadeEmail == 4)
