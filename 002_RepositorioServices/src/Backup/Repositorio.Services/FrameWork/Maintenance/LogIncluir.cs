@@ -661,7 +661,8 @@ namespace Repositorio.Services.Maintenance
             catch { }
             finally
             {
-                fncGDALog.Dispose();
+                if (fncGDALog != null)
+                    fncGDALog.Dispose();
             }
         }
     }
