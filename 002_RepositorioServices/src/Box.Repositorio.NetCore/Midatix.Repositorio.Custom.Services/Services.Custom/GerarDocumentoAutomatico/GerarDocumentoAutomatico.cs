@@ -83,7 +83,6 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                             }
                         }
                     }
-                }
                 else
                 {
                     AtualizarColetaDtBloqueadoServico(
@@ -98,11 +97,12 @@ namespace Repositorio.Services.GerarDocumentoAutomatico
                         pTransacao,
                         plog);
                 }
+                }
             }
             catch (Exception e)
             {
                 plog.GravarLog(enuTipoLog.Error, ToString() + ".AtualizarDocumentoAutomaticoDtBloqueadoServico", null, null, pGerarDocAut.tipodocumento, pGerarDocAut.grupo, pGerarDocAut.empresa, pGerarDocAut.filial, pGerarDocAut.unidade, pGerarDocAut.diferenciadornumero, pGerarDocAut.serie, pGerarDocAut.numero, null, null, null, pGerarDocAut.sequencia, e, EventoWindowsLog, EventoWindowsFonte);
-                plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, pGerarDocAut.sequencia, enuRotinaEmissaoAutomatica.DataHora, ToString() + ".AtualizarDocumentoAutomaticoDtBloqueadoServico", e, pGerarDocAut.usuariocodigoemissor, 27, pGerarDocAut.grupo.Value, pGerarDocAut.empresa.Value, pGerarDocAut.filial, pGerarDocAut.unidade, pGerarDocAut.diferenciadornumero, pGerarDocAut.serie, pGerarDocAut.numero);
+                plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, pGerarDocAut.sequencia, enuRotinaEmissaoAutomatica.DataHora, ToString() + ".AtualizarDocumentoAutomaticoDtBloqueadoServico", e, pGerarDocAut.usuariocodigoemissor, 27, pGerarDocAut.grupo.GetValueOrDefault(), pGerarDocAut.empresa.GetValueOrDefault(), pGerarDocAut.filial, pGerarDocAut.unidade, pGerarDocAut.diferenciadornumero, pGerarDocAut.serie, pGerarDocAut.numero);
             }
         }
 
