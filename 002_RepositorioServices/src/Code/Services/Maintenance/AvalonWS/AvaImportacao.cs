@@ -448,6 +448,7 @@ namespace Repositorio.Services.SolreZo
                                 {
                                     ret.erro = true;
                                     ret.mensagem = $"Processo Abortado! Não foi possível definir o valor da chave de acesso.";
+                                    pTransacao.Rollback();
                                     return ret; 
                                 }
                             }
@@ -459,6 +460,7 @@ namespace Repositorio.Services.SolreZo
                             {
                                 ret.erro = true;
                                 ret.mensagem = $"Processo Abortado! Não foi possível definir o valor da chave de acesso.";
+                                pTransacao.Rollback();
                                 return ret;
                             }
                         }
