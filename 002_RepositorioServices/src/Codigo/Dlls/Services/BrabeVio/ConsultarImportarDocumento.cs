@@ -295,7 +295,7 @@ namespace Repositorio.Services.BrabeVio
                         Versao = Documento.Attributes["versao"].Value;
                         chaveacesso = Documento.Attributes["Id"].Value;
                         chaveacesso = chaveacesso.Replace("NFe", "");
-                        cnpjemit = Documento.SelectSingleNode("//*[local-name()='emit']/*[local-name()='CNPJ']").InnerXml.ToString();
+                        cnpjemit = (Documento.SelectSingleNode("//*[local-name()='emit']/*[local-name()='CNPJ']") ?? Documento.SelectSingleNode("//*[local-name()='emit']/*[local-name()='CPF']"))?.InnerXml.ToString();
                     }
                     else if (tipoxml == 6)
                     {
@@ -309,7 +309,7 @@ namespace Repositorio.Services.BrabeVio
                         Versao = Documento.Attributes["versao"].Value;
                         chaveacesso = Documento.Attributes["Id"].Value;
                         chaveacesso = chaveacesso.Replace("MDFe", "");
-                        cnpjemit = Documento.SelectSingleNode("//*[local-name()='emit']/*[local-name()='CNPJ']").InnerXml.ToString();
+                        cnpjemit = (Documento.SelectSingleNode("//*[local-name()='emit']/*[local-name()='CNPJ']") ?? Documento.SelectSingleNode("//*[local-name()='emit']/*[local-name()='CPF']"))?.InnerXml.ToString();
                     }
 
                     if (string.IsNullOrEmpty(chaveacesso))
