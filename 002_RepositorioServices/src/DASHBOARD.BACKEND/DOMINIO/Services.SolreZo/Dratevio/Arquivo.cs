@@ -508,6 +508,15 @@ namespace Repositorio.Services.SolreZo
                             response.mensagem = armazenamentoSincronizacao.mensagemretorno;
                             return response;
                         }
+
+                        // O arquivo digital ganha o id do novo arquivo binário antes de gravar, pois o arquivo no destino leva o id no nome
+                        if (armazenamentoSincronizacao.idarquivobinario == null)
+                        {
+                            using (arquivobinarioRepositorio arquivobinarioRepositorio = new arquivobinarioRepositorio(transacao.getContext()))
+                            {
+                                dadosSincronizar.id = arquivobinarioRepositorio.Sequence("arquivobinario", "arquivo");
+                            }
+                        }
                         
                         var respostaGravarArquivoDestino = GravarArquivoDestino(dadosSincronizar, configuracaoArmazenamentoDestino);
                         if (respostaGravarArquivoDestino.erro)
@@ -549,7 +558,6 @@ namespace Repositorio.Services.SolreZo
                             }
                             else
                             {
-                                dadosSincronizar.id = arquivobinarioRepositorio.Sequence("arquivobinario", "arquivo");
                                 arquivobinario retornoRegistroSalvo = arquivobinarioRepositorio.Adicionar(dadosSincronizar);
                                 arquivobinarioRepositorio.SaveAll();
 
@@ -840,7 +848,7 @@ namespace Repositorio.Services.SolreZo
                         var respExcluirArquivoOrigem = ExcluirArquivoOrigem(arquivoBinario.caminhoarmazenamento, configuracaoarmazenamento);
                         if (respExcluirArquivoOrigem.erro)
                         {
-                            response.erro = false;
+                            response.erro = true;
                             response.mensagem = respExcluirArquivoOrigem.mensagem;
                             return response;
                         }
