@@ -36,7 +36,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                             {
                                 string mensagemerro = string.Format("Grupo: {0}, Empresa: {1} não possui configuração definida.", itensgroup.grupo, itensgroup.empresa);
                                 plog.GravarLog(enuTipoLog.Warning, this.ToString() + ".ProcessarREINF_V1", mensagemerro);
-                                return;
+                                continue;
                             }
                             foreach (var declaracao in itensgroup.listDoc)
                             {
@@ -62,7 +62,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                 {
                                     string mensagemerro = string.Format("Grupo: {0}, Empresa: {1} não possui configuração definida.", itensdeclaracao.Grupo, itensdeclaracao.Empresa);
                                     plog.GravarLog(enuTipoLog.Warning, this.ToString() + ".ProcessarREINF_V2", mensagemerro);
-                                    return;
+                                    continue;
                                 }
                                 ProcessarLoteREINF(itensdeclaracao.Grupo, itensdeclaracao.Empresa, _empresaconfiguracao.chaveacessowebservicedocumentoeletronico, pTransacao, plog);
                             }
