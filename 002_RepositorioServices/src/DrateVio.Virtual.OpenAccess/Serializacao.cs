@@ -35,11 +35,22 @@ namespace DrateVio.Virtual.OpenAccess
                 {
                     if (pOpcoes.HasFlag(PreSerializeOptions.NoNullsInLists))
                     {
-                        for (int i = lista.Count - 1; i >= 0; i--)
+                        if (lista is Array arranjo && lista.IsFixedSize)
                         {
-                            if (lista[i] == null)
+                            object[] itens = lista.Cast<object>().Where(x => x != null).ToArray();
+                            Array novo = Array.CreateInstance(arranjo.GetType().GetElementType(), itens.Length);
+                            Array.Copy(itens, novo, itens.Length);
+                            lista = novo;
+                            valor = novo;
+                        }
+                        else
+                        {
+                            for (int i = lista.Count - 1; i >= 0; i--)
                             {
-                                lista.RemoveAt(i);
+                                if (lista[i] == null)
+                                {
+                                    lista.RemoveAt(i);
+                                }
                             }
                         }
                     }
