@@ -117,6 +117,7 @@ namespace Repositorio.Services.DravoDor
                         if (executar)
                         {
                             //Criar as Auditorias detalhadas
+                            ControleExecucaoThread.RemoveAll(x => x.thrd != null && !x.thrd.IsAlive);
                             foreach (var tabela in _repAuditoriaControle.Get(x => x.ativo == true).OrderBy(x => x.tabela).ToList())
                             {
                                 if (ParametroSistema.ProcessoSimultaneoDeRegistro)
