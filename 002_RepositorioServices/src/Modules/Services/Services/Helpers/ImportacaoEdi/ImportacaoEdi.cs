@@ -138,17 +138,19 @@ namespace Repositorio.Services.Helpers.ImportacaoEdi
                 }
             }
 
+            long? idNotaFiscalTemporaria = idArquivoEdiImportado;
+
             foreach (RegistroEDI registroAEIOK in pArquivoEDI.registros)
             {
                 if (registroAEIOK.nomeTabela.Equals("notafiscalsimples_temporaria", StringComparison.CurrentCultureIgnoreCase))
                 {
                     using (editipoRepositorio _repositorii = new editipoRepositorio(pTransacao.getContext()))
                     {
-                        idArquivoEdiImportado = _repositorii.Sequence("notafiscalsimples_temporaria");
+                        idNotaFiscalTemporaria = _repositorii.Sequence("notafiscalsimples_temporaria");
                     }
                 }
 
-                listaSQL.Add(geraInsertRegistroEdi(pTransacao, registroAEIOK, idArquivoEdiImportado, gerartabelaarquivoediimportado));
+                listaSQL.Add(geraInsertRegistroEdi(pTransacao, registroAEIOK, registroAEIOK.nomeTabela.StartsWith("notafiscalsimples_", StringComparison.CurrentCultureIgnoreCase) ? idNotaFiscalTemporaria : idArquivoEdiImportado, gerartabelaarquivoediimportado));
             }
 
             return listaSQL;
