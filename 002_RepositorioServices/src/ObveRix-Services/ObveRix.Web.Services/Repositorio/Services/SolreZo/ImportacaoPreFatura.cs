@@ -167,7 +167,7 @@ namespace Repositorio.Services.SolreZo
                             log.GravarLog(Repositorio.Services.Maintenance.Enums.enuTipoLog.Error, ToString() + ".ImportarPreFatura", "Erro ao processar vinculo da pré-fatura com o documento: " + 
                                                                                                         retornoVinculo.mensagem, null, 998, pCadastroIntegracao.id, 35);
                             pTransacao.Rollback();
-                            return;
+                            throw new Exception("Erro ao processar vinculo da pré-fatura com o documento: " + retornoVinculo.mensagem);
                         }
 
                         log.GravarLog(Repositorio.Services.Maintenance.Enums.enuTipoLog.Debug, ToString() + ".ImportarPreFatura", "Vinculo com o documento feito com sucesso.", null, 998, pCadastroIntegracao.id, 35);
@@ -181,7 +181,7 @@ namespace Repositorio.Services.SolreZo
                             if (retornoProcedure.erro)
                             {
                                 log.GravarLog(Repositorio.Services.Maintenance.Enums.enuTipoLog.Error, ToString() + ".ImportarPreFatura", "Erro ao processar pré-fatura: " + retornoProcedure.mensagem, null, 998, pCadastroIntegracao.id, 35);
-                                return;
+                                throw new Exception("Erro ao processar pré-fatura: " + retornoProcedure.mensagem);
                             }
 
                             log.GravarLog(Repositorio.Services.Maintenance.Enums.enuTipoLog.Debug, ToString() + ".ImportarPreFatura", "Pré-fatura processada com sucesso", null, 998, pCadastroIntegracao.id, 35);
@@ -264,6 +264,7 @@ namespace Repositorio.Services.SolreZo
                     repPrefatura.SaveAll();
 
                     int j = 1;
+                    if (doc.DocFiscalRef != null)
                     foreach (var nf in doc.DocFiscalRef)
                     {
                         repPrefaturaItem = new Repositorio.DAL.Repositorios.arquivoedi_prefatura_itemRepositorio(pTransacao.getContext());
