@@ -240,7 +240,7 @@ namespace Repositorio.Services.TaltaRix
             valorParametro = Regex.Replace(valorParametro, "{UNIDADE}", pUnidade.ToString(), RegexOptions.IgnoreCase);
             valorParametro = Regex.Replace(valorParametro, "{SEQUENCIA}", pSequenciaCliente.ToString(), RegexOptions.IgnoreCase);
             valorParametro = Regex.Replace(valorParametro, "{SEQUENCIAARQUIVO}", pSequenciaArquivo.ToString(), RegexOptions.IgnoreCase);
-            valorParametro = Regex.Replace(valorParametro, "{CNPJCPFCODIGO}", pCnpjCpfCodigo, RegexOptions.IgnoreCase);
+            valorParametro = Regex.Replace(valorParametro, "{CNPJCPFCODIGO}", pCnpjCpfCodigo ?? string.Empty, RegexOptions.IgnoreCase);
 
             if (pValorParametro.ToUpper().Contains("{SEQUENCIACLIENTE}"))
             {

@@ -185,7 +185,7 @@ namespace Repositorio.Services.TaltaRix
                 retorno = Regex.Replace(retorno, "{UNIDADE}", pRegistro.unidade.ToString(), RegexOptions.IgnoreCase);
                 retorno = Regex.Replace(retorno, "{SEQUENCIA}", pRegistro.sequenciacliente.ToString(), RegexOptions.IgnoreCase);                
                 retorno = Regex.Replace(retorno, "{SEQUENCIAARQUIVO}", pRegistro.sequenciaarquivo.ToString(), RegexOptions.IgnoreCase);
-                retorno = Regex.Replace(retorno, "{CNPJCPFCODIGO}", pRegistro.cnpjcpfcodigo, RegexOptions.IgnoreCase);
+                retorno = Regex.Replace(retorno, "{CNPJCPFCODIGO}", pRegistro.cnpjcpfcodigo ?? string.Empty, RegexOptions.IgnoreCase);
 
                 if (retorno.ToUpper().Contains("{SEQUENCIACLIENTE}"))
                 {

@@ -334,7 +334,7 @@ namespace Repositorio.Services.MelbeLixAutomatico
                 nomeArquivo = Regex.Replace(nomeArquivo, "{EMPRESA}", ediaut.empresa.ToString(), RegexOptions.IgnoreCase);
                 nomeArquivo = Regex.Replace(nomeArquivo, "{SEQUENCIA}", ediaut.sequencia.ToString(), RegexOptions.IgnoreCase);
                 nomeArquivo = Regex.Replace(nomeArquivo, "{SEQUENCIAARQUIVO}", ediaut_log.sequencialog.ToString(), RegexOptions.IgnoreCase);
-                nomeArquivo = Regex.Replace(nomeArquivo, "{CNPJCPFCODIGO}", ediaut.cnpjcpfcodigo, RegexOptions.IgnoreCase);
+                nomeArquivo = Regex.Replace(nomeArquivo, "{CNPJCPFCODIGO}", ediaut.cnpjcpfcodigo ?? string.Empty, RegexOptions.IgnoreCase);
                 if (nomeArquivo.ToUpper().Contains("{SEQUENCIACLIENTE}"))
                 {
                     //Macro para enviar o contador de arquivos
