@@ -127,7 +127,7 @@ namespace Repositorio.Services.SolreZo.IntegracaoAdiantamentoFrota
                 this.log.GravarLog(enuTipoLog.Error, this.ToString() + ".EnviarAdiantamentoFrotaPropria", ex, true, this.EventoWindowsLog, this.EventoWindowsFonte);
 
 
-                return null;
+                return retWS;
             }
 
         }
@@ -208,7 +208,7 @@ namespace Repositorio.Services.SolreZo.IntegracaoAdiantamentoFrota
                 this.log.GravarLog(enuTipoLog.Error, this.ToString() + ".PagarAdiantamentoFrotaPropriaMarcadas", ex, true, this.EventoWindowsLog, this.EventoWindowsFonte);
 
 
-                return null;
+                return listaretWS;
             }
 
         }
