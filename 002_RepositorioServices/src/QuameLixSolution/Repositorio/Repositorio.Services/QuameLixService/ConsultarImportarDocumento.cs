@@ -24,6 +24,7 @@ namespace Repositorio.Services.BrabeVio
 		private void ProcessarImportacaoMULTICTE_ImportarXMLCTe_Versao1(integracaoxmlemitidoterceiro_xml pIntegXmlEmitxml, Transacao pTransacao, LogIncluir plog)
 		{
 			String descricaolog = "";
+			Boolean importacaoConcluida = false;
 
 			try
 			{
@@ -92,6 +93,8 @@ namespace Repositorio.Services.BrabeVio
 						return;
 					}
 
+					importacaoConcluida = true;
+
 					// Transforma o array em uma lista em que cada posição contem outra lista com variáveis de 0 a 10
 					var lListaIdentificadores = new List<List<int>>();
 
@@ -121,6 +124,7 @@ namespace Repositorio.Services.BrabeVio
 						{
 							descricaolog = String.Format("Ocorreu um erro ao ObterXML, Status: {0}, Mensagem: {1}.", objRetorno.Status, objRetorno.Mensagem);
 							plog.GravarLog(enuTipoLog.ERRO, ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLCTe", descricaolog, null, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, pidintegracaoxmlemitido_terceiro_xml: pIntegXmlEmitxml.id);
+							importacaoConcluida = false;
 							continue;
 						}
 
@@ -168,10 +172,11 @@ namespace Repositorio.Services.BrabeVio
 			catch (Exception ex)
 			{
 				plog.GravarLog(enuTipoLog.ERRO, ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLCTe", null, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, pidintegracaoxmlemitido_terceiro_xml: pIntegXmlEmitxml.id, pexception: ex, pnomesite: EventoWindowsLog, pnomepagina: EventoWindowsFonte);
+				importacaoConcluida = false;
 			}
 			finally
 			{
-				if (pIntegXmlEmitxml.consultardataespecifica == 1)
+				if (pIntegXmlEmitxml.consultardataespecifica == 1 && importacaoConcluida)
 				{
 					// Verifica se a data está setada como 1, isso é para o funcionamento automático
 					using (integracaoxmlemitidoterceiro_xmlRepositorio iRep = new integracaoxmlemitidoterceiro_xmlRepositorio(pTransacao.getContext()))
