@@ -147,6 +147,7 @@ namespace Repositorio.DAL.Repositorios.Base
         public int SaveAll()
         {
             var pendentes = lstPendentes.ToList();
+            var lidosAntes = Contexto.Lidos.ToList();
             lstPendentes.Clear();
             bool transacaoPropria = Contexto.TransacaoAtual == null;
             if (transacaoPropria)
@@ -177,6 +178,12 @@ namespace Repositorio.DAL.Repositorios.Base
                 if (transacaoPropria)
                 {
                     Contexto.TransacaoAtual.Rollback();
+                }
+                lstPendentes.InsertRange(0, pendentes);
+                Contexto.Lidos.Clear();
+                foreach (var item in lidosAntes)
+                {
+                    Contexto.Lidos[item.Key] = item.Value;
                 }
                 throw;
             }
@@ -314,7 +321,8 @@ namespace Repositorio.DAL.Repositorios.Base
             var valores = pColunas.Concat(lstChaves).Select(x => Valor(x, pEntidade)).ToArray();
             Contexto.Executar("UPDATE " + cTabela + " SET " + string.Join(",", pColunas.Select((x, i) => "\"" + x.Name + "\" = @p" + i))
                 + " WHERE " + string.Join(" AND ", lstChaves.Select((x, i) => "\"" + x.Name + "\" = @p" + (pColunas.Count + i))), valores);
-            Ler(pEntidade);
+            var lido = Contexto.Lidos.Where(x => x.Key == (object)pEntidade).Select(x => x.Value).FirstOrDefault();
+            Contexto.Lidos[pEntidade] = lstColunas.Select((x, i) => lido == null || pColunas.Contains(x) ? x.GetValue(pEntidade) : lido[i]).ToArray();
         }
 
         private static object Valor(PropertyInfo pColuna, T pEntidade)
