@@ -8,7 +8,7 @@ namespace Repositorio.Entidades.ElteDor4.NFe.xml.v101
     [XmlType(Namespace = "http://www.portalfiscal.inf.br/nfe")]
     public enum TVerDistDFe
     {
-        [XmlEnum("1.00")]
+        [XmlEnum("1.01")]
         Item100
     }
 }
