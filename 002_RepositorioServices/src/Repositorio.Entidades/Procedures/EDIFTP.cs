@@ -37,8 +37,8 @@ namespace Repositorio.Entidades.Procedures
                 {
                     if (item.Type == FtpObjectType.File && (string.IsNullOrEmpty(cMascara) || AtendeMascara(item.Name)))
                     {
-                        ftp.DownloadFile(Path.Combine(pasta, item.Name), item.FullName);
-                        ftp.DeleteFile(item.FullName);
+                        if (ftp.DownloadFile(Path.Combine(pasta, item.Name), item.FullName) == FtpStatus.Success)
+                            ftp.DeleteFile(item.FullName);
                     }
                 }
             }
