@@ -31,7 +31,7 @@ namespace Repositorio.Services.BrabeVio
 {
     public partial class ConsultarImportarDocumento
     {
-        private void ProcessaChamadaWs(
+        private bool ProcessaChamadaWs(
             integracaoxmlemitidoterceiro_xml pIntegXmlEmitxml,
             Transacao pTransacao,
             LogIncluir plog,
@@ -45,13 +45,13 @@ namespace Repositorio.Services.BrabeVio
             Entidades.BrabeVio.MULTICTE.Envelope retornoRequisicao = null;
             try
             {
-                retornoRequisicao = GetBuscarCTesPorPeriodo(pUrlWebService, pToken, pDataConsula, pDataConsula, qtdInicialPaginacao);
+                retornoRequisicao = GetBuscarCTesPorPeriodo(pUrlWebService, pToken, pDataConsula, pDataConsula, qtdInicialPaginacao, pTimeOutWs);
             }
             catch (Exception ex)
             {
                 vMensagemRetornoLog = String.Format("Url WebService: {0},", pUrlWebService);
                 plog.GravarLog(enuTipoLog.Error, (this.ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLCTe.AcessoWebService"), vMensagemRetornoLog, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, null, null, null, null, null, null, null, pIntegXmlEmitxml.id, ex, ConsultarImportarDocumento.EventoWindowsLog, ConsultarImportarDocumento.EventoWindowsFonte, null);
-                return;
+                return false;
             }
 
             if (!retornoRequisicao.Body.BuscarCTesPorPeriodoResponse.BuscarCTesPorPeriodoResult.Status)
@@ -60,7 +60,7 @@ namespace Repositorio.Services.BrabeVio
                                                 retornoRequisicao.Body.BuscarCTesPorPeriodoResponse.BuscarCTesPorPeriodoResult.Status,
                                                 retornoRequisicao.Body.BuscarCTesPorPeriodoResponse.BuscarCTesPorPeriodoResult.Mensagem);
                 plog.GravarLog(enuTipoLog.Error, (this.ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLCTe"), vMensagemRetornoLog, null, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, null, null, null, null, null, null, pIntegXmlEmitxml.id, null);
-                return;
+                return false;
             }
 
             foreach (var ctes in retornoRequisicao.Body.BuscarCTesPorPeriodoResponse.BuscarCTesPorPeriodoResult.Objeto.Itens)
@@ -111,13 +111,14 @@ namespace Repositorio.Services.BrabeVio
             var qtdInicialPaginacaoAtual = qtdInicialPaginacao + 50;
             if (retornoRequisicao.Body.BuscarCTesPorPeriodoResponse.BuscarCTesPorPeriodoResult.Objeto.NumeroTotalDeRegistro > (qtdInicialPaginacaoAtual))
             {
-                ProcessaChamadaWs(pIntegXmlEmitxml, pTransacao, plog, pUrlWebService, pTimeOutWs, pDataConsula, pToken, pFilial, qtdInicialPaginacaoAtual);
+                return ProcessaChamadaWs(pIntegXmlEmitxml, pTransacao, plog, pUrlWebService, pTimeOutWs, pDataConsula, pToken, pFilial, qtdInicialPaginacaoAtual);
 
             }
+            return true;
         }
 
         public static Repositorio.Entidades.BrabeVio.MULTICTE.Envelope
-            GetBuscarCTesPorPeriodo(string pUrl, string pToken, string pDataInicial, string pDataFinal, int pInicioPaginacao, int pLimitePaginacao = 50)
+            GetBuscarCTesPorPeriodo(string pUrl, string pToken, string pDataInicial, string pDataFinal, int pInicioPaginacao, int pTimeOut, int pLimitePaginacao = 50)
         {
             string yourUri = pUrl;
             string soapAction = "http://tempuri.org/ICTe/BuscarCTesPorPeriodo";
@@ -126,7 +127,8 @@ namespace Repositorio.Services.BrabeVio
             InsertSoapEnvelopeIntoWebRequest(soapEnvelopeDocument, webRequest);
 
             IAsyncResult asyncResult = webRequest.BeginGetResponse(null, null);
-            asyncResult.AsyncWaitHandle.WaitOne();
+            if (!asyncResult.AsyncWaitHandle.WaitOne(pTimeOut))
+                webRequest.Abort();
             string soapResult;
             using (var webResponse = webRequest.EndGetResponse(asyncResult))
             {
@@ -195,6 +197,7 @@ namespace Repositorio.Services.BrabeVio
         {
             string vMensagemRetornoLog = "";
             string vUrlWebService = "";
+            bool vImportacaoConcluida = false;
             try
             {
                 if (pIntegXmlEmitxml.ambienteemissao == 1)
@@ -246,7 +249,7 @@ namespace Repositorio.Services.BrabeVio
                     vdata = DateTime.Now.ToString("dd/MM/yyyy", cultures);
                 }
 
-                ProcessaChamadaWs_MDFe(pIntegXmlEmitxml, pTransacao, plog, Regex.Replace(vUrlWebService, "([/]definitions[?]singlewsdl)", "", RegexOptions.IgnoreCase), this.ParametroSistema.TimeOutClientWebService,
+                vImportacaoConcluida = ProcessaChamadaWs_MDFe(pIntegXmlEmitxml, pTransacao, plog, Regex.Replace(vUrlWebService, "([/]definitions[?]singlewsdl)", "", RegexOptions.IgnoreCase), this.ParametroSistema.TimeOutClientWebService,
                                     vdata, pIntegXmlEmitxml.senha, vFilial);
             }
             catch (Exception ex)
@@ -257,7 +260,7 @@ namespace Repositorio.Services.BrabeVio
             }
             finally
             {
-                if (pIntegXmlEmitxml.consultardataespecifica == 1)
+                if (pIntegXmlEmitxml.consultardataespecifica == 1 && vImportacaoConcluida)
                 {
                     using (var rep = new integracaoxmlemitidoterceiro_xmlRepositorio(pTransacao.getContext()))
                     {
@@ -294,7 +297,7 @@ namespace Repositorio.Services.BrabeVio
         }
 
         public static Repositorio.Entidades.BrabeVio.MULTICTE.MDFe.Envelope
-            GetBuscarMDFesPorPeriodo(string pUrl, string pToken, string pDataInicial, string pDataFinal, int pInicioPaginacao, int pLimitePaginacao = 50)
+            GetBuscarMDFesPorPeriodo(string pUrl, string pToken, string pDataInicial, string pDataFinal, int pInicioPaginacao, int pTimeOut, int pLimitePaginacao = 50)
         {
             string yourUri = pUrl;
             string soapAction = "http://tempuri.org/IMDFe/BuscarMDFesPorPeriodo";
@@ -303,7 +306,8 @@ namespace Repositorio.Services.BrabeVio
             InsertSoapEnvelopeIntoWebRequest(soapEnvelopeDocument, webRequest);
 
             IAsyncResult asyncResult = webRequest.BeginGetResponse(null, null);
-            asyncResult.AsyncWaitHandle.WaitOne();
+            if (!asyncResult.AsyncWaitHandle.WaitOne(pTimeOut))
+                webRequest.Abort();
             string soapResult;
             using (var webResponse = webRequest.EndGetResponse(asyncResult))
             {
@@ -318,7 +322,7 @@ namespace Repositorio.Services.BrabeVio
             }
         }
 
-        private void ProcessaChamadaWs_MDFe(
+        private bool ProcessaChamadaWs_MDFe(
             integracaoxmlemitidoterceiro_xml pIntegXmlEmitxml,
             Transacao pTransacao,
             LogIncluir plog,
@@ -332,13 +336,13 @@ namespace Repositorio.Services.BrabeVio
             Repositorio.Entidades.BrabeVio.MULTICTE.MDFe.Envelope retornoRequisicao = null;
             try
             {
-                retornoRequisicao = GetBuscarMDFesPorPeriodo(pUrlWebService, pToken, pDataConsula, pDataConsula, qtdInicialPaginacao);
+                retornoRequisicao = GetBuscarMDFesPorPeriodo(pUrlWebService, pToken, pDataConsula, pDataConsula, qtdInicialPaginacao, pTimeOutWs);
             }
             catch (Exception ex)
             {
                 vMensagemRetornoLog = String.Format("Url WebService: {0},", pUrlWebService);
                 plog.GravarLog(enuTipoLog.Error, (this.ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLMDFe_Versao2.AcessoWebService"), vMensagemRetornoLog, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, null, null, null, null, null, null, null, pIntegXmlEmitxml.id, ex, ConsultarImportarDocumento.EventoWindowsLog, ConsultarImportarDocumento.EventoWindowsFonte, null);
-                return;
+                return false;
             }
 
             if (!retornoRequisicao.Body.BuscarMDFesPorPeriodoResponse.BuscarMDFesPorPeriodoResult.Status)
@@ -347,7 +351,7 @@ namespace Repositorio.Services.BrabeVio
                                                 retornoRequisicao.Body.BuscarMDFesPorPeriodoResponse.BuscarMDFesPorPeriodoResult.Status,
                                                 retornoRequisicao.Body.BuscarMDFesPorPeriodoResponse.BuscarMDFesPorPeriodoResult.Mensagem);
                 plog.GravarLog(enuTipoLog.Error, (this.ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLMDFe_Versao2"), vMensagemRetornoLog, null, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, null, null, null, null, null, null, pIntegXmlEmitxml.id, null);
-                return;
+                return false;
             }
 
             foreach (var ctes in retornoRequisicao.Body.BuscarMDFesPorPeriodoResponse.BuscarMDFesPorPeriodoResult.Objeto.Itens)
@@ -384,8 +388,9 @@ namespace Repositorio.Services.BrabeVio
             var qtdInicialPaginacaoAtual = qtdInicialPaginacao + 50;
             if (retornoRequisicao.Body.BuscarMDFesPorPeriodoResponse.BuscarMDFesPorPeriodoResult.Objeto.NumeroTotalDeRegistro > (qtdInicialPaginacaoAtual))
             {
-                ProcessaChamadaWs_MDFe(pIntegXmlEmitxml, pTransacao, plog, pUrlWebService, pTimeOutWs, pDataConsula, pToken, pFilial, qtdInicialPaginacaoAtual);
+                return ProcessaChamadaWs_MDFe(pIntegXmlEmitxml, pTransacao, plog, pUrlWebService, pTimeOutWs, pDataConsula, pToken, pFilial, qtdInicialPaginacaoAtual);
             }
+            return true;
         }
     }
 }

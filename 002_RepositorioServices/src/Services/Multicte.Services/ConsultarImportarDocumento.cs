@@ -282,6 +282,7 @@ namespace Repositorio.Services.BrabeVio
         {
             string errorMessage = "";
             string UrlWSCompleta = "";
+            bool importacaoConcluida = false;
 
             try
             {
@@ -341,7 +342,7 @@ namespace Repositorio.Services.BrabeVio
 
                 #region Processamento
 
-                ProcessaChamadaWs(pIntegXmlEmitxml, pTransacao, plog, Regex.Replace(UrlWSCompleta, @"([/]definitions[?]singlewsdl)", "", RegexOptions.IgnoreCase), ParametroSistema.TimeOutClientWebService, dataImportacao, pIntegXmlEmitxml.senha, lFilial, 0);
+                importacaoConcluida = ProcessaChamadaWs(pIntegXmlEmitxml, pTransacao, plog, Regex.Replace(UrlWSCompleta, @"([/]definitions[?]singlewsdl)", "", RegexOptions.IgnoreCase), ParametroSistema.TimeOutClientWebService, dataImportacao, pIntegXmlEmitxml.senha, lFilial, 0);
 
                 #endregion Processamento
             }
@@ -351,7 +352,7 @@ namespace Repositorio.Services.BrabeVio
             }
             finally
             {
-                if (pIntegXmlEmitxml.consultardataespecifica == 1)
+                if (pIntegXmlEmitxml.consultardataespecifica == 1 && importacaoConcluida)
                 {
                     using (integracaoxmlemitidoterceiro_xmlRepositorio integracaoxmlemitidoterceiro_xmlRepositorio = new integracaoxmlemitidoterceiro_xmlRepositorio(pTransacao.getContext()))
                     {
