@@ -200,7 +200,7 @@ namespace Repositorio.Services.Helpers.ImportacaoEdi
                     string resultado = null;
                     foreach (var registro in listaRegistro.OrderBy(x => x.sequencia))
                     {
-                        var registroC = listaRegistroCampo.Where(x => x.grupo == registro.grupo && x.empresa == registro.empresa && x.codigo == registro.codigo && x.sequencia == registro.sequencia  && x.identificadorregistro == 1).First();
+                        var registroC = listaRegistroCampo.Where(x => x.grupo == registro.grupo && x.empresa == registro.empresa && x.codigo == registro.codigo && x.sequencia == registro.sequencia  && x.identificadorregistro == 1).FirstOrDefault();
 
                         if (edi.estruturadados == (int)EstruturaArquivoEDI.Delimitadores)
                         {
@@ -515,6 +515,7 @@ namespace Repositorio.Services.Helpers.ImportacaoEdi
                             ignoradoQuebra = false;
                         
                     }
+                    linhaCorrente = null;
                 }
                 #endregion
             }
