@@ -149,9 +149,9 @@ namespace Repositorio.Services.SolreZo
                             }
                         }
 
-                        if (jsonEnvioMotorista.motoristas == null && jsonEnvioMotoristaAlterar.motoristas == null &&
-                            jsonEnvioEmbarcador.embarcadores == null && jsonEnvioEmbarcadorAlterar.embarcadores == null &&
-                            jsonEnvioTransportadora.transportadoras == null && jsonEnvioTransportadoraAlterar.transportadoras == null)
+                        if ((jsonEnvioMotorista.motoristas == null || !jsonEnvioMotorista.motoristas.Any()) && (jsonEnvioMotoristaAlterar.motoristas == null || !jsonEnvioMotoristaAlterar.motoristas.Any()) &&
+                            (jsonEnvioEmbarcador.embarcadores == null || !jsonEnvioEmbarcador.embarcadores.Any()) && (jsonEnvioEmbarcadorAlterar.embarcadores == null || !jsonEnvioEmbarcadorAlterar.embarcadores.Any()) &&
+                            (jsonEnvioTransportadora.transportadoras == null || !jsonEnvioTransportadora.transportadoras.Any()) && (jsonEnvioTransportadoraAlterar.transportadoras == null || !jsonEnvioTransportadoraAlterar.transportadoras.Any()))
                         {
                             retorno.erro = false;
                             retorno.mensagem = string.Format("Não tem integrações Evnera de Cadastro de Motorista, Embarcador ou Transportadora para transmitir.");
@@ -232,27 +232,27 @@ namespace Repositorio.Services.SolreZo
                         Repositorio.Entidades.SolreZo.IntegracaoEvneRa.retornoWS retornoWSTransportadoraAlterar = new Repositorio.Entidades.SolreZo.IntegracaoEvneRa.retornoWS();
                         if (!string.IsNullOrEmpty(cURLApiMotorista) && jsonEnvioMotorista.motoristas != null)
                         {
-                            retornoWSMotorista = ProcessarRetornoWSMotorista(_transacao, retornoWSEnvioMotorista, pIdIntegracaoCadastro, listIntegracao, "POST");
+                            retornoWSMotorista = ProcessarRetornoWSMotorista(_transacao, retornoWSEnvioMotorista, pIdIntegracaoCadastro, listIntegracao, "POST") ?? retornoWSMotorista;
                         }
                         if (!string.IsNullOrEmpty(cURLApiMotorista) && jsonEnvioMotoristaAlterar.motoristas != null)
                         {
-                            retornoWSMotoristaAlterar = ProcessarRetornoWSMotorista(_transacao, retornoWSEnvioMotoristaAlterar, pIdIntegracaoCadastro, listIntegracao, "PUT");
+                            retornoWSMotoristaAlterar = ProcessarRetornoWSMotorista(_transacao, retornoWSEnvioMotoristaAlterar, pIdIntegracaoCadastro, listIntegracao, "PUT") ?? retornoWSMotoristaAlterar;
                         }
                         if (!string.IsNullOrEmpty(cURLApiEmbarcador) && jsonEnvioEmbarcador.embarcadores != null)
                         {
-                            retornoWSEmbarcador = ProcessarRetornoWSEmbarcador(_transacao, retornoWSEnvioEmbarcador, pIdIntegracaoCadastro, listIntegracao, "POST");
+                            retornoWSEmbarcador = ProcessarRetornoWSEmbarcador(_transacao, retornoWSEnvioEmbarcador, pIdIntegracaoCadastro, listIntegracao, "POST") ?? retornoWSEmbarcador;
                         }
                         if (!string.IsNullOrEmpty(cURLApiEmbarcador) && jsonEnvioEmbarcadorAlterar.embarcadores != null)
                         {
-                            retornoWSEmbarcadorAlterar = ProcessarRetornoWSEmbarcador(_transacao, retornoWSEnvioEmbarcadorAlterar, pIdIntegracaoCadastro, listIntegracao, "PUT");
+                            retornoWSEmbarcadorAlterar = ProcessarRetornoWSEmbarcador(_transacao, retornoWSEnvioEmbarcadorAlterar, pIdIntegracaoCadastro, listIntegracao, "PUT") ?? retornoWSEmbarcadorAlterar;
                         }
                         if (!string.IsNullOrEmpty(cURLApiTransportadora) && jsonEnvioTransportadora.transportadoras != null)
                         {
-                            retornoWSTransportadora = ProcessarRetornoWSTransportadora(_transacao, retornoWSEnvioTransportadora, pIdIntegracaoCadastro, listIntegracao, "POST");
+                            retornoWSTransportadora = ProcessarRetornoWSTransportadora(_transacao, retornoWSEnvioTransportadora, pIdIntegracaoCadastro, listIntegracao, "POST") ?? retornoWSTransportadora;
                         }
                         if (!string.IsNullOrEmpty(cURLApiTransportadora) && jsonEnvioTransportadoraAlterar.transportadoras != null)
                         {
-                            retornoWSTransportadoraAlterar = ProcessarRetornoWSTransportadora(_transacao, retornoWSEnvioTransportadoraAlterar, pIdIntegracaoCadastro, listIntegracao, "PUT");
+                            retornoWSTransportadoraAlterar = ProcessarRetornoWSTransportadora(_transacao, retornoWSEnvioTransportadoraAlterar, pIdIntegracaoCadastro, listIntegracao, "PUT") ?? retornoWSTransportadoraAlterar;
                         }
 
                         if (retornoWSMotorista.erro || retornoWSEmbarcador.erro || retornoWSTransportadora.erro
@@ -295,6 +295,8 @@ namespace Repositorio.Services.SolreZo
             catch (Exception exc3)
             {
                 this.log.GravarLog(enuTipoLog.Error, this.ToString() + ".ProcessarDadosEnvioCadastro", exc3, true, this.EventoWindowsLog, this.EventoWindowsFonte);
+                retorno.erro = true;
+                retorno.mensagem = string.Format("Erro SolreZo, Message: {0}", exc3.Message == null ? "" : exc3.Message.ToString());
             }
             return retorno;
         }
@@ -1385,7 +1387,7 @@ namespace Repositorio.Services.SolreZo
                             }
                         }
 
-                        if (jsonEnvioVeiculo.veiculos == null && jsonEnvioVeiculoAlterar.veiculos == null)
+                        if ((jsonEnvioVeiculo.veiculos == null || !jsonEnvioVeiculo.veiculos.Any()) && (jsonEnvioVeiculoAlterar.veiculos == null || !jsonEnvioVeiculoAlterar.veiculos.Any()))
                         {
                             retorno.erro = false;
                             retorno.mensagem = string.Format("Não tem integrações Evnera de Cadastro de Veículos para transmitir.");
@@ -1437,11 +1439,13 @@ namespace Repositorio.Services.SolreZo
                         //  Processa o Retorno dos Cadastros vindos do WS
                         if (!string.IsNullOrEmpty(cURLApiVeiculo) && jsonEnvioVeiculo.veiculos != null)
                         {
-                            return ProcessarRetornoWSVeiculo(_transacao, retornoWSEnvioVeiculo, pIdIntegracaoVeiculo, listIntegracao, "POST");
+                            retorno = ProcessarRetornoWSVeiculo(_transacao, retornoWSEnvioVeiculo, pIdIntegracaoVeiculo, listIntegracao, "POST") ?? retorno;
                         }
                         if (!string.IsNullOrEmpty(cURLApiVeiculo) && jsonEnvioVeiculoAlterar.veiculos != null)
                         {
-                            return ProcessarRetornoWSVeiculo(_transacao, retornoWSEnvioVeiculoAlterar, pIdIntegracaoVeiculo, listIntegracao, "PUT");
+                            Repositorio.Entidades.SolreZo.IntegracaoEvneRa.retornoWS retornoAlterar = ProcessarRetornoWSVeiculo(_transacao, retornoWSEnvioVeiculoAlterar, pIdIntegracaoVeiculo, listIntegracao, "PUT");
+                            if (retornoAlterar != null && (retornoAlterar.erro || !retorno.erro))
+                                retorno = retornoAlterar;
                         }
 
                     }
