@@ -83,16 +83,20 @@ namespace Repositorio.Services.KnLogin
             {
                 try
                 {
-                    Thread_KnLogin.Add(embTab.tabela);
+                    lock (Thread_KnLogin)
+                        Thread_KnLogin.Add(embTab.tabela);
                     this.log.GravarLog(Maintenance.Enums.enuTipoLog.Debug, this.ToString() + ".Add", embTab.tabela);
                     ExportarDocumento(embTab);
                 }
                 finally
                 {
-                    Thread_KnLogin.RemoveAll(x => x == embTab.tabela);
+                    lock (Thread_KnLogin)
+                    {
+                        Thread_KnLogin.RemoveAll(x => x == embTab.tabela);
 
-                    if (Thread_KnLogin.Count == 0)
-                        ordemexecucao_KnLogin = null;
+                        if (Thread_KnLogin.Count == 0)
+                            ordemexecucao_KnLogin = null;
+                    }
 
                     this.log.GravarLog(Maintenance.Enums.enuTipoLog.Debug, this.ToString() + ".Remove", embTab.tabela + "Contador " + Thread_KnLogin.Count.ToString() + "Ordem " + (ordemexecucao_KnLogin == null ? 0 : ordemexecucao_KnLogin).ToString());
                 }
