@@ -31,7 +31,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                             {
                                 String cMsg = String.Format("Grupo: {0}, Empresa: {1} não possui configuração definida.", cEmpresa.grupo, cEmpresa.codigo);
                                 plog.GravarLog(enuTipoLog.Debug, this.ToString() + ".ProcessarCTE_AguardandoProcessamento", cMsg);
-                                return;
+                                continue;
                             }
                             DAL.Funcoes.fnc_define_horariolocalFuncao repfnchoralocal = new DAL.Funcoes.fnc_define_horariolocalFuncao(pTransacao.getContext());
                             DateTime dtInclusaoFiltro = DateTime.Now.AddDays(ParametroSistema.DiaAnteriorProcessarDocumento * -1);
