@@ -338,6 +338,7 @@ namespace Repositorio.Services.SolreZo.EnvioViagem
                 catch (Exception ex)
                 {
                     log.GravarLog(Repositorio.Services.Maintenance.Enums.enuTipoLog.Error, this.ToString() + ".EnviarViagem", ex.Message, null, 998, pCadastroIntegracao.id, 35);
+                    throw;
                 }
             }
             else
