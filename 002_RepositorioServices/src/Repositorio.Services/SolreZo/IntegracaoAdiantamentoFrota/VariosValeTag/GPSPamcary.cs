@@ -732,9 +732,9 @@ namespace Repositorio.Services.SolreZo.IntegracaoAdiantamentoFrota
                 envioInsercaoViagem.destinoCidade.nome = pPef.cidadedestino;
             }
 
-            envioInsercaoViagem.DocumentoQuantidade = 1;
             envioInsercaoViagem.pedagio = GerarPedagio(transacao, pPef);
             envioInsercaoViagem.documentoN = GerarDocumentos(transacao, pPef);
+            envioInsercaoViagem.DocumentoQuantidade = envioInsercaoViagem.documentoN.Count();
             envioInsercaoViagem.parcelaN = GerarParcelas(transacao, pPef);
             envioInsercaoViagem.ParcelaQuantidade = envioInsercaoViagem.parcelaN.Count();
             envioInsercaoViagem.cartao = GerarCartao(transacao, pPef);
