@@ -186,10 +186,10 @@ namespace Repositorio.Services.TaltaRix
                         pTextoAlteracao = pTextoAlteracao.Replace("{? PARAM diferenciadornumeromanifesto}", pOcorFilaEmail.diferenciadornumeromanifesto.ToString());
                         break;
                     case "seriemanifesto":
-                        pTextoAlteracao = pTextoAlteracao.Replace("{? PARAM seriemanifesto}", pOcorFilaEmail.numerosequenciamanifesto.ToString());
+                        pTextoAlteracao = pTextoAlteracao.Replace("{? PARAM seriemanifesto}", pOcorFilaEmail.seriemanifesto.ToString());
                         break;
                     case "numerosequenciamanifesto":
-                        pTextoAlteracao = pTextoAlteracao.Replace("{? PARAM numerosequenciamanifesto}", pOcorFilaEmail.sequenciadocumentoorigem.ToString());
+                        pTextoAlteracao = pTextoAlteracao.Replace("{? PARAM numerosequenciamanifesto}", pOcorFilaEmail.numerosequenciamanifesto.ToString());
                         break;
                     case "ocorrencia":
                         pTextoAlteracao = pTextoAlteracao.Replace("{? PARAM ocorrencia}", pOcorFilaEmail.ocorrencia.ToString());
@@ -206,7 +206,7 @@ namespace Repositorio.Services.TaltaRix
             foreach (var param in pLinha)
             {
                 pTextoAlteracao = pTextoAlteracao.Replace("{? QUERY " + param.Key + "}",
-                    param.Value.ToString());
+                    param.Value?.ToString() ?? string.Empty);
             }
             return pTextoAlteracao;
         }
@@ -377,8 +377,8 @@ namespace Repositorio.Services.TaltaRix
                 //captura no lcpmanager_url => https://servidor.example/web
                 //captura no lcpmanager_url => https://servidor.example/lcpmanager/web
                 //captura no lcpmanager_url => https://servidor.example/latromimanager/web
-                Regex rx = new Regex(@".*?[/]web", RegexOptions.IgnoreCase);
-                var match = rx.Match(pAbout.lcpmanager_url);
+                Regex rx = new Regex(@"^.*?[/]web(?=/|$)", RegexOptions.IgnoreCase);
+                var match = rx.Match(pAbout.lcpmanager_url.TrimEnd('/') + "/web");
                 if (!match.Success)
                     return;
 

@@ -1082,8 +1082,8 @@ namespace WebRPT.RPT
         {
             foreach (var param in linha)
             {
-                textoAlteracao = textoAlteracao.Replace("{?QUERY " + param.Key + "}", param.Value.ToString());
-                textoAlteracao = textoAlteracao.Replace("{? QUERY " + param.Key + "}", param.Value.ToString());
+                textoAlteracao = textoAlteracao.Replace("{?QUERY " + param.Key + "}", param.Value?.ToString() ?? string.Empty);
+                textoAlteracao = textoAlteracao.Replace("{? QUERY " + param.Key + "}", param.Value?.ToString() ?? string.Empty);
             }
 
             return textoAlteracao;
