@@ -256,7 +256,7 @@ namespace Repositorio.Services.TaltaRix
                     sequenciaCliente = sequenciaCliente - (Convert.ToInt32(Math.Truncate(Convert.ToDecimal(sequenciaCliente / 9999))) * 9999);
                 }
 
-                valorParametro = Regex.Replace(pValorParametro.ToUpper(),
+                valorParametro = Regex.Replace(valorParametro,
                                                "{SEQUENCIACLIENTE}",
                                                Convert.ToString(sequenciaCliente).PadLeft(4, '0'),
                                                RegexOptions.IgnoreCase);
