@@ -50,7 +50,7 @@ namespace Repositorio.Services
                 }
                 else
                     if (!string.IsNullOrEmpty(retorno.descricaoRetorno))
-                    string.Format("Processo Abortado! Erro: {0}", retorno.descricaoRetorno);
+                    throw new Exception(string.Format("Processo Abortado! Erro: {0}", retorno.descricaoRetorno));
 
             return null;
         }
