@@ -39,7 +39,7 @@ namespace Repositorio.Services
             catch (Exception e)
             {
                 string messagem = String.Format("Erro ao gravar XML de cancelamento, para a chave de acesso: {0}, conteúdo: {1} {2}.", chaveacesso, pXML.InnerXml.ToString()
-                    , e.InnerException);
+                    , e);
                 plog.GravarLog(Enums.enuTipoLog.Error, "Repositorio.Services.XMLCancelamento.GravarXMLCancelamento", messagem);
             }
         }
