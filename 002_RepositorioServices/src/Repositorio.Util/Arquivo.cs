@@ -172,7 +172,8 @@ namespace Repositorio.Util
         }
 
         /// <summary>
-        /// Extrai o conteúdo do arquivo zip na pasta de destino.
+        /// Extrai o conteúdo do arquivo zip na pasta de destino, sem subpastas: o arquivo de uma pasta do zip leva o caminho
+        /// no nome (pasta_arquivo.xml), para não sobrescrever outro de mesmo nome.
         /// </summary>
         public static void DescompactarZip(string pArquivoZip, string pDestino)
         {
@@ -180,8 +181,12 @@ namespace Repositorio.Util
             {
                 foreach (var entrada in zip.Entries)
                 {
+                    if (string.IsNullOrEmpty(entrada.Name))
+                    {
+                        continue;
+                    }
                     using (var origem = entrada.Open())
-                    using (var destino = File.Create(Path.Combine(pDestino, entrada.Name)))
+                    using (var destino = File.Create(Path.Combine(pDestino, entrada.FullName.Replace('/', '_').Replace('\\', '_'))))
                     {
                         origem.CopyTo(destino);
                     }
