@@ -52,6 +52,14 @@ namespace WinSCP
     {
         private FtpClient cliente;
 
+        /// <summary>
+        /// Pasta inicial da conta no servidor.
+        /// </summary>
+        public string HomePath
+        {
+            get { return cliente.GetWorkingDirectory(); }
+        }
+
         public void Open(SessionOptions sessionOptions)
         {
             cliente = new FtpClient(sessionOptions.HostName, sessionOptions.UserName, sessionOptions.Password, sessionOptions.PortNumber);

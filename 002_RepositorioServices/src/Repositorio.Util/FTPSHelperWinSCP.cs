@@ -43,7 +43,7 @@ namespace Repositorio.Util
                 using (var sessao = new Session())
                 {
                     sessao.Open(opcoes);
-                    return sessao.PutFiles(local, cCaminhoPasta + "/").IsSuccess ? 1 : 0;
+                    return sessao.PutFiles(local, (cCaminhoPasta.Length > 0 ? cCaminhoPasta : sessao.HomePath.TrimEnd('/')) + "/").IsSuccess ? 1 : 0;
                 }
             }
             finally
