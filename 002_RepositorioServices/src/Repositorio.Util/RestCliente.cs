@@ -156,9 +156,16 @@ namespace Repositorio.Util
             {
                 requisicao.ContentType = limite == null ? cContentType : cContentType + "; boundary=" + limite;
                 byte[] dados = limite == null ? Encoding.UTF8.GetBytes(corpo) : CorpoMultipart(limite);
-                using (var envio = requisicao.GetRequestStream())
+                try
                 {
-                    envio.Write(dados, 0, dados.Length);
+                    using (var envio = requisicao.GetRequestStream())
+                    {
+                        envio.Write(dados, 0, dados.Length);
+                    }
+                }
+                catch (WebException ex)
+                {
+                    return new RestRetorno { situacao = SituacaoRetorno.Erro, descricaoRetorno = ex.Message };
                 }
             }
 
