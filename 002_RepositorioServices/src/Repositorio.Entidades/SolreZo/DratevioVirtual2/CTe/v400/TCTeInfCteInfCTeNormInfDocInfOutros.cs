@@ -8,6 +8,7 @@ namespace Repositorio.Entidades.SolreZo.DratevioVirtual2.CTe.v400
     public class TCTeInfCteInfCTeNormInfDocInfOutros
     {
         public TCTeInfCteInfCTeNormInfDocInfOutrosTpDoc tpDoc { get; set; }
+        public string descOutros { get; set; }
         public string nDoc { get; set; }
         public string dEmi { get; set; }
         public string vDocFisc { get; set; }

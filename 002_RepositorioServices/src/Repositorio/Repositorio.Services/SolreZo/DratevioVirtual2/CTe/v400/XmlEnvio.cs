@@ -1065,7 +1065,7 @@ namespace Repositorio.Services.SolreZo.DratevioVirtual2.CTe.v400
             }
             if (pConhecimentoNF.modelo != null && pConhecimentoNF.modelo != "99")
             {
-                pConhecimentoNF.descricaooutros = pConhecimentoNF.descricaooutros;
+                tCTeInfCteInfCTeNormInfDocInfOutros.descOutros = pConhecimentoNF.descricaooutros;
             }
             tCTeInfCteInfCTeNormInfDocInfOutros.Items = null;
             return tCTeInfCteInfCTeNormInfDocInfOutros;
