@@ -207,12 +207,17 @@ namespace Repositorio.Services.SolreZo.GerenciadoraTemperatura
 
                         GravaJson(pRetornoWS, pRetornoWS.mensagem);
 
-                        if (pEncerrarViagem)
+                        if (pEncerrarViagem && retornoJson.codigo == 200)
                             AtualizarEvento(pRetornoWS.idGerenciamentoTemperatura);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        var message = ex.Message == null ? "" : ex.Message.ToString();
+                        var innerException = ex.InnerException == null ? "" : ex.InnerException.ToString();
+                        var stackTrace = ex.StackTrace == null ? "" : ex.StackTrace.ToString();
 
+                        pRetornoWS.erro = true;
+                        pRetornoWS.mensagem = string.Format("Message: {0};\r\n InnerException: {1};\r\n StackTrace: {2};", message, innerException, stackTrace);
                     }
                 }
 
@@ -735,9 +740,14 @@ namespace Repositorio.Services.SolreZo.GerenciadoraTemperatura
 
                         GravaJson(pRetornoWS, pRetornoWS.mensagem);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        var message = ex.Message == null ? "" : ex.Message.ToString();
+                        var innerException = ex.InnerException == null ? "" : ex.InnerException.ToString();
+                        var stackTrace = ex.StackTrace == null ? "" : ex.StackTrace.ToString();
 
+                        pRetornoWS.erro = true;
+                        pRetornoWS.mensagem = string.Format("Message: {0};\r\n InnerException: {1};\r\n StackTrace: {2};", message, innerException, stackTrace);
                     }
                 }
 
