@@ -376,7 +376,8 @@ namespace Repositorio.Services.SolreZo.IntegracaoVeiculo
         public void ProcessaDpvatRetorno(Transacao pTransacao, string pCodigoRenavam, string pVencimento, decimal pValor)
         {
             DateTime dtVencimento;
-            DateTime.TryParse(pVencimento, out dtVencimento);
+            if (!DateTime.TryParse(pVencimento, out dtVencimento))
+                return;
 
             fnc_consulta_ipvadpvat objConsulta = null;
             using (fnc_consulta_ipvadpvatFuncao objFnc = new fnc_consulta_ipvadpvatFuncao(pTransacao.getContext()))
@@ -446,7 +447,8 @@ namespace Repositorio.Services.SolreZo.IntegracaoVeiculo
         public void ProcessaIpvaRetorno(Transacao pTransacao, string pCodigoRenavam, string pVencimento, decimal pValor, int pSequenciaParcela, int pIndicadorIpvaParcela)
         {
             DateTime dtVencimento;
-            DateTime.TryParse(pVencimento, out dtVencimento);
+            if (!DateTime.TryParse(pVencimento, out dtVencimento))
+                return;
 
             fnc_consulta_ipvadpvat objConsulta = null;
             using (fnc_consulta_ipvadpvatFuncao objFnc = new fnc_consulta_ipvadpvatFuncao(pTransacao.getContext()))
@@ -506,7 +508,7 @@ namespace Repositorio.Services.SolreZo.IntegracaoVeiculo
                 retIntegracaoVeiculo consultaRetorno = ConsultaVeiculo(pTransacao, pEnviarVeiculo, pUrl, pToken);
 
                 //-- Só envia se o veículo não existir
-                if (consultaRetorno.IdErro == null)
+                if (consultaRetorno.IdErro == null && !consultaRetorno.erro)
                 {
                     AtualizarVeiculoIntegracao(pTransacao, pEnviarVeiculo.placa, 1);
                     retorno = consultaRetorno;
