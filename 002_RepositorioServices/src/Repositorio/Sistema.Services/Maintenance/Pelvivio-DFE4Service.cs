@@ -100,7 +100,7 @@ namespace Repositorio.Services.Maintenance
                 string mensagem = e.Message == null ? "" : e.Message.ToString();
                 string mensagemInterna = e.InnerException == null ? "" : e.InnerException.ToString();
                 string mensagemStack = e.StackTrace == null ? "" : e.StackTrace.ToString();
-                string conexao = System.Configuration.ConfigurationManager.ConnectionStrings["ConnDB"].ConnectionString;
+                string conexao = System.Text.RegularExpressions.Regex.Replace(System.Configuration.ConfigurationManager.ConnectionStrings["ConnDB"].ConnectionString, @"(password|pwd)\s*=[^;]*", "$1=***", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
                 EventoWindows.GravarEvento(pEventoWindowsLog, pEventoWindowsFonte, $"Message: {mensagem};\r\n InnerException: {mensagemInterna};\r\n StackTrace: {mensagemStack};\r\n Conexao: {conexao}", EventLogEntryType.Error);
                 throw e;
@@ -110,7 +110,7 @@ namespace Repositorio.Services.Maintenance
         public object BuscarParametro(Transacao pTransacao, enuCodigoServico pServico, enuFormatoCampo pFormatoCampo, string pNomeParametro, string pValorPadrao = null)
         {
             ConsultaParametro cpAuxiliar = new ConsultaParametro(pTransacao.getContext());
-            return cpAuxiliar.RetornaValor(this.CodigoServico, enuFormatoCampo.Boolean, pNomeParametro, pValorPadrao);
+            return cpAuxiliar.RetornaValor(this.CodigoServico, pFormatoCampo, pNomeParametro, pValorPadrao);
         }
 
 
