@@ -266,7 +266,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 
                 plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.ZaldeTor_Recibo, ToString() + ".trocarNumeroCRT",
                                                 ex,
-                                                pCRT.codigousuario.Value,
+                                                pCRT.codigousuario.GetValueOrDefault(),
                                                 13,
                                                 pCRT.grupo,
                                                 pCRT.empresa,

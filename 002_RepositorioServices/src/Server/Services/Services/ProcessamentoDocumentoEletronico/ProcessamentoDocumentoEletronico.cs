@@ -160,7 +160,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
             catch (Exception ex)
             {
                 plog.GravarLog(Maintenance.Enums.enuTipoLog.Debug, ToString() + ".trocarNumeroRecibo", null, null, null, null, null, null, null, null, null, null, null, null, null, null, ex, EventoWindowsLog, EventoWindowsFonte, null);
-                plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, Maintenance.Enums.enuRotinaEmissaoAutomatica.NotaFiscalTipoLoteProcessamento, ToString() + ".trocarNumeroRecibo", ex, pRecibo.codigousuario.Value, 8, pRecibo.grupo, pRecibo.empresa, pRecibo.filial, pRecibo.unidade, pRecibo.diferenciadornumero, pRecibo.serie, pRecibo.numero, null, null);
+                plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, Maintenance.Enums.enuRotinaEmissaoAutomatica.NotaFiscalTipoLoteProcessamento, ToString() + ".trocarNumeroRecibo", ex, pRecibo.codigousuario.GetValueOrDefault(), 8, pRecibo.grupo, pRecibo.empresa, pRecibo.filial, pRecibo.unidade, pRecibo.diferenciadornumero, pRecibo.serie, pRecibo.numero, null, null);
 
                 string mensagem = ex.Message == null ? "" : ex.Message.ToString(),
                        innerexception = ex.InnerException == null ? "" : ex.InnerException.ToString(),
