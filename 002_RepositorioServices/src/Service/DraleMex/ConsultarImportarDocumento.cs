@@ -33,6 +33,7 @@ namespace Repositorio.Services.BrabeVio
 
         private void ProcessarImportacaoHBSIS_MDFe(Repositorio.Entidades.Repositorios.integracaoxmlemitidoterceiro_xml pIntegxmlemitxml, Transacao pTransacao, LogIncluir plog)
         {
+            bool bImportacaoConcluida = false;
             
             List<string> cDatasConsulta = new List<string>();            
             string cMensagem = "";
@@ -114,6 +115,7 @@ namespace Repositorio.Services.BrabeVio
                         ImportarDocumentoEletronicoEmitidoZALVETRA_Embarcador_MDFe("", item, pIntegxmlemitxml, oFilialE, pTransacao, plog);                        
                     }
                 }
+                bImportacaoConcluida = true;
                 return;
             }
             catch (Exception ex)
@@ -141,7 +143,7 @@ namespace Repositorio.Services.BrabeVio
             }
             finally
             {
-                if (pIntegxmlemitxml.consultardataespecifica == 1)
+                if (pIntegxmlemitxml.consultardataespecifica == 1 && bImportacaoConcluida)
                 {
                     using (Repositorio.DAL.Repositorios.integracaoxmlemitidoterceiro_xmlRepositorio pRepositorio = new Repositorio.DAL.Repositorios.integracaoxmlemitidoterceiro_xmlRepositorio(pTransacao.getContext()))
                     {
@@ -179,6 +181,7 @@ namespace Repositorio.Services.BrabeVio
 
         private void ProcessarImportacaoHBSIS_CTe(Repositorio.Entidades.Repositorios.integracaoxmlemitidoterceiro_xml pIntegxmlemitxml, Transacao pTransacao, LogIncluir plog)
         {
+            bool bImportacaoConcluida = false;
             List<string> cDatasConsulta = new List<string>();            
             string cMensagem = "";
 
@@ -258,6 +261,7 @@ namespace Repositorio.Services.BrabeVio
                         ImportarDocumentoEletronicoEmitidoZALVETRA_Embarcador_CTe("", item, pIntegxmlemitxml, oFilialE, pTransacao, plog);
                     }
                 }
+                bImportacaoConcluida = true;
                 return;
             }
             catch (Exception ex)
@@ -285,7 +289,7 @@ namespace Repositorio.Services.BrabeVio
             }
             finally
             {
-                if (pIntegxmlemitxml.consultardataespecifica == 1)
+                if (pIntegxmlemitxml.consultardataespecifica == 1 && bImportacaoConcluida)
                 {
                     using (Repositorio.DAL.Repositorios.integracaoxmlemitidoterceiro_xmlRepositorio pRepositorio = new Repositorio.DAL.Repositorios.integracaoxmlemitidoterceiro_xmlRepositorio(pTransacao.getContext()))
                     {
