@@ -745,6 +745,7 @@ namespace Repositorio.Services.SolreZo.IntegracaoAdiantamentoFrota
             catch (Exception exp)
             {
                 log.GravarLog(enuTipoLog.Error, ToString() + ".ProcessarRetornoAtualizarParcelas", exp, true, EventoWindowsLog, EventoWindowsFonte);
+                throw;
             }
         }
 
