@@ -76,7 +76,7 @@ namespace Repositorio.Services.BrabeVio
 
                                             DateTime? _dt_entrega = null, _dt_hr_coleta = null;
                                             DateTime _datahora;
-                                            string[] lFormatos = new string[] { "dd/MM/yyyy hh:ss", "dd/MM/yyyy" };
+                                            string[] lFormatos = new string[] { "dd/MM/yyyy HH:mm", "dd/MM/yyyy" };
                                             if (DateTime.TryParseExact(_pedido.dt_entrega, lFormatos, new System.Globalization.CultureInfo("pt-BR"), System.Globalization.DateTimeStyles.None, out _datahora))
                                                 _dt_entrega = _datahora;
                                             if (DateTime.TryParseExact(_pedido.dt_hr_coleta, lFormatos, new System.Globalization.CultureInfo("pt-BR"), System.Globalization.DateTimeStyles.None, out _datahora))
@@ -209,6 +209,7 @@ namespace Repositorio.Services.BrabeVio
                                                 updRetorno_interno.mensagemimportacao = string.Format("Message: {0};\r\n InnerException: {1};\r\n StackTrace: {2};", _Message, _InnerException, _StackTrace);
                                                 _integracaocyvelor_retornoRepositorio.Atualizar(updRetorno_interno, new string[] { "situacao", "mensagemimportacao" });
                                                 _integracaocyvelor_retornoRepositorio.SaveAll();
+                                                break;
                                             }
                                         }
                                     }
