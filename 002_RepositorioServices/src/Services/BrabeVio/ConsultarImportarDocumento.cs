@@ -29,6 +29,7 @@ namespace Repositorio.Services.BrabeVio
         private void ProcessarImportacaoMULTICTE_ImportarXMLMDFe_Versao1(Repositorio.Entidades.Repositorios.integracaoxmlemitidoterceiro_xml pIntegXmlEmitxml, Transacao pTransacao, LogIncluir plog)
         {
             String sMensagem = "";
+            Boolean bProcessado = false;
             try
             {
                 String WsTransmisao;
@@ -83,6 +84,7 @@ namespace Repositorio.Services.BrabeVio
                         plog.GravarLog(enuTipoLog.Error, this.ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLMDFe", sMensagem, null, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, null, null, null, null, null, null, Convert.ToInt64(pIntegXmlEmitxml.id));
                         return;
                     }
+                    bProcessado = true;
                     //Grupo as chaves em 10
                     var arrProtocolosTratados = new List<System.Collections.Generic.List<Int32>>();
                     var arrProtocolosXML = new List<Int32>();
@@ -106,6 +108,7 @@ namespace Repositorio.Services.BrabeVio
                             sMensagem = String.Format("Ocorreu um erro ao ObterXML, Status: {0}, Mensagem: {1}.",
                                             retXML.Status, retXML.Mensagem);
                             plog.GravarLog(enuTipoLog.Error, this.ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLMDFe", sMensagem, null, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, null, null, null, null, null, null, Convert.ToInt64(pIntegXmlEmitxml.id));
+                            bProcessado = false;
                         }
                         else
                         {
@@ -162,11 +165,12 @@ namespace Repositorio.Services.BrabeVio
             }
             catch (Exception ex)
             {
+                bProcessado = false;
                 plog.GravarLog(enuTipoLog.Error, this.ToString() + ".ProcessarImportacaoMULTICTE_ImportarXMLMDFe", null, null, null, pIntegXmlEmitxml.grupo, pIntegXmlEmitxml.empresa, pIntegXmlEmitxml.filial, null, null, null, null, null, null, null, Convert.ToInt64(pIntegXmlEmitxml.id), ex, EventoWindowsLog, EventoWindowsFonte);
             }
             finally
             {
-                if (pIntegXmlEmitxml.consultardataespecifica == (Int32)enuMensagemConfirmacao.Sim)
+                if (bProcessado && pIntegXmlEmitxml.consultardataespecifica == (Int32)enuMensagemConfirmacao.Sim)
                 {
                     using (var oIntegXmlEmitxmlRepositorio = new integracaoxmlemitidoterceiro_xmlRepositorio(pTransacao.getContext()))
                     {
