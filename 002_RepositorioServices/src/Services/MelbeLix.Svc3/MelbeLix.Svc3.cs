@@ -242,7 +242,7 @@ namespace Repositorio.Services.TaltaRix
                                     // Trata os arquivos aceitos
                                     foreach (var oPreExpArqCompArq in precarq.Get(x => x.idpreexportacaoarquivocomp == preExpArqComp.id).ToList())
                                     {
-                                        if (pPreExportArq.agruparpdf == (int)enuZeroUm.Sim && oPreExpArqCompArq.extensao.ToUpper() == "PDF")
+                                        if (pPreExportArq.agruparpdf == (int)enuZeroUm.Sim && oPreExpArqCompArq.extensao?.ToUpper() == "PDF")
                                         {
                                             // Adiciona a lista que será usada para agrupa
                                             LstArquivoDocPDF.Add(new envPDF(preExpArqComp.id, oPreExpArqCompArq.conteudoarquivo));
