@@ -75,7 +75,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                                 , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                         //Grava log no Auditoria de documento automático
                                         plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.DocumentoAutomaticoEletronico, ToString() + ".ProcessarNFSE", mens
-                                                , nota.codigousuario.Value, 10, nota.grupo, nota.empresa, nota.filial
+                                                , nota.codigousuario.GetValueOrDefault(), 10, nota.grupo, nota.empresa, nota.filial
                                                 , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
 
                                         erro = true;
@@ -88,7 +88,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                             , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                         //Grava log no Auditoria de documento automático
                                         plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.DocumentoAutomaticoEletronico, ToString() + ".ProcessarNFSE", mens
-                                                , nota.codigousuario.Value, 10, nota.grupo, nota.empresa, nota.filial
+                                                , nota.codigousuario.GetValueOrDefault(), 10, nota.grupo, nota.empresa, nota.filial
                                             , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                         erro = true;
                                     }
@@ -108,7 +108,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                                       , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                                 //Grava log no Auditoria de documento automático
                                                 plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.DocumentoAutomaticoEletronico, ToString() + ".ProcessarNFSE", mens
-                                                        , nota.codigousuario.Value, 10, nota.grupo, nota.empresa, nota.filial
+                                                        , nota.codigousuario.GetValueOrDefault(), 10, nota.grupo, nota.empresa, nota.filial
                                                         , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                             }
                                         }
@@ -123,7 +123,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                         , eventoWindowsFonte: EventoWindowsFonte);
                                     //Grava log no Auditoria de documento automático
                                     plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.DocumentoAutomaticoEletronico, ToString() + ".ProcessarNFSE", ex
-                                                        , nota.codigousuario.Value, 10, nota.grupo, nota.empresa, nota.filial
+                                                        , nota.codigousuario.GetValueOrDefault(), 10, nota.grupo, nota.empresa, nota.filial
                                                         , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                     erro = true;
                                 }
@@ -150,7 +150,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                             , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                         //Grava log no Auditoria de documento automático
                                         plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.DocumentoAutomaticoEletronico, ToString() + ".ProcessarNFSE", mens
-                                            , nota.codigousuario.Value, 10, nota.grupo, nota.empresa, nota.filial
+                                            , nota.codigousuario.GetValueOrDefault(), 10, nota.grupo, nota.empresa, nota.filial
                                             , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                         erro = true;
                                     }
@@ -164,7 +164,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                         , eventoWindowsFonte: EventoWindowsFonte);
                                     //Grava log no Auditoria de documento automático
                                     plog.GravarLogDocumentoAutomatico(2, ParametroSistema.CodigoServico, 0, enuRotinaEmissaoAutomatica.DocumentoAutomaticoEletronico, ToString() + ".ProcessarNFSE", ex
-                                        , nota.codigousuario.Value, 10, nota.grupo, nota.empresa, nota.filial
+                                        , nota.codigousuario.GetValueOrDefault(), 10, nota.grupo, nota.empresa, nota.filial
                                         , nota.unidade, nota.diferenciadornumero, nota.serie, nota.numero);
                                     erro = true;
                                 }
