@@ -167,7 +167,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 
             JavaScriptSerializer js = new JavaScriptSerializer();
             var ret = js.Deserialize<List<RetObtemEventos>>(retObtemEventos);
-            if ((ret != null) && (ret.Count() > 0))
+            if (ret != null)
             {
                 foreach (var objRet in ret.OrderBy(x => x.t15_id))
                 {
