@@ -177,6 +177,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                                                      (int)averbseg.usuarioemissor, averbseg.tipodocumento, averbseg.grupo, averbseg.empresa, averbseg.filialdocumento, averbseg.unidadedocumento,
                                                       averbseg.diferenciadornumerodocumento, averbseg.seriedocumento, (long?)averbseg.numerodocumento, averbseg.cnpjcpfcodigoemissordocumento, averbseg.dtemissaodocumento);
                     RegistraQtdDeTentativasAverbacao(true, pTransacao, plog, averbseg); //registra tentativa
+                    return;
                 }
                 #endregion
                 try
