@@ -200,7 +200,7 @@ namespace Repositorio.Services.TaltaRix
                             {
                                 if (pRegistro.wstipoconteudo == 3)
                                 {
-                                    rcl.postDados = ms.ToString();
+                                    rcl.postDados = Convert.ToBase64String(ms.ToArray());
                                 }
                                 else
                                 {
