@@ -28,8 +28,16 @@ namespace Services.SolreZo.ApiFinanceiro
             }
             else
             {
-                var resposta = JToken.Parse(pRetorno.responseValue);
-                var mensagens = resposta.SelectTokens("$..mensagem").Concat(resposta.SelectTokens("$..message")).Select(x => (string)x).ToList();
+                System.Collections.Generic.List<string> mensagens;
+                try
+                {
+                    var resposta = JToken.Parse(pRetorno.responseValue ?? string.Empty);
+                    mensagens = resposta.SelectTokens("$..mensagem").Concat(resposta.SelectTokens("$..message")).Select(x => (string)x).ToList();
+                }
+                catch (Newtonsoft.Json.JsonReaderException)
+                {
+                    mensagens = new System.Collections.Generic.List<string>();
+                }
                 retorno.erro = true;
                 retorno.mensagem = "Processo Abortado! O banco recusou: " + (mensagens.Any() ? string.Join("; ", mensagens) : pRetorno.responseValue);
             }
