@@ -68,7 +68,7 @@ namespace Repositorio.Services.TaltaRix
                                 dratevioIUrl += "services/cryptoprovider.svc/rest/";
                                 RestRetorno retEncripted = new RestCliente(dratevioIUrl, HttpVerb.POST, "application/json", "EncryptUrl")
                                 {
-                                    postDados = "{url:" + urlAnexo + "} "
+                                    postDados = new JObject(new JProperty("url", urlAnexo)).ToString()
                                 }.MakeRequest(false);
 
                                 if(retEncripted.situacao == SituacaoRetorno.Sucesso) {

@@ -132,7 +132,7 @@ namespace Repositorio.Services.TaltaRix
                                     sUrl += "web/";
                                 }
                                 sUrl += "services/cryptoprovider.svc/rest/";
-                                RestCliente oRestCliente = new RestCliente(sUrl, HttpVerb.POST, "application/json", "EncryptUrl") { postDados = ("{url:" + s + "} ") };
+                                RestCliente oRestCliente = new RestCliente(sUrl, HttpVerb.POST, "application/json", "EncryptUrl") { postDados = new JObject(new JProperty("url", s)).ToString() };
                                 RestRetorno objretorno = oRestCliente.MakeRequest(false);
                                 if (objretorno.situacao == SituacaoRetorno.Sucesso)
                                 {
