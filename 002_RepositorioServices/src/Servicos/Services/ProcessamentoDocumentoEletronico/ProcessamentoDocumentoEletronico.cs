@@ -150,7 +150,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 
                                 RetornoValePedagio retorno = integra.Transmitir(item.grupo, item.empresa, item.filial, item.unidade, item.diferenciadorsequencia, (int)item.sequenciadocumento);
 
-                                if (retorno.SituacaoEnvio == global::Services.WS.ValePedagio.enumSituacaoEnvio.Erro) 
+                                if (retorno.SituacaoEnvio != global::Services.WS.ValePedagio.enumSituacaoEnvio.Erro) 
                                 {
                                     cErro = retorno.MensagemCompleta;
                                     plog.GravarLog(Repositorio.Services.Maintenance.Enums.enuTipoLog.Error, ToString() + ".ProcessarValePedagio", cErro, null, 76, item.grupo, item.empresa, item.filial, item.unidade, item.diferenciadorsequencia, null, item.sequenciadocumento);
