@@ -83,7 +83,7 @@ namespace Repositorio.Services.Maintenance
 
         public object BuscarParametro(Transacao pTransacao, enuCodigoServico pServico, enuFormatoCampo pFormatoCampo, string pNomeParametro, string pValorPadrao = null)
         {
-            return new ConsultaParametro(pTransacao.getContext()).RetornaValor(CodigoServico, enuFormatoCampo.Boolean, pNomeParametro, pValorPadrao);
+            return new ConsultaParametro(pTransacao.getContext()).RetornaValor(CodigoServico, pFormatoCampo, pNomeParametro, pValorPadrao);
         }
 
         /// <summary>
