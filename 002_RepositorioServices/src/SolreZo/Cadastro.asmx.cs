@@ -250,7 +250,7 @@ namespace Repositorio.Services.SolreZo
                                                                                                             .Where(ch => System.Globalization.CharUnicodeInfo.GetUnicodeCategory(ch)
                                                                                                                 != System.Globalization.UnicodeCategory.NonSpacingMark
                                                                                                                  ).ToArray());
-                                if (nomeCidadeGoogleSemAcento.ToUpper() == procuraCidade[3].ToString().ToUpper()
+                                if (procuraCidade.Length > 3 && nomeCidadeGoogleSemAcento.ToUpper() == procuraCidade[3].ToString().ToUpper()
                                     )//Busca o node correspondente ao resultado da busca na API
                                 {
                                     resultNode = row;
@@ -329,6 +329,8 @@ namespace Repositorio.Services.SolreZo
             catch (Exception ex)
             {
                 log.GravarLog(enuTipoLog.Error, this.ToString() + ".APIGeoCode", ex, true, EventoWindowsLog, EventoWindowsFonte);
+                vLocalizacao.erro = true;
+                vLocalizacao.mensagem = ex.Message;
             }
             return vLocalizacao;
         }
