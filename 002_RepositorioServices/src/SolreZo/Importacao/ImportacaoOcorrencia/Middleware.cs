@@ -103,7 +103,7 @@ namespace Repositorio.Services.SolreZo.ImportacaoOcorrencia
                 retNovoToken = GerarToken(pTransacao, pCadastroIntegracao, pUrl, pMetodo);
             else
             {
-                DateTime dtAgora = Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss", culture));
+                DateTime dtAgora = Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss", culture), culture);
                 if (Convert.ToDateTime(pCadastroIntegracao.dttokenexpira).AddMinutes(-5) <= dtAgora)
                     retNovoToken = GerarToken(pTransacao, pCadastroIntegracao, pUrl, pMetodo);
             }

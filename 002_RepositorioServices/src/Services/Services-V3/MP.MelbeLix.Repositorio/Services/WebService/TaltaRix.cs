@@ -310,7 +310,7 @@ namespace Repositorio.Services.TaltaRix
 
             DateTime dtdata;
             var data = DateTime.Now;
-            data = Convert.ToDateTime(data.ToString("dd/MM/yyyy HH:mm:ss", oCultura));
+            data = Convert.ToDateTime(data.ToString("dd/MM/yyyy HH:mm:ss", oCultura), oCultura);
             // Para Efeito de Segurança da Requisição de Token.
             dtdata = data.AddMinutes(-15);
 
@@ -327,7 +327,7 @@ namespace Repositorio.Services.TaltaRix
                             if (objCadastroIntegracao.wstipoautenticacao == 4)
                             {
                                 data = DateTime.Now;
-                                var dtAgora = Convert.ToDateTime(data.ToString("dd/MM/yyyy HH:mm:ss", oCultura));
+                                var dtAgora = Convert.ToDateTime(data.ToString("dd/MM/yyyy HH:mm:ss", oCultura), oCultura);
 
                                 if (objCadastroIntegracao.dttokenexpira != null)
                                 {
@@ -394,7 +394,7 @@ namespace Repositorio.Services.TaltaRix
                         {
 
                             data = DateTime.Now;
-                            var dtAgora = Convert.ToDateTime(data.ToString("dd/MM/yyyy HH:mm:ss", oCultura));
+                            var dtAgora = Convert.ToDateTime(data.ToString("dd/MM/yyyy HH:mm:ss", oCultura), oCultura);
 
                             if (objExpDocDest.wstokenvalidade != null)
                             {
