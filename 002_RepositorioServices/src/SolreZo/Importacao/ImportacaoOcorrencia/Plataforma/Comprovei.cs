@@ -146,7 +146,7 @@ namespace Repositorio.Services.SolreZo.ImportacaoOcorrencia.Plataforma
                     }
                     throw new Exception("Processo Abortado (Plataforma): Mensagem: " + sMensagem);
                 }
-                if (retOcorrenciaEvento != null && retOcorrenciaEvento.body.ocorrencia_evento.Count() > 0)
+                if (retOcorrenciaEvento != null && retOcorrenciaEvento.body.ocorrencia_evento != null && retOcorrenciaEvento.body.ocorrencia_evento.Count() > 0)
                 {
                     foreach (var ocorrenciaEvento in retOcorrenciaEvento.body.ocorrencia_evento)
                     {
@@ -170,7 +170,7 @@ namespace Repositorio.Services.SolreZo.ImportacaoOcorrencia.Plataforma
                         }
                     }
                 }
-                else
+                else if (retOcorrenciaEvento == null)
                 {
                     throw new Exception(
                                         String.Format("Ocorreu erro ao deserializar o json de retorno do webservice na classe RetOcorrenciaEvento.")
