@@ -120,7 +120,12 @@ namespace Repositorio.Services.SolreZo.IntegracaoAbastecimento
 
                     if (client != null && client.sucesso == false)
                     {
-                        retConsultarAbastecimento = client;
+                        if (retConsultarAbastecimento == null)
+                        {
+                            retConsultarAbastecimento = client;
+                        }
+                        retorno.erro = true;
+                        retorno.mensagem = $"Não foi possível buscar os abastecimentos da Data Base {pDataBase.ToString("dd/MM/yyyy")} TICKETLOG.";
                         bContinue = false;
                         break;
                     }
