@@ -16,6 +16,7 @@ namespace Repositorio.Services.SolreZo.Rastreadora
         private string EventoWindowsLog = null;
         private string EventoWindowsFonte = null;
         private LogIncluir log;
+        private bool senhaAtualizada = false;
 
         public Sascar(LogIncluir plog, string pEventoWindowsLog, string pEventoWindowsFonte)
         {
@@ -48,9 +49,15 @@ namespace Repositorio.Services.SolreZo.Rastreadora
                         throw new Exception("Url webservice sascar não definida.");
                     if (String.IsNullOrEmpty(geradados.usuario) || String.IsNullOrEmpty(geradados.senha))
                         throw new Exception("Usuário ou senha não definida nas configurações da rastreadora.");
+                    string senhaWS = geradados.senha;
                     if (!String.IsNullOrEmpty(geradados.novaSenha))
+                    {
+                        senhaAtualizada = false;
                         TrocarSenhaSascar(geradados.urlProducao, geradados.enderecoServidorProxy, geradados.portaServidorProxy,
                                             geradados.usuarioServidorProxy, geradados.senhaServidorProxy, geradados.usuario, geradados.senha, geradados.novaSenha, geradados.idRastreadoraConfiguracao);
+                        if (senhaAtualizada)
+                            senhaWS = geradados.novaSenha;
+                    }
 
                     using (SasIntegraWSService ws = new SasIntegraWSService())
                     {
@@ -69,7 +76,7 @@ namespace Repositorio.Services.SolreZo.Rastreadora
 
                         //0 – TECLA, 1 - TECLADO 
                         tipoTeclado tpTeclado = pTeclado == 1 ? tipoTeclado.Item1 : tipoTeclado.Tecla;
-                        macroTd50Tmcd[] macros = ws.obterMacroTd50Tmcd(geradados.usuario, geradados.senha, tpTeclado, true);
+                        macroTd50Tmcd[] macros = ws.obterMacroTd50Tmcd(geradados.usuario, senhaWS, tpTeclado, true);
 
                         if (macros != null)
                         {
@@ -143,6 +150,7 @@ namespace Repositorio.Services.SolreZo.Rastreadora
                         //Excessões/Mensagens: "Não existe nova senha de login para ser atualizada." Surge caso antes desta chamada não tenha sido feita um chamada de servico de obterLoginSite p/ preencher a nova senha.
                         if (ws.atualizarSenha(pUsuarioWS, pSenhaWS, pNovaSenha) == "Login Atualizado com Sucesso! Agora o webservice já esta pronto para utilizacao!")
                         {
+                            senhaAtualizada = true;
                             String msg_atualizarsenha = "Senha atualizada com sucesso.";
                             log.GravarLog(enuTipoLog.Debug, ToString() + ".TrocarSenhaSascar", "TrocarSenhaSascar: " + msg_atualizarsenha, (string)null);
 
