@@ -975,7 +975,28 @@ namespace Repositorio.Services.SolreZo {
                 conhecimento conhecimentoAtual = null;
                 using (conhecimentoRepositorio rep = new conhecimentoRepositorio(pTransacao.getContext()))
                 {
-                    conhecimentoAtual = rep.Get(x => x.chaveacessocte == associarOcorrencia.chaveacessocte).FirstOrDefault();
+                    if (!string.IsNullOrEmpty(associarOcorrencia.chaveacessocte))
+                    {
+                        conhecimentoAtual = rep.Get(x => x.chaveacessocte == associarOcorrencia.chaveacessocte).FirstOrDefault();
+                    }
+                    else
+                    {
+                        conhecimento_notafiscal notaChave = null;
+                        using (conhecimento_notafiscalRepositorio repNF = new conhecimento_notafiscalRepositorio(pTransacao.getContext()))
+                        {
+                            notaChave = repNF.Get(x => x.chaveacessonfe == associarOcorrencia.chaveacessonfe).FirstOrDefault();
+                        }
+                        if (notaChave != null)
+                        {
+                            conhecimentoAtual = rep.Get(x => x.grupo == notaChave.grupo
+                                                && x.empresa == notaChave.empresa
+                                                && x.filial == notaChave.filial
+                                                && x.unidade == notaChave.unidade
+                                                && x.diferenciadornumero == notaChave.diferenciadornumero
+                                                && x.serie == notaChave.serie
+                                                && x.numero == notaChave.numero).FirstOrDefault();
+                        }
+                    }
                 }
                 if (conhecimentoAtual == null)
                 {
