@@ -41,6 +41,7 @@ namespace Repositorio.Services.BrabeVio
                                 {
                                     const string ErroConfiguracao = "Processo Abortado! Filial não encontrada.";
                                     plog.GravarLog(enuTipoLog.Error, ToString() + ".GerarDocumentoXmlDocumentoEletronicoNovo", ErroConfiguracao, null, null, config.Grupo, config.Empresa, config.Filial, null, null, null, null, null, null, null);
+                                    continue;
                                 }
                             }
                             using (xmldocumentoeletronicoRepositorio RepositorioXmlEmitidoDocumento = new xmldocumentoeletronicoRepositorio(pTransacao.getContext()))
