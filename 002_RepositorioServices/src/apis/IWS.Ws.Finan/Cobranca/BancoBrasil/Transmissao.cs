@@ -80,7 +80,7 @@ namespace Repositorio.Services.SolreZo.ApiFinanceiro.Cobranca.BancoBrasil
             }
             else
             {
-                desconto.valor = float.Parse(pFatura.valordescontosconcedidos != null ? ((decimal)pFatura.valordescontosconcedidos).ToString("N2") : null);
+                desconto.valor = pFatura.valordescontosconcedidos != null ? float.Parse(((decimal)pFatura.valordescontosconcedidos).ToString("N2")) : 0;
                 desconto.porcentagem = 0;
             }
             boletos.desconto = desconto;
@@ -149,7 +149,7 @@ namespace Repositorio.Services.SolreZo.ApiFinanceiro.Cobranca.BancoBrasil
                 pagador.cidade = cadastro.cidade;
                 pagador.bairro = cadastro.bairro;
                 pagador.uf = cadastro.uf;
-                pagador.telefone = Regex.Replace(cadastro.fone, @"[^0-9]", "");
+                pagador.telefone = Regex.Replace(cadastro.fone ?? "", @"[^0-9]", "");
                 boletos.pagador = pagador;
             }
 
