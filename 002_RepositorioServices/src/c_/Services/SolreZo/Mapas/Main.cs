@@ -321,17 +321,18 @@ namespace Repositorio.Services.SolreZo
             {
                 bool ok = true;
                 int indxAte = 0;
+                string pontoFimRota = pontoFim;
                 int venc = 0;
                 while (ok)
                 {
-                    if ((waypoints.Count(s => s != null) > limiteRequisicoes) && (totalWaypoints > indxDe))
+                    if ((totalWaypoints - indxDe > limiteRequisicoes) && (totalWaypoints > indxDe))
                     {
                         if (venc != 0)
                         {
-                            pontoOrigem = waypoints[indxAte - 1];
-                            pontoFim = waypoints.Skip(indxAte + limiteRequisicoes + 1).Take(1).FirstOrDefault();
+                            pontoOrigem = waypointsOrig[indxDe - 1];
                         }
-                        waypoints = waypoints.Skip(indxAte).Take(limiteRequisicoes).ToArray();
+                        pontoFim = waypointsOrig[indxDe + limiteRequisicoes - 1];
+                        waypoints = waypointsOrig.Skip(indxDe).Take(limiteRequisicoes - 1).ToArray();
 
                         indxAte = indxAte + limiteRequisicoes;
 
@@ -343,7 +344,7 @@ namespace Repositorio.Services.SolreZo
                     }
                     else
                     {
-                        if ((waypoints.Count(s => s != null) == 0) || (totalWaypoints < indxDe))
+                        if ((waypoints.Count(s => s != null) == 0) || (totalWaypoints <= indxDe))
                         {
                             ok = false;
                             break;
@@ -351,12 +352,12 @@ namespace Repositorio.Services.SolreZo
 
                         if (venc != 0)
                         {
-                            pontoOrigem = waypoints[indxAte - 1];
+                            pontoOrigem = waypointsOrig[indxDe - 1];
                         }
 
                         waypoints = waypointsOrig.Skip(indxDe).Take(totalWaypoints - indxDe).ToArray();
 
-                        pontoFim = waypoints[waypoints.Length - 1];
+                        pontoFim = pontoFimRota;
 
                         DirectionsRequest directionsRequest = realizarRequest(pTransacao, pontoOrigem, pontoFim, waypoints);
 
@@ -497,8 +498,8 @@ namespace Repositorio.Services.SolreZo
             pontosRota.RemoveAt(pontosRota.Count - 1);
             pontosRota.RemoveAt(0);
 
-            waypoints = new string[30];
-            waypointsOrig = new string[30];
+            waypoints = new string[pontosRota.Count];
+            waypointsOrig = new string[pontosRota.Count];
 
             int i = 0;
             foreach (var item in pontosRota)
@@ -555,7 +556,7 @@ namespace Repositorio.Services.SolreZo
             List<PontoRoteirizacaoTrajeto> retorno = new List<PontoRoteirizacaoTrajeto>() { };
 
             List<PontoRoteirizacaoTrajeto> posOrigem = pontosTrajetoEntrada.entregas;
-            List<PontoRoteirizacaoTrajeto> posPontos = pontosTrajetoEntrada.entregas;
+            List<PontoRoteirizacaoTrajeto> posPontos = new List<PontoRoteirizacaoTrajeto>(pontosTrajetoEntrada.entregas);
 
             string pontoOrigem;
             string pontoFim;
@@ -569,9 +570,9 @@ namespace Repositorio.Services.SolreZo
             {
                 pontoOrigem = posPontos[0].origem.latitude.ToString().Replace(",", ".") + "," + posPontos[0].origem.longitude.ToString().Replace(",", ".");
                 pontoFim = posPontos[posPontos.Count - 1].latitude.ToString().Replace(",", ".") + "," + posPontos[posPontos.Count - 1].longitude.ToString().Replace(",", ".");
+                posPontos.RemoveAt(posPontos.Count - 1);
             }
 
-            posPontos.RemoveAt(posPontos.Count - 1);
 
             string chaveAPIGeocode = null;
 
@@ -870,7 +871,7 @@ namespace Repositorio.Services.SolreZo
                             resposta.Add(GoogleMaps.Directions.Query(directionsRequest));
 
                             countPesquisa = 0;
-                            pontosOrdenados = null;
+                            pontosOrdenados = new List<string>();
                             pontoOrigem = item.latitude.ToString().Replace(",", ".") + "," + item.longitude.ToString().Replace(",", ".");
                         }
                         else
