@@ -395,6 +395,7 @@ namespace Repositorio.Services.ElteDor4
                             cteUsoIndevidoPorCNPJ[pFilial.cnpj] = DateTime.Now;
                         else
                             cteUsoIndevidoPorCNPJ.Add(pFilial.cnpj, DateTime.Now);
+                        break;
                     }
                     else if (strRetornoprocessarLoteResult.cStat == "138")
                     {
@@ -436,6 +437,7 @@ namespace Repositorio.Services.ElteDor4
                     {
                         log = string.Format("CTeDistribuicaoDFe, CNPJ Filial: {0}, cStat: {1}, xMotivo: {2}.", pFilial.cnpj, strRetornoprocessarLoteResult.cStat, strRetornoprocessarLoteResult.xMotivo);
                         plog.GravarLog(enuTipoLog.Warning, this.ToString() + ".ExecuteConsultaSefazCTe", log, codigoServico: 6, grupo: pFilial.grupo, empresa: pFilial.empresa, filial: pFilial.codigo);                        
+                        break;
                     }
                 }
             }
@@ -822,6 +824,16 @@ namespace Repositorio.Services.ElteDor4
                         xmldistribuicaodfeRep.Adicionar(xmldistribuicaodfe);
                         xmldistribuicaodfeRep.SaveAll();
                     }
+                    else if (pIgnorarParametroServico)
+                    {
+                        var existente = xmldistribuicaodfeRep.Find(pFilial.cnpj, retdistdfeintlotedistdfeintdoczip.NSU);
+                        if (string.IsNullOrEmpty(existente.conteudoxml))
+                        {
+                            existente.conteudoxml = XML.InnerXml.ToString();
+                            xmldistribuicaodfeRep.Atualizar(existente, "conteudoxml");
+                            xmldistribuicaodfeRep.SaveAll();
+                        }
+                    }
                     xmldistribuicaodfeRep.Dispose();
                 }
             }
@@ -1178,6 +1190,7 @@ namespace Repositorio.Services.ElteDor4
                             filialCofRep.Atualizar(filial_config, "dtultimaconsultanfedfe4", "mensagemretornonfedfe4");
                             filialCofRep.SaveAll();
                         }
+                        break;
                     }
                     else if (strRetornoprocessarLoteResult.cStat == "137")
                     {
@@ -1197,6 +1210,7 @@ namespace Repositorio.Services.ElteDor4
                             filialCofRep.Atualizar(filial_config, "dtultimaconsultanfedfe4", "mensagemretornonfedfe4");
                             filialCofRep.SaveAll();
                         }
+                        break;
                     }
                     else if (strRetornoprocessarLoteResult.cStat == "138")
                     {
@@ -1251,6 +1265,7 @@ namespace Repositorio.Services.ElteDor4
                             filialCofRep.Atualizar(filial_config, "dtultimaconsultanfedfe4", "mensagemretornonfedfe4");
                             filialCofRep.SaveAll();
                         }
+                        break;
                     }
                 }
             }
@@ -1721,6 +1736,16 @@ namespace Repositorio.Services.ElteDor4
 
                         xmldistribuicaodfeRep.Adicionar(xmldistribuicaodfe);
                         xmldistribuicaodfeRep.SaveAll();
+                    }
+                    else if (pIgnorarParametroServico)
+                    {
+                        var existente = xmldistribuicaodfeRep.Find(pFilial.cnpj, retdistdfeintlotedistdfeintdoczip.NSU);
+                        if (string.IsNullOrEmpty(existente.conteudoxml))
+                        {
+                            existente.conteudoxml = XML.InnerXml.ToString();
+                            xmldistribuicaodfeRep.Atualizar(existente, "conteudoxml");
+                            xmldistribuicaodfeRep.SaveAll();
+                        }
                     }
                     xmldistribuicaodfeRep.Dispose();
                 }
