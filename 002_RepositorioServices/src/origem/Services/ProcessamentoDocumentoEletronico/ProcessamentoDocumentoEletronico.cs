@@ -135,7 +135,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
                         _ControleEmissao.dtexecucao = DateTime.Now;
 
 
-                        _ControleEmissao.thrd = new Thread(delegate () { ThreadCTe200Filial(item.grupo, item.filial, 1, item.y.ToList()); });
+                        _ControleEmissao.thrd = new Thread(delegate () { ThreadCTe200Filial(item.grupo, item.empresa, item.filial, item.y.ToList()); });
                         _ControleEmissao.thrd.Start();
 
                         ControleExecucaoThreadCTeFilial.Add(_ControleEmissao);
