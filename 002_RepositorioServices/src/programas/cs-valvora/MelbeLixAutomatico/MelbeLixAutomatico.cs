@@ -556,7 +556,7 @@ namespace Repositorio.Services.MelbeLixAutomatico
                     string cPkTabela = string.Format("{0}.{1}.{2}.{3}", ediaut_log.grupo.ToString(), ediaut_log.empresa.ToString(), ediaut_log.sequencia.ToString(), ediaut_log.sequencialog.ToString());
                     using (arquivodigitalRepositorio repositorioArquivoDigital = new arquivodigitalRepositorio(log.GravaLog))
                     {
-                        var arquivoDigital = repositorioArquivoDigital.Get(x => x.pktabela == cPkTabela).FirstOrDefault();
+                        var arquivoDigital = repositorioArquivoDigital.Get(x => x.nometabela == enuTabelasArquivoDigital.ediautomatico_log && x.pktabela == cPkTabela && x.grupo == ediaut_log.grupo && x.empresa == ediaut_log.empresa).FirstOrDefault();
                         if (arquivoDigital != null)
                         {
                             repositorioArquivoDigital.Excluir(arquivoDigital);
@@ -711,7 +711,14 @@ namespace Repositorio.Services.MelbeLixAutomatico
                     //Chamar procedimento para gerar o relatorio
                     RetornoGerarArquivo gerarArquivo = GerarArquivo(ediaut, ediaut_log);
                     if (gerarArquivo.erro)
+                    {
+                        Repositorio.Entidades.Repositorios.ediautomatico_log _ediaut_log = repositorioLog.Find(ediaut_log.grupo, ediaut_log.empresa, ediaut_log.sequencia, ediaut_log.sequenciaprogramacao);
+                        _ediaut_log.situacaoarquivo = (int)enuSituacaoGeracaoArquivoECommerce.Error;
+                        _ediaut_log.nomearquivo = null;
+                        repositorioLog.Atualizar(_ediaut_log, new string[] { "situacaoarquivo", "nomearquivo" });
+                        repositorioLog.SaveAll();
                         return;
+                    }
 
                     if (gerarArquivo.nomearquivo.Substring(gerarArquivo.nomearquivo.Length - 3, 3) == "PDF")
                     {
