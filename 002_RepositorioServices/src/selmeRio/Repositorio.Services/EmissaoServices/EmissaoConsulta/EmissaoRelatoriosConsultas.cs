@@ -25,7 +25,7 @@ namespace Repositorio.Services.BrabeVio
                 Int32 vNumero = 0;
                 Int32 vUsuarioEmissor = 0;
                 Int32 vTipoDocumento = 0;
-                string vcnpjcpfcodigoemissor = "NULL";
+                string vcnpjcpfcodigoemissor = null;
                 foreach (var xmlDoc in xmldocumentoeletronicoRepositorio.Get(x => x.tipodocumento == pTipoDocumento && x.cancelardocumentoidee == 1 && x.emissaoterceiro == 1 && x.dtalt >= pDtInclusaoFiltro).ToList())
                 {
                     try
