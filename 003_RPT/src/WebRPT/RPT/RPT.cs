@@ -225,6 +225,11 @@ namespace WebRPT.RPT
                         {
                             retornoImpressaoDocumento1 = MontarArquivoZPL(relUp, solicitacaoRelatorio, solicitacaoImpressao.retornarArquivo == null || (bool)(solicitacaoImpressao.retornarArquivo));
                             retornoImpressao.retornoImpressaoDocumento.Add(retornoImpressaoDocumento1);
+                            if (retornoImpressaoDocumento1.situacaoProcessamentoDocumento == SituacaoProcessamentoDocumento.erro)
+                            {
+                                retornoImpressao.situacaoProcessamentoDocumentos = SituacaoProcessamento.erro;
+                                retornoImpressao.mensagemResposta = $"Erro ao montar arquivo ZPL - Message: {retornoImpressaoDocumento1.mensagemResposta};";
+                            }
                             continue;
                         }
                     }
@@ -279,6 +284,10 @@ namespace WebRPT.RPT
                         else
                             retornoImpressaoDocumento1.nomeArquivoGerado = solicitacaoRelatorio.nomeArquivoPDF;
 
+                        diretorioGuidPDFLeitura = Path.Combine(diretorio, "Impressao");
+                        diretorioLeituraRPT = Path.Combine(diretorioGuidPDFLeitura, "RPT");
+                        Arquivo.CreateFolder(diretorioGuidPDFLeitura);
+                        Arquivo.CreateFolder(diretorioLeituraRPT);
                         diretorioGuidPDFLeitura = Path.Combine(diretorioGuidPDFLeitura, caminhoArquivoPDF);
                         Arquivo.TryDeleteFile(diretorioGuidPDFLeitura);
 
@@ -641,7 +650,7 @@ namespace WebRPT.RPT
 
                         if (ptReturn != null)
                         {
-                            addCustomPaperSize(ptReturn.PaperName, float.Parse(ptReturn.Height.ToString()), float.Parse(ptReturn.Width.ToString()), true);
+                            addCustomPaperSize(ptReturn.PaperName, float.Parse(ptReturn.Width.ToString()), float.Parse(ptReturn.Height.ToString()), true);
                         }
 
                         Byte[] bytes = System.IO.File.ReadAllBytes(Path.Combine(diretorioGuidPDFLeitura));
@@ -1047,8 +1056,8 @@ namespace WebRPT.RPT
                     strEtiqueta = this.replaceQuery(arq, resOcorren.FirstOrDefault());
                 }
                 if (pRetornarArquivo)
-                    retorno.arquivoGerado = Encoding.ASCII.GetBytes(strEtiqueta);
-                retorno.arquivoGeradoHTML = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(strEtiqueta));
+                    retorno.arquivoGerado = Encoding.UTF8.GetBytes(strEtiqueta);
+                retorno.arquivoGeradoHTML = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strEtiqueta));
                 retorno.situacaoProcessamentoDocumento = SituacaoProcessamentoDocumento.processado;
                 retorno.mensagemResposta = "Sucesso!";
                 retorno.nomeArquivoGerado = pSolicitacaoImpressao.nomeArquivoPDF;
