@@ -173,6 +173,27 @@ namespace Tests
         }
 
         [Fact]
+        public void SincronizarDoisArquivosDigitaisParaODiscoGuardaCadaUmNoSeuNome()
+        {
+            Configuracao(1340, 1, null);
+            Configuracao(1341, 3, "SolreZo1341", Pasta);
+            Banco.Executar(@"DELETE FROM arquivobinario WHERE id BETWEEN 1341 AND 1342; DELETE FROM arquivodigital WHERE sequencia BETWEEN 1341 AND 1342;
+                DELETE FROM armazenamentosincronizacao WHERE id BETWEEN 1341 AND 1342;
+                INSERT INTO manutencao.sequencia (tabela, agrupamento, valor) VALUES ('arquivo.arquivobinario', '', 1340) ON CONFLICT (tabela, agrupamento) DO UPDATE SET valor = 1340;
+                INSERT INTO arquivodigital (sequencia, pktabela, grupo, empresa, nomearquivo, arquivo)
+                VALUES (1341, '1-1-0-1-1341', 1, 1, 'digital1341.pdf', decode('0d29', 'hex')), (1342, '1-1-0-1-1342', 1, 1, 'digital1342.pdf', decode('0d2a', 'hex'));
+                INSERT INTO armazenamentosincronizacao (id, idarquivodigital, idconfiguracaoarmazenamentoorigem, idconfiguracaoarmazenamentodestino, idtipoarquivobinario)
+                VALUES (1341, 1341, 1340, 1341, 1), (1342, 1342, 1340, 1341, 1)");
+
+            Assert.False(new SolreZo.Arquivo().SincronizarArmazenamento("1341").erro);
+            Assert.False(new SolreZo.Arquivo().SincronizarArmazenamento("1342").erro);
+
+            var arquivo = new Repositorio.Services.SolreZo.Arquivo(null, "SolreZo", "Testes");
+            Assert.Equal(new byte[] { 13, 41 }, arquivo.GetArquivoBinarioHeaderInfo((long)Banco.Valor("SELECT idarquivobinario FROM arquivodigital WHERE sequencia = 1341")).conteudoarquivo);
+            Assert.Equal(new byte[] { 13, 42 }, arquivo.GetArquivoBinarioHeaderInfo((long)Banco.Valor("SELECT idarquivobinario FROM arquivodigital WHERE sequencia = 1342")).conteudoarquivo);
+        }
+
+        [Fact]
         public void ExcluirArquivoBinarioApagaODiscoEORegistro()
         {
             Configuracao(1309, 3, null);

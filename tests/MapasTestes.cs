@@ -57,6 +57,19 @@ namespace Tests
         }
 
         [Fact]
+        public void CercaEletronicaComMaisPontosQueUmaRequisicaoPercorreTodosOsTrechos()
+        {
+            var pontos = Enumerable.Range(0, 40).Select(i => new PontoCercaEletronica { latitude = System.Math.Round(SaoPauloLat - i * 0.05, 4), longitude = System.Math.Round(SaoPauloLng - i * 0.05, 4) }).ToList();
+
+            var retorno = mapas.cercaEletronica(new List<SolicitacaoCercaEletronica> { new SolicitacaoCercaEletronica { pontosCerca = pontos } });
+
+            Assert.False(retorno[0].erro, retorno[0].mensagemErro);
+            Assert.StartsWith("[{\"Latitude\":-23.5505,\"Longitude\":-46.6333}", retorno[0].pontos);
+            Assert.Equal(195, Regex.Matches(retorno[0].pontos, "Latitude").Count);
+            Assert.EndsWith("{\"Latitude\":-25.5005,\"Longitude\":-48.5833}]", retorno[0].pontos);
+        }
+
+        [Fact]
         public void RoteirizacaoTrajetoOrdenaAsEntregasPeloPercurso()
         {
             var entregas = new List<PontoRoteirizacaoTrajeto>

@@ -157,6 +157,7 @@ namespace Tests
             Turno("ExecutarProcedimentoValePedagio", () => Log("ProcessarValePedagio", 161601) != null);
 
             Assert.Matches(@"^Vale-pedágio 1-0-161601 \(grupo 1616, empresa 1, filial 1\) transmitido à administradora sob o nº \d+\.$", Log("ProcessarValePedagio", 161601));
+            Assert.Equal(2, Banco.Coluna($"SELECT situacao FROM gerardocumentoautomatico_valepedagio WHERE grupo = {Grupo} AND sequenciadocumento = 161601")[0]);
         }
 
         [Fact]
