@@ -1,5 +1,5 @@
 // Substituto do SasIntegra da Sascar (SasIntegraWSService, SOAP), com as operações obterMacroTd50Tmcd e atualizarSenha.
-// Guarda as senhas de cada usuário: a primeira chamada de um usuário define a senha; atualizarSenha acrescenta uma nova
+// Guarda as senhas de cada usuário: a primeira chamada de um usuário define a senha; atualizarSenha troca a senha pela nova
 // (ao menos 6 caracteres, diferente da atual) e outra senha qualquer é recusada. As macros do teclado (1) ou das teclas
 // (0) vêm numeradas por tipo, com o nome do usuário; sem o tipo de teclado a chamada é recusada.
 using System.Collections.Concurrent;
@@ -52,6 +52,7 @@ namespace Substitutos.Sascar
                     }
                     lock (senhas)
                     {
+                        senhas.Clear();
                         senhas.Add(nova);
                     }
                     soap.ResponderElementos(pContexto, new XElement("return", "Login Atualizado com Sucesso! Agora o webservice já esta pronto para utilizacao!"));
