@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Threading.Tasks;
 using Repositorio.DAL.Contexto;
 using Repositorio.DAL.Repositorios;
 using Xunit;
@@ -159,6 +160,32 @@ namespace Tests
             Assert.Equal(Repositorio.Entidades.SolreZo.AvaImportacao.SituacaoArquivo.ALERTA, retorno.situacaoArquivo);
             Assert.StartsWith("[Linha 1] Conteúdo inválido.", retorno.erroImportacao);
             Assert.Equal(0L, Banco.Coluna("SELECT count(*) FROM arquivoedi_importado WHERE idimportacaoedi = 920513")[0]);
+        }
+
+        [Fact]
+        public void LinhaComMenosCamposQueOsRegistrosDoMesmoCodigoNaoPrendeAImportacao()
+        {
+            Banco.Executar(@"DELETE FROM editipo_registro_campo WHERE grupo = 20 AND codigo = 2002; DELETE FROM editipo_registro WHERE grupo = 20 AND codigo = 2002;
+                DELETE FROM importacaoedi_campo_tabela WHERE idimportacaoedi = 920514; DELETE FROM importacaoedi WHERE id = 920514; DELETE FROM arquivoedi_importado WHERE idimportacaoedi = 920514;
+                INSERT INTO editipo (grupo, empresa, codigo, delimitadorvalores, estruturadados, removercabecalho, incluiridentificadorregistro, tipo)
+                VALUES (20, 20, 2002, ';', 2, 2, 2, 'NOTFIS') ON CONFLICT DO NOTHING;
+                INSERT INTO editipo_registro (grupo, empresa, codigo, sequencia, codigoregistro) VALUES (20, 20, 2002, 1, '313'), (20, 20, 2002, 2, '313');
+                INSERT INTO editipo_registro_campo (grupo, empresa, codigo, sequencia, numerocampo, descricao, identificadorregistro, tipocamposql)
+                SELECT 20, 20, 2002, s, n, 'Campo ' || n, CASE WHEN n = 1 THEN 1 ELSE 2 END, 3 FROM generate_series(1, 2) s, generate_series(1, 3) n;
+                INSERT INTO importacaoedi (id, grupo, empresa, codigoeditipo, gerartabelaarquivoediimportado, usuarioinclusao) VALUES (920514, 20, 20, 2002, 1, 1);
+                INSERT INTO importacaoedi_campo_tabela (id, grupo, empresa, editipo, idimportacaoedi, editipo_registro, sequenciacampo, ordemquebra, camponome, tipooperacao)
+                VALUES (9205141, 20, 20, 2002, 920514, 1, 2, 1, 'pk', 0);");
+            // os dois registros 313 têm 3 campos; a linha, 2
+            ArquivoBinario(920514, "313;35260111222333000181550010009205141920514014\r\n");
+            const string erroDaLinha = "SELECT count(*) FROM manutencao.logservico WHERE rotina LIKE '%.CarregaDado' AND mensagem LIKE '[Linha 1] Conteúdo inválido.%'";
+            long antes = (long)Banco.Coluna(erroDaLinha)[0];
+
+            var importacao = Task.Run(() => new Repositorio.Services.SolreZo.AvaImportacao(Parametros, "SolreZo", "AvaImportacaoTestes").ExecutarGenerica(920514, 920514, 7, null));
+
+            Assert.True(importacao.Wait(TimeSpan.FromSeconds(30)), "A importação ficou presa na linha.");
+            Assert.Equal(Repositorio.Entidades.SolreZo.AvaImportacao.SituacaoArquivo.Importado, importacao.Result.situacaoArquivo);
+            Assert.Equal("1 arquivo(s) importado(s), 0 documento(s).", importacao.Result.erroImportacao);
+            Assert.Equal(antes + 2, Banco.Coluna(erroDaLinha)[0]);
         }
 
         [Fact]

@@ -178,13 +178,16 @@ namespace Tests
         [Fact]
         public void TokenRecusadoPeloMultiCTeFicaNoLog()
         {
-            Banco.Executar($@"INSERT INTO integracaoxmlemitidoterceiro_xml (id, grupo, empresa, filial, senha, tipointegracao, ativo, importarxml, ambienteemissao, urlwebserviceproducao, consultardataespecifica)
-                VALUES (1903, 19, 1, 1, 'token-invalido', 2, 1, 1, 1, '{Substitutos}MultiCTe/CTe.svc', 2)");
-            long antes = Contar("manutencao.logservico WHERE codigoservico = 5 AND rotina LIKE '%ImportarXMLCTe.AcessoWebService'");
+            Banco.Executar($@"INSERT INTO integracaoxmlemitidoterceiro_xml (id, grupo, empresa, filial, senha, tipointegracao, ativo, importarxml, ambienteemissao, urlwebserviceproducao, consultardataespecifica, dtdataespecifica)
+                VALUES (1903, 19, 1, 1, 'token-invalido', 2, 1, 3, 1, '{Substitutos}MultiCTe/CTe.svc', 1, current_date - 3)");
+            long antes = Contar("manutencao.logservico WHERE codigoservico = 5 AND rotina LIKE '%ImportarXML%.AcessoWebService'");
 
-            Executar(() => Contar("manutencao.logservico WHERE codigoservico = 5 AND rotina LIKE '%ImportarXMLCTe.AcessoWebService'") > antes);
+            // o CT-e e depois o MDF-e: com o log do MDF-e, o turno do CT-e já acabou
+            Executar(() => Contar("manutencao.logservico WHERE codigoservico = 5 AND rotina LIKE '%ImportarXML%.AcessoWebService'") > antes + 1);
 
             Assert.Equal(0, Contar("xmldocumentoeletronico WHERE grupo = 19"));
+            // o dia recusado não foi importado: a data específica não avança
+            Assert.Equal(1, Contar("integracaoxmlemitidoterceiro_xml WHERE id = 1903 AND consultardataespecifica = 1 AND dtdataespecifica = current_date - 3"));
         }
 
         [Fact]
