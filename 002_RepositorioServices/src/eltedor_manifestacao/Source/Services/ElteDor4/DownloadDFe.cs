@@ -1281,7 +1281,7 @@ namespace Repositorio.Services.ElteDor4
             distDFeInt oNFe = new distDFeInt();
             distDFeIntDistNSU oConsNSU = new distDFeIntDistNSU();
 
-            oNFe.versao = TVerDistDFe.Item100;
+            oNFe.versao = TVerDistDFe.Item101;
             oNFe.tpAmb = ParametroSistema.ambienteEmissao == "producao" ? TAmb.Item1 : TAmb.Item2;
             oNFe.cUFAutor = (TCodUfIBGE)Enum.Parse(typeof(TCodUfIBGE), "Item" + GetCodigoIBGE_UF(pFilial.uf).ToString());
             oNFe.Item = pFilial.cnpj;

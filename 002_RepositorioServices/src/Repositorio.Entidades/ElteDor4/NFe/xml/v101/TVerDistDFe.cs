@@ -9,6 +9,6 @@ namespace Repositorio.Entidades.ElteDor4.NFe.xml.v101
     public enum TVerDistDFe
     {
         [XmlEnum("1.01")]
-        Item100
+        Item101
     }
 }
