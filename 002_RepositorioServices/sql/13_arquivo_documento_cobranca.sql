@@ -1,4 +1,4 @@
--- Issue 13: arquivos (download do SAC, armazenamento), API de documentos (consulta, coleta, ocorrência, cadastros)
+-- Arquivos (download do SAC, armazenamento), API de documentos (consulta, coleta, ocorrência, cadastros)
 -- e API financeira (cobrança no Banco do Brasil).
 
 -- Histórico de cada fatura (faturaRepositorio.GravaHistorico): o que aconteceu no envio ao banco.

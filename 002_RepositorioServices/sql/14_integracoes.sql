@@ -1,4 +1,4 @@
--- Importações e exportações da API (issue 14): AvaImportacao, Exportacao, IntegracaoEvneRa e IntegracaoAbastecimento.
+-- Importações e exportações da API: AvaImportacao, Exportacao, IntegracaoEvneRa e IntegracaoAbastecimento.
 -- Tabelas sem entidade (lidas e gravadas só pelas funções), as funções fnc_* que essas rotinas chamam e os
 -- parâmetros da integração EvneRa (serviço 5), apontados para o substituto em 127.0.0.1 (stubs/Substitutos).
 

@@ -1,5 +1,5 @@
 -- Distribuição de XML (serviço 8), MelbeLixAutomatico (serviço 24), AvaImportEdi (serviço 18) e a importação genérica
--- da AvaImportacao (issue 20): as funções fnc_* que essas rotinas chamam e os parâmetros iniciais dos serviços.
+-- da AvaImportacao: as funções fnc_* que essas rotinas chamam e os parâmetros iniciais dos serviços.
 
 -- A importação genérica grava os documentos do arquivo sem id: o banco dá o próximo.
 ALTER TABLE arquivoedi_documento ALTER COLUMN id SET DEFAULT fnc_sequence('public.arquivoedi_documento', NULL, NULL, NULL, NULL, NULL, NULL);

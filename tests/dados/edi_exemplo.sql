@@ -1,4 +1,4 @@
--- Dados de exemplo da issue 20 (grupo/empresa 220): AvaImportacao.svc (importação genérica e Mercado Livre) e os serviços
+-- Dados de exemplo (grupo/empresa 220): AvaImportacao.svc (importação genérica e Mercado Livre) e os serviços
 -- AvaImportEdi, MelbeLixAutomatico e de distribuição de XML. Variáveis: substitutos (endereço dos substitutos, terminado
 -- em /), api (endereço da API SolreZo, terminado em /), pasta (pasta de trabalho dos serviços) e dados (esta pasta, com
 -- os relatórios dacte.rpt e ediautomatico.rpt).
