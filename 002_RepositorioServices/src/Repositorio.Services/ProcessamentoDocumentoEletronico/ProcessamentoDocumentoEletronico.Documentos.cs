@@ -28,7 +28,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 
             try
             {
-                if (pEmpresaConfiguracao != null && pFila.tipodocumento == 6 && pEmpresaConfiguracao.versaolayoutcte == "4.00")
+                if (pEmpresaConfiguracao != null && pFila.tipodocumento == (int)enuTipoDocEmissao.CTe && pEmpresaConfiguracao.versaolayoutcte == "4.00")
                 {
                     using (var solreZo = new SolreZo.DratevioVirtual2.DratevioVirtual2(null, EventoWindowsLog, EventoWindowsFonte))
                     {

@@ -43,7 +43,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
             }
 
             RetornoDrateVioVirtual2 retorno;
-            if ((lote.tipodocumento == 6 || lote.tipodocumento == 171) && lote.versaolayout == "4.00")
+            if ((lote.tipodocumento == (int)enuTipoDocEmissao.CTe || lote.tipodocumento == 171) && lote.versaolayout == "4.00")
             {
                 using (var solreZo = new SolreZo.DratevioVirtual2.DratevioVirtual2(null, EventoWindowsLog, EventoWindowsFonte))
                 {

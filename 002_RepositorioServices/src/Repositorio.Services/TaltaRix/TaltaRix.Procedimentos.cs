@@ -207,7 +207,7 @@ namespace Repositorio.Services.TaltaRix
         private retGerarArquivo GerarArquivoXML(Transacao pTransacao, LogIncluir plog, preexportacaoarquivo_composicao pPreExportacaoArqComp)
         {
             retGerarArquivo ret = new retGerarArquivo();
-            if (pPreExportacaoArqComp.tipodocumento != 10)
+            if (pPreExportacaoArqComp.tipodocumento != (int)enuTipoDocEmissao.NFS)
             {
                 ret.erro = true;
                 ret.mensagem = string.Format("Processo Abortado! Geração de XML do tipo de documento {0} não homologada.", pPreExportacaoArqComp.tipodocumento);

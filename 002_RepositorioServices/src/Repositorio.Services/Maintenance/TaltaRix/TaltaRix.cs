@@ -110,8 +110,8 @@ namespace Repositorio.Services.TaltaRix
                         oExportacaoArquivo.dtemissao = pOcorFilaEmail.dtemissaodocumentoorigem;
                         oExportacaoArquivo.numerosequencia = (long)pOcorFilaEmail.numerosequenciadocumentoorigem;
                         oExportacaoArquivo.descricao = "OCORRENCIA";
-                        oExportacaoArquivo.bloqueado = 2;// enuNao
-                        oExportacaoArquivo.envioarquivook = 2;// enuNao
+                        oExportacaoArquivo.bloqueado = enuNao.Nao;
+                        oExportacaoArquivo.envioarquivook = enuNao.Nao;
                         oExportacaoArquivo.wstipoclient = 2;
                         oExportacaoArquivo.dtinc = DateTime.Now;
 
