@@ -121,6 +121,29 @@ namespace Tests
         }
 
         [Fact]
+        public void ArquivoEntreguePelaApiNoTipoPedidoNaoRodaScript()
+        {
+            const string API = "http://127.0.0.1:8095/SolreZo/Arquivo.svc";
+            Configuracao(1310, 1, null);
+            ArquivoBinario(1310, 1310, new byte[] { 13, 10 }, null);
+            var host = new System.ServiceModel.Web.WebServiceHost(typeof(SolreZo.Arquivo), new Uri(API));
+            host.Open();
+            try
+            {
+                using (var web = new System.Net.WebClient())
+                {
+                    Assert.Equal(new byte[] { 13, 10 }, web.DownloadData(API + "/GetArquivoBinarioHeaderInfo/1310/inline;/text;html"));
+                    Assert.Equal("text/html", web.ResponseHeaders["Content-Type"]);
+                    Assert.Equal("script-src 'none'", web.ResponseHeaders["Content-Security-Policy"]);
+                }
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        [Fact]
         public void ValidarConfiguracaoDoGoogleDriveGuardaOIdDaPastaPrincipal()
         {
             Configuracao(1306, 2, "SolreZo1306", null, "arquivos1306@empresa.example");

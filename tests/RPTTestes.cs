@@ -76,5 +76,22 @@ namespace Tests
             Assert.Equal(new object[] { "grupo|0|1|2|3|1", "emissor|4||" },
                 Banco.Coluna("SELECT concat_ws('|', nomeparametro, tipoparametro, opcoes, coalesce(valordefault, '')) FROM relatorio_upload_parametro WHERE idrelatorioupload = 100 ORDER BY sequencia"));
         }
+
+        [Fact]
+        public void EtiquetaZplPreencheAConsultaComOsParametrosComoValores()
+        {
+            Banco.Executar(@"
+                DELETE FROM empresa WHERE grupo = 1110; INSERT INTO empresa (grupo, codigo, nome) VALUES (1110, 1, 'TRANSPORTES D''ÁVILA');
+                INSERT INTO relatorio (id, nomerelatorio, tipoarquivoimpressao) VALUES (11, 'Etiqueta.zpl', 2);
+                INSERT INTO relatorio_upload (id, idrelatorio, conteudoarquivo, query) VALUES (110, 11, convert_to('^XA^FD{?QUERY nome} {?QUERY codigo}^FS^XZ', 'UTF8'),
+                    'SELECT nome, codigo FROM empresa WHERE grupo = {? PARAM grupo} AND nome = ''{? PARAM emissor}''');");
+            var solicitacao = Solicitacao(110, tipoGeracao.pdf);
+            solicitacao.rpts[0].parametros = new List<Parametro> { new Parametro { nome = "grupo", valor = "1110" }, new Parametro { nome = "emissor", valor = "TRANSPORTES D'ÁVILA" } };
+
+            var retorno = new SolreZo.RPT().imprimir(solicitacao);
+
+            Assert.Equal(SituacaoProcessamento.processado, retorno.situacaoProcessamentoDocumentos);
+            Assert.Equal("^XA^FDTRANSPORTES D'ÁVILA 1^FS^XZ", Encoding.UTF8.GetString(retorno.retornoImpressaoDocumento.Single().arquivoGerado));
+        }
     }
 }

@@ -121,6 +121,8 @@ namespace SolreZo
                         pContentType = "application;octet-stream";
                     }
                     WebOperationContext.Current.OutgoingResponse.ContentType = pContentType.Replace(";", "/");
+                    // o tipo vem de quem pede: o navegador mostra o arquivo guardado, mas não roda script dele
+                    WebOperationContext.Current.OutgoingResponse.Headers["Content-Security-Policy"] = "script-src 'none'";
 
                     return file;
                 }

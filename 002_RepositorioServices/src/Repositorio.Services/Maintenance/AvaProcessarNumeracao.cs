@@ -111,7 +111,7 @@ namespace Repositorio.Services.Maintenance
         public object BuscarParametro(Transacao pTransacao, enuCodigoServico pServico, enuFormatoCampo pFormatoCampo, String pNomeParametro, String pValorPadrao = null)
         {
             ConsultaParametro cp = new ConsultaParametro(pTransacao.getContext());
-            return cp.RetornaValor(this.CodigoServico, pFormatoCampo, pNomeParametro, pValorPadrao);
+            return cp.RetornaValor((int)pServico, pFormatoCampo, pNomeParametro, pValorPadrao);
         }
 
         /// <summary>

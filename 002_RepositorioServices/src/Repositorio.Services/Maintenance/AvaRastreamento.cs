@@ -167,7 +167,7 @@ namespace Repositorio.Services.Maintenance
         public object BuscarParametro(Transacao pTransacao, Enums.enuCodigoServico pServico, Enums.enuFormatoCampo pFormatoCampo, string pNomeParametro, string pValorPadrao = null)
         {
             ConsultaParametro cp = new ConsultaParametro(pTransacao.getContext());
-            return cp.RetornaValor(CodigoServico, pFormatoCampo, pNomeParametro, pValorPadrao);
+            return cp.RetornaValor((int)pServico, pFormatoCampo, pNomeParametro, pValorPadrao);
         }
 
         public void CarregarParametros(System.Data.Entity.DbContext pctx = null)

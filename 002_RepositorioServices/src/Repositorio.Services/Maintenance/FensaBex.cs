@@ -83,7 +83,7 @@ namespace Repositorio.Services.Maintenance
 
         public object BuscarParametro(Transacao pTransacao, enuCodigoServico pServico, enuFormatoCampo pFormatoCampo, string pNomeParametro, string pValorPadrao = null)
         {
-            return new ConsultaParametro(pTransacao.getContext()).RetornaValor(CodigoServico, pFormatoCampo, pNomeParametro, pValorPadrao);
+            return new ConsultaParametro(pTransacao.getContext()).RetornaValor((int)pServico, pFormatoCampo, pNomeParametro, pValorPadrao);
         }
 
         /// <summary>

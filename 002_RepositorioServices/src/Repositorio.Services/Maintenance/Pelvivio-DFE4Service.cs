@@ -110,7 +110,7 @@ namespace Repositorio.Services.Maintenance
         public object BuscarParametro(Transacao pTransacao, enuCodigoServico pServico, enuFormatoCampo pFormatoCampo, string pNomeParametro, string pValorPadrao = null)
         {
             ConsultaParametro cpAuxiliar = new ConsultaParametro(pTransacao.getContext());
-            return cpAuxiliar.RetornaValor(this.CodigoServico, pFormatoCampo, pNomeParametro, pValorPadrao);
+            return cpAuxiliar.RetornaValor((int)pServico, pFormatoCampo, pNomeParametro, pValorPadrao);
         }
 
 

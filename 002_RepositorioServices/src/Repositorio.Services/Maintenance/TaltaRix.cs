@@ -72,7 +72,7 @@ namespace Repositorio.Services.Maintenance
         public object BuscarParametro(Transacao pTransacao, Enums.enuCodigoServico pServico, Enums.enuFormatoCampo pFormatoCampo, string pNomeParametro, string pValorPadrao = null)
         {
             var cParam = new ConsultaParametro(pTransacao.getContext());
-            return cParam.RetornaValor(this.CodigoServico, pFormatoCampo, pNomeParametro, pValorPadrao);
+            return cParam.RetornaValor((int)pServico, pFormatoCampo, pNomeParametro, pValorPadrao);
         }
 
         public void CarregarParametros(DbContext pctx = null)

@@ -170,7 +170,7 @@ namespace Repositorio.Services.Maintenance
         {
             ConsultaParametro parametroRegocio = new ConsultaParametro(pTransacao.getContext());
             
-            return parametroRegocio.RetornaValor(CodigoServico, pFormatoCampo, pNomeParametro, pValorPadrao);
+            return parametroRegocio.RetornaValor((int)pServico, pFormatoCampo, pNomeParametro, pValorPadrao);
         }
         public void CarregarParametros(DbContext pctx = null)
         {

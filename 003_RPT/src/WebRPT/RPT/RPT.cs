@@ -1043,7 +1043,7 @@ namespace WebRPT.RPT
                     transacao.SetProcedureLog(log.GravaLog);
                     using (var Repositorio = new ocorrencia_emailconfiguracaoRepositorio(transacao.getContext()))
                     {
-                        resOcorren = Repositorio.dynamicListFromSql(strQueryParams, new Dictionary<string, object>()).ToList();
+                        resOcorren = Repositorio.dynamicListFromSql(strQueryParams, new Dictionary<string, object>(parametros)).ToList();
                     }
                 }
                 string strEtiqueta = null;
@@ -1107,7 +1107,10 @@ namespace WebRPT.RPT
                 foreach (string srts in text.GetSubStrings("{? PARAM ", "}"))
                 {
                     erroParametro = srts;
-                    textoAlteracao = textoAlteracao.Replace("{? PARAM " + srts + "}", param[srts].ToString());
+                    if (!param.ContainsKey(srts))
+                        throw new KeyNotFoundException(srts);
+                    // o valor vai como parâmetro da consulta (@nome), com ou sem as aspas do texto
+                    textoAlteracao = textoAlteracao.Replace("'{? PARAM " + srts + "}'", "@" + srts).Replace("{? PARAM " + srts + "}", "@" + srts);
                 }
             }
             catch (Exception)

@@ -219,7 +219,10 @@ namespace Repositorio.DAL.Repositorios.Base
             {
                 foreach (var parametro in pParametros)
                 {
-                    comando.Parameters.AddWithValue(parametro.Key, parametro.Value ?? DBNull.Value);
+                    var parametroSql = comando.Parameters.AddWithValue(parametro.Key, parametro.Value ?? DBNull.Value);
+                    // texto (por exemplo o valor digitado de um relatório) vai sem tipo: o banco o lê pelo tipo da coluna comparada
+                    if (parametro.Value is string)
+                        parametroSql.NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
                 }
                 using (var leitor = comando.ExecuteReader())
                 {
