@@ -87,8 +87,8 @@ namespace Tests
         public void ImportarPreFaturaDaBelnenorGeraAFaturaDoCTe()
         {
             Integracao(914304, 41, "Belnenor/SI_ProcessaPreFaturaSync_OB");
-            string chave = Chave(Cnpj(1430), 57, 914304);
-            Banco.Executar($@"INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessocte) VALUES (15, 15, 930, 1, 0, 1, 914304, '{chave}');
+            string chave = Chave(Cnpj(1430), 57, 914304), chave2 = Chave(Cnpj(1430), 57, 914306);
+            Banco.Executar($@"INSERT INTO conhecimento (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessocte) VALUES (15, 15, 930, 1, 0, 1, 914304, '{chave}'), (15, 15, 930, 1, 0, 1, 914306, '{chave2}');
                 INSERT INTO conhecimento_notafiscal (grupo, empresa, filial, unidade, diferenciadornumero, serie, numero, chaveacessonfe) VALUES (15, 15, 930, 1, 0, 1, 914304, '{Chave(Cnpj(2434), 55, 55001)}')");
             using (var cliente = new WebClient())
             {
@@ -97,7 +97,9 @@ namespace Tests
                     codTranspMatriz = "914304",
                     dataPreFatura = "2026-01-20T00:00:00",
                     itens = new[] { new { serieDocFiscal = "1", numeroDocFiscal = "914304", dataDocFiscal = "2026-01-10T00:00:00", chaveCTe = chave, valorFrete = 1234.5m,
-                        docFiscalRef = new[] { new { serie = "1", numero = "55001", dataEmissao = "2026-01-09T00:00:00", chaveNFeCTe = Chave(Cnpj(2434), 55, 55001) } } } }
+                        docFiscalRef = new[] { new { serie = "1", numero = "55001", dataEmissao = "2026-01-09T00:00:00", chaveNFeCTe = Chave(Cnpj(2434), 55, 55001) } } },
+                        new { serieDocFiscal = "1", numeroDocFiscal = "914306", dataDocFiscal = "2026-01-10T00:00:00", chaveCTe = chave2, valorFrete = 10m,
+                        docFiscalRef = new[] { new { serie = "1", numero = "55002", dataEmissao = "2026-01-09T00:00:00", chaveNFeCTe = Chave(Cnpj(2434), 55, 55002) } } } }
                 }));
             }
 
@@ -109,6 +111,8 @@ namespace Tests
             }
 
             Assert.Equal(1234.5m, Banco.Coluna($"SELECT valorimpressao FROM fatura WHERE grupo = 15 AND cliente = '{Cnpj(4434)}' AND numerosequenciadocumentoorigem = '914304'")[0]);
+            Assert.Equal("001.001.001,001.002.001", Banco.Coluna($@"SELECT string_agg(pk, ',' ORDER BY id) FROM arquivoedi_prefatura_item
+                WHERE idarquivoedi_importado = (SELECT max(idarquivoedi_importado) FROM arquivoedi_prefatura WHERE chaveacessodocumento = '{chave}')")[0]);
         }
 
         [Fact]

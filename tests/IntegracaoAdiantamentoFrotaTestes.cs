@@ -61,6 +61,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AdiantamentoESaldoPelaExtrattaGuardamCadaUmOSeuEvento()
+        {
+            CriarContrato(110106, 2);
+            Banco.Executar(@"INSERT INTO contaapagar (grupo, empresa, filial, unidade, sequencia, sequenciapef, idparcelapef, tipodocumentoorigem, valor, dtvencimento, usuariomark)
+                VALUES (1101, 1, 1101, 1, 1101062, 110106, 1101062, 51, 500, now() + interval '5 days', 110106);
+                INSERT INTO pagamentoeletronicofrete_parcela (grupo, empresa, sequencia, numerodocumentoorigem, tipocalculo, tipoefetivacao, situacao) VALUES (1101, 1, 110106, 1101062, 2, 1, 1)");
+
+            var envio = servico.EnviarAdiantamentoFrotaPropria("1101", "1", "110106");
+            var saldo = servico.PagarAdiantamentoFrotaPropria("1101", "1", "1101", "1", "1101062");
+
+            Assert.True(envio.sucesso, envio.mensagem);
+            Assert.Equal(2L, Valor("SELECT count(DISTINCT idparcelaadministradora) FROM pagamentoeletronicofrete_parcela WHERE grupo = 1101 AND sequencia = 110106"));
+            Assert.True(saldo.sucesso, saldo.mensagem);
+        }
+
+        [Fact]
         public void AdministradoraQueOContratoNaoConheceNaoEHomologada()
         {
             CriarContrato(110104, 99);

@@ -135,6 +135,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ConciliacaoFinanceiraComOEDIWSForaDoArNaoDaODiaPorConsultado()
+        {
+            Banco.Executar($@"DELETE FROM administradorapef_configuracao WHERE grupo = {Grupo};
+                INSERT INTO administradorapef_configuracao (grupo, empresa, codigo, dtultimaconsultatransacaofinanceira) VALUES ({Grupo}, 1, 178, now()::date - 3);");
+            Parametro("EDIWS_RaizUrl", "http://127.0.0.1:9/");
+
+            Turno("ExecutarProcedimentoPEF_TransacaoFinanceira", () => true);
+
+            Assert.Equal(DateTime.Today.AddDays(-3), Banco.Coluna($"SELECT dtultimaconsultatransacaofinanceira FROM administradorapef_configuracao WHERE grupo = {Grupo}")[0]);
+        }
+
+        [Fact]
         public void PEFComCIOTEncerradoNaAdministradora()
         {
             Banco.Executar($@"DELETE FROM pagamentoeletronicofrete WHERE grupo = {Grupo};

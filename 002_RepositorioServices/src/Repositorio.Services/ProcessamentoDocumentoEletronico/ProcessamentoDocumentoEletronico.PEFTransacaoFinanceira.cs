@@ -294,7 +294,8 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 									if (dtProcesamento.Date >= DateTime.Now.Date)
 										continue;
 
-									ProcessarPEFTransacaoFinanceira(item.grupo, item.empresa, item.codigo, dtProcesamento, url, pTransacao, pLog);
+									if (!ProcessarPEFTransacaoFinanceira(item.grupo, item.empresa, item.codigo, dtProcesamento, url, pTransacao, pLog))
+										continue;
 
 									using (var pefDAL = new administradorapef_configuracaoRepositorio(pTransacao.getContext()))
 									{
@@ -333,7 +334,7 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 		}
 
 
-		public void ProcessarPEFTransacaoFinanceira(int pGrupo, int pEmpresa, int pAdministradoraPef, DateTime pDataConsulta, string pUrlWS, Transacao pTransacao, LogIncluir plog)
+		public bool ProcessarPEFTransacaoFinanceira(int pGrupo, int pEmpresa, int pAdministradoraPef, DateTime pDataConsulta, string pUrlWS, Transacao pTransacao, LogIncluir plog)
 		{
 			try
 			{
@@ -351,12 +352,15 @@ namespace Repositorio.Services.ProcessamentoDocumentoEletronico
 					if (infoWs.SituacaoEnvio != global::Services.WS.PEF.SituacaoEnvio.SOk)
 					{
 						plog.GravarLog(enuTipoLog.Warning, this.ToString() + ".ProcessarPEF", infoWs.MensagemCompleta, null, 133, pGrupo, pEmpresa);
+						return false;
 					}
 				}
+				return true;
 			}
 			catch (System.Exception e)
 			{
 				plog.GravarLog(enuTipoLog.Error, this.ToString() + ".ProcessarPEFTransacaoFinanceira", exe: e, modulo: 133, grupo: pGrupo, empresa: pEmpresa, EventoWindowsLog: EventoWindowsLog, EventoWindowsFonte: EventoWindowsFonte);
+				return false;
 			}
 		}
 

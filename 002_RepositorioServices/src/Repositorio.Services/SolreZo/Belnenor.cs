@@ -272,7 +272,7 @@ namespace Repositorio.Services.SolreZo
 
                         arquivoEdiPrefaturaItem.id = (long)repPrefaturaItem.Sequence("arquivoedi_prefatura_item", "public");
                         arquivoEdiPrefaturaItem.idarquivoedi_importado = arquivoEdiImportado.id;
-                        arquivoEdiPrefaturaItem.pk = "001.001.00" + j.ToString(); // deve terminar com 001.001.00%
+                        arquivoEdiPrefaturaItem.pk = arquivoEdiPrefatura.pk + ".00" + j.ToString(); // deve terminar com 001.00%.00%
                         arquivoEdiPrefaturaItem.fk = "001";
                         arquivoEdiPrefaturaItem.situacaoimportado = 1;
                         arquivoEdiPrefaturaItem.grupo = pCadastroIntegracao.grupo;

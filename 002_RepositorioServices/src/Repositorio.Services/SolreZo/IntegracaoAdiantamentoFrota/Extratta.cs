@@ -470,7 +470,7 @@ namespace Repositorio.Services.SolreZo.IntegracaoAdiantamentoFrota
                         repositorio.Atualizar(pef);
                         repositorio.SaveAll();
 
-                        this.ProcessarRetornoAtualizarParcelas(pTransacao, pPef, retorno);
+                        this.ProcessarRetornoAtualizarParcelas(pTransacao, pPef, retorno, pListaPefParcelas);
                     }
                 }
             }
@@ -716,15 +716,18 @@ namespace Repositorio.Services.SolreZo.IntegracaoAdiantamentoFrota
             return viagemRegra;
         }
 
-        private void ProcessarRetornoAtualizarParcelas(Transacao pTransacao, fnc_pef_adiantamento_frotapropria_select pPef, retIntegrarViagem retPEF)
+        private void ProcessarRetornoAtualizarParcelas(Transacao pTransacao, fnc_pef_adiantamento_frotapropria_select pPef, retIntegrarViagem retPEF, List<fnc_pef_adiantamento_frotapropria_select_parcelas> pListaPefParcelas)
         {
             try
             {
                 using (pagamentoeletronicofrete_parcelaRepositorio repositorioparcelas = new pagamentoeletronicofrete_parcelaRepositorio(pTransacao.getContext()))
                 {
+                    int i = 0;
                     foreach (retViagemEvento item in retPEF.objeto.eventos)
                     {
-                        var contaparpagar = new contaapagarRepositorio(pTransacao.getContext()).Get(x => x.grupo == pPef.grupo && x.empresa == pPef.empresa && x.filial == pPef.filial && x.unidade == pPef.unidade && x.sequenciapef == pPef.sequenciapef).FirstOrDefault();
+                        //os eventos voltam na ordem das parcelas enviadas
+                        long sequenciaContaaPagar = pListaPefParcelas[i++].sequenciaContaaPagar;
+                        var contaparpagar = new contaapagarRepositorio(pTransacao.getContext()).Get(x => x.grupo == pPef.grupo && x.empresa == pPef.empresa && x.filial == pPef.filial && x.unidade == pPef.unidade && x.sequenciapef == pPef.sequenciapef && x.sequencia == sequenciaContaaPagar).FirstOrDefault();
                         var pefparcela = repositorioparcelas.Get(x => x.grupo == pPef.grupo && x.empresa == pPef.empresa && x.sequencia == pPef.sequenciapef && x.numerodocumentoorigem == contaparpagar.sequencia).FirstOrDefault();
                         if (pefparcela != null)
                         {
