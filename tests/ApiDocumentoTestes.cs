@@ -145,10 +145,10 @@ namespace Tests
         {
             Banco.Executar("DELETE FROM veiculo WHERE placa IN ('TRZ1B13', 'TRZ1C13')");
 
-            var inclusao = api.ReceberCadastroVeiculo(new Veiculo { acao = "I", placa = "trz-1b13", veiculo = new RetornoVeiculo { anofabricacao = "2013", emplacamento = new Emplacamento { uf = "GO" } } });
+            var inclusao = api.ReceberCadastroVeiculo(new Veiculo { acao = "I", placa = "trz-1b13", veiculo = new RetornoVeiculo { anofabricacao = "2013", numerochassi = "9BWZZZ377VT004251", emplacamento = new Emplacamento { uf = "GO" } } });
             var alteracao = api.ReceberCadastroVeiculo(new Veiculo { acao = "A", placa = "TRZ1C13", veiculo = new RetornoVeiculo() });
 
-            Assert.Equal("Veículo incluído.|TRZ1B13|2013|GO", $"{inclusao.mensagem}|{inclusao.placa}|{inclusao.veiculo.anofabricacao}|{inclusao.veiculo.emplacamento.uf}");
+            Assert.Equal("Veículo incluído.|TRZ1B13|2013|9BWZZZ377VT004251|GO", $"{inclusao.mensagem}|{inclusao.placa}|{inclusao.veiculo.anofabricacao}|{inclusao.veiculo.numerochassi}|{inclusao.veiculo.emplacamento.uf}");
             Assert.True(alteracao.erro);
             Assert.Equal("Veículo TRZ1C13 não encontrado.", alteracao.mensagem);
         }

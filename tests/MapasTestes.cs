@@ -28,13 +28,16 @@ namespace Tests
             var retorno = mapas.calculoDistanciaPontos(new List<SolicitacaoCalculoDistancia>
             {
                 new SolicitacaoCalculoDistancia { grupo = 1, empresa = 1, sequencia = 1, latitude = CuritibaLat, longitude = CuritibaLng },
-                new SolicitacaoCalculoDistancia { grupo = 1, empresa = 1, sequencia = 2, latitude = SaoPauloLat, longitude = SaoPauloLng }
+                new SolicitacaoCalculoDistancia { grupo = 1, empresa = 1, sequencia = 2, latitude = SaoPauloLat, longitude = SaoPauloLng },
+                new SolicitacaoCalculoDistancia { grupo = 1, empresa = 1, sequencia = 3, latitude = SaoPauloLat, longitude = SaoPauloLng }
             });
 
             Assert.Equal(0, retorno[0].distancia);
             Assert.Null(retorno[1].erro);
             Assert.InRange(retorno[1].distancia, 420, 426);
             Assert.Equal((int)(retorno[1].distancia * 60), retorno[1].tempo);
+            // sem rota (distância 0), o trecho volta com o erro
+            Assert.Equal("0|Google cannot find road route", $"{retorno[2].distancia}|{retorno[2].erro}");
         }
 
         [Fact]

@@ -8,7 +8,7 @@ set -euo pipefail
 export DEBIAN_FRONTEND=noninteractive
 
 faltam=()
-for pacote in openssh-server vsftpd postfix ssl-cert xvfb; do
+for pacote in openssh-server vsftpd postfix xvfb; do
   dpkg -s "$pacote" >/dev/null 2>&1 || faltam+=("$pacote")
 done
 if [ ${#faltam[@]} -gt 0 ]; then
@@ -36,8 +36,12 @@ CONF
 if [ -f /run/sshd_edi.pid ]; then kill "$(cat /run/sshd_edi.pid)" 2>/dev/null || true; sleep 1; fi
 /usr/sbin/sshd -f /etc/ssh/sshd_edi_config
 
-# FTP e FTPS (certificado autoassinado do pacote ssl-cert)
-[ -f /etc/ssl/private/ssl-cert-snakeoil.key ] || make-ssl-cert generate-default-snakeoil
+# FTP e FTPS (certificado autoassinado de 127.0.0.1, posto entre os confiáveis do sistema e do Mono: o FTPS valida o servidor)
+if [ ! -f /usr/local/share/ca-certificates/edi-ftps.crt ]; then
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=127.0.0.1" -addext "subjectAltName=IP:127.0.0.1" \
+    -keyout /etc/ssl/private/edi-ftps.key -out /usr/local/share/ca-certificates/edi-ftps.crt 2>/dev/null
+  update-ca-certificates >/dev/null
+fi
 mkdir -p /var/run/vsftpd/empty
 cat > /etc/vsftpd_edi.conf <<CONF
 listen=YES
@@ -60,8 +64,8 @@ require_ssl_reuse=NO
 strict_ssl_read_eof=NO
 force_local_logins_ssl=NO
 force_local_data_ssl=NO
-rsa_cert_file=/etc/ssl/certs/ssl-cert-snakeoil.pem
-rsa_private_key_file=/etc/ssl/private/ssl-cert-snakeoil.key
+rsa_cert_file=/usr/local/share/ca-certificates/edi-ftps.crt
+rsa_private_key_file=/etc/ssl/private/edi-ftps.key
 CONF
 pid=$(pgrep -f "^/usr/sbin/vsftpd /etc/vsftpd_edi.conf" || true)
 if [ -n "$pid" ]; then kill $pid; sleep 1; fi

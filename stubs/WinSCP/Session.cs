@@ -34,7 +34,6 @@ namespace WinSCP
         public string Password { get; set; }
         public FtpSecure FtpSecure { get; set; }
         public FtpMode FtpMode { get; set; }
-        public bool GiveUpSecurityAndAcceptAnyTlsHostCertificate { get; set; }
     }
 
     /// <summary>
@@ -64,7 +63,6 @@ namespace WinSCP
         {
             cliente = new FtpClient(sessionOptions.HostName, sessionOptions.UserName, sessionOptions.Password, sessionOptions.PortNumber);
             cliente.Config.EncryptionMode = sessionOptions.FtpSecure == FtpSecure.Implicit ? FtpEncryptionMode.Implicit : FtpEncryptionMode.Explicit;
-            cliente.Config.ValidateAnyCertificate = sessionOptions.GiveUpSecurityAndAcceptAnyTlsHostCertificate;
             cliente.Config.DataConnectionType = sessionOptions.FtpMode == FtpMode.Passive ? FtpDataConnectionType.AutoPassive : FtpDataConnectionType.AutoActive;
             cliente.Connect();
         }

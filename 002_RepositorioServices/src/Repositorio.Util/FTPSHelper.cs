@@ -31,7 +31,6 @@ namespace Repositorio.Util
             using (var cliente = new FtpClient(cServidor, cUsuario, cSenha, nPorta))
             {
                 cliente.Config.EncryptionMode = modoCriptografia;
-                cliente.Config.ValidateAnyCertificate = true;
                 cliente.Connect();
                 return cliente.UploadBytes(pArquivo, cCaminhoPasta.Length == 0 ? pNomeArquivo : cCaminhoPasta + "/" + pNomeArquivo) == FtpStatus.Success ? 1 : 0;
             }

@@ -24,8 +24,7 @@ namespace Repositorio.Util
                 UserName = pFtpusuario,
                 Password = pFtpsenha,
                 FtpSecure = string.Equals(pFtpmodocriptografia, "Implicit", StringComparison.OrdinalIgnoreCase) ? FtpSecure.Implicit : FtpSecure.Explicit,
-                FtpMode = pTipoConexao == 1 ? FtpMode.Passive : FtpMode.Active,
-                GiveUpSecurityAndAcceptAnyTlsHostCertificate = true
+                FtpMode = pTipoConexao == 1 ? FtpMode.Passive : FtpMode.Active
             };
             cCaminhoPasta = (pFtpcaminhopasta ?? "").TrimEnd('/');
         }

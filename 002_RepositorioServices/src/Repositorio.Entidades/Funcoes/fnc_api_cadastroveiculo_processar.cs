@@ -19,7 +19,7 @@ namespace Repositorio.Entidades.Funcoes
         public string placaanterior { get; set; }
         public string cnpjcpfproprietario { get; set; }
         public long codigorenavam { get; set; }
-        public long numerochassi { get; set; }
+        public string numerochassi { get; set; }
         public string tipoveiculo { get; set; }
         public string tipoveiculodescricao { get; set; }
         public string bitrem { get; set; }

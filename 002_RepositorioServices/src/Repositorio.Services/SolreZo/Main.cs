@@ -251,7 +251,7 @@ namespace Repositorio.Services.SolreZo
                     {
                         retorno.distancia = 0;
                         retorno.tempo = 0;
-                        retorno.erro = resultado != null ? resultado.error_message : ex.Message;
+                        retorno.erro = resultado?.error_message ?? ex.Message;
 
                         return retorno;
                     }
